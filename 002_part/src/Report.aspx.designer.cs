@@ -1,0 +1,11 @@
+public partial class Report {
+    protected global::System.Web.UI.HtmlControls.HtmlHead Head1;
+    
+    protected global::System.Web.UI.DataVisualization.Charting.Chart ChartVCount;
+    
+    protected global::System.Web.UI.WebControls.Label lbltext;
+    
+    protected global::System.Web.UI.HtmlControls.HtmlGenericControl nodata;
+    
+    protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+}

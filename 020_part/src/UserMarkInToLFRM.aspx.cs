@@ -1,0 +1,12 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+
+public partial class Exam_UserMarkInToLFRM : System.Web.UI.Page
+{
+    protected void Page_Load(object sender, EventArgs e)
+    {
+    
+    }
+}

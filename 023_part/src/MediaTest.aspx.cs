@@ -1,0 +1,16 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+
+public partial class Install_MediaTest : System.Web.UI.Page
+{
+    protected string _path = "";
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        _path = Request.QueryString["movie"];
+    }
+}

@@ -1,0 +1,38 @@
+namespace ASP
+{
+#line 1 "D:\SmartLMS\LMS\Portal3\center_work\Download.aspx.cs"
+	using System;
+	using System.Web;
+	using System.Web.Security;
+	using System.Web.UI;
+	using System.Web.UI.WebControls;
+	using System.Web.UI.WebControls.WebParts;
+	using System.Web.UI.HtmlControls;
+
+
+	/// <summary>
+	/// The page has no server controls and no load logic, so it renders only its markup.
+	/// </summary>
+	public class Download : System.Web.UI.Page, global::System.Web.SessionState.IRequiresSessionState {
+		
+		protected global::System.Web.Profile.DefaultProfile Profile {
+			get {
+				return ((global::System.Web.Profile.DefaultProfile)(this.Context.Profile));
+			}
+		}
+		
+		protected global::ASP.global_asax ApplicationInstance {
+			get {
+				return ((global::ASP.global_asax)(this.Context.ApplicationInstance));
+			}
+		}
+		/// <summary>
+		/// Empty handler. Any download behavior must live in the markup or in other code.
+		/// </summary>
+		protected void Page_Load(object sender, EventArgs e)
+        {
+                       
+       
+        }
+	}
+}

@@ -1,0 +1,5 @@
+public partial class DemoPage
+{
+    protected global::System.Web.UI.WebControls.TreeView TreeView1;
+    protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+}
