@@ -17,12 +17,12 @@ public partial class Authority_UserGroupAssign : LMS.PageBase
         }
         //选择白名单用户
         ChooseUserWhite.MutiChoose = true;
-        ChooseUserWhite.CancelValueEvent += new UserControl_ChooseUserAdvance.CancelChooseHandler(ChooseWhite_SelectClick);
-        ChooseUserWhite.ConfirmValueEvent += new UserControl_ChooseUserAdvance.ConfirmChooseHandler(SaveWhiteSelected_SelectClick);
+        ChooseUserWhite.CancelValueEvent += new CancelChooseHandler(ChooseWhite_SelectClick);
+        ChooseUserWhite.ConfirmValueEvent += new ConfirmChooseHandler(SaveWhiteSelected_SelectClick);
         //选择黑名单用户
         ChooseUserBlack.MutiChoose = true;
-        ChooseUserBlack.CancelValueEvent += new UserControl_ChooseUserAdvance.CancelChooseHandler(ChooseBlack_SelectClick);
-        ChooseUserBlack.ConfirmValueEvent += new UserControl_ChooseUserAdvance.ConfirmChooseHandler(SaveBlackSelected_SelectClick);
+        ChooseUserBlack.CancelValueEvent += new CancelChooseHandler(ChooseBlack_SelectClick);
+        ChooseUserBlack.ConfirmValueEvent += new ConfirmChooseHandler(SaveBlackSelected_SelectClick);
 
         SMART_Authority.Model.OrganizationType model = client.GetBottomNode();
         if (model == null)

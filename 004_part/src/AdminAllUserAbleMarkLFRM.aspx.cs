@@ -10,7 +10,6 @@ using System.Drawing;
 using LMS.BFL;
 using System.Data.SqlClient;
 using LMS.Common;
-using SMART.Web.Tool.js;
 public partial class Exam_AllUserAbleMarkLFRM : LMS.PageBase
 {
     /// <summary>

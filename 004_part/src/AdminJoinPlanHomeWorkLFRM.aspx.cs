@@ -7,7 +7,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using LMS.BFL;
-using SMART.Web.Tool.js;
+using SMART.Web.Tool;
 public partial class Exam_JoinPlanHomeWorkLFRM  : LMS.PageBase
 {
     /// <summary>
@@ -75,12 +75,12 @@ public partial class Exam_JoinPlanHomeWorkLFRM  : LMS.PageBase
         }
         if (e.CommandName.ToLower().Equals("pass"))
         {
-            MessageBox.Show(this, "作业没有配置，不能进行作业活动！");
+            js.MessageBox(this, "作业没有配置，不能进行作业活动！");
 
         }
         if (e.CommandName.ToLower().Equals("notuse"))
         {
-            MessageBox.Show(this, "该作业停用，不能参加！");
+            js.MessageBox(this, "该作业停用，不能参加！");
 
         }
        

@@ -11,7 +11,6 @@ using LMS.Resources;
 using System.Data.SqlClient;
 using LMS.Common;
 using LMS.Model;
-using SMART.Web.Tool.js;
 using System.Drawing;
 using SMART_Authority.Model;
 public partial class Exam_ExamMarkLFRM : LMS.PageBase

@@ -8,7 +8,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using LMS.BFL;
 using System.Drawing;
-using SMART.Web.Tool.js;
 public partial class Exam_UserSelectCourse : LMS.PageBase
 {
     /// <summary>

@@ -16,11 +16,8 @@ using TransCost.BSL;
 
 public delegate void CancelChooseHandler(object sender, EventArgs e);
 public delegate void ConfirmChooseHandler(object sender, string userID, string userName);
-public delegate void FinishExamSetHandler(object sender, string strExamSetId, string strCourseId);
 public delegate void FinishPlanExamSetHandler(object sender, string strExamSetId);
 public delegate void FinishPlanHomeWorkSetHandler(object sender, string strExamSetId);
-public delegate void SaveUserHandler(object sender, string userID, string userName);
-public delegate void SelectUserHandler(object sender, string userID, string userName);
 public partial class UserControl_ChooseUserAdvance : System.Web.UI.UserControl
 {
     private AuthorityServiceClient client = new AuthorityServiceClient();

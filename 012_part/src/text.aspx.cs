@@ -21,9 +21,9 @@ public partial class SysManage_text : System.Web.UI.Page
     {
         this.ChooseUserAdvance1.MutiChoose = true;
         //基本用户控件的“取消”操作
-        this.ChooseUserAdvance1.CancelValueEvent += new UserControl_ChooseUserAdvance.CancelChooseHandler(ChooseUserAdvance1_CancelValueEvent);
+        this.ChooseUserAdvance1.CancelValueEvent += new CancelChooseHandler(ChooseUserAdvance1_CancelValueEvent);
         // 基本用户控件的“确定”操作
-        this.ChooseUserAdvance1.ConfirmValueEvent += new UserControl_ChooseUserAdvance.ConfirmChooseHandler(ChooseUserAdvance1_ConfirmValueEvent);
+        this.ChooseUserAdvance1.ConfirmValueEvent += new ConfirmChooseHandler(ChooseUserAdvance1_ConfirmValueEvent);
     }
 
     //选人页面

@@ -38,7 +38,7 @@ public partial class Usercenter_UserFP : System.Web.UI.Page
 
                     User u1 = client.GetUserById(AN);
 
-                    string pwd = Common.Common.SetMD5("123456");
+                    string pwd = Common.SetMD5("123456");
                     u1.Password = pwd;
 
                     try

@@ -6,7 +6,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using SMART.Web.Tool;
 using SMART_Authority.Model;
-using Common;
 using System.Data;
 using LMS;
 using System.Reflection;
@@ -50,7 +49,7 @@ public partial class UserInfo_UserInfoList : PageBase
     {
         IList<Organization> list = client.GetOrganizationList();
         DataSet ds = ConvertToDataSet<Organization>(list.ToArray());
-        Common.Common.BindDropDownList(ddlDepartment, ds, "0", "id", "preid", "cname", -1, "");
+        Common.BindDropDownList(ddlDepartment, ds, "0", "id", "preid", "cname", -1, "");
         if (ddlDepartment.Items.Count > 0) ddlDepartment.Items.RemoveAt(0);
     }
 

@@ -5,7 +5,7 @@ using System.Web.UI.WebControls;
 using SMART.Web.Tool;
 using SMART_Authority.Model;
 
-public partial class UserInfo_UserInfoUpdata : PageBase
+public partial class UserInfo_UserInfoUpdata : LMS.PageBase
 {
     private AuthorityServiceClient client = new AuthorityServiceClient();
 
@@ -27,7 +27,7 @@ public partial class UserInfo_UserInfoUpdata : PageBase
 
         User u = client.GetUserById(id);
 
-        string password = Common.Common.SetMD5(this.txtPasswordOne.Text);
+        string password = Common.SetMD5(this.txtPasswordOne.Text);
         if (u.Password != password)
         {
             this.lblinfo.Text = "旧密码输入错误！";
@@ -39,7 +39,7 @@ public partial class UserInfo_UserInfoUpdata : PageBase
             return;
         }
 
-        string pawTwo = Common.Common.SetMD5(txtPasswordTwo.Value);
+        string pawTwo = Common.SetMD5(txtPasswordTwo.Value);
         u.Password = pawTwo;
 
         try

@@ -8,7 +8,7 @@ using System.Data.SqlClient;
 using System.Drawing;
 using System.Drawing.Imaging;
 
-public partial class UserInfo_UserUpdata : PageBase
+public partial class UserInfo_UserUpdata : LMS.PageBase
 {
     private readonly AuthorityServiceClient client = new AuthorityServiceClient();
 
@@ -38,9 +38,9 @@ public partial class UserInfo_UserUpdata : PageBase
     {
         string id = SysAccess.UserId;
         User u = client.GetUserById(id);
-        u.UserCName = Common.Common.ReplaceHtml(txtName.Text);
-        u.UserEName = Common.Common.ReplaceHtml(txtEName.Text);
-        u.Address = Common.Common.ReplaceHtml(txtAdd.Text);
+        u.UserCName = Common.ReplaceHtml(txtName.Text);
+        u.UserEName = Common.ReplaceHtml(txtEName.Text);
+        u.Address = Common.ReplaceHtml(txtAdd.Text);
         u.Sex = rblsex.SelectedValue;
         u.Email = txtEmail.Text;
         u.Phone = txtPhone.Text;

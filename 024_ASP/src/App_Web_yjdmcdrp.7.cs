@@ -262,11 +262,6 @@ public class elogin : System.Web.UI.Page, System.Web.SessionState.IRequiresSessi
             return ((System.Web.Profile.DefaultProfile)(this.Context.Profile));
         }
     }
-    protected new ASP.global_asax ApplicationInstance {
-        get {
-            return ((ASP.global_asax)(this.Context.ApplicationInstance));
-        }
-    }
     AuthorityServiceClient client = new AuthorityServiceClient();
 }
 
@@ -274,11 +269,6 @@ public class switchframe : System.Web.UI.Page, System.Web.SessionState.IRequires
     protected new System.Web.Profile.DefaultProfile Profile {
         get {
             return ((System.Web.Profile.DefaultProfile)(this.Context.Profile));
-        }
-    }
-    protected new ASP.global_asax ApplicationInstance {
-        get {
-            return ((ASP.global_asax)(this.Context.ApplicationInstance));
         }
     }
     protected void Page_Load(object sender, System.EventArgs e) {
@@ -293,11 +283,6 @@ public class Blank : System.Web.UI.Page, System.Web.SessionState.IRequiresSessio
     protected new System.Web.Profile.DefaultProfile Profile {
         get {
             return ((System.Web.Profile.DefaultProfile)(this.Context.Profile));
-        }
-    }
-    protected new ASP.global_asax ApplicationInstance {
-        get {
-            return ((ASP.global_asax)(this.Context.ApplicationInstance));
         }
     }
 }
@@ -332,11 +317,6 @@ public class mylearn : System.Web.UI.Page, System.Web.SessionState.IRequiresSess
             return ((System.Web.Profile.DefaultProfile)(this.Context.Profile));
         }
     }
-    protected new ASP.global_asax ApplicationInstance {
-        get {
-            return ((ASP.global_asax)(this.Context.ApplicationInstance));
-        }
-    }
 }
 
 public class testJQuery : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState {
@@ -352,11 +332,6 @@ public class testJQuery : System.Web.UI.Page, System.Web.SessionState.IRequiresS
     protected new System.Web.Profile.DefaultProfile Profile {
         get {
             return ((System.Web.Profile.DefaultProfile)(this.Context.Profile));
-        }
-    }
-    protected new ASP.global_asax ApplicationInstance {
-        get {
-            return ((ASP.global_asax)(this.Context.ApplicationInstance));
         }
     }
 }
@@ -391,11 +366,6 @@ public class adminframe : System.Web.UI.Page, System.Web.SessionState.IRequiresS
             return ((System.Web.Profile.DefaultProfile)(this.Context.Profile));
         }
     }
-    protected new ASP.global_asax ApplicationInstance {
-        get {
-            return ((ASP.global_asax)(this.Context.ApplicationInstance));
-        }
-    }
 }
 
 public class adminframe_new : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState {
@@ -421,11 +391,6 @@ public class adminframe_new : System.Web.UI.Page, System.Web.SessionState.IRequi
     protected new System.Web.Profile.DefaultProfile Profile {
         get {
             return ((System.Web.Profile.DefaultProfile)(this.Context.Profile));
-        }
-    }
-    protected new ASP.global_asax ApplicationInstance {
-        get {
-            return ((ASP.global_asax)(this.Context.ApplicationInstance));
         }
     }
 
@@ -536,22 +501,12 @@ public class TestJQueryUpload : System.Web.UI.Page, System.Web.SessionState.IReq
             return ((System.Web.Profile.DefaultProfile)(this.Context.Profile));
         }
     }
-    protected new ASP.global_asax ApplicationInstance {
-        get {
-            return ((ASP.global_asax)(this.Context.ApplicationInstance));
-        }
-    }
 }
 
 public class Err_NoRight : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState {
     protected new System.Web.Profile.DefaultProfile Profile {
         get {
             return ((System.Web.Profile.DefaultProfile)(this.Context.Profile));
-        }
-    }
-    protected new ASP.global_asax ApplicationInstance {
-        get {
-            return ((ASP.global_asax)(this.Context.ApplicationInstance));
         }
     }
 

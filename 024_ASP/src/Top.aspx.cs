@@ -7,7 +7,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using LMS.BFL;
-using LMS.Util;
 using LMS.Model;
 
 public partial class Top : LMS.PageBase

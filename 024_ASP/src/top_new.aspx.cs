@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using SMART_Authority.Model;
-using SMART_Authority.Controller;
 
 public partial class top_new : System.Web.UI.Page
 {

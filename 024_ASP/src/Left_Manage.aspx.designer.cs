@@ -1,0 +1,4 @@
+public partial class Left_Manage
+{
+    protected global::System.Web.UI.WebControls.Label lblT;
+}

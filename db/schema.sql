@@ -1,0 +1,286 @@
+-- The application's tables (database `lms`). Run by scripts/start.sh on a fresh data folder.
+-- Flags and ids the code reads as ints are INT (never TINYINT(1)); user and org ids come from the
+-- authority server and are VARCHAR(50). Table names are in the case the code writes them
+-- (the server runs with lower_case_table_names=1).
+
+-- Plans
+
+CREATE TABLE Plan (
+    PlanID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    TypeID INT NOT NULL,
+    PlanName VARCHAR(200) NOT NULL,
+    Descrip TEXT NULL,
+    BeginTime DATETIME NOT NULL,
+    EndTime DATETIME NOT NULL,
+    IsCanApply INT NOT NULL DEFAULT 0,
+    ApplyNum INT NOT NULL DEFAULT 0,
+    State INT NOT NULL DEFAULT 0,
+    StepType INT NOT NULL DEFAULT 0,
+    Deleted INT NOT NULL DEFAULT 0,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE ApplyPlan (
+    ApplyID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    PlanID INT NOT NULL,
+    UserID VARCHAR(50) NOT NULL,
+    ApplyType INT NOT NULL DEFAULT 0,
+    ApplyTime DATETIME NULL,
+    ApplyTrainAetiology TEXT NULL,
+    IsPass INT NOT NULL DEFAULT 0,
+    AuditerID VARCHAR(50) NULL,
+    AuditTime DATETIME NULL,
+    AuditCause VARCHAR(500) NULL,
+    Deleted INT NOT NULL DEFAULT 0,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Courses
+
+CREATE TABLE Course (
+    CourseID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    TypeID INT NOT NULL,
+    Name VARCHAR(200) NOT NULL,
+    Descrip TEXT NULL,
+    Minutes INT NOT NULL DEFAULT 0,
+    Cost DECIMAL(10,2) NOT NULL DEFAULT 0,
+    Point INT NOT NULL DEFAULT 0,
+    Credit INT NOT NULL DEFAULT 0,
+    IsCanApply INT NOT NULL DEFAULT 0,
+    IsMustExam INT NOT NULL DEFAULT 0,
+    State INT NOT NULL DEFAULT 0,
+    Remark VARCHAR(1000) NULL,
+    PhotoPath VARCHAR(255) NULL,
+    Deleted INT NOT NULL DEFAULT 0,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- ID stays the first column: ApplyCourseLFRM reads Rows[0][0] as the ID.
+CREATE TABLE ApplyCourse (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    ApplierID VARCHAR(50) NOT NULL,
+    ApplyCourseID INT NOT NULL,
+    ApplyCourseAetiology TEXT NULL,
+    ApplyTime DATETIME NULL,
+    AuditID INT NOT NULL DEFAULT 0,
+    AuditerID VARCHAR(50) NULL,
+    AuditTime DATETIME NULL,
+    AuditCause VARCHAR(500) NULL,
+    Deleted INT NOT NULL DEFAULT 0,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Question bank and exams
+
+CREATE TABLE ExamQuestion (
+    ThemaID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    CourseID INT NOT NULL,
+    Type INT NOT NULL,
+    Question TEXT NULL,
+    Answer TEXT NULL,
+    Difficulty INT NOT NULL DEFAULT 0,
+    State INT NOT NULL DEFAULT 0,
+    Mark INT NOT NULL DEFAULT 0,
+    Parse TEXT NULL,
+    Remark VARCHAR(1000) NULL,
+    CreateTime DATETIME NULL,
+    Deleted INT NOT NULL DEFAULT 0,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Course ("elective") exam settings, exam type 1. ExamTime is text in the model; ExamDate is the
+-- number of days after approval in which the exam may be taken.
+CREATE TABLE ExemOptionsSetting (
+    ExamID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    CourseID INT NOT NULL,
+    ExamTime VARCHAR(20) NULL,
+    ExamDate INT NOT NULL DEFAULT 0,
+    PassMark INT NOT NULL DEFAULT 0,
+    IsCanRetry INT NOT NULL DEFAULT 0,
+    ReExam INT NOT NULL DEFAULT 0,
+    SetType INT NOT NULL DEFAULT 0,
+    SetMarkType INT NOT NULL DEFAULT 0,
+    ShowAnswer INT NOT NULL DEFAULT 0,
+    Exercise INT NOT NULL DEFAULT 0,
+    RadioButtons INT NOT NULL DEFAULT 0,
+    RadioEasy INT NOT NULL DEFAULT 0,
+    RadioCommonly INT NOT NULL DEFAULT 0,
+    RadioHard INT NOT NULL DEFAULT 0,
+    CheckBoxs INT NOT NULL DEFAULT 0,
+    CheckEasy INT NOT NULL DEFAULT 0,
+    CheckCommonly INT NOT NULL DEFAULT 0,
+    CheckHard INT NOT NULL DEFAULT 0,
+    Opinions INT NOT NULL DEFAULT 0,
+    OpinionsEasy INT NOT NULL DEFAULT 0,
+    OpinionsCommonly INT NOT NULL DEFAULT 0,
+    OpinionsHard INT NOT NULL DEFAULT 0,
+    Answer INT NOT NULL DEFAULT 0,
+    AnswerEasy INT NOT NULL DEFAULT 0,
+    AnswerCommonly INT NOT NULL DEFAULT 0,
+    AnswerHard INT NOT NULL DEFAULT 0,
+    Cloze INT NOT NULL DEFAULT 0,
+    ClozeEasy INT NOT NULL DEFAULT 0,
+    ClozeCommonly INT NOT NULL DEFAULT 0,
+    ClozeHard INT NOT NULL DEFAULT 0,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Plan exam settings, exam type 2.
+CREATE TABLE PlanExamSet (
+    ExamID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    ExamName VARCHAR(200) NOT NULL,
+    ExamType INT NOT NULL DEFAULT 0,
+    ExamTime INT NOT NULL DEFAULT 0,
+    PassMark INT NOT NULL DEFAULT 0,
+    IsCanRetry INT NOT NULL DEFAULT 0,
+    ReExam INT NOT NULL DEFAULT 0,
+    SetType INT NOT NULL DEFAULT 0,
+    SetMarkType INT NOT NULL DEFAULT 0,
+    ShowAnswer INT NOT NULL DEFAULT 0,
+    Exercise INT NOT NULL DEFAULT 0,
+    State INT NOT NULL DEFAULT 0,
+    RadioButtons INT NOT NULL DEFAULT 0,
+    CheckBoxs INT NOT NULL DEFAULT 0,
+    Opinions INT NOT NULL DEFAULT 0,
+    Answer INT NOT NULL DEFAULT 0,
+    Cloze INT NOT NULL DEFAULT 0,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Standalone exam settings, exam type 4.
+CREATE TABLE AloneExamSet (
+    ExamID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    ExamName VARCHAR(200) NOT NULL,
+    ExamType INT NOT NULL DEFAULT 0,
+    ExamTime INT NOT NULL DEFAULT 0,
+    StartTime DATETIME NOT NULL,
+    EndTime DATETIME NOT NULL,
+    PassMark INT NOT NULL DEFAULT 0,
+    IsCanRetry INT NOT NULL DEFAULT 0,
+    ReExam INT NOT NULL DEFAULT 0,
+    SetType INT NOT NULL DEFAULT 0,
+    SetMarkType INT NOT NULL DEFAULT 0,
+    ShowAnswer INT NOT NULL DEFAULT 0,
+    Exercise INT NOT NULL DEFAULT 0,
+    RadioButtons INT NOT NULL DEFAULT 0,
+    CheckBoxs INT NOT NULL DEFAULT 0,
+    Opinions INT NOT NULL DEFAULT 0,
+    Answer INT NOT NULL DEFAULT 0,
+    Cloze INT NOT NULL DEFAULT 0,
+    state INT NOT NULL DEFAULT 0,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- One row per user and exam (Type = exam category 1..4). ExamMark is -1 while a sitting runs;
+-- IsPass 1 passed, 2 not; state 0 = essay answers not yet marked, 1 = marked.
+CREATE TABLE UserExamMark (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    UserID VARCHAR(50) NOT NULL,
+    ExamID INT NOT NULL,
+    Type INT NOT NULL,
+    ExamMark INT NOT NULL DEFAULT -1,
+    ExamTime DATETIME NOT NULL,
+    IsPass INT NOT NULL DEFAULT 2,
+    IsCurrentFinish INT NOT NULL DEFAULT 0,
+    ReExamTime INT NOT NULL DEFAULT 0,
+    UseTime INT NOT NULL DEFAULT 0,
+    state INT NOT NULL DEFAULT 0,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Knowledge
+
+CREATE TABLE Knowledge_E (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    ClassID INT NOT NULL,
+    Title VARCHAR(200) NULL,
+    Content LONGTEXT NULL,
+    Keyword VARCHAR(100) NULL,
+    UserID VARCHAR(50) NULL,
+    UserName VARCHAR(50) NULL,
+    ClickRate INT NOT NULL DEFAULT 0,
+    CreateTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Surveys
+
+CREATE TABLE Survey (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    Theme VARCHAR(200) NOT NULL,
+    Publisher VARCHAR(50) NULL,
+    Published DATETIME NOT NULL,
+    Maturity DATETIME NOT NULL,
+    State INT NOT NULL DEFAULT 0,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Announcements
+
+CREATE TABLE Affiche (
+    AfficheID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    Title VARCHAR(200) NULL,
+    Contents LONGTEXT NULL,
+    Publisher VARCHAR(100) NULL,
+    PublishTime DATETIME NOT NULL,
+    MatureTime DATETIME NULL,
+    Remark VARCHAR(500) NULL,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Licences
+
+CREATE TABLE License (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    Name VARCHAR(200) NOT NULL,
+    Descrip TEXT NULL,
+    State INT NOT NULL DEFAULT 0,
+    Deleted INT NOT NULL DEFAULT 0,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- states: 0 waiting for approval.
+CREATE TABLE ApplyLicense (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    LicenseID INT NOT NULL,
+    UserID VARCHAR(50) NOT NULL,
+    states INT NOT NULL DEFAULT 0,
+    ApplyTime DATETIME NULL,
+    AuditerID VARCHAR(50) NULL,
+    AuditTime DATETIME NULL,
+    AuditCause VARCHAR(500) NULL,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- One row per login: the user and the post (position organisation) he logged in under.
+CREATE TABLE PostHistory (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    UserID VARCHAR(50) NOT NULL,
+    PostID VARCHAR(50) NULL,
+    LoginTime DATETIME NOT NULL
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Login control
+
+-- Periods in which login is forbidden: WeekDay 1 (Monday) .. 7 (Sunday), StartTime..EndTime.
+CREATE TABLE LoginTimeLimit (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    WeekDay INT NOT NULL,
+    StartTime TIME NOT NULL,
+    EndTime TIME NOT NULL,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Users exempt from LoginTimeLimit.
+CREATE TABLE LoginTimeUserUnLimit (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    UserID VARCHAR(50) NOT NULL,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- The token of each user's latest login (single sign-on check).
+CREATE TABLE OnlineCheck (
+    UserID VARCHAR(50) NOT NULL PRIMARY KEY,
+    Token VARCHAR(20) NOT NULL,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;

@@ -1,0 +1,11 @@
+// Part of the authority stand-in (stubs/Authority): a data contract the authority server and the site share.
+namespace SMART_Authority.Model
+{
+    public class Function
+    {
+        public string ID { get; set; }
+        public string FunCode { get; set; }
+        public string CName { get; set; }
+        public string PreID { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+// Part of the authority stand-in (stubs/Authority): a data contract the authority server and the site share.
+namespace SMART_Authority.Model
+{
+    public class OrganizationType
+    {
+        public string ID { get; set; }
+        public string CName { get; set; }
+        public string PreTypeID { get; set; }
+        public string Picture { get; set; }
+    }
+}

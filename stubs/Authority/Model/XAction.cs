@@ -1,0 +1,9 @@
+// Part of the authority stand-in (stubs/Authority): a data contract the authority server and the site share.
+namespace SMART_Authority.Model
+{
+    public class XAction
+    {
+        public string ActionCode { get; set; }
+        public string CName { get; set; }
+    }
+}
