@@ -74,3 +74,6 @@ INSERT INTO Functions (FunCode, CName, PreID, ModuleID) VALUES
     ('ProgrammingStatistics', '规划统计', 0, 7);
 INSERT INTO ActionFun (ActionFunCode, FunCode, ActionCode) SELECT CONCAT(FunCode, 'SEE'), FunCode, 'SEE' FROM Functions;
 INSERT INTO ActionFunGroup (ActionFunCode, GroupID, ModuleID) SELECT CONCAT(FunCode, 'SEE'), 1, ModuleID FROM Functions;
+
+-- back to the application database for the rows that follow
+USE lms;
