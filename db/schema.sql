@@ -35,6 +35,18 @@ CREATE TABLE ApplyPlan (
     LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
+-- Who a plan (Type 1), a course or a stand-alone exam (Type 3) is for: ComeFromCon is its id;
+-- ConditionType is the bottom organisation type's id (ConditionValue an organisation id),
+-- '4' white list or '5' black list (ConditionValue a user id).
+CREATE TABLE QueryCondition (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    Type INT NOT NULL,
+    ComeFromCon INT NOT NULL,
+    ConditionType VARCHAR(50) NOT NULL,
+    ConditionValue VARCHAR(50) NOT NULL,
+    KEY (Type, ComeFromCon)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
 -- Courses
 
 CREATE TABLE Course (
@@ -55,6 +67,51 @@ CREATE TABLE Course (
     LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
+-- Course types: top-level rows have ParentID -1; FullCode is the parent's code + ":" + TypeID.
+CREATE TABLE CourseType (
+    TypeID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    ParentID INT NOT NULL DEFAULT -1,
+    Name VARCHAR(100) NOT NULL,
+    Descrip VARCHAR(500) NULL,
+    FullCode VARCHAR(500) NULL,
+    Deleted INT NOT NULL DEFAULT 0,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- The courses of a post (organisation).
+CREATE TABLE CourseToOrg (
+    Id CHAR(36) NOT NULL PRIMARY KEY,
+    CourseId INT NOT NULL,
+    OrgId VARCHAR(50) NOT NULL,
+    KEY (OrgId)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Minutes a user has learned a course: Module 1 my courses, 2 licence, 3 plan (ModuleID its id).
+CREATE TABLE LearnTime (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    UserID VARCHAR(50) NOT NULL,
+    Module INT NOT NULL,
+    ModuleID INT NOT NULL,
+    CourseID INT NOT NULL,
+    TotalTime INT NOT NULL DEFAULT 0,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Abilities (States 1 = in use) and the courses that belong to each.
+CREATE TABLE Ability (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    Name VARCHAR(200) NOT NULL,
+    States INT NOT NULL DEFAULT 0,
+    Deleted INT NOT NULL DEFAULT 0,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE AbilityCourse (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    AbilityID INT NOT NULL,
+    CourseID INT NOT NULL
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
 -- ID stays the first column: ApplyCourseLFRM reads Rows[0][0] as the ID.
 CREATE TABLE ApplyCourse (
     ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
@@ -68,6 +125,32 @@ CREATE TABLE ApplyCourse (
     AuditCause VARCHAR(500) NULL,
     Deleted INT NOT NULL DEFAULT 0,
     LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- A course's files: FileType is the extension without the dot, FilePath the stored file name
+-- (under Upload/CourseAdjunct) or, for a SCORM package, its folder; FIleSize in bytes.
+CREATE TABLE CourseAdjunct (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    CourseID INT NOT NULL,
+    Sort INT NOT NULL DEFAULT 1,
+    FileType VARCHAR(20) NULL,
+    FileName VARCHAR(255) NULL,
+    FilePath VARCHAR(255) NULL,
+    FIleSize VARCHAR(20) NULL,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    KEY (CourseID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- The SCOs of an unpacked SCORM package (SCORMLib stand-in), in manifest order (SortHeight).
+-- ID is VARCHAR: the driver reads CHAR(36) as a Guid.
+CREATE TABLE SCOData (
+    ID VARCHAR(36) NOT NULL PRIMARY KEY,
+    CourseID INT NOT NULL,
+    AdjunctID INT NOT NULL,
+    Title VARCHAR(255) NULL,
+    SCOEntryPoint VARCHAR(500) NULL,
+    SortHeight INT NOT NULL DEFAULT 0,
+    KEY (AdjunctID)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
 -- Question bank and exams
@@ -203,6 +286,16 @@ CREATE TABLE Knowledge_E (
     LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
+-- Files of a knowledge item: Type 1 company (Knowledge_E), 2 personal; Size in KB.
+CREATE TABLE Attachment (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    KnowledgeID INT NOT NULL,
+    Type INT NOT NULL,
+    Name VARCHAR(255) NULL,
+    Address VARCHAR(500) NULL,
+    Size INT NULL
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
 -- Surveys
 
 CREATE TABLE Survey (
@@ -282,5 +375,14 @@ CREATE TABLE LoginTimeUserUnLimit (
 CREATE TABLE OnlineCheck (
     UserID VARCHAR(50) NOT NULL PRIMARY KEY,
     Token VARCHAR(20) NOT NULL,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Each user's password-recovery question and answer (set once).
+CREATE TABLE GetBackPWD (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    UserID VARCHAR(50) NOT NULL,
+    Question VARCHAR(200) NOT NULL,
+    Answer VARCHAR(200) NOT NULL,
     LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;

@@ -3,7 +3,7 @@ USE authority;
 -- The authority stand-in's starting rows: the organisation types, the root organisation, the
 -- administrator (admin / 111111) in the root organisation, subsystem 0005's modules, functions and
 -- rights (every code the pages check), and the administrators group holding them all.
-INSERT INTO OrganizationType (ID, CName, PreTypeID, Picture) VALUES (1, '总公司', 0, ''), (2, '部门', 1, '');
+INSERT INTO OrganizationType (ID, CName, PreTypeID, Picture) VALUES (1, '总公司', 0, ''), (2, '部门', 3, ''), (3, '分公司', 1, '');
 INSERT INTO Organization (ID, CName, EName, ShortName, PreID, TypeID, SortHeight, IsActive, DeleteFlag) VALUES (1, '总公司', '', '总公司', 0, 1, 0, 1, 0);
 INSERT INTO Users (ID, LoginName, Password, UserCName, UserEName, Sex, IsActive, DeleteFlag) VALUES (1, 'admin', '96E79218965EB72C92A549DD5A330112', '张三', 'admin', 'M', 1, 0);
 INSERT INTO UserPosition (UserID, OrganizationID, OrganizationType) VALUES (1, 1, 1);

@@ -8,6 +8,8 @@ ROOT=$(pwd)
 RUN=$ROOT/.run
 DB_PORT=13306 SITE_PORT=8080 AUTH_PORT=8081 SITE_FCGI=9000 AUTH_FCGI=9001
 mkdir -p "$RUN/logs" "$RUN/ngtmp"
+# folders the site writes into without making them (course files, the server-file browser, zip downloads)
+mkdir -p web/Upload/CourseAdjunct web/serverfiles/course web/reportmodel/tempzipfolder web/reportmodel/tempdownfile
 export MONO_IOMAP=all
 
 [ -f web/bin/LMS.Web.dll ] || dotnet build web/LMS.Web.csproj -nologo -v q

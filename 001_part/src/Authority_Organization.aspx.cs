@@ -10,7 +10,6 @@ using System.Web.UI.WebControls;
 using SMART.Web.Tool;
 using SMART.Web.Lib;
 using SMART_Authority.Model;
-using SMART_Authority.Model.Extents;
 public partial class Authority_Organization : LMS.PageBase
 {
     AuthorityServiceClient client = new AuthorityServiceClient();

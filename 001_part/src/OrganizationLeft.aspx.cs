@@ -8,7 +8,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using SMART_Authority.Model;
-using SMART_Authority.BLL;
 
 public partial class Authority_OrganizationLeft : System.Web.UI.Page
 {

@@ -7,7 +7,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using SMART_Authority.Model;
-using SMART_Authority.BLL;
 using System.Collections.Generic;
 using System.Threading;
 using LMS;

@@ -18,7 +18,7 @@ public partial class Questions_QuestionsInfo : LMS.PageBase
     string source;
     string userID;
     string userName;
-    AuthorityService.AuthorityServiceClient client = new AuthorityService.AuthorityServiceClient();
+    AuthorityServiceClient client = new AuthorityServiceClient();
     protected void Page_Load(object sender, EventArgs e)
     {
         id = int.Parse(Request["id"].ToString());

@@ -8,7 +8,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Collections.Generic;
-using SMART_Authority.BFL;
 using SMART_Authority.Model;
 using Wuqi.Webdiyer;
 

@@ -8,11 +8,8 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Xml;
 using System.Text;
-using Catalog;
 using System.Collections;
 using SMART_Authority.Model;
-using TransCost.Model;
-using TransCost.BSL;
 
 public delegate void CancelChooseHandler(object sender, EventArgs e);
 public delegate void ConfirmChooseHandler(object sender, string userID, string userName);

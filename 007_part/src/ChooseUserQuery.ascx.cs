@@ -284,7 +284,7 @@ public partial class UserControls_ChooseUserQuery : LMS.PageBase, IRequiresSessi
     private void BindData()
     {
         //获取白名单
-        DataTable dt = PlanBFL.Instance.GetQueryConditionValue(1, "4", int.Parse(Request.QueryString["ComeId"])).Tables[0];
+        DataTable dt = PlanBFL.Instance.GetQueryConditionValue(int.Parse(Request.QueryString["type"]), "4", int.Parse(Request.QueryString["ComeId"])).Tables[0];
         if (dt.Rows.Count > 0)
         {
             for (int i = 0; i < dt.Rows.Count; i++)
@@ -295,7 +295,7 @@ public partial class UserControls_ChooseUserQuery : LMS.PageBase, IRequiresSessi
             }
         }
         //获取黑名单
-        dt = PlanBFL.Instance.GetQueryConditionValue(1, "5", int.Parse(Request.QueryString["ComeId"])).Tables[0];
+        dt = PlanBFL.Instance.GetQueryConditionValue(int.Parse(Request.QueryString["type"]), "5", int.Parse(Request.QueryString["ComeId"])).Tables[0];
         if (dt.Rows.Count > 0)
         {
             for (int i = 0; i < dt.Rows.Count; i++)

@@ -51,7 +51,7 @@ public partial class UserInfo_UserUpdata : LMS.PageBase
             if (fileType == "image/gif" || fileType == "image/jpeg" || fileType == "image/jpg" || fileType == "image/pjpeg" || fileType == "image/bmp")
             {
                 string id2 = SysAccess.UserId;
-                string FilePath = Server.MapPath("~\\Upload\\UserPhoto");
+                string FilePath = Server.MapPath("~/Upload/UserPhoto");
                 try
                 {
                     #region**
@@ -90,7 +90,7 @@ public partial class UserInfo_UserUpdata : LMS.PageBase
 
                     try
                     {
-                        smallphoto.Save(FilePath + "\\" + id2 + ".jpg", System.Drawing.Imaging.ImageFormat.Jpeg);
+                        smallphoto.Save(FilePath + "/" + id2 + ".jpg", System.Drawing.Imaging.ImageFormat.Jpeg);
                     }
                     catch (Exception ex)
                     {

@@ -9,7 +9,6 @@ using System.Web.UI.WebControls.WebParts;
 using LMS.BFL;
 using LMS.Model;
 using SMART.Web.Tool;
-using AuthorityProxy;
 
 
 public partial class Knowledge_KnowledgeInfo : LMS.PageBase,System.Web.SessionState.IRequiresSessionState

@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using LMS.BFL;
 using LMS.BSL;
 using System.Data;
-using AuthorityProxy;
 
 public partial class PersonalKnowledgeList :LMS.PageBase
 {

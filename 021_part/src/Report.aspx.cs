@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 using LMS.BFL;
 using LMS.BSL;
 using System.Data;
-using AuthorityProxy;
 using System.Web.UI.DataVisualization.Charting;
 using System.Drawing;
 

@@ -12,7 +12,6 @@ using System.Data.SqlClient;
 using SCORMLib.Model;
 using SCORMLib;
 using SMART_Authority.Model;
-using Winsteps.Validator;
 using SMART.Web.Tool;
 
 

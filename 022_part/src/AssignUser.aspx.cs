@@ -13,7 +13,7 @@ using LMS.Model;
 using SMART_Authority.Model;
 using System.Collections.Generic;
 
-public partial class Plan_AssignUser : System.Web.UI.Page
+public partial class Course_AssignUser : System.Web.UI.Page
 {
     /// <summary>
     /// One service client per page instance serves every organization and user lookup on the page.
@@ -630,6 +630,6 @@ public partial class Plan_AssignUser : System.Web.UI.Page
 
     protected void btnReturn_Click(object sender, EventArgs e)
     {
-        Response.Redirect("PlanLFRM.aspx");
+        Response.Redirect("CourseLFRM.aspx");
     }
 }

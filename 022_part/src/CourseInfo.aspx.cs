@@ -25,7 +25,7 @@ public partial class Course_CourseInfo : System.Web.UI.Page
     private void BindData(int courseid)
     {
         DataTable dt = CourseBFL.Instance.GetCourseDS("CourseID=" + courseid).Tables[0];
-        Image1.ImageUrl = "~/images/upload/" + dt.Rows[0]["PhotoPath"].ToString();
+        Image1.ImageUrl = "~/Upload/CourseImage/" + dt.Rows[0]["PhotoPath"].ToString();
         lblName.Text = dt.Rows[0]["Name"].ToString();
         lblCredit.Text = dt.Rows[0]["Credit"].ToString();
         lblIsMustExam.Text = GetYesOrNo(dt.Rows[0]["IsMustExam"].ToString());

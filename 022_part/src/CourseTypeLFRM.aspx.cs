@@ -11,7 +11,6 @@ using System.Xml.Xsl;
 using System.Web.UI.WebControls.Expressions;
 using LMS.BFL;
 using LMS.Model;
-using LMS.Web.UI;
 using System.Data.SqlClient;
 using SMART.Web.Tool;
 using Wuqi.Webdiyer;

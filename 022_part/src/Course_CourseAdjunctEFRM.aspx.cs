@@ -7,7 +7,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using LMS.BFL;
 using SMART.Web.Tool;
-using Winsteps.Validator;
 
 public partial class Course_CourseAdjunctEFRM : LMS.PageBase
 {

@@ -8,7 +8,6 @@ using System.Web.UI.HtmlControls;
 using LMS.BFL;
 using LMS.Model;
 
-using Openlab.Web.Upload;
 using SMART.Web.Tool;
 using SCORMLib;
 

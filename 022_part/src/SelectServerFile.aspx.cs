@@ -170,7 +170,7 @@ public partial class Course_SelectServerFile : LMS.PageBase
     /// </summary>
     public string GetPath(string str)
     {
-        string strbase = Server.MapPath("../serverfiles") + "\\";
+        string strbase = Server.MapPath("../serverfiles") + Path.DirectorySeparatorChar;
         return "../serverfiles/" + StringHelper.GetLastStr(str, strbase).Replace("\\", "/").Replace("//", "/");
     }
 

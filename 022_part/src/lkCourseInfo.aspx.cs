@@ -24,7 +24,7 @@ public partial class Course_lkCourseInfo : System.Web.UI.Page
         {
             int ApplyCourseId = int.Parse(Request.QueryString["id"].ToString());
             ApplyCourse ApplyCourse = ApplyCourseBFL.Instance.GetApplyCourse(ApplyCourseId);
-            AuthorityProxy.AuthorityServiceClient proxy = new AuthorityProxy.AuthorityServiceClient();
+            AuthorityServiceClient proxy = new AuthorityServiceClient();
             SMART_Authority.Model.User User = proxy.GetUserById(ApplyCourse.ApplierID);
             if (User != null)
                 this.lblUser.Text = User.UserCName + " " + proxy.GetUserPosition(User.ID);

@@ -3,7 +3,6 @@ using System.Data;
 
 using LMS.BFL;
 
-using AuthorityProxy;
 public partial class Demo : System.Web.UI.Page
 {
     private AuthorityServiceClient client = new AuthorityServiceClient();

@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Data;
 using LMS.DAL;
+using LMS.Model;
 
 namespace LMS.BFL
 {
@@ -10,6 +12,27 @@ namespace LMS.BFL
     public class ExemOptionsSettingBFL
     {
         public static readonly ExemOptionsSettingBFL Instance = new ExemOptionsSettingBFL();
+
+        /// <summary>
+        /// 课程考试设置列表，strWhere 以 " and ..." 接在条件后
+        /// </summary>
+        public IList<ExemOptionsSetting> GetExemOptionsSettingList(string strWhere)
+        {
+            return SqlHelper.List<ExemOptionsSetting>("SELECT * FROM ExemOptionsSetting WHERE 1=1" + strWhere);
+        }
+
+        /// <summary>
+        /// 课程考试设置，strWhere 为条件本身（空则全部）
+        /// </summary>
+        public DataSet GetExemOptionsSettingDS(string strWhere)
+        {
+            string sql = "SELECT * FROM ExemOptionsSetting";
+            if (strWhere.Trim() != "")
+            {
+                sql += " WHERE " + strWhere;
+            }
+            return SqlHelper.Query("ExemOptionsSetting", sql);
+        }
 
         /// <summary>
         /// 独立考试设置，strWhere 为条件本身（空则全部）

@@ -102,7 +102,7 @@ namespace LMS.DAL
                 if (p != null && p.CanWrite && r[c] != DBNull.Value)
                 {
                     Type t = Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType;
-                    p.SetValue(m, t == typeof(bool) ? Convert.ToInt32(r[c]) != 0 : Convert.ChangeType(r[c], t), null);
+                    p.SetValue(m, t == typeof(bool) ? Convert.ToInt32(r[c]) != 0 : t == typeof(string) ? r[c].ToString() : Convert.ChangeType(r[c], t), null);
                 }
             }
             return m;

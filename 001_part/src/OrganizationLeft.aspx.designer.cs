@@ -1,0 +1,4 @@
+public partial class Authority_OrganizationLeft
+{
+    protected global::System.Web.UI.WebControls.TreeView TreeView1;
+}

@@ -1,0 +1,4 @@
+public partial class Authority_UserGroupLeft
+{
+    protected global::System.Web.UI.WebControls.DataList dlUserGroup;
+}

@@ -1,0 +1,4 @@
+public partial class Course_ApplyCourseEFRM
+{
+    protected global::System.Web.UI.WebControls.TextBox txtApplyCourseAetiology;
+}

@@ -1,0 +1,4 @@
+public partial class Course_CourseTypeEFRM
+{
+    protected global::System.Web.UI.WebControls.TextBox txtCourseTypeName;
+}

@@ -1,0 +1,4 @@
+public partial class Course_SelectUpload
+{
+    protected global::System.Web.UI.WebControls.HiddenField hideCourseId;
+}

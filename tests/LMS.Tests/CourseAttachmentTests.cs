@@ -1,0 +1,141 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Text;
+using System.Text.RegularExpressions;
+using ICSharpCode.SharpZipLib.Zip;
+using LMS.BFL;
+using LMS.DAL;
+using SCORMLib;
+using Xunit;
+
+namespace LMS.Tests
+{
+    /// <summary>Course files: the uploader's endpoints, the attachment list, its edit page and the server-file browser.</summary>
+    public class CourseAttachmentTests
+    {
+        static CourseAttachmentTests() { Site.UseSiteConfig(); }
+
+        private static readonly string Web = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../web"));
+
+        private static int NewCourse()
+        {
+            return SqlHelper.Insert("INSERT INTO Course (TypeID, Name, State, IsCanApply) VALUES (1, @n, 1, 1)", SqlHelper.P("@n", "附" + Guid.NewGuid().ToString("N").Substring(0, 8)));
+        }
+
+        /// <summary>Posts one file as the uploader does: FileData and folder in a multipart form, no cookies.</summary>
+        private static string Upload(string page, string folder, string fileName, byte[] content)
+        {
+            MultipartFormDataContent form = new MultipartFormDataContent();
+            form.Add(new StringContent(folder), "folder");
+            if (content != null) form.Add(new ByteArrayContent(content), "FileData", fileName);
+            using (HttpClient http = new HttpClient())
+                return http.PostAsync(Site.Url + page, form).Result.Content.ReadAsStringAsync().Result;
+        }
+
+        private static string RowPrefix(string html, string grid, string text)
+        {
+            Match row = Regex.Matches(html, "<tr.*?</tr>", RegexOptions.Singleline).Cast<Match>().First(m => m.Value.Contains(text));
+            return Regex.Match(row.Value, grid + "\\$ctl\\d+").Value;
+        }
+
+        [Fact]
+        public void AnUploadedFileIsListedWithItsTypeRenamedAndDeleted()
+        {
+            int course = NewCourse();
+            Assert.Equal("1", Upload("js/JQueryUpload/UploadCourse.aspx?courseid=" + course, "/Upload/CourseAdjunct", "notes.pdf", Encoding.UTF8.GetBytes("%PDF-test")));
+            var adjunct = CourseAdjunctBFL.Instance.GetCourseAdjunctList(" and CourseID=" + course).Single();
+            Assert.Equal("%PDF-test", File.ReadAllText(Path.Combine(Web, "Upload/CourseAdjunct", adjunct.FilePath)));
+
+            Site site = Site.SignedIn("CourseSEE");
+            string list = site.GetText("Course/CourseAdjunctLFRM.aspx?Id=" + course);
+            Assert.Contains("<td>PDF文档</td><td>notes.pdf</td>", list);
+
+            string edit = site.GetText("Course/CourseAdjunctEFRM.aspx?pid=" + course + "&id=" + adjunct.ID);
+            site.PostBack("Course/CourseAdjunctEFRM.aspx?pid=" + course + "&id=" + adjunct.ID, edit,
+                new Dictionary<string, string> { { "ddlCourseID", course.ToString() }, { "txtName", "第一章讲义" }, { "btnSave", "保存" } });
+            list = site.GetText("Course/CourseAdjunctLFRM.aspx?Id=" + course);
+            Assert.Contains("<td>第一章讲义</td>", list);
+
+            string row = RowPrefix(list, "gvCourseAdjunct", "第一章讲义");
+            string after = site.PostBack("Course/CourseAdjunctLFRM.aspx?Id=" + course, list,
+                new Dictionary<string, string> { { row + "$chkSel", "on" }, { "btnDel", "删除" } }).Content.ReadAsStringAsync().Result;
+            Assert.Contains("删除成功", after);
+            Assert.DoesNotContain("第一章讲义", after);
+            Assert.False(File.Exists(Path.Combine(Web, "Upload/CourseAdjunct", adjunct.FilePath)));
+            // the course has no files left, so it is no longer in use
+            Assert.Equal(0, Convert.ToInt32(SqlHelper.Scalar("SELECT State FROM Course WHERE CourseID=@c", SqlHelper.P("@c", course))));
+        }
+
+        [Fact]
+        public void AScormZipIsUnpackedAndItsScosRecordedInManifestOrder()
+        {
+            int course = NewCourse();
+            string folder = Guid.NewGuid().ToString("N");
+            MemoryStream zip = new MemoryStream();
+            using (ZipOutputStream z = new ZipOutputStream(zip) { IsStreamOwner = false })
+            {
+                Action<string, string> add = (name, text) => { z.PutNextEntry(new ZipEntry(name)); byte[] b = Encoding.UTF8.GetBytes(text); z.Write(b, 0, b.Length); };
+                add("imsmanifest.xml", "<manifest xmlns=\"http://www.imsproject.org/xsd/imscp_rootv1p1p2\"><organizations default=\"O\"><organization identifier=\"O\">"
+                    + "<item identifier=\"I1\" identifierref=\"R1\"><title>第一节</title></item><item identifier=\"I2\" identifierref=\"R2\"><title>第二节</title></item>"
+                    + "</organization></organizations><resources><resource identifier=\"R1\" href=\"one.html\"/><resource identifier=\"R2\" href=\"two/index.html\"/></resources></manifest>");
+                add("two/index.html", "<p>二</p>");
+            }
+            Assert.Equal("1", Upload("js/JQueryUpload/UploadSCORM.aspx?courseid=" + course + "%24FolderName=" + folder, "/js/JQueryUpload/TempSCORMFile", "package.zip", zip.ToArray()));
+
+            Assert.Equal("<p>二</p>", File.ReadAllText(Path.Combine(Web, "js/JQueryUpload/scormfiles", folder, "two/index.html")));
+            var adjunct = CourseAdjunctBFL.Instance.GetCourseAdjunctList(" and CourseID=" + course).Single();
+            Assert.Equal(folder, adjunct.FilePath);
+            var scos = SCO_LMS.GetSCODataList(" and courseid=" + course + " and adjunctid=" + adjunct.ID);
+            Assert.Equal(new[] { "第一节|one.html", "第二节|two/index.html" }, scos.Select(s => s.Title + "|" + s.SCOEntryPoint));
+
+            string list = Site.SignedIn("CourseSEE").GetText("Course/CourseAdjunctLFRM.aspx?Id=" + course);
+            Assert.Contains("<td>SCORM课件</td><td>package.zip</td>", list);
+        }
+
+        [Fact]
+        public void TheUploaderGetsZeroWhenNoFileCame()
+        {
+            Assert.Equal("0", Upload("js/JQueryUpload/UploadCourse.aspx?courseid=1", "/Upload/CourseAdjunct", null, null));
+        }
+
+        [Fact]
+        public void AServerFileBecomesACourseFileOnlyForACourseTypeAndSelectedFilesDownloadAsAZip()
+        {
+            int course = NewCourse();
+            string name = Guid.NewGuid().ToString("N");
+            string dir = Path.Combine(Web, "serverfiles/course", name);
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "intro.txt"), "一");
+            File.WriteAllText(Path.Combine(dir, "table.doc"), "二");
+            string url = "Course/SelectServerFile.aspx?courseid=" + course;
+
+            Site site = Site.SignedIn("CourseSEE");
+            string root = site.GetText(url);
+            string folder = site.PostBack(url, root, new Dictionary<string, string>(), RowPrefix(root, "gvContentInfo", name) + "$lbtnName").Content.ReadAsStringAsync().Result;
+            Assert.Contains("../serverfiles/course/" + name + "</span>", folder);
+
+            string linked = site.PostBack(url, folder, new Dictionary<string, string>(), RowPrefix(folder, "gvContentInfo", "intro.txt") + "$lbtnLinktocourse").Content.ReadAsStringAsync().Result;
+            Assert.Contains("设置成功", linked);
+            var adjunct = CourseAdjunctBFL.Instance.GetCourseAdjunctList(" and CourseID=" + course).Single();
+            Assert.Equal("intro|txt", adjunct.FileName + "|" + adjunct.FileType);
+            Assert.Equal("一", File.ReadAllText(Path.Combine(Web, "Upload/CourseAdjunct", adjunct.FilePath)));
+
+            string refused = site.PostBack(url, folder, new Dictionary<string, string>(), RowPrefix(folder, "gvContentInfo", "table.doc") + "$lbtnLinktocourse").Content.ReadAsStringAsync().Result;
+            Assert.Contains("课件不支持文件类型为doc", refused);
+            Assert.Single(CourseAdjunctBFL.Instance.GetCourseAdjunctList(" and CourseID=" + course));
+
+            HttpResponseMessage download = site.PostBack(url, folder, new Dictionary<string, string>
+            {
+                { RowPrefix(folder, "gvContentInfo", "intro.txt") + "$chkSel", "on" }, { RowPrefix(folder, "gvContentInfo", "table.doc") + "$chkSel", "on" }, { "btnDownLoad", "下载" }
+            });
+            using (ZipFile zip = new ZipFile(new MemoryStream(download.Content.ReadAsByteArrayAsync().Result)))
+            {
+                Assert.Equal("一", new StreamReader(zip.GetInputStream(zip.GetEntry("intro.txt"))).ReadToEnd());
+                Assert.Equal("二", new StreamReader(zip.GetInputStream(zip.GetEntry("table.doc"))).ReadToEnd());
+            }
+        }
+    }
+}
