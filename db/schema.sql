@@ -386,3 +386,48 @@ CREATE TABLE GetBackPWD (
     Answer VARCHAR(200) NOT NULL,
     LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Job-interview exams: the post, the counts per question type (1..4), the per-course counts and
+-- the hand-picked questions. State 1 = published.
+CREATE TABLE JobInterviewSet (
+    JobID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    JobName VARCHAR(200) NOT NULL,
+    Post VARCHAR(200) NOT NULL,
+    ExamTime INT NOT NULL DEFAULT 0,
+    State INT NOT NULL DEFAULT 0,
+    RadioButtons INT NOT NULL DEFAULT 0,
+    CheckBoxs INT NOT NULL DEFAULT 0,
+    Opinions INT NOT NULL DEFAULT 0,
+    Answer INT NOT NULL DEFAULT 0
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE JobInterviewSetJoinTable (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    JobID INT NOT NULL,
+    CourseID INT NOT NULL,
+    RadioButtons INT NOT NULL DEFAULT 0,
+    RadioEasy INT NOT NULL DEFAULT 0,
+    RadioCommonly INT NOT NULL DEFAULT 0,
+    RadioHard INT NOT NULL DEFAULT 0,
+    CheckBoxs INT NOT NULL DEFAULT 0,
+    CheckEasy INT NOT NULL DEFAULT 0,
+    CheckCommonly INT NOT NULL DEFAULT 0,
+    CheckHard INT NOT NULL DEFAULT 0,
+    Opinions INT NOT NULL DEFAULT 0,
+    OpinionsEasy INT NOT NULL DEFAULT 0,
+    OpinionsCommonly INT NOT NULL DEFAULT 0,
+    OpinionsHard INT NOT NULL DEFAULT 0,
+    Answer INT NOT NULL DEFAULT 0,
+    AnswerEasy INT NOT NULL DEFAULT 0,
+    AnswerCommonly INT NOT NULL DEFAULT 0,
+    AnswerHard INT NOT NULL DEFAULT 0,
+    KEY (JobID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE JobInterviewQuestion (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    JobID INT NOT NULL,
+    CourseID INT NOT NULL,
+    ThemaID INT NOT NULL,
+    KEY (JobID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;

@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using LMS.BFL;
-using LMS.BSL;
 using LMS.Model;
 using SMART.Web.Tool;
 
@@ -929,7 +928,7 @@ public partial class UserControls_SetJobExam : System.Web.UI.UserControl
             ViewState["Num"] = 0;
             // Reloads the saved question list and recounts each type so the per-type caps in
             // gvDataSource_RowCommand start from what is stored.
-            DataTable dt = JobInterviewSetBSL.Instance.GetJobInterviewQuestionDS("JobID=" + int.Parse(ViewState["examid"].ToString())).Tables[0];
+            DataTable dt = JobInterviewSetBFL.Instance.GetJobInterviewQuestionDS("JobID=" + int.Parse(ViewState["examid"].ToString())).Tables[0];
             gvQuestion.DataSource = dt;
             gvQuestion.DataBind();
             

@@ -9,7 +9,6 @@ using System.Web.UI.HtmlControls;
 using LMS.Model;
 using SMART.Web.Tool;
 using LMS.BFL;
-using LMS.BSL;
 using System.Data.OleDb;
 
 public partial class Exam_JobExamLFRM : LMS.PageBase

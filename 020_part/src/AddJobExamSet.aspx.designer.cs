@@ -1,0 +1,4 @@
+public partial class Exam_AddJobExamSet
+{
+    protected global::UserControls_SetJobExam SetJobExam1;
+}
