@@ -153,6 +153,36 @@ CREATE TABLE SCOData (
     KEY (AdjunctID)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
+-- A learner's attempt at a SCO (SCORMLib stand-in): its id goes to the SCORM player as SCOInstanceID.
+CREATE TABLE SCOInstance (
+    ID VARCHAR(36) NOT NULL PRIMARY KEY,
+    UserID VARCHAR(50) NOT NULL,
+    SCOID VARCHAR(36) NOT NULL,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    KEY (UserID, SCOID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Study notes.
+CREATE TABLE LearnNote (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    UserID VARCHAR(50) NOT NULL,
+    CourseID INT NOT NULL,
+    Contents VARCHAR(1000) NULL,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    KEY (UserID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Ratings: one per user and object (ObjectType 0 library, 1 course, 2 licence, 3 plan).
+CREATE TABLE SatisfactionDegree (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    UserID VARCHAR(50) NOT NULL,
+    ObjectType INT NOT NULL,
+    ObjectID INT NOT NULL,
+    Degree INT NOT NULL,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    UNIQUE KEY (UserID, ObjectType, ObjectID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
 -- Question bank and exams
 
 CREATE TABLE ExamQuestion (
@@ -169,6 +199,18 @@ CREATE TABLE ExamQuestion (
     CreateTime DATETIME NULL,
     Deleted INT NOT NULL DEFAULT 0,
     LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- The options of a question, A..H in OptionID order; OptionType 1 text, 2 picture, 3 sound (Content is
+-- then the file's path under Exam/ImageAnswer/). True/false questions have one empty option, essays
+-- one holding the reference answer, cloze questions one per blank.
+CREATE TABLE ExamOptions (
+    OptionID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    ThemaID INT NOT NULL,
+    Content TEXT NULL,
+    OptionType INT NOT NULL DEFAULT 1,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    KEY (ThemaID)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
 -- Course ("elective") exam settings, exam type 1. ExamTime is text in the model; ExamDate is the
@@ -206,6 +248,21 @@ CREATE TABLE ExemOptionsSetting (
     ClozeCommonly INT NOT NULL DEFAULT 0,
     ClozeHard INT NOT NULL DEFAULT 0,
     LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- The score of one question of each type, for settings that give marks per type (SetMarkType 2);
+-- Type is the exam category (1 course, 2 plan, 3 ability, 4 standalone). CHECK is reserved: quote it.
+CREATE TABLE ExamQuestionMark (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    ExamID INT NOT NULL,
+    Type INT NOT NULL,
+    Radio INT NOT NULL DEFAULT 0,
+    `Check` INT NOT NULL DEFAULT 0,
+    Options INT NOT NULL DEFAULT 0,
+    Answer INT NOT NULL DEFAULT 0,
+    Cloze INT NOT NULL DEFAULT 0,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    KEY (ExamID, Type)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
 -- Plan exam settings, exam type 2.
@@ -254,6 +311,120 @@ CREATE TABLE AloneExamSet (
     LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
+-- The courses of a standalone exam and the questions drawn from each, by type and difficulty.
+CREATE TABLE AloneExamSetJoinTable (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    ExamNameID INT NOT NULL,
+    CourseID INT NOT NULL,
+    RadioButtons INT NOT NULL DEFAULT 0,
+    RadioEasy INT NOT NULL DEFAULT 0,
+    RadioCommonly INT NOT NULL DEFAULT 0,
+    RadioHard INT NOT NULL DEFAULT 0,
+    CheckBoxs INT NOT NULL DEFAULT 0,
+    CheckEasy INT NOT NULL DEFAULT 0,
+    CheckCommonly INT NOT NULL DEFAULT 0,
+    CheckHard INT NOT NULL DEFAULT 0,
+    Opinions INT NOT NULL DEFAULT 0,
+    OpinionsEasy INT NOT NULL DEFAULT 0,
+    OpinionsCommonly INT NOT NULL DEFAULT 0,
+    OpinionsHard INT NOT NULL DEFAULT 0,
+    Answer INT NOT NULL DEFAULT 0,
+    AnswerEasy INT NOT NULL DEFAULT 0,
+    AnswerCommonly INT NOT NULL DEFAULT 0,
+    AnswerHard INT NOT NULL DEFAULT 0,
+    Cloze INT NOT NULL DEFAULT 0,
+    ClozeEasy INT NOT NULL DEFAULT 0,
+    ClozeCommonly INT NOT NULL DEFAULT 0,
+    ClozeHard INT NOT NULL DEFAULT 0,
+    KEY (ExamNameID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- The candidates of a standalone exam.
+CREATE TABLE AloneExamUsers (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    ExamID INT NOT NULL,
+    UserID VARCHAR(50) NOT NULL,
+    KEY (ExamID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Ability exam settings, exam type 3: one course, counts per type and difficulty.
+CREATE TABLE AbilitiesExamSet (
+    ExamID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    CourseID INT NOT NULL,
+    ExamName VARCHAR(200) NOT NULL,
+    ExamTime INT NOT NULL DEFAULT 0,
+    PassMark INT NOT NULL DEFAULT 0,
+    IsCanRetry INT NOT NULL DEFAULT 0,
+    ReExam INT NOT NULL DEFAULT 0,
+    SetType INT NOT NULL DEFAULT 0,
+    SetMarkType INT NOT NULL DEFAULT 0,
+    ShowAnswer INT NOT NULL DEFAULT 0,
+    Exercise INT NOT NULL DEFAULT 0,
+    RadioButtons INT NOT NULL DEFAULT 0,
+    RadioEasy INT NOT NULL DEFAULT 0,
+    RadioCommonly INT NOT NULL DEFAULT 0,
+    RadioHard INT NOT NULL DEFAULT 0,
+    CheckBoxs INT NOT NULL DEFAULT 0,
+    CheckEasy INT NOT NULL DEFAULT 0,
+    CheckCommonly INT NOT NULL DEFAULT 0,
+    CheckHard INT NOT NULL DEFAULT 0,
+    Opinions INT NOT NULL DEFAULT 0,
+    OpinionsEasy INT NOT NULL DEFAULT 0,
+    OpinionsCommonly INT NOT NULL DEFAULT 0,
+    OpinionsHard INT NOT NULL DEFAULT 0,
+    Answer INT NOT NULL DEFAULT 0,
+    AnswerEasy INT NOT NULL DEFAULT 0,
+    AnswerCommonly INT NOT NULL DEFAULT 0,
+    AnswerHard INT NOT NULL DEFAULT 0,
+    Cloze INT NOT NULL DEFAULT 0,
+    ClozeEasy INT NOT NULL DEFAULT 0,
+    ClozeCommonly INT NOT NULL DEFAULT 0,
+    ClozeHard INT NOT NULL DEFAULT 0,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- The one shared paper of an exam set with SetType 2 (Type = exam category 2 plan, 3 ability, 4 standalone).
+CREATE TABLE SameQuestion (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    ExamNameID INT NOT NULL,
+    CourseID INT NOT NULL,
+    ThemaID INT NOT NULL,
+    Type INT NOT NULL,
+    KEY (ExamNameID, Type)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Messages to users; Comefrom 4 = exam notice, whose RecID is a comma list of user ids, URLText2 the
+-- exam id and URL2 its start time.
+CREATE TABLE SMessage (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    SenderID VARCHAR(50) NULL,
+    RecID TEXT NULL,
+    Comefrom INT NOT NULL DEFAULT 0,
+    Title VARCHAR(200) NULL,
+    Contents VARCHAR(500) NULL,
+    URL VARCHAR(500) NULL,
+    URL2 VARCHAR(100) NULL,
+    URLText2 VARCHAR(100) NULL,
+    ReadState INT NOT NULL DEFAULT 0,
+    SMSState VARCHAR(10) NULL,
+    SendTime DATETIME NULL,
+    RecTime DATETIME NULL,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE LogOperate (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    UserId VARCHAR(50) NULL,
+    OperateName VARCHAR(200) NULL,
+    OperateDetail VARCHAR(1000) NULL,
+    OperateResult VARCHAR(200) NULL,
+    OperateModule VARCHAR(100) NULL,
+    OperateFunction VARCHAR(100) NULL,
+    OperateSubSys VARCHAR(100) NULL,
+    ObjectName VARCHAR(100) NULL,
+    OperateDateTime DATETIME NOT NULL
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
 -- One row per user and exam (Type = exam category 1..4). ExamMark is -1 while a sitting runs;
 -- IsPass 1 passed, 2 not; state 0 = essay answers not yet marked, 1 = marked.
 CREATE TABLE UserExamMark (
@@ -296,6 +467,110 @@ CREATE TABLE Attachment (
     Size INT NULL
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
+-- Company knowledge categories: a tree, top level ParentID -1.
+CREATE TABLE KnowledgeClass_E (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    ParentID INT NOT NULL DEFAULT -1,
+    ClassName VARCHAR(100) NOT NULL,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Each member's own knowledge categories (a flat list).
+CREATE TABLE KnowledgeClass_P (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    UserID VARCHAR(50) NOT NULL,
+    ClassName VARCHAR(100) NOT NULL,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Personal knowledge: Publish 1 shown to others; Status 0 none, 1 transfer applied, 2 agreed, 3 refused.
+CREATE TABLE Knowledge_P (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    ClassID INT NOT NULL,
+    Title VARCHAR(200) NULL,
+    Content LONGTEXT NULL,
+    Keyword VARCHAR(100) NULL,
+    UserID VARCHAR(50) NULL,
+    UserName VARCHAR(50) NULL,
+    ClickRate INT NOT NULL DEFAULT 0,
+    Publish INT NOT NULL DEFAULT 1,
+    Status INT NOT NULL DEFAULT 0,
+    CreateTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Comments on a knowledge item (Type 1 company, 2 personal) and the author's reply.
+CREATE TABLE Comment (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    KnowledgeID INT NOT NULL,
+    Type INT NOT NULL,
+    UserID VARCHAR(50) NULL,
+    UserName VARCHAR(50) NULL,
+    Content TEXT NULL,
+    Reply TEXT NULL,
+    CreateTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Questions and answers: a question's ClassID is a company knowledge category (a leaf); IsEnd 1 once
+-- the asker picks the best answer; IsTransfer 1 once turned into personal knowledge.
+CREATE TABLE Questions (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    ClassID INT NOT NULL,
+    Title VARCHAR(200) NULL,
+    Content TEXT NULL,
+    Keyword VARCHAR(100) NULL,
+    UserID VARCHAR(50) NULL,
+    UserName VARCHAR(50) NULL,
+    ClickRate INT NOT NULL DEFAULT 0,
+    IsEnd INT NOT NULL DEFAULT 0,
+    IsTransfer INT NOT NULL DEFAULT 0,
+    CreateTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Answers to a question: one best answer, and up to two more the asker accepts (TrueAnswer).
+CREATE TABLE Answers (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    QuestionID INT NOT NULL,
+    UserID VARCHAR(50) NULL,
+    UserName VARCHAR(50) NULL,
+    Content TEXT NULL,
+    IsBestAnswer INT NOT NULL DEFAULT 0,
+    TrueAnswer INT NOT NULL DEFAULT 0,
+    CommentTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    KEY (QuestionID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- What the asker adds to an open question.
+CREATE TABLE QuestionAddition (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    QuestionID INT NOT NULL,
+    Content TEXT NULL,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    KEY (QuestionID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Points a member earns (2 for a best answer, 1 for an accepted one, 5 for knowledge taken into the
+-- company's); a member's total falls in one grade's LowLimit..HighLimit.
+CREATE TABLE Points (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    UserID VARCHAR(50) NOT NULL,
+    UserName VARCHAR(50) NULL,
+    Point INT NOT NULL DEFAULT 0,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    KEY (UserID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE Grade (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    Name VARCHAR(100) NOT NULL,
+    ImageUrl VARCHAR(500) NULL,
+    Rank INT NOT NULL,
+    LowLimit INT NOT NULL,
+    HighLimit INT NOT NULL,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
 -- Surveys
 
 CREATE TABLE Survey (
@@ -306,6 +581,34 @@ CREATE TABLE Survey (
     Maturity DATETIME NOT NULL,
     State INT NOT NULL DEFAULT 0,
     LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE SurveySubject (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    SurveyID INT NOT NULL,
+    Questions VARCHAR(500) NOT NULL,
+    InvestigationTypes INT NOT NULL,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    INDEX (SurveyID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE SurveyOption (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    SubjectID INT NOT NULL UNIQUE,
+    Contents TEXT NOT NULL,
+    times TEXT NOT NULL,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE SurveyAnswers (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    SurveyID INT NOT NULL,
+    SubjectID INT NOT NULL,
+    userid VARCHAR(50) NOT NULL,
+    Answers TEXT NOT NULL,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    INDEX (SurveyID),
+    INDEX (SubjectID)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
 -- Announcements

@@ -9,8 +9,10 @@ RUN=$ROOT/.run
 DB_PORT=13306 SITE_PORT=8080 AUTH_PORT=8081 SITE_FCGI=9000 AUTH_FCGI=9001
 mkdir -p "$RUN/logs" "$RUN/ngtmp"
 # folders the site writes into without making them (course files, the server-file browser, zip downloads)
-mkdir -p web/Upload/CourseAdjunct web/serverfiles/course web/reportmodel/tempzipfolder web/reportmodel/tempdownfile
+mkdir -p web/Upload/CourseAdjunct web/Upload/KnowledgeAdjunct web/Exam/ImageAnswer web/serverfiles/course web/reportmodel/tempzipfolder web/reportmodel/tempdownfile
 export MONO_IOMAP=all
+# Mono re-reads web.config per path once its cache of 100 paths is full; keep them all.
+export MONO_ASPNET_WEBCONFIG_CACHESIZE=100000
 
 [ -f web/bin/LMS.Web.dll ] || dotnet build web/LMS.Web.csproj -nologo -v q
 [ -f stubs/Authority/bin/Authority.dll ] || dotnet build stubs/Authority/Authority.csproj -nologo -v q

@@ -38,10 +38,14 @@ public static class Common
         return CutString(str, 200);
     }
 
-    /// <summary>Removes one trailing separator token, if the text ends with it.</summary>
+    /// <summary>Removes every trailing separator token (the callers join eight boxes, the empty ones last).</summary>
     public static string TrimEnd(string str, string token)
     {
-        return str.EndsWith(token, StringComparison.Ordinal) ? str.Substring(0, str.Length - token.Length) : str;
+        while (str.EndsWith(token, StringComparison.Ordinal))
+        {
+            str = str.Substring(0, str.Length - token.Length);
+        }
+        return str;
     }
 
     /// <summary>A time stamp to the millisecond, used as a new file's name.</summary>

@@ -9,7 +9,7 @@ using LMS;
 using LMS.Model;
 using LMS.BFL;
 using LMS.BSL;
-public partial class Knowledge_KnowledgeManage_P : PageBase
+public partial class Knowledge_KnowledgeTransfer_P : PageBase
 {
     SMART.Web.Tool.str str = new SMART.Web.Tool.str();
 

@@ -1,4 +1,4 @@
-public partial class Knowledge_KnowledgeManage_P {
+public partial class Knowledge_KnowledgeTransfer_P {
     protected global::System.Web.UI.HtmlControls.HtmlHead Head1;
     
     protected global::System.Web.UI.WebControls.Button btnSave;

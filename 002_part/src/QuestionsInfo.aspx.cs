@@ -10,7 +10,6 @@ using System.Web.SessionState;
 using SMART.Web.Tool;
 using LMS.Model;
 using LMS.BFL;
-using LMS.BSL;
 
 public partial class Questions_QuestionsInfo : LMS.PageBase
 {

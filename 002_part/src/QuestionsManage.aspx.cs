@@ -15,7 +15,7 @@ using System.Collections.Generic;
 /// 修改"积分等级管理"页面的后台代码
 /// 实现积分等级的基本功能
 /// </summary>
-public partial class QuestionsManage : PageBase
+public partial class Knowledge_GradeManage : PageBase
 {
     SMART.Web.Tool.str str = new SMART.Web.Tool.str();
 

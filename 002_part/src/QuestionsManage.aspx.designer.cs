@@ -1,4 +1,4 @@
-public partial class QuestionsManage {
+public partial class Knowledge_GradeManage {
     protected global::System.Web.UI.HtmlControls.HtmlHead Head1;
     
     protected global::System.Web.UI.WebControls.Button btnAdd;

@@ -19,7 +19,7 @@ using System.Drawing.Design;
 
 using System.Data.SqlClient;
 
-public partial class Report : PageBase
+public partial class Knowledge_KnowledgeClassReport : PageBase
 {
     SMART.Web.Tool.str str = new SMART.Web.Tool.str();
     protected void Page_Load(object sender, EventArgs e)

@@ -1,4 +1,4 @@
-public partial class Report {
+public partial class Knowledge_KnowledgeClassReport {
     protected global::System.Web.UI.HtmlControls.HtmlHead Head1;
     
     protected global::System.Web.UI.DataVisualization.Charting.Chart ChartVCount;

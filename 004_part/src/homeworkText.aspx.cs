@@ -1,6 +1,4 @@
 using System;
-using Authority;
-using SMART.Web.UI;
 using LMS.Model;
 
 public partial class Exam_homeworkText : System.Web.UI.Page

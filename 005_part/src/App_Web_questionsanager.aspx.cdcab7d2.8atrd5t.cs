@@ -1,5 +1,5 @@
 [System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
-public class QuestionsManage : LMS.PageBase, System.Web.SessionState.IRequiresSessionState {
+public class Knowledge_QuestionsManage : LMS.PageBase, System.Web.SessionState.IRequiresSessionState {
     
     protected System.Web.UI.HtmlControls.HtmlHead Head1;
     
@@ -81,11 +81,6 @@ public class QuestionsManage : LMS.PageBase, System.Web.SessionState.IRequiresSe
         }
     }
     
-    protected new ASP.global_asax ApplicationInstance {
-        get {
-            return ((ASP.global_asax)(this.Context.ApplicationInstance));
-        }
-    }
     
     protected void Page_Load(object sender, System.EventArgs e) {
         if ((this.IsPostBack == false)) {
@@ -136,7 +131,7 @@ public class QuestionsManage : LMS.PageBase, System.Web.SessionState.IRequiresSe
             condition = (condition + this.ViewState["Condition"].ToString());
         }
         condition = (condition + string.Format(" and UserID={0}", this.SysAccess.UserId));
-        System.Data.DataTable dt = LMS.BFL.QuestionsBFL.Instance.GetQuestionsList(classID, condition, pageSize, this.pageIndex, out pages, out recordCount);
+        System.Data.DataTable dt = LMS.BFL.QuestionsBFL.Instance.GetQuestionsList(classID, condition, pageSize, this.pageIndex, out recordCount, out pages);
         this.gvQuestion.DataSource = dt;
         this.gvQuestion.DataBind();
         this.myAspNetPager.RecordCount = recordCount;

@@ -9,7 +9,6 @@ using System.Web.UI.HtmlControls;
 
 
 using LMS.BFL;
-using LMS.BSL;
 
 public partial class UserControls_AnsweredQuestion : System.Web.UI.UserControl
 {

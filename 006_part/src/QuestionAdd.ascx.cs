@@ -7,7 +7,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using SMART.Web.Tool;
 
-using LMS.BSL;
 using LMS.Model;
 using LMS.BFL;
 
@@ -73,7 +72,7 @@ public partial class UserControls_QuestionAdd : System.Web.UI.UserControl
                 UserID = this.userID,
                 UserName = this.userName
             };
-            QuestionsBSL.Instance.AddQuestions(model);
+            QuestionsBFL.Instance.AddQuestions(model);
             js.MessageBox(this.Parent.Page, "添加成功！");
             // The hosting page must expose a public hideQuestionDiv method. If it does not, method
             // is null, Invoke throws, and the catch shows a failure message even though the
@@ -108,7 +107,7 @@ public partial class UserControls_QuestionAdd : System.Web.UI.UserControl
         // AppendDataBoundItems keeps the "选择类别" placeholder, whose empty value fails the classid
         // check, above the bound leaf classes.
         this.ddlClass.AppendDataBoundItems = true;
-        this.ddlClass.DataSource = KnowledgeClass_EBSL.Instance.GetKnowledgeLeafClass();
+        this.ddlClass.DataSource = KnowledgeClass_EBFL.Instance.GetKnowledgeLeafClass();
         this.ddlClass.DataValueField = "ID";
         this.ddlClass.DataTextField = "ClassName";
         this.ddlClass.DataBind();

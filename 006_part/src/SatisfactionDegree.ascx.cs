@@ -34,7 +34,7 @@ public partial class UserControls_SatisfactionDegree : System.Web.UI.UserControl
             {
                 // ParentPage has to be assigned before the load, because every script here is
                 // registered against it.
-                TheBll.Js.RegisterStartupScript(page, "传入对象为null！");
+                Js.RegisterStartupScript(page, "传入对象为null！");
             }
         }
     }
@@ -62,13 +62,13 @@ public partial class UserControls_SatisfactionDegree : System.Web.UI.UserControl
             try
             {
                 SatisfactionDegreeBFL.Instance.AddSatisfactionDegree(sd);
-                TheBll.Js.RegisterStartupScript(page, string.Format("alert('{0}');", "添加评价成功！"));
+                Js.RegisterStartupScript(page, string.Format("alert('{0}');", "添加评价成功！"));
 
             }
             catch
             {
 
-                TheBll.Js.RegisterStartupScript(page, string.Format("alert('{0}');", "添加评价失败！"));
+                Js.RegisterStartupScript(page, string.Format("alert('{0}');", "添加评价失败！"));
             }
         }
         else
@@ -76,12 +76,12 @@ public partial class UserControls_SatisfactionDegree : System.Web.UI.UserControl
             try
             {
                 SatisfactionDegreeBFL.Instance.UpdateDegree(sd);
-                TheBll.Js.RegisterStartupScript(page, string.Format("alert('{0}');", "修改评价成功！"));
+                Js.RegisterStartupScript(page, string.Format("alert('{0}');", "修改评价成功！"));
             }
             catch
             {
 
-                 TheBll.Js.RegisterStartupScript(page, string.Format("alert('{0}');", "修改评价失败！"));
+                 Js.RegisterStartupScript(page, string.Format("alert('{0}');", "修改评价失败！"));
             }
 
         }

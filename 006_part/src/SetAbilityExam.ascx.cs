@@ -886,7 +886,7 @@ public partial class UserControls_SetAbilityExam : System.Web.UI.UserControl
 
         try
         {
-            System.Data.DataSet ds = (System.Data.DataSet)Session["ds"];
+            System.Data.DataSet ds = (System.Data.DataSet)this.ViewState["ds"];
             for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
             {
                 SameQuestion sq = new SameQuestion();

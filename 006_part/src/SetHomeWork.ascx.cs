@@ -9,7 +9,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using LMS.BFL;
 using LMS.Model;
-using SMART.Web;
+using Tool = SMART.Web.Tool;
 using System.Data.SqlClient;
 public partial class UserControls_SetHomeWork : System.Web.UI.UserControl
 {

@@ -7,7 +7,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using LMS.BSL;
 using LMS.Model;
 using System.Collections.Generic;
 
@@ -16,7 +15,7 @@ using SMART.Web.Tool;
 
 using LMS.BFL;
 
-using Cylanex.Validator;
+using Winsteps.Validator;
 
 /// <summary>
 /// 规划管理-设置试卷

@@ -6,7 +6,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using LMS.Model;
 using LMS.BFL;
-using LMS.BFL.Common;
 using LMS;
 
 public partial class Knowledge_JqueryAdjunctUpload : System.Web.UI.Page

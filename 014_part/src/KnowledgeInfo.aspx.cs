@@ -8,7 +8,7 @@ using LMS.BFL;
 using LMS;
 using LMS.Model;
 
-public partial class Knowledge_KnowledgeInfo : LMS.PageBase
+public partial class Knowledge_PersonalInfo : LMS.PageBase
 {
     string userID = null;
     string userName = null;

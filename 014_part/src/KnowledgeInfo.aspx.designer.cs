@@ -1,4 +1,4 @@
-public partial class Knowledge_KnowledgeInfo
+public partial class Knowledge_PersonalInfo
 {
     protected global::System.Web.UI.WebControls.Image img;
     protected global::System.Web.UI.WebControls.Label lblUserCName;

@@ -9,7 +9,7 @@ using System.Web.UI.HtmlControls;
 using System.Collections.Generic;
 using LMS.BFL;
 using SMART.Web.Tool;
-public partial class QuestionsManage : System.Web.UI.Page
+public partial class Knowledge_KnowledgeList : System.Web.UI.Page
 {
     AuthorityServiceClient client = new AuthorityServiceClient();
     str str = new str();

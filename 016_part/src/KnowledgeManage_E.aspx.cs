@@ -181,7 +181,7 @@ public partial class Knowledge_KnowledgeManage_E : LMS.PageBase
         string[] parts = fieldName.Split('.');
         for (int i = 0; i < parts.Length; i++)
         {
-            parts[i] = "[" + parts[i].Replace("]", "]]") + "]";
+            parts[i] = "`" + parts[i].Replace("`", "``") + "`";
         }
         return string.Join(".", parts);
     }

@@ -8,7 +8,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 
-public partial class QuestionsManage : LMS.PageBase
+public partial class Knowledge_PersonalQuestionsList : LMS.PageBase
 {
     AuthorityServiceClient client = new AuthorityServiceClient();
     SMART.Web.Tool.str str = new SMART.Web.Tool.str();
@@ -100,7 +100,7 @@ public partial class QuestionsManage : LMS.PageBase
         string[] parts = fieldName.Split('.');
         for (int i = 0; i < parts.Length; i++)
         {
-            parts[i] = "[" + parts[i].Replace("]", "]]") + "]";
+            parts[i] = "`" + parts[i].Replace("`", "``") + "`";
         }
         return string.Join(".", parts);
     }

@@ -79,14 +79,6 @@
             }
         }
         
-        /// <summary>
-        /// ApplicationInstance 属性。
-        /// </summary>
-        protected global::ASP.global_asax ApplicationInstance {
-            get {
-                return ((global::ASP.global_asax)(this.Context.ApplicationInstance));
-            }
-        }
     }
 
 #pragma warning restore 1591

@@ -36,7 +36,6 @@ public partial class Knowledge_KnowledgeInfo : LMS.PageBase,System.Web.SessionSt
     string userName;
     private AuthorityServiceClient client = new AuthorityServiceClient();
     protected new System.Web.Profile.DefaultProfile Profile { get { return (System.Web.Profile.DefaultProfile)this.Context.Profile; } }
-    protected new ASP.global_asax ApplicationInstance { get { return (ASP.global_asax)this.Context.ApplicationInstance; } }
     protected void Page_Load(object sender, EventArgs e)
     {
         id = int.Parse(Request["id"].ToString());

@@ -14,7 +14,7 @@ using LMS.Model;
 using SMART.Web.Tool;
 using System.Collections.Generic;
 
-public class QuestionsManage : LMS.PageBase, System.Web.SessionState.IRequiresSessionState
+public class Knowledge_QuestionsManage_Admin : LMS.PageBase, System.Web.SessionState.IRequiresSessionState
 {
     SMART.Web.Tool.str str = new SMART.Web.Tool.str();
     protected System.Web.UI.HtmlControls.HtmlHead Head1;
@@ -51,7 +51,6 @@ public class QuestionsManage : LMS.PageBase, System.Web.SessionState.IRequiresSe
     protected System.Web.UI.WebControls.TextBox txtProductID;
     protected System.Web.UI.HtmlControls.HtmlForm form1;
     protected new System.Web.Profile.DefaultProfile Profile { get { return (System.Web.Profile.DefaultProfile)this.Context.Profile; } }
-    protected new ASP.global_asax ApplicationInstance { get { return (ASP.global_asax)this.Context.ApplicationInstance; } }
     private int pageIndex = 1;
 
     private string strClass = "";

@@ -4,12 +4,11 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using LMS.BFL;
-using LMS.BSL;
 using System.Data;
 using System.Web.UI.DataVisualization.Charting;
 using System.Drawing;
 
-public partial class Report :LMS.PageBase
+public partial class Knowledge_Report :LMS.PageBase
 {
     AuthorityServiceClient client = new AuthorityServiceClient();
     protected void Page_Load(object sender, EventArgs e)

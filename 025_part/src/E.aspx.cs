@@ -18,7 +18,7 @@ using SMART_Authority.Model;
 /// <summary>
 /// 知识管理页面--转化知识,管理员专用
 /// </summary>
-public partial class Knowledge_KnowledgeManage_E : LMS.PageBase
+public partial class Knowledge_KnowledgeTransfer_E : LMS.PageBase
 {
 
     protected void Page_Load(object sender, EventArgs e)

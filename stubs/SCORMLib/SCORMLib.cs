@@ -1,6 +1,7 @@
 // Stand-in for SCORMLib, the SCORM library the site calls (SCO_Manifest, SCO_LMS and the SCOData model):
 // it reads a package's imsmanifest.xml with System.Xml and keeps the SCOs of each course file in the
-// SCOData table of the application's database. Only the members the compiled pages call.
+// SCOData table of the application's database, and each learner's attempt at a SCO in SCOInstance.
+// Only the members the compiled pages call.
 using System;
 using System.Collections.Generic;
 using System.Xml;
@@ -88,6 +89,22 @@ namespace SCORMLib
                     SqlHelper.P("@ID", sco.ID), SqlHelper.P("@CourseID", int.Parse(courseId)), SqlHelper.P("@AdjunctID", int.Parse(adjunctId)),
                     SqlHelper.P("@Title", sco.Title), SqlHelper.P("@SCOEntryPoint", sco.SCOEntryPoint), SqlHelper.P("@SortHeight", sco.SortHeight ?? 0));
             }
+        }
+
+        /// <summary>
+        /// The learner's attempt at a SCO (kept in SCOInstance): the existing one's id, or a new one's.
+        /// </summary>
+        public static string SaveSCOInstance(string userId, string scoId)
+        {
+            object id = SqlHelper.Scalar("SELECT ID FROM SCOInstance WHERE UserID=@UserID AND SCOID=@SCOID", SqlHelper.P("@UserID", userId), SqlHelper.P("@SCOID", scoId));
+            if (id != null)
+            {
+                return id.ToString();
+            }
+            string newId = Guid.NewGuid().ToString();
+            SqlHelper.Execute("INSERT INTO SCOInstance (ID, UserID, SCOID, LastWriteTime) VALUES (@ID, @UserID, @SCOID, NOW())",
+                SqlHelper.P("@ID", newId), SqlHelper.P("@UserID", userId), SqlHelper.P("@SCOID", scoId));
+            return newId;
         }
 
         public static void DeleteSCOData(string courseId, string adjunctId)

@@ -22,11 +22,6 @@ namespace LMS.Tests
         private const string OrgUrl = "Authority/Organization.aspx";
         private const string GroupUrl = "Authority/UserGroupLFRM.aspx";
 
-        private static AuthorityServiceClient Authority()
-        {
-            return new AuthorityServiceClient(new BasicHttpBinding(), new EndpointAddress("http://127.0.0.1:8081/WCFService/AuthorityService.svc"));
-        }
-
         private static string Tag()
         {
             return Guid.NewGuid().ToString("N").Substring(0, 8);
@@ -72,7 +67,7 @@ namespace LMS.Tests
         /// <summary>A bottom unit under the root with users 甲 and 乙, and a user 丙 in the root only: [unit, 甲, 乙, 丙].</summary>
         private static string[] UnitWithUsers(string unit)
         {
-            AuthorityServiceClient client = Authority();
+            AuthorityServiceClient client = Site.Authority();
             string type = client.GetBottomNode().ID;
             client.AddOrganization(new Organization { CName = unit, PreID = "1", TypeID = type, SortHeight = "0" });
             string org = client.GetOrganizationListByPreId("1").Single(o => o.CName == unit).ID;
@@ -85,7 +80,7 @@ namespace LMS.Tests
 
         private static string NewGroup(string name)
         {
-            AuthorityServiceClient client = Authority();
+            AuthorityServiceClient client = Site.Authority();
             client.AddUserGroup(new UserGroup { CName = name, BelongToOrgId = "ALL", IsActive = true });
             return client.GetUserGroupByCon(" and CName='" + name + "'")[0].ID;
         }
@@ -141,7 +136,7 @@ namespace LMS.Tests
             SaveUnit(site, OrgUrl, "2", branchId, dept);
             string deptId = UnitId(site, dept);
             Assert.Contains("该机构包含子机构", DeleteUnit(site, branchId));
-            Authority().AddUser(new User { LoginName = dept, UserCName = dept }, "1|1-" + branchId + "|3-" + deptId + "|2");
+            Site.Authority().AddUser(new User { LoginName = dept, UserCName = dept }, "1|1-" + branchId + "|3-" + deptId + "|2");
             Assert.Contains("该机构下存在用户", DeleteUnit(site, deptId));
             Assert.Equal(branchId, UnitId(site, branch));
             Assert.Equal(deptId, UnitId(site, dept));
@@ -179,11 +174,11 @@ namespace LMS.Tests
         public void AGroupWithoutAChineseNameIsNotSaved()
         {
             Site site = Site.SignedIn("LMSUserGroupSEE");
-            int before = Authority().GetUserGroupByCon("").Length;
+            int before = Site.Authority().GetUserGroupByCon("").Length;
             string page = Text(site.PostBack(GroupUrl, site.GetText(GroupUrl), F("btnAdd", "新增")));
             string update = Regex.Match(page, "__doPostBack\\(&#39;([^&]*)&#39;,&#39;&#39;\\)\">保存<").Groups[1].Value;
             Assert.Contains("请填写中文名", Text(site.PostBack(GroupUrl, page, F("gvUserGroup$ctl02$txtCName", "", "gvUserGroup$ctl02$txtEName", "Nameless"), update)));
-            Assert.Equal(before, Authority().GetUserGroupByCon("").Length);
+            Assert.Equal(before, Site.Authority().GetUserGroupByCon("").Length);
         }
 
         [Fact]
@@ -227,7 +222,7 @@ namespace LMS.Tests
             string[] ids = UnitWithUsers(unit);
             string group = "组" + Tag();
             string groupId = NewGroup(group);
-            Authority().MutiAddQueryCondition(new[] { Authority().GetBottomNode().ID + ";" + ids[0] }, groupId);
+            Site.Authority().MutiAddQueryCondition(new[] { Site.Authority().GetBottomNode().ID + ";" + ids[0] }, groupId);
             Site site = Site.SignedIn("LMSUserGroupRightSEE", "LoginLogSEE", "AfficheSEE", "PlanSEE");
             string url = OpenFromLeft(site, group, "lbtnRight");
             Assert.Equal("Authority/UserGroupRight.aspx?GroupId=" + groupId, url);
@@ -250,7 +245,7 @@ namespace LMS.Tests
             string unit = "单位" + Tag();
             string[] ids = UnitWithUsers(unit);
             string groupId = NewGroup("组" + Tag());
-            Authority().MutiAddQueryCondition(new[] { Authority().GetBottomNode().ID + ";" + ids[0], "0;" + ids[2] }, groupId);
+            Site.Authority().MutiAddQueryCondition(new[] { Site.Authority().GetBottomNode().ID + ";" + ids[0], "0;" + ids[2] }, groupId);
             Site site = Site.SignedIn("LMSUserGroupRightSEE", "LoginLogSEE");
             string url = "Authority/UserGroupRight.aspx?GroupId=" + groupId;
             string page = site.GetText(url);

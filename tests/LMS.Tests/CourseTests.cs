@@ -88,15 +88,10 @@ namespace LMS.Tests
             return SqlHelper.Scalar("SELECT " + column + " FROM Course WHERE CourseID=@id", SqlHelper.P("@id", courseId));
         }
 
-        private static AuthorityServiceClient Authority()
-        {
-            return new AuthorityServiceClient(new BasicHttpBinding(), new EndpointAddress("http://127.0.0.1:8081/WCFService/AuthorityService.svc"));
-        }
-
         /// <summary>A new unit of the bottom organisation type under the root; returns its id.</summary>
         private static string NewUnit(string unit)
         {
-            AuthorityServiceClient client = Authority();
+            AuthorityServiceClient client = Site.Authority();
             client.AddOrganization(new Organization { CName = unit, PreID = "1", TypeID = client.GetBottomNode().ID, SortHeight = "0" });
             return client.GetOrganizationListByPreId("1").Single(o => o.CName == unit).ID;
         }

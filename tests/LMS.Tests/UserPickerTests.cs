@@ -17,15 +17,10 @@ namespace LMS.Tests
             Site.UseSiteConfig();
         }
 
-        private static AuthorityServiceClient Authority()
-        {
-            return new AuthorityServiceClient(new BasicHttpBinding(), new EndpointAddress("http://127.0.0.1:8081/WCFService/AuthorityService.svc"));
-        }
-
         /// <summary>A new bottom unit under the root organisation with two users in it (ids in that order).</summary>
         private static string[] NewUnitWithTwoUsers(string unit)
         {
-            AuthorityServiceClient client = Authority();
+            AuthorityServiceClient client = Site.Authority();
             string type = client.GetBottomNode().ID;
             client.AddOrganization(new Organization { CName = unit, PreID = "1", TypeID = type, SortHeight = "0" });
             string org = client.GetOrganizationListByPreId("1").Single(o => o.CName == unit).ID;
@@ -80,7 +75,7 @@ namespace LMS.Tests
             Assert.DoesNotContain("张三", Grid(page));
             Assert.Contains("保存成功", Text(site.PostBack(url, page, new Dictionary<string, string> { { box, "on" }, { "btnSave", "保存" } })));
 
-            string type = Authority().GetBottomNode().ID;
+            string type = Site.Authority().GetBottomNode().ID;
             Assert.Equal(new[] { ids[0] }, PlanBFL.Instance.GetQueryConditionValue(3, type, comeId).Tables[0].Rows.Cast<DataRow>().Select(r => r["ConditionValue"].ToString()));
             Assert.Contains("name=\"" + box + "\" type=\"checkbox\" checked=\"checked\"", site.GetText(url));
         }

@@ -18,11 +18,6 @@ namespace LMS.Tests
             Site.UseSiteConfig();
         }
 
-        private static AuthorityServiceClient Authority()
-        {
-            return new AuthorityServiceClient(new BasicHttpBinding(), new EndpointAddress("http://127.0.0.1:8081/WCFService/AuthorityService.svc"));
-        }
-
         private static string Name()
         {
             return "u" + Guid.NewGuid().ToString("N").Substring(0, 10);
@@ -31,7 +26,7 @@ namespace LMS.Tests
         /// <summary>A new bottom unit under the root organisation; its id.</summary>
         private static string NewUnit(string unit)
         {
-            AuthorityServiceClient client = Authority();
+            AuthorityServiceClient client = Site.Authority();
             client.AddOrganization(new Organization { CName = unit, PreID = "1", TypeID = client.GetBottomNode().ID, SortHeight = "0" });
             return client.GetOrganizationListByPreId("1").Single(o => o.CName == unit).ID;
         }
@@ -40,19 +35,11 @@ namespace LMS.Tests
         private static User NewUser()
         {
             string login = Name();
-            Authority().AddUser(new User { LoginName = login, UserCName = login, Sex = "M", Password = Common.SetMD5("111111") }, "1|1");
-            return Authority().GetUserByCon("", "", login).Single();
+            Site.Authority().AddUser(new User { LoginName = login, UserCName = login, Sex = "M", Password = Common.SetMD5("111111") }, "1|1");
+            return Site.Authority().GetUserByCon("", "", login).Single();
         }
 
         /// <summary>The site signed in as this user, holding no right codes.</summary>
-        private static Site SignedInAs(User u)
-        {
-            Site site = new Site();
-            string name = u.ID + "|" + u.LoginName + "|" + u.UserCName + "||M|||||1|总公司|123456";
-            site.SetCookie(FormsAuthentication.FormsCookieName, FormsAuthentication.Encrypt(
-                new FormsAuthenticationTicket(2, name, DateTime.Now, DateTime.Now.AddHours(1), false, "", "/")));
-            return site;
-        }
 
         private static bool CanLogin(string login, string password)
         {
@@ -83,7 +70,7 @@ namespace LMS.Tests
             page = Text(site.PostBack("UserInfo/userEFRM.aspx", page, new Dictionary<string, string>
                 { { "txtLoginName", login }, { "txtCName", "新员工" }, { "ddlSex", "F" }, { "active", "rbtnActive" }, { "btnSave", "保存" } }));
             Assert.Contains("新增用户成功", page);
-            User u = Authority().GetUserByCon(org, "", "").Single();
+            User u = Site.Authority().GetUserByCon(org, "", "").Single();
             Assert.Equal(login, u.LoginName);
 
             string edit = "UserInfo/userEFRM.aspx?id=" + u.ID;
@@ -98,9 +85,9 @@ namespace LMS.Tests
                 { { "ddlDepartment", org }, { "txtUser", "老员" }, { "btnSearch", "查询" } }));
             Assert.Contains("<td>" + login + "</td><td>老员工</td>", page);
 
-            u = Authority().GetUserById(u.ID);
+            u = Site.Authority().GetUserById(u.ID);
             u.Password = Common.SetMD5("changed");
-            Authority().UpdateUser(u);
+            Site.Authority().UpdateUser(u);
             page = site.GetText("UserInfo/UserLFRM.aspx");
             page = Text(site.PostBack("UserInfo/UserLFRM.aspx", page, new Dictionary<string, string> { { "ddlDepartment", org } }, "ddlDepartment"));
             string reset = Regex.Match(page, "<td>" + login + "</td>.*?__doPostBack\\(&#39;([^&]*lbtnRePwd)", RegexOptions.Singleline).Groups[1].Value;
@@ -112,13 +99,13 @@ namespace LMS.Tests
         public void UserUpdatesDetailsAndPasswordSetsAQuestionAndRecoversTheForgottenPasswordWithIt()
         {
             User u = NewUser();
-            Site site = SignedInAs(u);
+            Site site = Site.SignedInAs(u.ID, u.LoginName, u.UserCName);
 
             string page = site.GetText("UserInfo/UserUpdata.aspx");
             page = Text(site.PostBack("UserInfo/UserUpdata.aspx", page, new Dictionary<string, string>
                 { { "txtName", "新名字" }, { "rblsex", "F" }, { "txtEmail", "a@b.cn" }, { "btnOk", "保存" } }));
             Assert.Contains("修改成功", page);
-            User saved = Authority().GetUserById(u.ID);
+            User saved = Site.Authority().GetUserById(u.ID);
             Assert.Equal("新名字", saved.UserCName);
             Assert.Equal("a@b.cn", saved.Email);
 
@@ -146,7 +133,7 @@ namespace LMS.Tests
             User u = NewUser();
             LMS.BFL.GetBackPWDBFL.Instance.AddGetBackPWD(new LMS.Model.GetBackPWD { UserID = u.ID, Question = "您的出生地是？", Answer = "杭州", LastWriteTime = DateTime.Now });
 
-            string again = SignedInAs(u).GetText("Usercenter/GetBackPWDEFRM.aspx");
+            string again = Site.SignedInAs(u.ID, u.LoginName, u.UserCName).GetText("Usercenter/GetBackPWDEFRM.aspx");
             Assert.Contains("你已经设置过提问了", again);
             Assert.Matches("name=\"btnSave\"[^>]*disabled", again);
 
@@ -169,7 +156,7 @@ namespace LMS.Tests
         public void PasswordChangeRefusesAWrongOldPasswordAndUnequalNewOnes()
         {
             User u = NewUser();
-            Site site = SignedInAs(u);
+            Site site = Site.SignedInAs(u.ID, u.LoginName, u.UserCName);
             string page = site.GetText("UserInfo/UserInfoUpdata.aspx");
             string wrongOld = Text(site.PostBack("UserInfo/UserInfoUpdata.aspx", page, new Dictionary<string, string>
                 { { "txtPasswordOne", "111112" }, { "txtPasswordTwo", "secret2" }, { "txtPasswordThree", "secret2" }, { "btnOk", "确定" } }));
@@ -199,7 +186,7 @@ namespace LMS.Tests
             string twice = Text(site.PostBack("UserInfo/userEFRM.aspx", page, new Dictionary<string, string>
                 { { "txtLoginName", taken.LoginName }, { "txtCName", "某人" }, { "ddlSex", "M" }, { "active", "rbtnActive" }, { "btnSave", "保存" } }));
             Assert.Contains("登录名已存在", twice);
-            Assert.Single(Authority().GetUserByCon("", "", taken.LoginName));
+            Assert.Single(Site.Authority().GetUserByCon("", "", taken.LoginName));
         }
 
         [Fact]

@@ -6,17 +6,8 @@
     <meta charset="utf-8" />
     <title>课件管理</title>
     <script type="text/javascript" src="/js/artDialog.js"></script>
+    <script type="text/javascript" src="/js/CheckSelect.js"></script>
     <script type="text/javascript">
-        function CheckSelect() {
-            var inputs = document.getElementsByTagName("input");
-            for (var i = 0; i < inputs.length; i++) {
-                if (inputs[i].type == "checkbox" && inputs[i].id.indexOf("chkSel") >= 0 && inputs[i].checked) {
-                    return confirm("您确定要删除选中的课件吗？");
-                }
-            }
-            alert("请先选择要删除的课件！");
-            return false;
-        }
         function showEdit(url) {
             window.open(url, "myDialogNote", "width=500,height=300");
         }

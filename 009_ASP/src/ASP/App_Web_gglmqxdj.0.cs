@@ -13,7 +13,6 @@ namespace ASP {
     using System.Web.UI.WebControls;
     using System.Web.UI.WebControls.WebParts;
     using System.Web.UI.HtmlControls;
-    using Authority;
     using LMS.BFL;
     using LMS.Model;
     using SCORMLib;
@@ -26,7 +25,6 @@ namespace ASP {
     using System.Data;
     using SMART_Authority;
     using LMS;
-    using SMART.Web.Tool.AspNetPager;
     using Wuqi.Webdiyer;
     
     
@@ -65,11 +63,6 @@ namespace ASP {
             }
         }
         
-        protected ASP.global_asax ApplicationInstance {
-            get {
-                return ((ASP.global_asax)(this.Context.ApplicationInstance));
-            }
-        }
     }
     
     public class Learn_LearnSCORM : LMS.PageBase, System.Web.SessionState.IRequiresSessionState {
@@ -86,11 +79,6 @@ namespace ASP {
             }
         }
         
-        protected ASP.global_asax ApplicationInstance {
-            get {
-                return ((ASP.global_asax)(this.Context.ApplicationInstance));
-            }
-        }
         
         protected void Page_Load(object sender, EventArgs e) {
             if ((!Page.IsPostBack)) {
@@ -171,11 +159,6 @@ namespace ASP {
             }
         }
         
-        protected ASP.global_asax ApplicationInstance {
-            get {
-                return ((ASP.global_asax)(this.Context.ApplicationInstance));
-            }
-        }
         
         protected void Page_Load(object sender, EventArgs e) {
             if ((!Page.IsPostBack)) {
@@ -422,11 +405,6 @@ namespace ASP {
             }
         }
         
-        protected ASP.global_asax ApplicationInstance {
-            get {
-                return ((ASP.global_asax)(this.Context.ApplicationInstance));
-            }
-        }
         
         protected void Page_Load(object sender, EventArgs e) {
             string str_userid = this.Request.Params["userid"].Trim();
@@ -482,11 +460,6 @@ namespace ASP {
             }
         }
         
-        protected ASP.global_asax ApplicationInstance {
-            get {
-                return ((ASP.global_asax)(this.Context.ApplicationInstance));
-            }
-        }
         
         protected void Page_Load(object sender, EventArgs e) {
             if ((!Page.IsPostBack)) {
@@ -533,11 +506,6 @@ namespace ASP {
             }
         }
         
-        protected ASP.global_asax ApplicationInstance {
-            get {
-                return ((ASP.global_asax)(this.Context.ApplicationInstance));
-            }
-        }
     }
     
     public class Learn_ExamineCourse : LMS.PageBase, System.Web.SessionState.IRequiresSessionState {
@@ -572,11 +540,6 @@ namespace ASP {
             }
         }
         
-        protected ASP.global_asax ApplicationInstance {
-            get {
-                return ((ASP.global_asax)(this.Context.ApplicationInstance));
-            }
-        }
         
         protected void Page_Load(object sender, EventArgs e) {
             if ((!Page.IsPostBack)) {
@@ -695,11 +658,6 @@ namespace ASP {
             }
         }
         
-        protected ASP.global_asax ApplicationInstance {
-            get {
-                return ((ASP.global_asax)(this.Context.ApplicationInstance));
-            }
-        }
         
         protected void Page_Load(object sender, EventArgs e) {
             if ((!Page.IsPostBack)) {
@@ -735,11 +693,6 @@ namespace ASP {
             }
         }
         
-        protected ASP.global_asax ApplicationInstance {
-            get {
-                return ((ASP.global_asax)(this.Context.ApplicationInstance));
-            }
-        }
         
         protected void Page_Load(object sender, EventArgs e) {
             if ((!Page.IsPostBack)) {
@@ -770,11 +723,6 @@ namespace ASP {
             }
         }
         
-        protected ASP.global_asax ApplicationInstance {
-            get {
-                return ((ASP.global_asax)(this.Context.ApplicationInstance));
-            }
-        }
         
         protected void Page_Load(object sender, EventArgs e) {
             #region Code

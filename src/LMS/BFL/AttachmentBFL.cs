@@ -30,5 +30,15 @@ namespace LMS.BFL
                 SqlHelper.P("@KnowledgeID", model.KnowledgeID), SqlHelper.P("@Type", model.Type), SqlHelper.P("@Name", model.Name),
                 SqlHelper.P("@Address", model.Address), SqlHelper.P("@Size", model.Size));
         }
+
+        public Attachment GetAttachment(int id)
+        {
+            return SqlHelper.Model<Attachment>("SELECT * FROM Attachment WHERE ID=@id", SqlHelper.P("@id", id));
+        }
+
+        public void DeleteAttachment(int id)
+        {
+            SqlHelper.Execute("DELETE FROM Attachment WHERE ID=@id", SqlHelper.P("@id", id));
+        }
     }
 }

@@ -18,5 +18,76 @@ namespace LMS.BFL
         {
             return SqlHelper.List<ExamQuestion>("SELECT a.* FROM ExamQuestion a WHERE 1=1" + strWhere);
         }
+
+        /// <summary>
+        /// 课程（CourseID、Name、State），strWhere 为条件本身（空则全部）
+        /// </summary>
+        public System.Data.DataSet GetCourseID(string strWhere)
+        {
+            string sql = "SELECT CourseID, Name, State FROM Course";
+            if (strWhere.Trim() != "")
+            {
+                sql += " WHERE " + strWhere;
+            }
+            return SqlHelper.Query("Course", sql);
+        }
+
+        /// <summary>
+        /// 新增试题及其选项，返回新试题的 ThemaID
+        /// </summary>
+        public int AddExamQuestion(ExamQuestion model, ExamOptions[] options)
+        {
+            int themaId = SqlHelper.Insert("INSERT INTO ExamQuestion (CourseID, Type, Question, Answer, Difficulty, State, Mark, Parse, Remark, CreateTime, LastWriteTime)"
+                + " VALUES (@CourseID, @Type, @Question, @Answer, @Difficulty, @State, @Mark, @Parse, @Remark, @CreateTime, @LastWriteTime)",
+                SqlHelper.P("@CourseID", model.CourseID), SqlHelper.P("@Type", model.Type), SqlHelper.P("@Question", model.Question),
+                SqlHelper.P("@Answer", model.Answer), SqlHelper.P("@Difficulty", model.Difficulty), SqlHelper.P("@State", model.State),
+                SqlHelper.P("@Mark", model.Mark), SqlHelper.P("@Parse", model.Parse), SqlHelper.P("@Remark", model.Remark),
+                SqlHelper.P("@CreateTime", model.CreateTime), SqlHelper.P("@LastWriteTime", model.LastWriteTime));
+            foreach (ExamOptions option in options)
+            {
+                SqlHelper.Execute("INSERT INTO ExamOptions (ThemaID, Content, OptionType, LastWriteTime) VALUES (@ThemaID, @Content, @OptionType, @LastWriteTime)",
+                    SqlHelper.P("@ThemaID", themaId), SqlHelper.P("@Content", option.Content), SqlHelper.P("@OptionType", option.OptionType),
+                    SqlHelper.P("@LastWriteTime", option.LastWriteTime));
+            }
+            return themaId;
+        }
+
+        /// <summary>
+        /// 修改试题及其选项，optionIds 为 GetExamQuestionAnswer 读出的 OptionID（与选项同序）
+        /// </summary>
+        public void UpdateExamQuestion(ExamQuestion model, ExamOptions[] options, int[] optionIds)
+        {
+            SqlHelper.Execute("UPDATE ExamQuestion SET CourseID=@CourseID, Type=@Type, Question=@Question, Answer=@Answer, Difficulty=@Difficulty,"
+                + " State=@State, Mark=@Mark, Parse=@Parse, Remark=@Remark, LastWriteTime=@LastWriteTime WHERE ThemaID=@ThemaID",
+                SqlHelper.P("@CourseID", model.CourseID), SqlHelper.P("@Type", model.Type), SqlHelper.P("@Question", model.Question),
+                SqlHelper.P("@Answer", model.Answer), SqlHelper.P("@Difficulty", model.Difficulty), SqlHelper.P("@State", model.State),
+                SqlHelper.P("@Mark", model.Mark), SqlHelper.P("@Parse", model.Parse), SqlHelper.P("@Remark", model.Remark),
+                SqlHelper.P("@LastWriteTime", model.LastWriteTime), SqlHelper.P("@ThemaID", model.ThemaID));
+            for (int i = 0; i < options.Length && i < optionIds.Length; i++)
+            {
+                SqlHelper.Execute("UPDATE ExamOptions SET Content=@Content, OptionType=@OptionType, LastWriteTime=@LastWriteTime WHERE OptionID=@OptionID",
+                    SqlHelper.P("@Content", options[i].Content), SqlHelper.P("@OptionType", options[i].OptionType),
+                    SqlHelper.P("@LastWriteTime", options[i].LastWriteTime), SqlHelper.P("@OptionID", optionIds[i]));
+            }
+        }
+
+        /// <summary>
+        /// 试题连同选项，每个选项一行（按 OptionID）
+        /// </summary>
+        public System.Data.DataSet GetExamQuestionAnswer(int themaId)
+        {
+            return SqlHelper.Query("ExamQuestion", "SELECT o.OptionID, q.ThemaID, q.CourseID, q.Type, q.Question, q.Difficulty, q.State, q.Mark, q.Parse, q.Remark, q.Answer,"
+                + " o.Content, o.OptionType FROM ExamQuestion q INNER JOIN ExamOptions o ON o.ThemaID=q.ThemaID WHERE q.ThemaID=@ThemaID ORDER BY o.OptionID",
+                SqlHelper.P("@ThemaID", themaId));
+        }
+
+        /// <summary>
+        /// 删除试题及其选项
+        /// </summary>
+        public void DeleteExamQuestion(int themaId)
+        {
+            SqlHelper.Execute("DELETE FROM ExamOptions WHERE ThemaID=@ThemaID", SqlHelper.P("@ThemaID", themaId));
+            SqlHelper.Execute("DELETE FROM ExamQuestion WHERE ThemaID=@ThemaID", SqlHelper.P("@ThemaID", themaId));
+        }
     }
 }

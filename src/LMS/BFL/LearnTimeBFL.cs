@@ -18,5 +18,39 @@ namespace LMS.BFL
         {
             return SqlHelper.List<LearnTime>("SELECT * FROM LearnTime WHERE 1=1" + strWhere);
         }
+
+        /// <summary>
+        /// 该用户在该模块下是否已有这门课的学习时间
+        /// </summary>
+        public bool HasRecord(LearnTime model)
+        {
+            return SqlHelper.Count("SELECT COUNT(*) FROM LearnTime WHERE UserID=@UserID AND Module=@Module AND ModuleID=@ModuleID AND CourseID=@CourseID",
+                Parameters(model)) > 0;
+        }
+
+        /// <summary>
+        /// 在已有的记录上加上 TotalTime 分钟
+        /// </summary>
+        public void UpdateLearnTime(LearnTime model)
+        {
+            SqlHelper.Execute("UPDATE LearnTime SET TotalTime=TotalTime+@TotalTime, LastWriteTime=@LastWriteTime"
+                + " WHERE UserID=@UserID AND Module=@Module AND ModuleID=@ModuleID AND CourseID=@CourseID", Parameters(model));
+        }
+
+        public void AddLearnTime(LearnTime model)
+        {
+            SqlHelper.Execute("INSERT INTO LearnTime (UserID, Module, ModuleID, CourseID, TotalTime, LastWriteTime)"
+                + " VALUES (@UserID, @Module, @ModuleID, @CourseID, @TotalTime, @LastWriteTime)", Parameters(model));
+        }
+
+        private static MySqlConnector.MySqlParameter[] Parameters(LearnTime model)
+        {
+            return new MySqlConnector.MySqlParameter[]
+            {
+                SqlHelper.P("@UserID", model.UserID), SqlHelper.P("@Module", model.Module), SqlHelper.P("@ModuleID", model.ModuleID),
+                SqlHelper.P("@CourseID", model.CourseID), SqlHelper.P("@TotalTime", model.TotalTime ?? 0),
+                SqlHelper.P("@LastWriteTime", model.LastWriteTime ?? System.DateTime.Now)
+            };
+        }
     }
 }

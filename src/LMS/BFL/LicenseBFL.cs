@@ -1,3 +1,4 @@
+using System.Data;
 using LMS.DAL;
 
 namespace LMS.BFL
@@ -16,6 +17,17 @@ namespace LMS.BFL
         {
             SqlHelper.Execute("INSERT INTO PostHistory (UserID, PostID, LoginTime) VALUES (@UserID, @PostID, NOW())",
                 SqlHelper.P("@UserID", userId), SqlHelper.P("@PostID", postId));
+        }
+
+        /// <summary>
+        /// 用户学过但学时未满的课程：Type（1 单独课程、2 岗位执照、3 培训计划）, Name, Minutes, TotalTime, CourseID, ModuleID
+        /// </summary>
+        public DataSet GetCourseLearnTime(string userId)
+        {
+            return SqlHelper.Query("LearnTime", "SELECT t.Module AS Type, c.Name, c.Minutes, t.TotalTime, t.CourseID, t.ModuleID"
+                + " FROM LearnTime t JOIN Course c ON c.CourseID=t.CourseID"
+                + " WHERE t.UserID=@UserID AND t.TotalTime<c.Minutes AND c.Deleted=0 ORDER BY t.LastWriteTime DESC",
+                SqlHelper.P("@UserID", userId));
         }
     }
 }

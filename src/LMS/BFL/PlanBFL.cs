@@ -57,5 +57,13 @@ namespace LMS.BFL
                 }
             }
         }
+
+        /// <summary>
+        /// 人员条件行（ConditionType、ConditionValue），strWhere 以 " and ..." 接在最后
+        /// </summary>
+        public DataTable GetQueryCondition(string strWhere)
+        {
+            return SqlHelper.Query("QueryCondition", "SELECT * FROM QueryCondition WHERE 1=1" + strWhere + " ORDER BY ID").Tables[0];
+        }
     }
 }

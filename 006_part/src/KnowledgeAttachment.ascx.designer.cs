@@ -1,0 +1,4 @@
+public partial class UserControls_KnowledgeAttachment
+{
+    protected global::System.Web.UI.WebControls.GridView gvAttachment;
+}

@@ -1,0 +1,4 @@
+public partial class UserControls_SatisfactionDegree
+{
+    protected global::System.Web.UI.WebControls.RadioButtonList rblfos;
+}

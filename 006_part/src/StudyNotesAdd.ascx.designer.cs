@@ -1,0 +1,4 @@
+public partial class UserControls_StudyNotesAdd
+{
+    protected global::System.Web.UI.WebControls.TextBox tbxMess;
+}

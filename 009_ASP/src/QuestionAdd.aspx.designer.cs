@@ -1,0 +1,4 @@
+public partial class Learn_QuestionAdd
+{
+    protected global::System.Web.UI.WebControls.TextBox tbxMess;
+}

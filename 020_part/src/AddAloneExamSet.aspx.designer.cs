@@ -1,0 +1,4 @@
+public partial class Exam_AddAloneExamSet
+{
+    protected global::UserControls_SetAloneExam SetAloneExam1;
+}

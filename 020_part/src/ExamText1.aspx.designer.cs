@@ -1,0 +1,4 @@
+public partial class Exam_TextPlan1
+{
+    protected global::UserControls_SetPlanExam SetPlanExam1;
+}

@@ -1,0 +1,4 @@
+public partial class Exam_Text1
+{
+    protected global::UserControls_SetAbilityExam SetAbilityExam1;
+}

@@ -1,0 +1,43 @@
+using LMS.DAL;
+using LMS.Model;
+
+namespace LMS.BFL
+{
+    /// <summary>
+    /// 满意度评价：每个用户对每个对象一条
+    /// </summary>
+    public class SatisfactionDegreeBFL
+    {
+        public static readonly SatisfactionDegreeBFL Instance = new SatisfactionDegreeBFL();
+
+        public int GetUserCount(string userId, int objectType, int objectId)
+        {
+            return SqlHelper.Count("SELECT COUNT(*) FROM SatisfactionDegree WHERE UserID=@UserID AND ObjectType=@ObjectType AND ObjectID=@ObjectID",
+                SqlHelper.P("@UserID", userId), SqlHelper.P("@ObjectType", objectType), SqlHelper.P("@ObjectID", objectId));
+        }
+
+        public void AddSatisfactionDegree(SatisfactionDegree model)
+        {
+            SqlHelper.Execute("INSERT INTO SatisfactionDegree (UserID, ObjectType, ObjectID, Degree, LastWriteTime) VALUES (@UserID, @ObjectType, @ObjectID, @Degree, @LastWriteTime)",
+                Parameters(model));
+        }
+
+        /// <summary>
+        /// 按用户、对象类型与对象改评价
+        /// </summary>
+        public void UpdateDegree(SatisfactionDegree model)
+        {
+            SqlHelper.Execute("UPDATE SatisfactionDegree SET Degree=@Degree, LastWriteTime=@LastWriteTime WHERE UserID=@UserID AND ObjectType=@ObjectType AND ObjectID=@ObjectID",
+                Parameters(model));
+        }
+
+        private static MySqlConnector.MySqlParameter[] Parameters(SatisfactionDegree model)
+        {
+            return new MySqlConnector.MySqlParameter[]
+            {
+                SqlHelper.P("@UserID", model.UserID), SqlHelper.P("@ObjectType", model.ObjectType), SqlHelper.P("@ObjectID", model.ObjectID),
+                SqlHelper.P("@Degree", model.Degree), SqlHelper.P("@LastWriteTime", model.LastWriteTime ?? System.DateTime.Now)
+            };
+        }
+    }
+}

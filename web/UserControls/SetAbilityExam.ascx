@@ -1,0 +1,80 @@
+<%@ Control Language="C#" Inherits="UserControls_SetAbilityExam" %>
+<%@ Register Assembly="LMS.Web" Namespace="Wuqi.Webdiyer" TagPrefix="webdiyer" %>
+<div>
+    <asp:ImageButton ID="ibrnStepOne" runat="server" AlternateText="①考试设置" OnClick="ibrnStepOne_Click" />
+    <asp:ImageButton ID="ibtnStepTwo" runat="server" AlternateText="②题量设置" OnClick="ibtnStepTwo_Click" />
+    <asp:Image ID="ibtnTwo" runat="server" AlternateText="→" Visible="false" />
+    <asp:ImageButton ID="ibrnStepThree" runat="server" AlternateText="③分数设置" OnClick="ibrnStepOne0_Click" Visible="false" />
+    <asp:Image ID="imgShow" runat="server" AlternateText="→" Visible="false" />
+    <asp:Button ID="btnGetQuestion" runat="server" Text="④生成统一试题" OnClick="btnGetQuestion_Click" Visible="false" />
+    <asp:ImageButton ID="btnAdd" runat="server" AlternateText="保存考试设置" OnClick="btnAdd_Click" />
+</div>
+<asp:HiddenField ID="hidden" runat="server" />
+<asp:Panel ID="PanelStepOne" runat="server">
+    <table>
+        <tr><td>考试名称：</td><td><asp:TextBox ID="txtName" runat="server" /><span style="color:red">*</span></td></tr>
+        <tr><td>科目：</td><td><asp:DropDownList ID="ddlSubject" runat="server" AppendDataBoundItems="true" AutoPostBack="true" OnSelectedIndexChanged="ddlSubject_SelectedIndexChanged">
+            <asp:ListItem Value="0">请选择科目</asp:ListItem>
+        </asp:DropDownList></td></tr>
+        <tr><td>考试时长：</td><td><asp:TextBox ID="txtTime" runat="server" />分钟</td></tr>
+        <tr><td>及格分数：</td><td><asp:TextBox ID="txtPassMark" runat="server" /></td></tr>
+        <tr><td>重新考试：</td><td><asp:DropDownList ID="ddlType" runat="server">
+            <asp:ListItem Value="2">不允许</asp:ListItem>
+            <asp:ListItem Value="1">允许</asp:ListItem>
+        </asp:DropDownList> 重考次数：<asp:TextBox ID="txtReExam" runat="server" Text="0" /></td></tr>
+        <tr><td>显示答案：</td><td><asp:RadioButton ID="rbtnYes" runat="server" GroupName="ShowAnswer" Text="是" /><asp:RadioButton ID="rbtnNo" runat="server" GroupName="ShowAnswer" Text="否" Checked="true" /></td></tr>
+        <tr><td>分数设置方式：</td><td><asp:DropDownList ID="ddlSetMarkType" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlSetMarkType_SelectedIndexChanged">
+            <asp:ListItem Value="1">统一设置分数</asp:ListItem>
+            <asp:ListItem Value="2">按题型设置分数</asp:ListItem>
+        </asp:DropDownList></td></tr>
+        <tr><td>试题生成方式：</td><td><asp:DropDownList ID="ddlGetType" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlGetType_SelectedIndexChanged">
+            <asp:ListItem Value="1">随机考题</asp:ListItem>
+            <asp:ListItem Value="2">统一考题</asp:ListItem>
+        </asp:DropDownList></td></tr>
+    </table>
+</asp:Panel>
+<asp:Panel ID="PanelStepTwo" runat="server" Visible="false">
+    <table>
+        <tr><td></td><td>小计</td><td>容易</td><td>普通</td><td>困难</td><td>题库：小计</td><td>容易</td><td>普通</td><td>困难</td></tr>
+        <tr><td>单选题</td>
+            <td><asp:TextBox ID="txtRadioButtons" runat="server" Text="0" Width="40px" /></td><td><asp:TextBox ID="txtRadioEasy" runat="server" Text="0" Width="40px" /></td><td><asp:TextBox ID="txtRadioCommonly" runat="server" Text="0" Width="40px" /></td><td><asp:TextBox ID="txtRadioHard" runat="server" Text="0" Width="40px" /></td>
+            <td><asp:Label ID="lbl4" runat="server" /></td><td><asp:Label ID="lbl1" runat="server" /></td><td><asp:Label ID="lbl2" runat="server" /></td><td><asp:Label ID="lbl3" runat="server" /></td></tr>
+        <tr><td>多选题</td>
+            <td><asp:TextBox ID="txtCheckBoxs" runat="server" Text="0" Width="40px" /></td><td><asp:TextBox ID="txtCheckEasy" runat="server" Text="0" Width="40px" /></td><td><asp:TextBox ID="txtCheckCommonly" runat="server" Text="0" Width="40px" /></td><td><asp:TextBox ID="txtCheckHard" runat="server" Text="0" Width="40px" /></td>
+            <td><asp:Label ID="lbl8" runat="server" /></td><td><asp:Label ID="lbl5" runat="server" /></td><td><asp:Label ID="lbl6" runat="server" /></td><td><asp:Label ID="lbl7" runat="server" /></td></tr>
+        <tr><td>判断题</td>
+            <td><asp:TextBox ID="txtOpinions" runat="server" Text="0" Width="40px" /></td><td><asp:TextBox ID="txtOpinionsEasy" runat="server" Text="0" Width="40px" /></td><td><asp:TextBox ID="txtOpinionsCommonly" runat="server" Text="0" Width="40px" /></td><td><asp:TextBox ID="txtOpinionsHard" runat="server" Text="0" Width="40px" /></td>
+            <td><asp:Label ID="lbl12" runat="server" /></td><td><asp:Label ID="lbl9" runat="server" /></td><td><asp:Label ID="lbl10" runat="server" /></td><td><asp:Label ID="lbl11" runat="server" /></td></tr>
+        <tr><td>问答题</td>
+            <td><asp:TextBox ID="txtAnswer" runat="server" Text="0" Width="40px" /></td><td><asp:TextBox ID="txtAnswerEasy" runat="server" Text="0" Width="40px" /></td><td><asp:TextBox ID="txtAnswerCommonly" runat="server" Text="0" Width="40px" /></td><td><asp:TextBox ID="txtAnswerHard" runat="server" Text="0" Width="40px" /></td>
+            <td><asp:Label ID="lbl17" runat="server" /></td><td><asp:Label ID="lbl14" runat="server" /></td><td><asp:Label ID="lbl15" runat="server" /></td><td><asp:Label ID="lbl16" runat="server" /></td></tr>
+        <tr><td>填空题</td>
+            <td><asp:TextBox ID="txtCloze" runat="server" Text="0" Width="40px" /></td><td><asp:TextBox ID="txtClozeEasy" runat="server" Text="0" Width="40px" /></td><td><asp:TextBox ID="txtClozeCommon" runat="server" Text="0" Width="40px" /></td><td><asp:TextBox ID="txtClozeHard" runat="server" Text="0" Width="40px" /></td>
+            <td><asp:Label ID="lblClozeSum" runat="server" /></td><td><asp:Label ID="lblClozeEasy" runat="server" /></td><td><asp:Label ID="lblClozeCommon" runat="server" /></td><td><asp:Label ID="lblClozeHard" runat="server" /></td></tr>
+        <tr><td>题库合计</td><td colspan="4"></td><td><asp:Label ID="lbl13" runat="server" /></td></tr>
+    </table>
+</asp:Panel>
+<asp:Panel ID="PanelStepThree" runat="server" Visible="false">
+    <table>
+        <tr><td></td><td>题数</td><td>每题分数</td></tr>
+        <tr><td>单选题</td><td><asp:TextBox ID="txtNum1" runat="server" ReadOnly="true" /></td><td><asp:TextBox ID="txtRadio" runat="server" Text="0" /></td></tr>
+        <tr><td>多选题</td><td><asp:TextBox ID="txtNum2" runat="server" ReadOnly="true" /></td><td><asp:TextBox ID="txtCheck" runat="server" Text="0" /></td></tr>
+        <tr><td>判断题</td><td><asp:TextBox ID="txtNum3" runat="server" ReadOnly="true" /></td><td><asp:TextBox ID="txtOptions" runat="server" Text="0" /></td></tr>
+        <tr><td>问答题</td><td><asp:TextBox ID="txtNum4" runat="server" ReadOnly="true" /></td><td><asp:TextBox ID="txtAnswers" runat="server" Text="0" /></td></tr>
+        <tr><td>填空题</td><td><asp:TextBox ID="txtNum5" runat="server" ReadOnly="true" /></td><td><asp:TextBox ID="txtClozes" runat="server" Text="0" /></td></tr>
+    </table>
+</asp:Panel>
+<asp:Panel ID="PanelStepFour" runat="server" Visible="false">
+    <asp:Button ID="btnSecond" runat="server" Text="重新生成" OnClick="btnSecond_Click" />
+    <asp:Button ID="btnSave" runat="server" Text="保存试题" OnClick="btnSave_Click" />
+    <asp:GridView ID="gvSameQuestion" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10" PagerSettings-Visible="false"
+        OnRowCommand="gvSameQuestion_RowCommand" OnRowDataBound="gvSameQuestion_RowDataBound">
+        <Columns>
+            <asp:BoundField DataField="Name" HeaderText="科目" />
+            <asp:BoundField DataField="Type" HeaderText="题型" />
+            <asp:BoundField DataField="Difficulty" HeaderText="难度" />
+            <asp:BoundField DataField="Question" HeaderText="试题" HtmlEncode="false" />
+        </Columns>
+    </asp:GridView>
+    <webdiyer:AspNetPager ID="myAspNetPager" runat="server" PageSize="10" OnPageChanging="AspNetPager1_PageChanging" />
+</asp:Panel>
