@@ -47,6 +47,77 @@ CREATE TABLE QueryCondition (
     KEY (Type, ComeFromCon)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
+-- Plan types: top-level rows have ParentID -1; FullCode is the parent's code + ":" + TypeID.
+CREATE TABLE PlanType (
+    TypeID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    ParentID INT NOT NULL DEFAULT -1,
+    Name VARCHAR(100) NOT NULL,
+    Descrip VARCHAR(500) NULL,
+    FullCode VARCHAR(500) NULL,
+    Deleted INT NOT NULL DEFAULT 0,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- A plan's activities: Type 1 course, 2 exam, 3 homework, 4 offline; ActivityID is the course,
+-- plan exam set or homework set (0 = not set up yet).
+CREATE TABLE Activity (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    PlanID INT NOT NULL,
+    Name VARCHAR(200) NOT NULL,
+    Type INT NOT NULL,
+    ActivityID INT NOT NULL DEFAULT 0,
+    SetID INT NOT NULL DEFAULT 0,
+    Deleted INT NOT NULL DEFAULT 0,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    KEY (PlanID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE ActivityInPlan (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    PlanID INT NOT NULL,
+    ActivityID INT NOT NULL,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Conditions on an activity's result (minutes learned for a course, score otherwise):
+-- ConditionType 1 activity passed, 2 plan finished, 3 shared; LessThan '' = no upper bound.
+CREATE TABLE Conditions (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    PlanID INT NOT NULL,
+    ActivityID INT NOT NULL,
+    ActivityType INT NOT NULL,
+    ConditionType INT NOT NULL,
+    GreaterEqual VARCHAR(20) NOT NULL,
+    LessThan VARCHAR(20) NOT NULL DEFAULT '',
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    KEY (PlanID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- The entry condition of an activity: condition ids joined by $ (and) and | (or), e.g. "12$13|14".
+-- CONDITION is reserved: quote it.
+CREATE TABLE ConditionSet (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    PlanID INT NOT NULL,
+    ActivityID INT NOT NULL,
+    `Condition` VARCHAR(500) NOT NULL,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    KEY (PlanID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- The steps of a line-type plan (LineCode 'A'), in sort order: the step's activity, its pass
+-- condition and its entry condition set (0 for the first step).
+CREATE TABLE Plan_Step (
+    ID CHAR(36) NOT NULL PRIMARY KEY,
+    PlanId INT NOT NULL,
+    LineCode VARCHAR(10) NOT NULL,
+    LineName VARCHAR(100) NOT NULL DEFAULT '',
+    sort INT NOT NULL,
+    StepActivity INT NOT NULL,
+    StepConditionId INT NOT NULL,
+    StepConitionSetId INT NOT NULL DEFAULT 0,
+    KEY (PlanId)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
 -- Courses
 
 CREATE TABLE Course (
@@ -285,6 +356,91 @@ CREATE TABLE PlanExamSet (
     Answer INT NOT NULL DEFAULT 0,
     Cloze INT NOT NULL DEFAULT 0,
     LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- The courses of a plan exam and the questions drawn from each, by type and difficulty.
+CREATE TABLE PlanExamJoinTable (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    ExamNameID INT NOT NULL,
+    CourseID INT NOT NULL,
+    RadioButtons INT NOT NULL DEFAULT 0,
+    RadioEasy INT NOT NULL DEFAULT 0,
+    RadioCommonly INT NOT NULL DEFAULT 0,
+    RadioHard INT NOT NULL DEFAULT 0,
+    CheckBoxs INT NOT NULL DEFAULT 0,
+    CheckEasy INT NOT NULL DEFAULT 0,
+    CheckCommonly INT NOT NULL DEFAULT 0,
+    CheckHard INT NOT NULL DEFAULT 0,
+    Opinions INT NOT NULL DEFAULT 0,
+    OpinionsEasy INT NOT NULL DEFAULT 0,
+    OpinionsCommonly INT NOT NULL DEFAULT 0,
+    OpinionsHard INT NOT NULL DEFAULT 0,
+    Answer INT NOT NULL DEFAULT 0,
+    AnswerEasy INT NOT NULL DEFAULT 0,
+    AnswerCommonly INT NOT NULL DEFAULT 0,
+    AnswerHard INT NOT NULL DEFAULT 0,
+    Cloze INT NOT NULL DEFAULT 0,
+    ClozeEasy INT NOT NULL DEFAULT 0,
+    ClozeCommonly INT NOT NULL DEFAULT 0,
+    ClozeHard INT NOT NULL DEFAULT 0,
+    KEY (ExamNameID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Homework of a plan: Mark is the total score; types 1..4 only (no cloze). State 1 = released.
+CREATE TABLE HomeWorkSet (
+    HomeWorkID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    HomeWorkName VARCHAR(200) NOT NULL,
+    Mark INT NOT NULL DEFAULT 0,
+    SetMarkType INT NOT NULL DEFAULT 0,
+    RadioButtons INT NOT NULL DEFAULT 0,
+    CheckBoxs INT NOT NULL DEFAULT 0,
+    Opinions INT NOT NULL DEFAULT 0,
+    Answer INT NOT NULL DEFAULT 0,
+    State INT NOT NULL DEFAULT 0,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- The courses of a homework and the questions drawn from each, by type and difficulty.
+CREATE TABLE HomeWorkSetJoinTable (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    HomeWorkID INT NOT NULL,
+    CourseID INT NOT NULL,
+    RadioButtons INT NOT NULL DEFAULT 0,
+    RadioEasy INT NOT NULL DEFAULT 0,
+    RadioCommonly INT NOT NULL DEFAULT 0,
+    RadioHard INT NOT NULL DEFAULT 0,
+    CheckBoxs INT NOT NULL DEFAULT 0,
+    CheckEasy INT NOT NULL DEFAULT 0,
+    CheckCommonly INT NOT NULL DEFAULT 0,
+    CheckHard INT NOT NULL DEFAULT 0,
+    Opinions INT NOT NULL DEFAULT 0,
+    OpinionsEasy INT NOT NULL DEFAULT 0,
+    OpinionsCommonly INT NOT NULL DEFAULT 0,
+    OpinionsHard INT NOT NULL DEFAULT 0,
+    Answer INT NOT NULL DEFAULT 0,
+    AnswerEasy INT NOT NULL DEFAULT 0,
+    AnswerCommonly INT NOT NULL DEFAULT 0,
+    AnswerHard INT NOT NULL DEFAULT 0,
+    KEY (HomeWorkID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- The score of one question of each type of a homework marked per type (SetMarkType 2). CHECK is reserved: quote it.
+CREATE TABLE HomeWorkQuestionMark (
+    HomeWorkID INT NOT NULL PRIMARY KEY,
+    Radio INT NOT NULL DEFAULT 0,
+    `Check` INT NOT NULL DEFAULT 0,
+    Options INT NOT NULL DEFAULT 0,
+    Answer INT NOT NULL DEFAULT 0,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- The one shared paper of a homework.
+CREATE TABLE SameHomeWorkQuestion (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    HomeWorkID INT NOT NULL,
+    CourseID INT NOT NULL,
+    ThemaID INT NOT NULL,
+    KEY (HomeWorkID)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
 -- Standalone exam settings, exam type 4.
@@ -733,4 +889,48 @@ CREATE TABLE JobInterviewQuestion (
     CourseID INT NOT NULL,
     ThemaID INT NOT NULL,
     KEY (JobID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Personal calendar: Type 1 = a span (one entry per day from StartTime to EndTime), 2 = a point in time.
+CREATE TABLE DailyArrange (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    UserID VARCHAR(50) NOT NULL,
+    Type INT NOT NULL,
+    Title VARCHAR(200) NULL,
+    Detail TEXT NULL,
+    StartTime DATETIME NOT NULL,
+    EndTime DATETIME NOT NULL,
+    IsSustain INT NOT NULL DEFAULT 0,
+    IsEnd INT NOT NULL DEFAULT 0,
+    AheadRemindTime INT NOT NULL DEFAULT 24,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    KEY (UserID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- The posts a licence is meant for, and the licences issued to users.
+CREATE TABLE LicensePost (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    LicenseID INT NOT NULL,
+    PostID VARCHAR(50) NOT NULL
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE UserLicense (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    UserID VARCHAR(50) NOT NULL,
+    LicenseID INT NOT NULL,
+    PostID VARCHAR(50) NULL,
+    IssueTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    KEY (UserID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Abilities a user has reached (State 1).
+CREATE TABLE AbilityAchieve (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    UserID VARCHAR(50) NOT NULL,
+    AbilityID INT NOT NULL,
+    State INT NOT NULL DEFAULT 0,
+    Deleted INT NOT NULL DEFAULT 0,
+    Remark VARCHAR(500) NULL,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    KEY (UserID)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;

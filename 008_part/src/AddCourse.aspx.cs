@@ -75,7 +75,7 @@ public partial class Plan_AddCourse : System.Web.UI.Page
         string strwhere = " and state=1 and deleted=0 ";
         if (txtCourseName.Text.Trim() != "")
         {
-            strwhere = strwhere + " and [name] like '%" + txtCourseName.Text.Trim().Replace("'", "''") + "%'";
+            strwhere = strwhere + " and name like '%" + txtCourseName.Text.Trim().Replace("'", "''") + "%'";
         }
         int nTypeId;
         if (ddlCourseType.SelectedValue != "" && int.TryParse(ddlCourseType.SelectedValue, out nTypeId))
@@ -221,7 +221,7 @@ public partial class Plan_AddCourse : System.Web.UI.Page
             {
                 ActivityBFL.Instance.UpdateActivity(a);
                 //更改活动id
-                ActivityBFL.Instance.UpdateActivityIDByID(a.ActivityID.Value, int.Parse(hideCourseId.Value));
+                ActivityBFL.Instance.UpdateActivityIDByID(a.ID.Value, int.Parse(hideCourseId.Value));
                 Js.InfoArtMsg(this, "修改成功！", "succeed");
             }
             catch

@@ -130,7 +130,7 @@ public partial class Plan_AddExam : System.Web.UI.Page
             try
             {
                 ActivityBFL.Instance.UpdateActivity(a);
-                ActivityBFL.Instance.UpdateActivityIDByID(a.ActivityID.Value, Int32.Parse(ExamSetId));
+                ActivityBFL.Instance.UpdateActivityIDByID(a.ID.Value, Int32.Parse(ExamSetId));
                 Js.InfoArtMsg(this, "修改成功！");
             }
             catch

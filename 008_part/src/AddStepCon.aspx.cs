@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using LMS.BFL;
 using LMS.Model;
 
-using Cylanex.Validator;
 
 
 public partial class Plan_AddStepCon : System.Web.UI.Page

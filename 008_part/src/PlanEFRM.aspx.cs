@@ -1030,7 +1030,7 @@ public partial class Plan_PlanEFRM : LMS.PageBase
         {
             // A condition that a condition set refers to cannot be deleted, because the set string
             // holds condition IDs.
-            if (ConditionSetBFL.Instance.GetConditionSetList(" and PlanID=" + int.Parse(hidePlanID.Value) + " and Condition like '%" + int.Parse(strConditionID) + "%'").Count == 0)
+            if (ConditionSetBFL.Instance.GetConditionSetList(" and PlanID=" + int.Parse(hidePlanID.Value) + " and `Condition` like '%" + int.Parse(strConditionID) + "%'").Count == 0)
             {
                 try
                 {

@@ -1,6 +1,6 @@
 using System;
 using System.Web.UI;
-using Cylanex.Validator;
+using Winsteps.Validator;
 using LMS.Model;
 using LMS.BFL;
 

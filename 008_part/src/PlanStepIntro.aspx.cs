@@ -8,7 +8,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using SMART.WebAccess;
 using LMS.BFL;
 using LMS.Model;
 using System.Collections.Generic;

@@ -57,11 +57,6 @@ public class Plan_PlanTarget : LMS.PageBase, System.Web.SessionState.IRequiresSe
         }
     }
     
-    protected new ASP.global_asax ApplicationInstance {
-        get {
-            return ((ASP.global_asax)(this.Context.ApplicationInstance));
-        }
-    }
     
     #region 业务逻辑
     
@@ -371,10 +366,10 @@ public class Plan_PlanTarget : LMS.PageBase, System.Web.SessionState.IRequiresSe
 
         // 寻找顶级机构
         var types = client.GetOrganizationTypeListByPreTypeId("0");
-        for (int i = 0; i < types.Count; i++)
+        for (int i = 0; i < types.Length; i++)
         {
             var orgs = client.GetOrganizationListByTypeId(types[i].ID);
-            for (int j = 0; j < orgs.Count; j++)
+            for (int j = 0; j < orgs.Length; j++)
             {
                 TreeNode nodeLeaderType = new TreeNode();
                 nodeLeaderType.Text = orgs[j].CName;
@@ -432,7 +427,7 @@ public class Plan_PlanTarget : LMS.PageBase, System.Web.SessionState.IRequiresSe
     private void BindSubNode(TreeNode node, string strPreID)
     {
         var orgs = client.GetOrganizationListByPreId(strPreID);
-        for (int i = 0; i < orgs.Count; i++)
+        for (int i = 0; i < orgs.Length; i++)
         {
             TreeNode temp = new TreeNode();
             temp.Text = orgs[i].CName;
@@ -615,7 +610,7 @@ public class Plan_PlanTarget : LMS.PageBase, System.Web.SessionState.IRequiresSe
             // again.
             Session["users"] = users;
 
-            myAspNetPager.RecordCount = users.Count;
+            myAspNetPager.RecordCount = users.Length;
             myAspNetPager.CustomInfoHTML = "共 <font color=red>" + myAspNetPager.RecordCount + "</font> 条记录";
             gvUser.DataSource = users;
             gvUser.DataBind();

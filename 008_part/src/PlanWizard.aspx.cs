@@ -172,9 +172,4 @@ public class Plan_PlanWizard : System.Web.UI.Page, System.Web.SessionState.IRequ
         }
     }
     
-    protected new ASP.global_asax ApplicationInstance {
-        get {
-            return ((ASP.global_asax)(this.Context.ApplicationInstance));
-        }
-    }
 }

@@ -5,7 +5,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using LMS.BFL;
-using LMS.Framework;
 using LMS.Model;
 using SMART.Web.Tool;
 using SMART_Authority.Model;

@@ -5,7 +5,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Drawing;
 
-using SMART.Web.Code;
 using SMART.Web.Tool;
 using System.Data;
 using LMS.BFL;
@@ -146,7 +145,7 @@ public partial class SysManage_StaffContrast : System.Web.UI.Page
             if (cbltype.Items[0].Selected)
             {
                 Organization search = client.GetUserPositionName(allid[i], ConfigurationManager.AppSettings["TargetOrganization"]);
-                int positionid = search.ID;
+                var positionid = search.ID;
                 DataTable AfficheDT = AfficheBFL.Instance.GetMyLicenseY(allid[i]).Tables[0];
                 if (AfficheDT.Rows.Count > 0)
                 {
@@ -245,7 +244,7 @@ public partial class SysManage_StaffContrast : System.Web.UI.Page
         Label lblnumOne = (Label)e.Item.FindControl("lblnumOne");
 
         Organization search = client.GetUserPositionName(lblUserid.Text, ConfigurationManager.AppSettings["TargetOrganization"]);
-        int positionid = search.ID;
+        var positionid = search.ID;
 
         DataTable dtt = AbilityBFL.Instance.GetAbilityDT(lblUserid.Text);
         DataTable AfficheDT = AfficheBFL.Instance.GetMyLicenseY(lblUserid.Text).Tables[0];

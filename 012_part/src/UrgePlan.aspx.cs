@@ -10,7 +10,6 @@ using SMART.Web.Tool;
 using SMART_Authority.Model;
 using System.Data;
 using LMS.Model;
-using LMS.Context;
 
 
 public partial class SysManage_UrgePlan : System.Web.UI.Page

@@ -6,7 +6,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Configuration;
 using LMS;
-using LMS.Framework;
 using LMS.Model;
 using SMART_Authority.Model;
 

@@ -144,7 +144,7 @@ public partial class SysManage_text : System.Web.UI.Page
             {
 
                 SMART_Authority.Model.Organization OrganizationEntity = client.GetUserPositionName(id[i], ConfigurationManager.AppSettings["TargetOrganization"].ToString());
-                int OrganizationID = OrganizationEntity.ID;
+                var OrganizationID = OrganizationEntity.ID;
 
                 DataTable dt_License = AfficheBFL.Instance.GetMyLicenseY(id[i]).Tables[0];
                 if (dt_License.Rows.Count > 0)
@@ -221,7 +221,7 @@ public partial class SysManage_text : System.Web.UI.Page
         Panel P1 = (Panel)e.Item.FindControl("p1");
         Label label00 = (Label)e.Item.FindControl("lblUserid");
         SMART_Authority.Model.Organization OrganizationEntity = client.GetUserPositionName(label00.Text, ConfigurationManager.AppSettings["TargetOrganization"].ToString());
-        int OrganizationID = OrganizationEntity.ID;
+        var OrganizationID = OrganizationEntity.ID;
         DataTable dtOne = LMS.BFL.AbilityBFL.Instance.GetAbilityDT(label00.Text);
         DataTable dt_one = LMS.BFL.AbilityBFL.Instance.GetAbilityDS(" states=1 ").Tables[0];
 

@@ -3,7 +3,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
-using SMART.Web.Code;
 using SMART.Web.Tool;
 using LMS.BFL;
 using SMART_Authority.Model;

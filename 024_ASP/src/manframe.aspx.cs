@@ -10,7 +10,6 @@ using System.Web.UI.HtmlControls;
 using LMS.BFL;
 using LMS.Model;
 using LMS.DAL;
-using LMS.Util;
 using System.Data.SqlClient;
 public partial class manframe : System.Web.UI.Page
 {

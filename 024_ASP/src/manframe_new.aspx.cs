@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI;
 using LMS.BFL;
 using LMS.Model;
-using SMART_Authority.Controller;
 using SMART_Authority.Model;
 
 /// <summary>

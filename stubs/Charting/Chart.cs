@@ -118,6 +118,15 @@ namespace System.Web.UI.DataVisualization.Charting
         public bool IsValueShownAsLabel { get; set; }
         public string CustomProperties { get; set; }
         public DataPointCollection Points { get; private set; }
+
+        private readonly System.Collections.Generic.Dictionary<string, string> customProperties = new System.Collections.Generic.Dictionary<string, string>();
+
+        /// <summary>A named custom property (drawing styles): kept as set, not drawn.</summary>
+        public string this[string name]
+        {
+            get { string v; return customProperties.TryGetValue(name, out v) ? v : null; }
+            set { customProperties[name] = value; }
+        }
     }
 
     public class DataPoint

@@ -45,11 +45,14 @@
     <asp:Button ID="btnReturn" runat="server" Text="返回列表" OnClick="btnReturn_Click" />
 </div>
 <asp:HiddenField ID="hidden" runat="server" />
+<%-- 考试时间放在各步之外：这两个 input 的值只随提交回传，藏在隐藏的步骤里就会丢失，而完成时的考试通知要用开始时间。 --%>
+<table>
+        <tr><td>开始时间：</td><td><input id="txtStratTime" runat="server" type="text" />（如 2026-12-14 09:00）</td></tr>
+        <tr><td>结束时间：</td><td><input id="txtEndTime" runat="server" type="text" /></td></tr>
+</table>
 <asp:Panel ID="PanelStepOne" runat="server">
     <table>
         <tr><td>考试名称：</td><td><asp:TextBox ID="txtName" runat="server" /><span style="color:red">*</span></td></tr>
-        <tr><td>开始时间：</td><td><input id="txtStratTime" runat="server" type="text" />（如 2026-12-14 09:00）</td></tr>
-        <tr><td>结束时间：</td><td><input id="txtEndTime" runat="server" type="text" /></td></tr>
         <tr><td>考试时长：</td><td><asp:TextBox ID="txtTime" runat="server" />分钟</td></tr>
         <tr><td>及格分数：</td><td><asp:TextBox ID="txtPassMark" runat="server" /></td></tr>
         <tr><td>重新考试：</td><td><asp:DropDownList ID="ddlType" runat="server">

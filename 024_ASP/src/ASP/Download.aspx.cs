@@ -1,6 +1,5 @@
 namespace ASP
 {
-#line 1 "D:\SmartLMS\LMS\Portal3\center_work\Download.aspx.cs"
 	using System;
 	using System.Web;
 	using System.Web.Security;
@@ -21,11 +20,6 @@ namespace ASP
 			}
 		}
 		
-		protected global::ASP.global_asax ApplicationInstance {
-			get {
-				return ((global::ASP.global_asax)(this.Context.ApplicationInstance));
-			}
-		}
 		/// <summary>
 		/// Empty handler. Any download behavior must live in the markup or in other code.
 		/// </summary>

@@ -1,6 +1,5 @@
 namespace ASP
 {
-#line 1 "D:\SmartLMS\LMS\remind.aspx.cs"
 	using System;
 	using System.Web;
 	using System.Web.Security;
@@ -40,11 +39,6 @@ namespace ASP
 			}
 		}
 		
-		protected global::ASP.global_asax ApplicationInstance {
-			get {
-				return ((global::ASP.global_asax)(this.Context.ApplicationInstance));
-			}
-		}
 		protected void Page_Load(object sender, EventArgs e)
         {
             if (!IsPostBack)

@@ -1,6 +1,5 @@
 namespace ASP
 {
-#line 1 "D:\SmartLMS\LMS\resourceMIntro.aspx.cs"
 	using System;
 	using System.Data;
 	using System.Web;
@@ -58,11 +57,6 @@ namespace ASP
 			}
 		}
 		
-		protected global::ASP.global_asax ApplicationInstance {
-			get {
-				return ((global::ASP.global_asax)(this.Context.ApplicationInstance));
-			}
-		}
 		/// <summary>
 		/// The order of the Bind calls does not matter: each fills its own labels or chart and
 		/// reads no state left by another.

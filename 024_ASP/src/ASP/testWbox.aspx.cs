@@ -1,6 +1,5 @@
 namespace ASP
 {
-#line 1 "D:\SmartLMS\LMS\Portal3\testWbox.aspx.cs"
 	using System;
 	using System.Web;
 	using System.Web.Security;
@@ -23,11 +22,6 @@ namespace ASP
 			}
 		}
 		
-		protected global::ASP.global_asax ApplicationInstance {
-			get {
-				return ((global::ASP.global_asax)(this.Context.ApplicationInstance));
-			}
-		}
 		/// <summary>
 		/// Empty handler; no data is bound on load or postback.
 		/// </summary>

@@ -31,5 +31,16 @@ namespace LMS.BFL
             return SqlHelper.Count("SELECT COUNT(*) FROM AbilityCourse WHERE CourseID=@c AND AbilityID=@a",
                 SqlHelper.P("@c", courseId), SqlHelper.P("@a", abilityId)) > 0;
         }
+    
+
+        /// <summary>
+        /// 在用的能力（按 ID）及用户是否已达到：Name, states（1 已达到）
+        /// </summary>
+        public DataTable GetAbilityDT(string userId)
+        {
+            return SqlHelper.Query("Ability", "SELECT a.Name, IFNULL(MAX(aa.State), 0) AS states FROM Ability a"
+                + " LEFT JOIN AbilityAchieve aa ON aa.AbilityID=a.ID AND aa.UserID=@u AND aa.Deleted=0"
+                + " WHERE a.States=1 AND a.Deleted=0 GROUP BY a.ID, a.Name ORDER BY a.ID", SqlHelper.P("@u", userId)).Tables[0];
+        }
     }
 }

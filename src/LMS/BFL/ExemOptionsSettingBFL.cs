@@ -587,5 +587,134 @@ namespace LMS.BFL
         {
             return SqlHelper.Query("SameQuestion", "SELECT ThemaID FROM SameQuestion WHERE ExamNameID=@ExamID ORDER BY ID", SqlHelper.P("@ExamID", examId));
         }
+
+        /// <summary>
+        /// PlanExamSet 的可写列（ExamID、State 除外）
+        /// </summary>
+        private const string PlanColumns = "ExamName, ExamType, ExamTime, PassMark, IsCanRetry, ReExam, SetType, SetMarkType, ShowAnswer, Exercise,"
+            + " RadioButtons, CheckBoxs, Opinions, Answer, Cloze";
+
+        /// <summary>
+        /// 新增计划考试设置，返回新的 ExamID
+        /// </summary>
+        public int AddPlanExamSet(PlanExamSet model)
+        {
+            return SqlHelper.Insert(InsertSql("PlanExamSet", PlanColumns), ModelParameters(model, PlanColumns));
+        }
+
+        /// <summary>
+        /// 修改计划考试设置
+        /// </summary>
+        public void UpdatePlanExamSet(PlanExamSet model)
+        {
+            SqlHelper.Execute("UPDATE PlanExamSet SET " + SetSql(PlanColumns) + ", LastWriteTime=NOW() WHERE ExamID=@ExamID", ModelParameters(model, PlanColumns));
+        }
+
+        /// <summary>
+        /// 计划考试设置，没有则为 null
+        /// </summary>
+        public PlanExamSet GetPlanExamSet(int examId)
+        {
+            return SqlHelper.Model<PlanExamSet>("SELECT * FROM PlanExamSet WHERE ExamID=@ExamID", SqlHelper.P("@ExamID", examId));
+        }
+
+        /// <summary>
+        /// 同名计划考试数
+        /// </summary>
+        public int SelectPlanExam(string examName)
+        {
+            return SqlHelper.Count("SELECT COUNT(*) FROM PlanExamSet WHERE ExamName=@ExamName", SqlHelper.P("@ExamName", examName));
+        }
+
+        /// <summary>
+        /// 启用（1）或停用（0）计划考试
+        /// </summary>
+        public void StopPlanExam(int examId, int state)
+        {
+            SqlHelper.Execute("UPDATE PlanExamSet SET State=@State WHERE ExamID=@ExamID", SqlHelper.P("@State", state), SqlHelper.P("@ExamID", examId));
+        }
+
+        /// <summary>
+        /// 新增计划考试的一个科目的题量
+        /// </summary>
+        public void AddPlanExamJoinTable(PlanExamJoinTable model)
+        {
+            SqlHelper.Execute(InsertSql("PlanExamJoinTable", JoinColumns), ModelParameters(model, JoinColumns));
+        }
+
+        /// <summary>
+        /// 修改计划考试某科目（ExamNameID、CourseID）的题量
+        /// </summary>
+        public void UpdatePlanExamJoinTable(PlanExamJoinTable model)
+        {
+            SqlHelper.Execute("UPDATE PlanExamJoinTable SET " + SetSql(JoinColumns) + " WHERE ExamNameID=@ExamNameID AND CourseID=@CourseID",
+                ModelParameters(model, JoinColumns));
+        }
+
+        /// <summary>
+        /// 删除计划考试的一个科目题量行
+        /// </summary>
+        public void DeletePlanExamJoinTable(int id)
+        {
+            SqlHelper.Execute("DELETE FROM PlanExamJoinTable WHERE ID=@ID", SqlHelper.P("@ID", id));
+        }
+
+        /// <summary>
+        /// 计划考试某科目的题量，没有则为 null
+        /// </summary>
+        public PlanExamJoinTable GetPlanExamJoinTable(int courseId, int examId)
+        {
+            return SqlHelper.Model<PlanExamJoinTable>("SELECT * FROM PlanExamJoinTable WHERE CourseID=@CourseID AND ExamNameID=@ExamID",
+                SqlHelper.P("@CourseID", courseId), SqlHelper.P("@ExamID", examId));
+        }
+
+        /// <summary>
+        /// 计划考试中某科目的题量行数
+        /// </summary>
+        public int SelectPlanExamSetNum(int courseId, int examId)
+        {
+            return SqlHelper.Count("SELECT COUNT(*) FROM PlanExamJoinTable WHERE CourseID=@CourseID AND ExamNameID=@ExamID",
+                SqlHelper.P("@CourseID", courseId), SqlHelper.P("@ExamID", examId));
+        }
+
+        /// <summary>
+        /// 计划考试设置的各题型总数
+        /// </summary>
+        public DataSet SelectExamSetNum(int examId)
+        {
+            return SqlHelper.Query("PlanExamSet", "SELECT RadioButtons, CheckBoxs, Opinions, Answer, Cloze FROM PlanExamSet WHERE ExamID=@ExamID",
+                SqlHelper.P("@ExamID", examId));
+        }
+
+        /// <summary>
+        /// 计划考试各科目已设的各题型题数之和（没有科目时为空）
+        /// </summary>
+        public DataSet SelectExamSetNumber(int examId)
+        {
+            return SqlHelper.Query("PlanExamJoinTable", "SELECT SUM(RadioButtons) AS radiobuttons, SUM(CheckBoxs) AS checkboxs, SUM(Opinions) AS opinions,"
+                + " SUM(Answer) AS Answer, SUM(Cloze) AS Cloze FROM PlanExamJoinTable WHERE ExamNameID=@ExamID", SqlHelper.P("@ExamID", examId));
+        }
+
+        /// <summary>
+        /// 计划考试的科目题量行及科目名（科目已删除时 Name 为空）
+        /// </summary>
+        public DataSet SelectExamCourse(int examId)
+        {
+            return SqlHelper.Query("PlanExamJoinTable", "SELECT c.Name, a.* FROM PlanExamJoinTable a"
+                + " LEFT JOIN Course c ON c.CourseID=a.CourseID AND c.Deleted=0 WHERE a.ExamNameID=@ExamID ORDER BY a.ID", SqlHelper.P("@ExamID", examId));
+        }
+
+        /// <summary>
+        /// 计划考试的科目题量行，strWhere 为条件本身（如 "ExamNameID=5"）
+        /// </summary>
+        public DataSet GetPlanExemSetDS(string strWhere)
+        {
+            string sql = "SELECT * FROM PlanExamJoinTable";
+            if (strWhere.Trim() != "")
+            {
+                sql += " WHERE " + strWhere;
+            }
+            return SqlHelper.Query("PlanExamJoinTable", sql + " ORDER BY ID");
+        }
     }
 }

@@ -52,5 +52,23 @@ namespace LMS.BFL
                 SqlHelper.P("@LastWriteTime", model.LastWriteTime ?? System.DateTime.Now)
             };
         }
+
+        /// <summary>
+        /// 各用户学习总时间（分钟），多的在前：UserID, TotalTime；strWhere 以 " and ..." 接在条件后
+        /// </summary>
+        public System.Data.DataSet GetLearnTimeDSS(string strWhere)
+        {
+            return SqlHelper.Query("LearnTime", "SELECT UserID, SUM(TotalTime) AS TotalTime FROM LearnTime WHERE 1=1" + strWhere
+                + " GROUP BY UserID ORDER BY SUM(TotalTime) DESC");
+        }
+    
+
+        /// <summary>
+        /// 用户学习总时数（小时，分钟数除以 60 取整）
+        /// </summary>
+        public int TimeStatistics(string userId)
+        {
+            return SqlHelper.Count("SELECT CAST(IFNULL(SUM(TotalTime), 0) DIV 60 AS SIGNED) FROM LearnTime WHERE UserID=@u", SqlHelper.P("@u", userId));
+        }
     }
 }

@@ -29,5 +29,36 @@ namespace LMS.BFL
                 + " WHERE t.UserID=@UserID AND t.TotalTime<c.Minutes AND c.Deleted=0 ORDER BY t.LastWriteTime DESC",
                 SqlHelper.P("@UserID", userId));
         }
+
+        /// <summary>
+        /// 课程满意度：Name, count（评分之和）；orderBy 为调用方给的 order by 子句（可空）
+        /// </summary>
+        public DataSet GetSurveyForCourse(string orderBy)
+        {
+            return SqlHelper.Query("SurveyForCourse", "SELECT c.Name, SUM(s.Degree) AS count FROM SatisfactionDegree s JOIN Course c ON c.CourseID=s.ObjectID"
+                + " WHERE s.ObjectType=1 AND c.Deleted=0 GROUP BY c.CourseID, c.Name " + orderBy);
+        }
+    
+
+        /// <summary>
+        /// strWhere 为条件本身（空则全部）
+        /// </summary>
+        public DataSet GetLicenseDS(string strWhere)
+        {
+            string sql = "SELECT * FROM License";
+            if (strWhere.Trim() != "")
+            {
+                sql += " WHERE " + strWhere;
+            }
+            return SqlHelper.Query("License", sql);
+        }
+
+        /// <summary>
+        /// 用户持有该执照的条数（0 为未持有）
+        /// </summary>
+        public int CheckLicenseHave(string userId, string licenseId)
+        {
+            return SqlHelper.Count("SELECT COUNT(*) FROM UserLicense WHERE UserID=@u AND LicenseID=@l", SqlHelper.P("@u", userId), SqlHelper.P("@l", licenseId));
+        }
     }
 }

@@ -18,5 +18,14 @@ namespace LMS.BFL
                 SqlHelper.P("@OperateResult", model.OperateResult), SqlHelper.P("@OperateModule", model.OperateModule), SqlHelper.P("@OperateFunction", model.OperateFunction),
                 SqlHelper.P("@OperateSubSys", model.OperateSubSys), SqlHelper.P("@ObjectName", model.ObjectName), SqlHelper.P("@OperateDateTime", model.OperateDateTime));
         }
+    
+
+        /// <summary>
+        /// strWhere 以 and 开头，接在 WHERE 1=1 之后
+        /// </summary>
+        public System.Collections.Generic.IList<LogOperate> GetLogOperateList(string strWhere)
+        {
+            return SqlHelper.List<LogOperate>("SELECT * FROM LogOperate WHERE 1=1 " + strWhere + " ORDER BY ID");
+        }
     }
 }

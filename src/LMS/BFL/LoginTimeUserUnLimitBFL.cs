@@ -22,5 +22,32 @@ namespace LMS.BFL
             }
             return SqlHelper.Query("LoginTimeUserUnLimit", sql);
         }
+    
+
+        /// <summary>
+        /// 分页列表（strWhere 以 and 开头，pageIndex 从 1 起）：id, userid, LastWriteTime
+        /// </summary>
+        public DataTable GettLoginTimeUserUnLimitArray(string strWhere, int pageSize, int pageIndex, out int total, out int pageCount)
+        {
+            if (pageIndex < 1)
+            {
+                pageIndex = 1;
+            }
+            total = SqlHelper.Count("SELECT COUNT(*) FROM LoginTimeUserUnLimit WHERE 1=1 " + strWhere);
+            pageCount = (total + pageSize - 1) / pageSize;
+            return SqlHelper.Query("LoginTimeUserUnLimit", "SELECT ID AS id, UserID AS userid, LastWriteTime FROM LoginTimeUserUnLimit WHERE 1=1 " + strWhere
+                + " ORDER BY ID DESC LIMIT @skip, @take", SqlHelper.P("@skip", (pageIndex - 1) * pageSize), SqlHelper.P("@take", pageSize)).Tables[0];
+        }
+
+        public void AddLoginTimeUserUnLimit(LMS.Model.LoginTimeUserUnLimit model)
+        {
+            SqlHelper.Execute("INSERT INTO LoginTimeUserUnLimit (UserID, LastWriteTime) VALUES (@UserID, @LastWriteTime)",
+                SqlHelper.P("@UserID", model.UserID), SqlHelper.P("@LastWriteTime", model.LastWriteTime));
+        }
+
+        public void DeleteLoginTimeUserUnLimit(int id)
+        {
+            SqlHelper.Execute("DELETE FROM LoginTimeUserUnLimit WHERE ID=@id", SqlHelper.P("@id", id));
+        }
     }
 }

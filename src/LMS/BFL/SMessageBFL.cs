@@ -1,3 +1,4 @@
+using System.Data;
 using LMS.DAL;
 using LMS.Model;
 
@@ -24,10 +25,10 @@ namespace LMS.BFL
         /// </summary>
         public void AddByFilterSMessage(SMessage model)
         {
-            SqlHelper.Execute("INSERT INTO SMessage (SenderID, RecID, Comefrom, Title, SMSState, ReadState, URL, URL2, URLText2, LastWriteTime)"
-                + " VALUES (@SenderID, @RecID, @Comefrom, @Title, @SMSState, @ReadState, @URL, @URL2, @URLText2, @LastWriteTime)",
+            SqlHelper.Execute("INSERT INTO SMessage (SenderID, RecID, Comefrom, Title, Contents, SMSState, ReadState, URL, URL2, URLText2, LastWriteTime)"
+                + " VALUES (@SenderID, @RecID, @Comefrom, @Title, @Contents, @SMSState, @ReadState, @URL, @URL2, @URLText2, @LastWriteTime)",
                 SqlHelper.P("@SenderID", model.SenderID), SqlHelper.P("@RecID", model.RecID), SqlHelper.P("@Comefrom", model.Comefrom),
-                SqlHelper.P("@Title", model.Title), SqlHelper.P("@SMSState", model.SMSState), SqlHelper.P("@ReadState", model.ReadState),
+                SqlHelper.P("@Title", model.Title), SqlHelper.P("@Contents", model.Contents), SqlHelper.P("@SMSState", model.SMSState), SqlHelper.P("@ReadState", model.ReadState),
                 SqlHelper.P("@URL", model.URL), SqlHelper.P("@URL2", model.URL2), SqlHelper.P("@URLText2", model.URLText2), SqlHelper.P("@LastWriteTime", model.LastWriteTime));
         }
 
@@ -37,6 +38,49 @@ namespace LMS.BFL
         public void UpdateSMessage(string questionIDs)
         {
             SqlHelper.Execute("UPDATE SMessage SET ReadState=1 WHERE Comefrom=3 AND URL2 IN (" + Knowledge_EBFL.IdList(questionIDs) + ")");
+        }
+
+        /// <summary>
+        /// 消息列表，strWhere 为条件本身（空则全部），新的在前
+        /// </summary>
+        public DataSet GetSMessageTOP(string strWhere)
+        {
+            string sql = "SELECT * FROM SMessage";
+            if (strWhere.Trim() != "")
+            {
+                sql += " WHERE " + strWhere;
+            }
+            return SqlHelper.Query("SMessage", sql + " ORDER BY ID DESC");
+        }
+
+        /// <summary>
+        /// 消息列表（同 GetSMessageTOP）
+        /// </summary>
+        public DataSet GetSMessageTOPOne(string strWhere)
+        {
+            return GetSMessageTOP(strWhere);
+        }
+
+        /// <summary>
+        /// 一条消息
+        /// </summary>
+        public SMessage GetSMessage(int id)
+        {
+            return SqlHelper.Model<SMessage>("SELECT * FROM SMessage WHERE ID=@ID", SqlHelper.P("@ID", id));
+        }
+
+        /// <summary>
+        /// 按 ID 改一条消息
+        /// </summary>
+        public void UpdateSMessage(SMessage model)
+        {
+            SqlHelper.Execute("UPDATE SMessage SET SenderID=@SenderID, RecID=@RecID, Comefrom=@Comefrom, Title=@Title, SMSState=@SMSState, ReadState=@ReadState,"
+                + " URL=@URL, URL2=@URL2, URLText2=@URLText2, SendTime=@SendTime, RecTime=@RecTime, LastWriteTime=@LastWriteTime WHERE ID=@ID",
+                SqlHelper.P("@SenderID", model.SenderID), SqlHelper.P("@RecID", model.RecID), SqlHelper.P("@Comefrom", model.Comefrom),
+                SqlHelper.P("@Title", model.Title), SqlHelper.P("@SMSState", model.SMSState), SqlHelper.P("@ReadState", model.ReadState),
+                SqlHelper.P("@URL", model.URL), SqlHelper.P("@URL2", model.URL2), SqlHelper.P("@URLText2", model.URLText2),
+                SqlHelper.P("@SendTime", model.SendTime), SqlHelper.P("@RecTime", model.RecTime), SqlHelper.P("@LastWriteTime", model.LastWriteTime),
+                SqlHelper.P("@ID", model.ID));
         }
     }
 }

@@ -8,6 +8,7 @@ namespace LMS.Model
     [Serializable]
     public class LogOperate
     {
+        public int ID { get; set; }
         public string UserId { get; set; }
         public string OperateName { get; set; }
         public string ObjectName { get; set; }

@@ -12,11 +12,15 @@ namespace LMS.Model
         public string RecID { get; set; }
         public int Comefrom { get; set; }
         public string Title { get; set; }
+        public string Contents { get; set; }
         public string SMSState { get; set; }
         public int ReadState { get; set; }
         public string URL { get; set; }
         public string URL2 { get; set; }
         public string URLText2 { get; set; }
         public DateTime LastWriteTime { get; set; }
+        public int ID { get; set; }
+        public DateTime? SendTime { get; set; }
+        public DateTime? RecTime { get; set; }
     }
 }

@@ -1,0 +1,4 @@
+public partial class Plan_PlanTypeEFRM
+{
+    protected global::System.Web.UI.WebControls.TextBox txtPlanTypeName;
+}

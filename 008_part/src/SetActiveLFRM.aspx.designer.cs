@@ -1,0 +1,5 @@
+public partial class Plan_SetActiveLFRM
+{
+    protected global::System.Web.UI.WebControls.Button btnBindData;
+    protected global::System.Web.UI.WebControls.GridView gvSelectedActivity;
+}

@@ -1,0 +1,16 @@
+public partial class Plan_lkPlanInfo
+{
+    protected global::System.Web.UI.WebControls.Label lblUser;
+    protected global::System.Web.UI.WebControls.Label lblPlanName;
+    protected global::System.Web.UI.WebControls.Label lblType;
+    protected global::System.Web.UI.WebControls.Label lblBeginTime;
+    protected global::System.Web.UI.WebControls.Label lblEndTime;
+    protected global::System.Web.UI.WebControls.Label lblDescrip;
+    protected global::System.Web.UI.WebControls.Label lblState;
+    protected global::System.Web.UI.WebControls.Label lblIsCanApply;
+    protected global::System.Web.UI.WebControls.Label lblYY;
+    protected global::System.Web.UI.WebControls.Label lblZT;
+    protected global::System.Web.UI.HtmlControls.HtmlTableRow trNYY;
+    protected global::System.Web.UI.WebControls.Label lblNYY;
+    protected global::System.Web.UI.WebControls.GridView gvActivity;
+}

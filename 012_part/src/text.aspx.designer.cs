@@ -1,0 +1,10 @@
+public partial class SysManage_text
+{
+    protected global::System.Web.UI.WebControls.CheckBoxList cbltype;
+    protected global::System.Web.UI.WebControls.Label lblusers;
+    protected global::System.Web.UI.HtmlControls.HtmlGenericControl divfo;
+    protected global::System.Web.UI.WebControls.DataList dlInfo;
+    protected global::System.Web.UI.HtmlControls.HtmlGenericControl LayerAll;
+    protected global::System.Web.UI.HtmlControls.HtmlGenericControl divNum;
+    protected global::UserControl_ChooseUserAdvance ChooseUserAdvance1;
+}

@@ -1,0 +1,4 @@
+public partial class ErrLog
+{
+    protected global::System.Web.UI.WebControls.GridView gvFiles;
+}

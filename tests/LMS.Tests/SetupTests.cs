@@ -1,0 +1,271 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Text.RegularExpressions;
+using System.Xml.Linq;
+using Xunit;
+
+namespace LMS.Tests
+{
+    /// <summary>
+    /// A copy of the site (web/ with its bin) served on ports of its own, so that what Setup writes into
+    /// web.config never touches (and restarts) the shared site. One per test: a save restarts the copy.
+    /// </summary>
+    public class SetupSiteCopy : IDisposable
+    {
+        public const string Url = "http://127.0.0.1:8190/";
+        public readonly string Root = Path.Combine(Path.GetTempPath(), "lms-setup-" + Guid.NewGuid().ToString("N"));
+        private readonly Process fastcgi;
+
+        public SetupSiteCopy()
+        {
+            string web = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../web"));
+            foreach (string dir in Directory.GetDirectories(web, "*", SearchOption.AllDirectories).Where(d => !d.Contains("/obj")))
+                Directory.CreateDirectory(Root + "/web" + dir.Substring(web.Length));
+            foreach (string file in Directory.GetFiles(web, "*", SearchOption.AllDirectories).Where(f => !f.Contains("/obj/")))
+                File.Copy(file, Root + "/web" + file.Substring(web.Length));
+            Directory.CreateDirectory(Root + "/ngtmp");
+            File.WriteAllText(Root + "/nginx.conf", "worker_processes 1; pid " + Root + "/nginx.pid; error_log " + Root + "/nginx-error.log;\n"
+                + "events { worker_connections 64; }\nhttp { access_log off; client_body_temp_path " + Root + "/ngtmp/body; fastcgi_temp_path " + Root + "/ngtmp/fcgi;\n"
+                + "proxy_temp_path " + Root + "/ngtmp/proxy; uwsgi_temp_path " + Root + "/ngtmp/uwsgi; scgi_temp_path " + Root + "/ngtmp/scgi; fastcgi_read_timeout 300;\n"
+                + "server { listen 127.0.0.1:8190; root " + Root + "/web; location / { fastcgi_pass 127.0.0.1:9190; include /etc/nginx/fastcgi_params;\n"
+                + "fastcgi_param PATH_INFO \"\"; fastcgi_param SCRIPT_FILENAME $document_root$fastcgi_script_name; } } }\n");
+            ProcessStartInfo start = new ProcessStartInfo("fastcgi-mono-server4", "/applications=/:" + Root + "/web/ /socket=tcp:127.0.0.1:9190") { UseShellExecute = false, WorkingDirectory = Root };
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            fastcgi = Process.Start(start);
+            Process.Start("nginx", "-c " + Root + "/nginx.conf").WaitForExit();
+            WaitPort(9190, true);
+        }
+
+        private static void WaitPort(int port, bool open)
+        {
+            for (int i = 0; i < 100; i++)
+            {
+                try
+                {
+                    using (new System.Net.Sockets.TcpClient("127.0.0.1", port)) { }
+                    if (open) return;
+                }
+                catch (System.Net.Sockets.SocketException)
+                {
+                    if (!open) return;
+                }
+                System.Threading.Thread.Sleep(100);
+            }
+        }
+
+        public string Setting(string key)
+        {
+            XDocument config = XDocument.Load(Root + "/web/web.config");
+            return config.Root.Element("appSettings").Elements("add").Where(a => (string)a.Attribute("key") == key).Select(a => (string)a.Attribute("value")).Single();
+        }
+
+        public string AuthorityEndpoint()
+        {
+            return (string)XDocument.Load(Root + "/web/web.config").Root.Element("system.serviceModel").Element("client").Element("endpoint").Attribute("address");
+        }
+
+        public void Dispose()
+        {
+            Process.Start("nginx", "-c " + Root + "/nginx.conf -s stop").WaitForExit();
+            fastcgi.Kill();
+            fastcgi.WaitForExit();
+            WaitPort(8190, false);
+            Directory.Delete(Root, true);
+        }
+    }
+
+    /// <summary>Each test saves once at most, at its end: a save restarts the copy, and a request meanwhile gets no answer.</summary>
+    public class SetupTests : IDisposable
+    {
+        private const string Factory = "111";
+        private readonly SetupSiteCopy copy = new SetupSiteCopy();
+
+        public void Dispose()
+        {
+            copy.Dispose();
+        }
+
+        private static string Text(HttpResponseMessage r)
+        {
+            Site.Assert200(r, r.RequestMessage.RequestUri.ToString());
+            return r.Content.ReadAsStringAsync().Result;
+        }
+
+        private static string Md5Twice(string s)
+        {
+            return Common.SetMD5(Common.SetMD5(s));
+        }
+
+        /// <summary>Opens Setup on the copy and enters the given password on its first step.</summary>
+        private string EnterPassword(Site site, string password)
+        {
+            string page = site.GetText("Install/Setup.aspx");
+            return Text(site.PostBack("Install/Setup.aspx", page, new Dictionary<string, string> { { "Wizard1$txtPWD", password }, { "Wizard1$btnEnterPWD", "确定" } }));
+        }
+
+        /// <summary>Signs in, enters the factory password and moves to the given wizard step by its side-bar link.</summary>
+        private string OpenStep(Site site, int step)
+        {
+            string page = EnterPassword(site, Factory);
+            return Text(site.PostBack("Install/Setup.aspx", page, new Dictionary<string, string>(), "Wizard1$SideBarContainer$SideBarList$ctl0" + step + "$SideBarButton"));
+        }
+
+        private static string Click(Site site, string page, string button, Dictionary<string, string> fields)
+        {
+            fields[button] = "x";
+            return Text(site.PostBack("Install/Setup.aspx", page, fields));
+        }
+
+        [Fact]
+        public void FactoryPasswordAsksForANewOneWhichIsSavedDoublyHashed()
+        {
+            Site site = Site.SignedIn().At(SetupSiteCopy.Url);
+            string page = EnterPassword(site, Factory);
+            Assert.Contains("Wizard1$txtNewPWD2", page);
+            string pwd = Guid.NewGuid().ToString("N").Substring(0, 8);
+            Click(site, page, "Wizard1$btnSavePWD", new Dictionary<string, string> { { "Wizard1$txtNewPWD", pwd }, { "Wizard1$txtNewPWD2", pwd } });
+            Assert.Equal(Md5Twice(pwd), copy.Setting("InstallPWD"));
+        }
+
+        [Fact]
+        public void AuthorityServerTestSavesItsThreeAddresses()
+        {
+            Site site = Site.SignedIn().At(SetupSiteCopy.Url);
+            string page = OpenStep(site, 2);
+            Assert.Contains("value=\"8081\"", page);
+            page = Click(site, page, "Wizard1$btnTestSAConn", new Dictionary<string, string> { { "Wizard1$txtSAServer", "localhost" }, { "Wizard1$txtSAServerPort", "8081" } });
+            Assert.Contains("连接成功，设置已保存。", page);
+            Assert.Equal("http://localhost:8081/WebServices/WSLogin.asmx", copy.Setting("WebServiceLogin.WSLogin"));
+            Assert.Equal("http://localhost:8081/WebServices/WSLog.asmx", copy.Setting("WebServiceLog.WSLog"));
+            Assert.Equal("http://localhost:8081/WCFService/AuthorityService.svc", copy.AuthorityEndpoint());
+        }
+
+        [Fact]
+        public void UploadServerIsSaved()
+        {
+            Site site = Site.SignedIn().At(SetupSiteCopy.Url);
+            string host = "up" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            string page = OpenStep(site, 3);
+            Click(site, page, "Wizard1$btnSaveUpload", new Dictionary<string, string> { { "Wizard1$txtUploadServer", host }, { "Wizard1$txtUploadServerPort", "8099" } });
+            Assert.Equal("http://" + host + ":8099/Services/SilverlightUploadService.asmx", copy.Setting("UploadServiceCFG"));
+        }
+
+        [Fact]
+        public void CompanyAndSerialAreSaved()
+        {
+            Site site = Site.SignedIn().At(SetupSiteCopy.Url);
+            string company = "公司" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            string page = OpenStep(site, 4);
+            Click(site, page, "Wizard1$btnReg", new Dictionary<string, string> { { "Wizard1$txtCompanyName", company }, { "Wizard1$txtSNo", "SN-" + company } });
+            Assert.Equal(company, copy.Setting("CompanyName"));
+            Assert.Equal("SN-" + company, copy.Setting("Timelimit"));
+        }
+
+        [Fact]
+        public void FoldersAreSavedAndAMissingOneIsRefused()
+        {
+            Site site = Site.SignedIn().At(SetupSiteCopy.Url);
+            string err = Directory.CreateDirectory(copy.Root + "/err" + Guid.NewGuid().ToString("N")).FullName;
+            string page = OpenStep(site, 5);
+            string refused = Click(site, page, "Wizard1$btnSaveFolder", new Dictionary<string, string> { { "Wizard1$txtErrFolder", err }, { "Wizard1$txtChartFolder", err + "-none" } });
+            Assert.Contains("-none文件夹不存在，请先创建。", refused);
+            Assert.NotEqual(err, copy.Setting("ErrLogPath"));
+
+            Click(site, page, "Wizard1$btnSaveFolder", new Dictionary<string, string> { { "Wizard1$txtErrFolder", err }, { "Wizard1$txtChartFolder", copy.Root } });
+            Assert.Equal(err, copy.Setting("ErrLogPath"));
+            Assert.Equal("storage=file;timeout=20;dir=" + copy.Root + ";", copy.Setting("ChartImageHandler"));
+        }
+
+        [Fact]
+        public void MediaUrlIsSavedAndItsTestMoviePlayedInTheFrame()
+        {
+            Site site = Site.SignedIn().At(SetupSiteCopy.Url);
+            string url = "http://media" + Guid.NewGuid().ToString("N").Substring(0, 6) + "/";
+            Assert.Contains("src=\"" + url + "test.wmv\"", site.GetText("Install/mediatest.aspx?movie=" + url + "test.wmv"));
+
+            string page = OpenStep(site, 6);
+            page = Click(site, page, "Wizard1$btnSaveMediaURL", new Dictionary<string, string> { { "Wizard1$txtMediaURL", url }, { "Wizard1$media", "rbtnMediaYes" } });
+            Assert.Contains("src=\"mediatest.aspx?movie=" + url + "test.wmv\"", page);
+            Assert.Equal(url, copy.Setting("StreamURL"));
+            Assert.Equal("1", copy.Setting("StreamMedia"));
+        }
+
+        [Fact]
+        public void AWrongPasswordIsRefusedAndTheOtherStepsStayLocked()
+        {
+            Site site = Site.SignedIn().At(SetupSiteCopy.Url);
+            string page = EnterPassword(site, "wrong" + Guid.NewGuid().ToString("N"));
+            Assert.Contains("管理密码不正确!", page);
+            page = Text(site.PostBack("Install/Setup.aspx", page, new Dictionary<string, string>(), "Wizard1$SideBarContainer$SideBarList$ctl02$SideBarButton"));
+            Assert.Contains("请先在开始页面输入管理密码!", page);
+            Assert.DoesNotContain("Wizard1$btnTestSAConn", page);
+        }
+
+        [Fact]
+        public void NewPasswordsThatDifferAreRefused()
+        {
+            Site site = Site.SignedIn().At(SetupSiteCopy.Url);
+            string page = EnterPassword(site, Factory);
+            page = Click(site, page, "Wizard1$btnSavePWD", new Dictionary<string, string> { { "Wizard1$txtNewPWD", "a1" }, { "Wizard1$txtNewPWD2", "a2" } });
+            Assert.Contains("两次输入的新密码不一致!", page);
+            Assert.Equal(Md5Twice(Factory), copy.Setting("InstallPWD"));
+        }
+
+        [Fact]
+        public void ConnectionTestsThatFailSaveNothing()
+        {
+            Site site = Site.SignedIn().At(SetupSiteCopy.Url);
+            string before = copy.Setting("g_strConnectionString"), login = copy.Setting("WebServiceLogin.WSLogin");
+            string page = OpenStep(site, 1);
+            // SQL Server's client can't speak to MariaDB, so the database test fails here.
+            Assert.Contains("连接失败请检查。", Click(site, page, "Wizard1$btnTestConn", new Dictionary<string, string> { { "Wizard1$txtDBServer", "127.0.0.1" } }));
+            page = OpenStep(site, 2);
+            Assert.Contains("连接失败请检查。", Click(site, page, "Wizard1$btnTestSAConn", new Dictionary<string, string> { { "Wizard1$txtSAServer", "127.0.0.1" }, { "Wizard1$txtSAServerPort", "8199" } }));
+            Assert.Equal(before, copy.Setting("g_strConnectionString"));
+            Assert.Equal(login, copy.Setting("WebServiceLogin.WSLogin"));
+        }
+    }
+
+    public class DemoAndTestPagesTests
+    {
+        [Fact]
+        public void DemoShowsTheHelloTextOfTheDataAccessClass()
+        {
+            Assert.Contains("HelloWorld!加油吧！兄弟姐妹们~OracleDAL", Site.SignedIn().GetText("Demo.aspx"));
+        }
+
+        [Fact]
+        public void DemoDataButtonFailsAsTheDataAccessClassHasNoData()
+        {
+            Site site = Site.SignedIn();
+            HttpResponseMessage r = site.PostBack("Demo.aspx", site.GetText("Demo.aspx"), new Dictionary<string, string> { { "Button1", "取数据" } });
+            Assert.Equal(HttpStatusCode.InternalServerError, r.StatusCode);
+        }
+
+        [Fact]
+        public void TestPagesOpenAndDoWhatTheirCodeDoes()
+        {
+            Site site = Site.SignedIn();
+            foreach (string page in new[] { "Default2.aspx", "DemoPage.aspx", "exam_online.aspx", "mylearn.aspx", "TestJQueryUpload.aspx", "testArtDialog3.aspx", "testExcel.aspx", "testFlydiv.aspx", "testdiv.aspx", "Portal3/center_work/Download.aspx", "Portal3/testWbox.aspx" })
+                site.GetText(page);
+            Assert.Contains("正在加载", site.GetText("TestingWindow.aspx"));
+
+            string html = site.GetText("Default.aspx");
+            Assert.Contains("value=\"6765\"", Text(site.PostBack("Default.aspx", html, new Dictionary<string, string> { { "TextBox1", "1" }, { "Button1", "确定" } })));
+            html = site.GetText("testJQuery.aspx");
+            Assert.Contains("aa();", Text(site.PostBack("testJQuery.aspx", html, new Dictionary<string, string> { { "Button1", "测试" } })));
+            Assert.StartsWith(Site.Authority().GetUserCountByOrgId("000005").ToString(), site.GetText("testcondition.aspx"));
+        }
+
+        private static string Text(HttpResponseMessage r)
+        {
+            Site.Assert200(r, "");
+            return r.Content.ReadAsStringAsync().Result;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+<%@ Page Language="C#" Inherits="ASP.Download" %>
+<!DOCTYPE html>
+<html>
+<head>
+    <meta charset="utf-8" />
+    <title>下载</title>
+</head>
+<body>
+</body>
+</html>
