@@ -233,18 +233,21 @@ namespace LMS.Tests
 
     public class DemoAndTestPagesTests
     {
-        [Fact]
-        public void DemoShowsTheHelloTextOfTheDataAccessClass()
+        static DemoAndTestPagesTests()
         {
-            Assert.Contains("HelloWorld!加油吧！兄弟姐妹们~OracleDAL", Site.SignedIn().GetText("Demo.aspx"));
+            Site.UseSiteConfig();
         }
 
         [Fact]
-        public void DemoDataButtonFailsAsTheDataAccessClassHasNoData()
+        public void DemoShowsTheHelloTextAndTheDataOfTheDataAccessClassItsSettingNames()
         {
+            string user = "demo" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            LMS.BFL.OnlineCheckBFL.Instance.SaveOnlineCheck(user, "424242");
             Site site = Site.SignedIn();
-            HttpResponseMessage r = site.PostBack("Demo.aspx", site.GetText("Demo.aspx"), new Dictionary<string, string> { { "Button1", "取数据" } });
-            Assert.Equal(HttpStatusCode.InternalServerError, r.StatusCode);
+            string page = site.GetText("Demo.aspx");
+            Assert.Contains("HelloWorld!MariaDB", page);
+            string grid = site.PostBack("Demo.aspx", page, new Dictionary<string, string> { { "Button1", "取数据" } }).Content.ReadAsStringAsync().Result;
+            Assert.Contains("<td>" + user + "</td><td>424242</td>", grid);
         }
 
         [Fact]

@@ -7,7 +7,9 @@ namespace LMS.BFL
     {
         public static readonly DemoBFL Instance = new DemoBFL();
 
-        private readonly IDemoDAL dal = new LMS.OracleDAL.DemoDAL();
+        /// <summary>The data-access class of the namespace the "DAL" app setting names (LMS.DAL for MariaDB, LMS.OracleDAL).</summary>
+        private readonly IDemoDAL dal = (IDemoDAL)System.Activator.CreateInstance(
+            typeof(DemoBFL).Assembly.GetType(System.Configuration.ConfigurationManager.AppSettings["DAL"] + ".DemoDAL", true));
 
         public string GetHelloWorld()
         {
