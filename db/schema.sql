@@ -598,6 +598,21 @@ CREATE TABLE UserExamMark (
     LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
+-- A candidate's answer to one question of a sitting (Type = exam category 1..4), placed empty when the
+-- paper is drawn and filled as the candidate moves on; several choices are written as letters ("AC"),
+-- cloze blanks joined with |ALLAN|. Mark holds the points an essay answer is given.
+CREATE TABLE UserAnswer (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    UserID VARCHAR(50) NOT NULL,
+    ExamNameID INT NOT NULL,
+    ThemaID INT NOT NULL,
+    Type INT NOT NULL,
+    Answer TEXT NULL,
+    Mark INT NULL,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    KEY (UserID, ExamNameID, Type)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
 -- Knowledge
 
 CREATE TABLE Knowledge_E (
@@ -933,4 +948,22 @@ CREATE TABLE AbilityAchieve (
     Remark VARCHAR(500) NULL,
     LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
     KEY (UserID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Career plans: the licences a plan leads through (in ProgrammingLicense.ID order) and the plan each user chose.
+CREATE TABLE Programming (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    Name VARCHAR(200) NOT NULL,
+    Descrip TEXT NULL
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE ProgrammingLicense (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    ProgrammingID INT NOT NULL,
+    LicenseID INT NOT NULL
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE UserProgramming (
+    UserID VARCHAR(50) NOT NULL PRIMARY KEY,
+    ProgrammingID INT NOT NULL
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;

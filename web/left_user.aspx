@@ -9,6 +9,8 @@
     <form id="form1" runat="server">
     <asp:Label ID="lblT" runat="server"></asp:Label>
     <a href="/manframe_new.aspx" target="main">系统首页</a>
+    <a href="/Left.aspx">我的档案</a>
+    <a href="/left_new.aspx">学习概况</a>
     <h4>我的学习</h4>
     <ul>
         <li><a href="/Course/LearnMyCourse.aspx" target="main">开始学习</a></li>

@@ -10,7 +10,6 @@ using LMS.BSL;
 using SMART;
 using LMS.BFL;
 using LMS.Model;
-using TheBll;
 
 
 public partial class UserControls_MyAbility : System.Web.UI.UserControl

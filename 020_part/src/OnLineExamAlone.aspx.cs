@@ -1253,7 +1253,7 @@ public partial class Exam_OnLineExamAlone : LMS.PageBase
             else
             {
                 //如果继续考试
-                DataTable dtModel = LMS.BSL.AchievementBSL.Instance.GetExamAnswerThemaId(int.Parse(Request.QueryString["ExamID"]), SysAccess.UserId, (int)QuestionType.Examination).Tables[0];
+                DataTable dtModel = AchievementBFL.Instance.GetExamAnswerThemaId(int.Parse(Request.QueryString["ExamID"]), SysAccess.UserId, (int)QuestionType.Examination).Tables[0];
                 //把随机数图保存到一个数组里
                 for (int i = 0; i < dtModel.Rows.Count; i++)
                 {

@@ -17,20 +17,20 @@ public partial class Demo : System.Web.UI.Page
 
     protected void Button1_Click(object sender, EventArgs e)
     {
-        if (Cache["C_Userlist"] == null)
+        if (Cache["C_DemoUserlist"] == null)
         {
 
             DataSet ds = DemoBFL.Instance.GetDataSmall();
             // The cached DataSet expires 30 seconds after insertion with no sliding window, so
             // repeated clicks reuse one query result until then.
-            Cache.Insert("C_Userlist",
+            Cache.Insert("C_DemoUserlist",
             ds, null, DateTime.Now.AddSeconds(30), TimeSpan.Zero);
 
         }
 
         // Reads the cache again instead of using ds, which stays unset when the entry already
         // existed.
-        GridView1.DataSource = ((DataSet)Cache["C_Userlist"]).Tables[0];
+        GridView1.DataSource = ((DataSet)Cache["C_DemoUserlist"]).Tables[0];
         GridView1.DataBind();
         Image1.Visible = true;
 

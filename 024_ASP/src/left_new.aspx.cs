@@ -8,7 +8,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using LMS.BFL;
 using LMS.DAL;
-using LMS.Util;
 
 public partial class left_new : LMS.PageBase
 {

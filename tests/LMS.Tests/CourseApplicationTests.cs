@@ -18,7 +18,7 @@ namespace LMS.Tests
         private static string NewCourse()
         {
             string name = "申" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            SqlHelper.Insert("INSERT INTO Course (TypeID, Name, State, IsCanApply) VALUES (1, @n, 1, 1)", SqlHelper.P("@n", name));
+            SqlHelper.Insert("INSERT INTO Course (TypeID, Name, State, IsCanApply) VALUES (0, @n, 1, 1)", SqlHelper.P("@n", name));
             return name;
         }
 

@@ -110,7 +110,7 @@ namespace LMS.Tests
             string home = site.GetText("adminframe_new.aspx"), old = site.GetText("adminframe.aspx"), resources = site.GetText("resourceMIntro.aspx");
 
             string fileType = "t" + Guid.NewGuid().ToString("N").Substring(0, 6);
-            int course = SqlHelper.Insert("INSERT INTO Course (TypeID, Name, State, IsCanApply) VALUES (1, @n, 1, 1)", SqlHelper.P("@n", "课程" + fileType));
+            int course = SqlHelper.Insert("INSERT INTO Course (TypeID, Name, State, IsCanApply) VALUES (0, @n, 1, 1)", SqlHelper.P("@n", "课程" + fileType));
             SqlHelper.Execute("INSERT INTO ApplyCourse (ApplierID, ApplyCourseID, ApplyTime, AuditID) VALUES ('1', @c, NOW(), 0)", SqlHelper.P("@c", course));
             SqlHelper.Execute("INSERT INTO CourseAdjunct (CourseID, FileType, FileName, FilePath) VALUES (@c, @t, 'a', 'a')", SqlHelper.P("@c", course), SqlHelper.P("@t", fileType));
 
@@ -137,6 +137,77 @@ namespace LMS.Tests
             string page2 = site.GetText("ExamMIntro.aspx");
             Assert.Equal(Label(page, "lblAloneExam") + 1, Label(page2, "lblAloneExam"));
             Assert.Contains("<td>统一 " + (unified + 1) + "</td>", page2);
+        }
+
+        /// <summary>One more than the largest per-user total of column in table, so a new user's row goes to the top.</summary>
+        private static int AboveTop(string table, string column)
+        {
+            return Convert.ToInt32(SqlHelper.Scalar("SELECT IFNULL(MAX(t), 0) + 1 FROM (SELECT SUM(" + column + ") AS t FROM " + table + " GROUP BY UserID) x"));
+        }
+
+        private static string ManframeNew(Site site, string button = null)
+        {
+            string page = site.GetText("manframe_new.aspx");
+            if (button == null) return page;
+            HttpResponseMessage r = site.PostBack("manframe_new.aspx", page, new Dictionary<string, string> { { button, "x" } });
+            Site.Assert200(r, "manframe_new.aspx");
+            return r.Content.ReadAsStringAsync().Result;
+        }
+
+        [Fact]
+        public void LearnersHomeRanksTheirLearningTimeRecommendsTheirCourseAndListsItsExamUntilPassed()
+        {
+            string user = NewUserId();
+            Site site = Site.SignedInAs(user, "u" + user, "学员" + user);
+            string name = "课程" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            int course = SqlHelper.Insert("INSERT INTO Course (TypeID, Name, State, Minutes) VALUES (0, @n, 1, 45)", SqlHelper.P("@n", name));
+            SqlHelper.Execute("INSERT INTO ApplyCourse (ApplierID, ApplyCourseID, ApplyTime, AuditID, AuditTime) VALUES (@u, @c, NOW(), 1, NOW())", SqlHelper.P("@u", user), SqlHelper.P("@c", course));
+            int exam = SqlHelper.Insert("INSERT INTO ExemOptionsSetting (CourseID) VALUES (@c)", SqlHelper.P("@c", course));
+            int minutes = AboveTop("LearnTime", "TotalTime");
+            SqlHelper.Execute("INSERT INTO LearnTime (UserID, Module, ModuleID, CourseID, TotalTime) VALUES (@u, 1, @c, @c, @t)", SqlHelper.P("@u", user), SqlHelper.P("@c", course), SqlHelper.P("@t", minutes));
+
+            string home = ManframeNew(site);
+            Assert.Contains("<td>" + name + "</td><td>自选</td><td>45</td>", home);
+            Assert.Matches("学习时间\\(分钟\\)</th>\\s*</tr><tr>\\s*<td></td><td>" + minutes + "</td>", home);
+            Assert.Contains("<td>" + name + "</td><td>课程考试</td><td>未考试</td>", ManframeNew(site, "btnExam"));
+
+            SqlHelper.Execute("INSERT INTO UserExamMark (UserID, ExamID, Type, ExamMark, ExamTime, IsPass) VALUES (@u, @e, 1, 90, NOW(), 1)", SqlHelper.P("@u", user), SqlHelper.P("@e", exam));
+            Assert.DoesNotContain(name + "</td><td>课程考试", ManframeNew(site, "btnExam"));
+        }
+
+        [Fact]
+        public void TheTopLearnersBoardNamesWhoHasMostPointsAbilitiesAndLearningTime()
+        {
+            string login = "榜" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Site.Authority().AddUser(new SMART_Authority.Model.User { LoginName = login, UserCName = login, Sex = "M" }, "1|1");
+            string user = Site.Authority().GetUserByCon("", "", login)[0].ID;
+            SqlHelper.Execute("INSERT INTO Points (UserID, Point) VALUES (@u, @p)", SqlHelper.P("@u", user), SqlHelper.P("@p", AboveTop("Points", "Point")));
+            SqlHelper.Execute("INSERT INTO LearnTime (UserID, Module, ModuleID, CourseID, TotalTime) VALUES (@u, 1, 0, 0, @t)", SqlHelper.P("@u", user), SqlHelper.P("@t", AboveTop("LearnTime", "TotalTime")));
+            // the SUM of a condition counts the rows that meet it
+            for (int i = AboveTop("AbilityAchieve", "State=1 AND Deleted=0"); i > 0; i--)
+            {
+                SqlHelper.Execute("INSERT INTO AbilityAchieve (UserID, AbilityID, State) VALUES (@u, 0, 1)", SqlHelper.P("@u", user));
+            }
+
+            string board = Site.SignedIn().GetText("manframe.aspx");
+            Assert.Contains("<span id=\"lblUserOne\">" + login + "</span>", board);
+            Assert.Contains("<span id=\"lblUserTwo\">" + login + "</span>", board);
+            Assert.Contains("<span id=\"lblUserThree\">" + login + "</span>", board);
+        }
+
+        [Fact]
+        public void TheScheduleBoxShowsTomorrowsEventsButNotTodays()
+        {
+            string user = NewUserId();
+            string tomorrow = "明天" + Guid.NewGuid().ToString("N").Substring(0, 8), today = "今天" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            SqlHelper.Execute("INSERT INTO DailyArrange (UserID, Type, Title, StartTime, EndTime) VALUES (@u, 2, @t, @s, @s)",
+                SqlHelper.P("@u", user), SqlHelper.P("@t", tomorrow), SqlHelper.P("@s", DateTime.Today.AddDays(1).AddHours(9)));
+            SqlHelper.Execute("INSERT INTO DailyArrange (UserID, Type, Title, StartTime, EndTime) VALUES (@u, 2, @t, @s, @e)",
+                SqlHelper.P("@u", user), SqlHelper.P("@t", today), SqlHelper.P("@s", DateTime.Today), SqlHelper.P("@e", DateTime.Today.AddDays(1).AddHours(9)));
+
+            string home = ManframeNew(Site.SignedInAs(user, "u" + user, "学员" + user));
+            Assert.Contains(">" + tomorrow + "</a>", home);
+            Assert.DoesNotContain(today, home);
         }
 
         [Fact]

@@ -23,7 +23,7 @@ namespace LMS.Tests
 
         private static int NewCourse(int minutes = 30)
         {
-            return SqlHelper.Insert("INSERT INTO Course (TypeID, Name, State, Minutes) VALUES (1, @n, 1, @m)",
+            return SqlHelper.Insert("INSERT INTO Course (TypeID, Name, State, Minutes) VALUES (0, @n, 1, @m)",
                 SqlHelper.P("@n", "学" + Guid.NewGuid().ToString("N").Substring(0, 8)), SqlHelper.P("@m", minutes));
         }
 

@@ -89,7 +89,7 @@ namespace LMS.Tests
             foreach (string name in new[] { done, undone })
             {
                 int plan = NewPlan(name);
-                int course = SqlHelper.Insert("INSERT INTO Course (TypeID, Name, State) VALUES (1, @n, 1)", SqlHelper.P("@n", "课" + name));
+                int course = SqlHelper.Insert("INSERT INTO Course (TypeID, Name, State) VALUES (0, @n, 1)", SqlHelper.P("@n", "课" + name));
                 int activity = SqlHelper.Insert("INSERT INTO Activity (PlanID, Name, Type, ActivityID) VALUES (@p, '学习', 1, @c)", SqlHelper.P("@p", plan), SqlHelper.P("@c", course));
                 SqlHelper.Execute("INSERT INTO Conditions (PlanID, ActivityID, ActivityType, ConditionType, GreaterEqual) VALUES (@p, @a, 1, 2, '30')", SqlHelper.P("@p", plan), SqlHelper.P("@a", activity));
                 SqlHelper.Execute("INSERT INTO LearnTime (UserID, Module, ModuleID, CourseID, TotalTime) VALUES ('1', 3, @p, @c, @t)",
@@ -112,7 +112,7 @@ namespace LMS.Tests
             Site site = Site.SignedIn();
             string name = Name();
             int plan = NewPlan(name);
-            int course = SqlHelper.Insert("INSERT INTO Course (TypeID, Name, State) VALUES (1, @n, 1)", SqlHelper.P("@n", "课" + name));
+            int course = SqlHelper.Insert("INSERT INTO Course (TypeID, Name, State) VALUES (0, @n, 1)", SqlHelper.P("@n", "课" + name));
             int study = SqlHelper.Insert("INSERT INTO Activity (PlanID, Name, Type, ActivityID) VALUES (@p, '学习', 1, @c)", SqlHelper.P("@p", plan), SqlHelper.P("@c", course));
             int homework = SqlHelper.Insert("INSERT INTO Activity (PlanID, Name, Type, ActivityID) VALUES (@p, '作业', 3, 77)", SqlHelper.P("@p", plan));
             int condition = SqlHelper.Insert("INSERT INTO Conditions (PlanID, ActivityID, ActivityType, ConditionType, GreaterEqual) VALUES (@p, @a, 1, 1, '30')", SqlHelper.P("@p", plan), SqlHelper.P("@a", study));

@@ -14,7 +14,7 @@ namespace LMS.Tests
 
         private static int NewCourse()
         {
-            return SqlHelper.Insert("INSERT INTO Course (TypeID, Name, State, IsCanApply) VALUES (1, @n, 1, 1)", SqlHelper.P("@n", "题" + Guid.NewGuid().ToString("N").Substring(0, 8)));
+            return SqlHelper.Insert("INSERT INTO Course (TypeID, Name, State, IsCanApply) VALUES (0, @n, 1, 1)", SqlHelper.P("@n", "题" + Guid.NewGuid().ToString("N").Substring(0, 8)));
         }
 
         private static string Text(HttpResponseMessage r)

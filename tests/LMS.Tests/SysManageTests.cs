@@ -272,5 +272,61 @@ namespace LMS.Tests
             Assert.Matches("学时：</td><td>2<", cells[1]);
             Assert.Matches("积分：</td><td>12<", cells[1]);
         }
+
+        [Fact]
+        public void AnAdministratorUrgesTheUsersWhoHaveNotFinishedAPlan()
+        {
+            string unit = Unique("计划");
+            string[] ids = NewUnit(unit, "甲", "乙");
+            string name = Unique("计划");
+            int type = SqlHelper.Insert("INSERT INTO PlanType (Name) VALUES (@n)", SqlHelper.P("@n", "类" + name));
+            int plan = SqlHelper.Insert("INSERT INTO Plan (TypeID, PlanName, Descrip, BeginTime, EndTime, IsCanApply, ApplyNum, State) VALUES (@t, @n, '简介', '2000-01-01', '2100-01-01', 1, 0, 1)",
+                SqlHelper.P("@t", type), SqlHelper.P("@n", name));
+            SqlHelper.Execute("INSERT INTO QueryCondition (Type, ComeFromCon, ConditionType, ConditionValue) VALUES (1, @p, @t, @o)",
+                SqlHelper.P("@p", plan), SqlHelper.P("@t", Site.Authority().GetBottomNode().ID), SqlHelper.P("@o", ids[0]));
+            int course = SqlHelper.Insert("INSERT INTO Course (TypeID, Name, State) VALUES (0, @n, 1)", SqlHelper.P("@n", "课" + name));
+            int activity = SqlHelper.Insert("INSERT INTO Activity (PlanID, Name, Type, ActivityID) VALUES (@p, '学习', 1, @c)", SqlHelper.P("@p", plan), SqlHelper.P("@c", course));
+            SqlHelper.Execute("INSERT INTO Conditions (PlanID, ActivityID, ActivityType, ConditionType, GreaterEqual) VALUES (@p, @a, 1, 2, '30')", SqlHelper.P("@p", plan), SqlHelper.P("@a", activity));
+            SqlHelper.Execute("INSERT INTO LearnTime (UserID, Module, ModuleID, CourseID, TotalTime) VALUES (@u, 3, @p, @c, 30)",
+                SqlHelper.P("@u", ids[2]), SqlHelper.P("@p", plan), SqlHelper.P("@c", course));
+            Site site = Site.SignedIn();
+            string url = "SysManage/UrgePlan.aspx";
+            string page = Text(site.PostBack(url, site.GetText(url), F("ddlist", plan.ToString()), "ddlist"));
+            Assert.Contains(name, Row(page, unit + "甲"));
+            Assert.Null(Row(page, unit + "乙"));
+            page = Text(site.PostBack(url, page, F("ddlist", plan.ToString()), Regex.Match(Row(page, unit + "甲"), "gvLicense\\$ctl\\d+\\$lbtnUrge").Value));
+            page = Text(site.PostBack(url, page, F("ddlist", plan.ToString(), "tbxMess", "请尽快完成", "btnt", "发送")));
+            Assert.Contains("提交成功", page);
+            Assert.Equal(1, SqlHelper.Count("SELECT COUNT(*) FROM SMessage WHERE RecID=@u AND Comefrom=2 AND Title=@t AND Contents='请尽快完成' AND ReadState=0",
+                SqlHelper.P("@u", ids[1]), SqlHelper.P("@t", name)));
+        }
+
+        [Fact]
+        public void TwoStaffAreComparedOnLicencesAbilitiesAndPoints()
+        {
+            string unit = Unique("比较");
+            string[] ids = NewUnit(unit, "甲", "乙");
+            string licence = Unique("执照"), ability = Unique("能力");
+            int lid = SqlHelper.Insert("INSERT INTO License (Name, State, Deleted) VALUES (@n, 1, 0)", SqlHelper.P("@n", licence));
+            SqlHelper.Execute("INSERT INTO UserLicense (UserID, LicenseID) VALUES (@u, @l)", SqlHelper.P("@u", ids[1]), SqlHelper.P("@l", lid));
+            int aid = SqlHelper.Insert("INSERT INTO Ability (Name, States, Deleted) VALUES (@n, 1, 0)", SqlHelper.P("@n", ability));
+            SqlHelper.Execute("INSERT INTO AbilityAchieve (UserID, AbilityID, State) VALUES (@u, @a, 1)", SqlHelper.P("@u", ids[2]), SqlHelper.P("@a", aid));
+            SqlHelper.Execute("INSERT INTO Points (UserID, Point) VALUES (@u, 7), (@u, 5)", SqlHelper.P("@u", ids[2]));
+            Site site = Site.SignedIn();
+            string url = "SysManage/text.aspx";
+            string page = Text(site.PostBack(url, site.GetText(url), F("btnXuser", "选择人员")));
+            page = Choose(site, url, page, ids[1], ids[2]);
+            page = Text(site.PostBack(url, page, F("cbltype$0", "1", "cbltype$1", "2", "cbltype$2", "3", "btnDui", "对比")));
+            string[] cells = page.Split(new[] { "<tr><td>姓名：" }, StringSplitOptions.None).Skip(1).ToArray();
+            Assert.Equal(2, cells.Length);
+            Assert.Contains(licence, cells[0]);
+            Assert.Matches("能力：</td><td>暂无", cells[0]);
+            Assert.Matches("积分：</td><td>0分<", cells[0]);
+            Assert.Contains(ability + "</td><td>3<", cells[0]);
+            Assert.Matches("执照：</td><td>暂无", cells[1]);
+            Assert.Matches("能力：</td><td>" + ability, cells[1]);
+            Assert.Contains(ability + "</td><td>10<", cells[1]);
+            Assert.Matches("积分：</td><td>12分<", cells[1]);
+        }
     }
 }

@@ -42,5 +42,14 @@ namespace LMS.BFL
                 + " LEFT JOIN AbilityAchieve aa ON aa.AbilityID=a.ID AND aa.UserID=@u AND aa.Deleted=0"
                 + " WHERE a.States=1 AND a.Deleted=0 GROUP BY a.ID, a.Name ORDER BY a.ID", SqlHelper.P("@u", userId)).Tables[0];
         }
+
+        /// <summary>
+        /// 用户已达到的能力：ID, name
+        /// </summary>
+        public DataSet GetAllAbilityByUserID(string userId)
+        {
+            return SqlHelper.Query("Ability", "SELECT a.ID, a.Name AS name FROM AbilityAchieve aa INNER JOIN Ability a ON a.ID=aa.AbilityID"
+                + " WHERE aa.UserID=@u AND aa.State=1 AND aa.Deleted=0 AND a.Deleted=0 ORDER BY aa.ID", SqlHelper.P("@u", userId));
+        }
     }
 }

@@ -190,5 +190,19 @@ namespace LMS.BFL
                 + " WHERE a.ApplierID=@u AND a.ApplyCourseID=@c AND a.Deleted=0 ORDER BY a.ID DESC",
                 SqlHelper.P("@u", userId), SqlHelper.P("@c", courseId)).Tables[0];
         }
+
+        /// <summary>
+        /// 考生所在组织（岗位）的课程中设有考试的课程及其考试，列同 AchievementBFL.GetCourseByUserID（首页把两者的行合在一张表里）：
+        /// CourseID、ExamID、Name、AuditTime（考试设置的时间）、ExamTime、ExamMark、ispass、ExamDate、IsCanRetry
+        /// </summary>
+        public DataSet GetCourseAndExam(string userId, string positionId)
+        {
+            return SqlHelper.Query("Course", "SELECT c.CourseID, s.ExamID, c.Name, s.LastWriteTime AS AuditTime, m.ExamTime, m.ExamMark, m.IsPass AS ispass, s.ExamDate, s.IsCanRetry"
+                + " FROM CourseToOrg o INNER JOIN Course c ON c.CourseID=o.CourseId"
+                + " INNER JOIN ExemOptionsSetting s ON s.CourseID=c.CourseID"
+                + " LEFT JOIN UserExamMark m ON m.ExamID=s.ExamID AND m.Type=1 AND m.UserID=@u"
+                + " WHERE o.OrgId=@p AND c.Deleted=0 ORDER BY c.CourseID",
+                SqlHelper.P("@u", userId), SqlHelper.P("@p", positionId));
+        }
     }
 }

@@ -82,6 +82,15 @@ namespace LMS.BFL
         }
 
         /// <summary>
+        /// 考生在单独考试（类别 4）中对一道题的答案，没有则为 null
+        /// </summary>
+        public UserAnswer GetUserAnswer(string examId, string themaId, string userId)
+        {
+            return SqlHelper.Model<UserAnswer>("SELECT * FROM UserAnswer WHERE ExamNameID=@e AND ThemaID=@q AND UserID=@u AND Type=4",
+                SqlHelper.P("@e", examId), SqlHelper.P("@q", themaId), SqlHelper.P("@u", userId));
+        }
+
+        /// <summary>
         /// 删除试题及其选项
         /// </summary>
         public void DeleteExamQuestion(int themaId)

@@ -156,6 +156,15 @@ namespace LMS.BFL
         }
 
         /// <summary>
+        /// 课程考试设置的一行，另带课程名 Name
+        /// </summary>
+        public DataSet GetExemDS(int examId)
+        {
+            return SqlHelper.Query("ExemOptionsSetting", "SELECT s.*, c.Name FROM ExemOptionsSetting s INNER JOIN Course c ON c.CourseID=s.CourseID WHERE s.ExamID=@ExamID",
+                SqlHelper.P("@ExamID", examId));
+        }
+
+        /// <summary>
         /// 课程考试设置分页列表（表 1 为当页的行，含课程名 Name）；courseId 为 0 时不限课程，courseName 按课程名模糊查找
         /// </summary>
         public DataSet GetExemDSOne(int courseId, int pageSize, int pageIndex, out int recordCount, out int pageCount, string courseName)

@@ -61,6 +61,19 @@ namespace LMS.BFL
             return SqlHelper.Query("LearnTime", "SELECT UserID, SUM(TotalTime) AS TotalTime FROM LearnTime WHERE 1=1" + strWhere
                 + " GROUP BY UserID ORDER BY SUM(TotalTime) DESC");
         }
+
+        /// <summary>
+        /// 学习总时间排名：UserID, TotalTime（分钟），多的在前；top 为 " top 5 " 之类（取前 5 名），空白则全部
+        /// </summary>
+        public System.Data.DataSet GetTotalLearnTimeDS(string top)
+        {
+            string limit = "";
+            if (top.Trim() != "")
+            {
+                limit = " LIMIT " + int.Parse(top.Trim().Substring(3));
+            }
+            return SqlHelper.Query("LearnTime", "SELECT UserID, SUM(TotalTime) AS TotalTime FROM LearnTime GROUP BY UserID ORDER BY SUM(TotalTime) DESC" + limit);
+        }
     
 
         /// <summary>

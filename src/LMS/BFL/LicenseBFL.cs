@@ -60,5 +60,14 @@ namespace LMS.BFL
         {
             return SqlHelper.Count("SELECT COUNT(*) FROM UserLicense WHERE UserID=@u AND LicenseID=@l", SqlHelper.P("@u", userId), SqlHelper.P("@l", licenseId));
         }
+
+        /// <summary>
+        /// 用户已获得的执照：ID, Name（按颁发先后）
+        /// </summary>
+        public DataSet GetMyLicenseY(string userId)
+        {
+            return SqlHelper.Query("License", "SELECT l.ID, l.Name FROM UserLicense u INNER JOIN License l ON l.ID=u.LicenseID"
+                + " WHERE u.UserID=@u AND l.Deleted=0 ORDER BY u.IssueTime, u.ID", SqlHelper.P("@u", userId));
+        }
     }
 }

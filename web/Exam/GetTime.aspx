@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="Exam_GetTime" %><%= DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") %>
