@@ -240,6 +240,34 @@ namespace LMS.Tests
         }
 
         [Fact]
+        public void AnExamActivityIsAddedToAPlanThroughSetPlanExam()
+        {
+            Site site = Site.SignedIn("PlanTypeSEE", "PlanSEE", "CourseTypeSEE", "CourseSEE");
+            int id = AddPlan(site, NewName("计划"), AddType(site, NewName("计类")));
+            int courseId = ExamData.Course(site);
+            ExamData.Question(courseId, 1, 1);
+            string exam = NewName("考试"), url = "Plan/AddExam.aspx?planid=" + id, p = "SetPlanExam1$";
+            Dictionary<string, string> select = new Dictionary<string, string> { { p + "ddlType", "2" }, { p + "ddlSetMarkType", "1" }, { p + "ddlGetType", "1" } };
+
+            string page = Text(site.PostBack(url, site.GetText(url), new Dictionary<string, string>(select)
+            {
+                { p + "txtName", exam }, { p + "txtTime", "30" }, { p + "txtPassMark", "60" }, { p + "txtRadioNumber", "1" }, { p + "btnAddBase", "保存考试信息" }
+            }));
+            Assert.Contains("新增考试活动成功", page);
+            page = ExamData.Click(site, url, page, p + "ibtnStepTwo", new Dictionary<string, string>(select));
+            page = Text(site.PostBack(url, page, new Dictionary<string, string>(select) { { p + "btnAddCourse", "添加科目设置" } }));
+            page = Text(site.PostBack(url, page, new Dictionary<string, string>(select) { { p + "ddlSubject", courseId.ToString() } }, p + "ddlSubject"));
+            Assert.Contains("新增成功", Text(site.PostBack(url, page, new Dictionary<string, string>(select)
+            {
+                { p + "ddlSubject", courseId.ToString() }, { p + "txtRadioButtons", "1" }, { p + "txtRadioEasy", "1" }, { p + "btnAdd", "保存" }
+            })));
+            Assert.Contains("保存成功", ExamData.Click(site, url, page, p + "btnEnd", new Dictionary<string, string>(select)));
+
+            Assert.Equal(1, SqlHelper.Count("SELECT COUNT(*) FROM Activity a JOIN ActivityInPlan i ON i.ActivityID=a.ID AND i.PlanID=a.PlanID JOIN PlanExamSet e ON e.ExamID=a.ActivityID"
+                + " WHERE a.PlanID=@id AND a.Type=2 AND a.Name=@n AND e.ExamName=@n AND e.State=1 AND e.RadioButtons=1 AND e.ExamTime=30", SqlHelper.P("@id", id), SqlHelper.P("@n", exam)));
+        }
+
+        [Fact]
         public void PlansWithoutSetActivitiesOrFinishConditionsAreNotEnabledAndPlanNamesAreUnique()
         {
             Site site = Site.SignedIn("PlanTypeSEE", "PlanSEE");

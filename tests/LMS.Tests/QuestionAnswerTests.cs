@@ -157,6 +157,20 @@ namespace LMS.Tests
         }
 
         [Fact]
+        public void AMembersHomeShowsTheQuestionsTheyAnswered()
+        {
+            User asker, other;
+            Site a = Member(out asker), b = Member(out other);
+            string cls = NewClass(), title = Name("问题");
+            int id = Ask(a, cls, title);
+            Answer(b, id, "回答" + title);
+            Answer(b, Ask(a, cls, Name("问题")), "回答");
+            string box = b.GetText("Knowledge/PersonalInfo.aspx").Split(new[] { "回答过的问题" }, StringSplitOptions.None)[1];
+            Assert.Contains("<a href='/Knowledge/QuestionInfo.aspx?id=" + id + "' target=\"_blank\">" + title + "</a></td><td>" + cls + "</td>", box);
+            Assert.Contains("共 <font color=red>2</font> 条记录", box);
+        }
+
+        [Fact]
         public void TheAdministratorListsEveryonesQuestionsAndBatchDeletesThem()
         {
             User asker, other;
