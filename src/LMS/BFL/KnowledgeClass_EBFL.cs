@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Data;
-using System.Text;
-using System.Web;
 using LMS.DAL;
 using LMS.Model;
 
@@ -20,23 +18,7 @@ namespace LMS.BFL
         public string GetKnowledgeClassXML(string strWhere)
         {
             DataTable dt = SqlHelper.Query("KnowledgeClass_E", "SELECT ID, ParentID, ClassName FROM KnowledgeClass_E WHERE 1=1" + strWhere + " ORDER BY ID").Tables[0];
-            StringBuilder sb = new StringBuilder("<node id=\"-1\" name=\"知识类别\">");
-            AppendNodes(sb, dt, "-1");
-            sb.Append("</node>");
-            return sb.ToString();
-        }
-
-        private void AppendNodes(StringBuilder sb, DataTable dt, string parentId)
-        {
-            foreach (DataRow dr in dt.Rows)
-            {
-                if (dr["ParentID"].ToString() == parentId)
-                {
-                    sb.Append("<node id=\"" + dr["ID"] + "\" name=\"" + HttpUtility.HtmlAttributeEncode(dr["ClassName"].ToString()) + "\">");
-                    AppendNodes(sb, dt, dr["ID"].ToString());
-                    sb.Append("</node>");
-                }
-            }
+            return TreeXml.Build(dt, "知识类别", "ID", "ClassName");
         }
 
         /// <summary>

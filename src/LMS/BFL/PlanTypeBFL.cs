@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Data;
-using System.Text;
-using System.Web;
 using LMS.DAL;
 using LMS.Model;
 
@@ -38,23 +36,7 @@ namespace LMS.BFL
         public string GetPlanTypeXml()
         {
             DataTable dt = GetPlanTypeDS("").Tables[0];
-            StringBuilder sb = new StringBuilder("<node id=\"-1\" name=\"计划类型\">");
-            AppendNodes(sb, dt, "-1");
-            sb.Append("</node>");
-            return sb.ToString();
-        }
-
-        private void AppendNodes(StringBuilder sb, DataTable dt, string parentId)
-        {
-            foreach (DataRow dr in dt.Rows)
-            {
-                if (dr["ParentID"].ToString() == parentId)
-                {
-                    sb.Append("<node id=\"" + dr["TypeID"] + "\" name=\"" + HttpUtility.HtmlAttributeEncode(dr["Name"].ToString()) + "\">");
-                    AppendNodes(sb, dt, dr["TypeID"].ToString());
-                    sb.Append("</node>");
-                }
-            }
+            return TreeXml.Build(dt, "计划类型", "TypeID", "Name");
         }
 
         /// <summary>
