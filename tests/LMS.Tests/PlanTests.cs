@@ -240,6 +240,33 @@ namespace LMS.Tests
         }
 
         [Fact]
+        public void AHomeWorkActivityIsSetUpInTheOnePageEditorThroughSetHomeWork()
+        {
+            Site site = Site.SignedIn("PlanTypeSEE", "PlanSEE");
+            string name = NewName("计划"), work = NewName("作业"), url = "Plan/PlanEFRM.aspx", h = "Wizard1$SetHomeWork1$";
+            int typeId = AddType(site, NewName("计类"));
+            string page = Text(site.PostBack(url, site.GetText(url), new Dictionary<string, string>
+            {
+                { "Wizard1$ddlPlanType", typeId.ToString() }, { "Wizard1$txtPlanName", name }, { "Wizard1$txtDescrip", "说明" }, { "Wizard1$txtBeginTime", "" },
+                { "Wizard1$txtEndTime", "" }, { "Wizard1$rblIsCanApply", "1" }, { "Wizard1$txtApplyNum", "0" }, { "Wizard1$btnStart", "保存" }
+            }));
+            page = Text(site.PostBack(url, page, new Dictionary<string, string> { { "Wizard1$btnAddActivity", "添加活动" } }));
+            page = Text(site.PostBack(url, page, new Dictionary<string, string> { { "Wizard1$txtActivityName", "做" + work }, { "Wizard1$dllActivityType", "3" }, { "Wizard1$btnSaveActivity", "保存活动" } }));
+            Assert.Contains("<td>做" + work + "</td><td>作业</td><td>未配置</td>", page);
+            page = Text(site.PostBack(url, page, new Dictionary<string, string>(), "Wizard1$gvSelectedActivity$ctl02$lbtnSetActivity"));
+            page = Text(site.PostBack(url, page, new Dictionary<string, string>
+            {
+                { h + "txtName", work }, { h + "txtPassMark", "100" }, { h + "ddlSetMarkType", "2" }, { h + "txtRadioNumber", "1" }, { h + "txtCheckNumber", "0" },
+                { h + "txtOptionsNumber", "0" }, { h + "txtAnswerNumber", "0" }, { h + "btnAddBase", "保存作业信息" }
+            }));
+            Assert.Contains("新增成功", page);
+            page = Text(site.PostBack(url, page, new Dictionary<string, string>(), "Wizard1$lbtnReturn"));
+            Assert.Contains("<td>做" + work + "</td><td>作业</td><td>" + work, page);
+            Assert.Equal(1, SqlHelper.Count("SELECT COUNT(*) FROM Activity a JOIN Plan p ON p.PlanID=a.PlanID JOIN HomeWorkSet h ON h.HomeWorkID=a.ActivityID"
+                + " WHERE p.PlanName=@p AND a.Type=3 AND h.HomeWorkName=@n", SqlHelper.P("@p", name), SqlHelper.P("@n", work)));
+        }
+
+        [Fact]
         public void AnExamActivityIsAddedToAPlanThroughSetPlanExam()
         {
             Site site = Site.SignedIn("PlanTypeSEE", "PlanSEE", "CourseTypeSEE", "CourseSEE");
