@@ -967,3 +967,62 @@ CREATE TABLE UserProgramming (
     UserID VARCHAR(50) NOT NULL PRIMARY KEY,
     ProgrammingID INT NOT NULL
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Plan homework taken: one mark row per user and homework (ExamMark -1 until submitted; IsPass 1 once
+-- marked, "已阅"), and the user's answer to each question of the paper.
+CREATE TABLE UserHomeWorkMark (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    UserID VARCHAR(50) NOT NULL,
+    HomeWorkID INT NOT NULL,
+    ExamMark INT NOT NULL DEFAULT -1,
+    ExamTime DATETIME NOT NULL,
+    IsPass INT NOT NULL DEFAULT 2,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    KEY (HomeWorkID, UserID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE HomeWorkAnswers (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    UserID VARCHAR(50) NOT NULL,
+    HomeWorkID INT NOT NULL,
+    ThemaID INT NOT NULL,
+    Answer TEXT NULL,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    KEY (HomeWorkID, UserID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Job interviews taken: the candidate (UserID is the ID-card number; ExamMark the number of right
+-- answers, -1 until submitted; IsPass 1 pass, 2 fail) and the answers (HomeWorkID holds the JobID).
+CREATE TABLE JobInterviewMark (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    JobID INT NOT NULL,
+    UserID VARCHAR(50) NOT NULL,
+    UserName VARCHAR(100) NULL,
+    Tel VARCHAR(50) NULL,
+    Postion VARCHAR(200) NULL,
+    ExamMark INT NOT NULL DEFAULT -1,
+    ExamTime DATETIME NOT NULL,
+    IsPass INT NOT NULL DEFAULT 2,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    KEY (JobID, UserID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE JobInterviewAnswers (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    UserID VARCHAR(50) NOT NULL,
+    HomeWorkID INT NOT NULL,
+    ThemaID INT NOT NULL,
+    Answer TEXT NULL,
+    LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    KEY (HomeWorkID, UserID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- The abilities a licence asks for (licence -> ability -> courses with their ability exams).
+CREATE TABLE LicenseAbility (
+    ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    LicenseID INT NOT NULL,
+    AbilityID INT NOT NULL
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- What each ability means (shown as the tip on a user's ability list).
+ALTER TABLE Ability ADD Descrip TEXT NULL;

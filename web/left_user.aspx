@@ -25,7 +25,7 @@
         <li><a href="/Plan/PersonalPlans.aspx" target="main">参与的计划</a></li>
         <li><a href="/Plan/ApplyPlanLFRM.aspx" target="main">申请计划</a></li>
         <li><a href="/Plan/MyCompletePlan.aspx" target="main">已完成的计划</a></li>
-        <li><a href="/Career/EnterLicense.aspx" target="main">考取证书</a></li>
+        <li><a href="/Career/EnterLicense.aspx?userid=<%= new LMS.SysAccess(User.Identity.Name).UserId %>&amp;postid=<%= new LMS.SysAccess(User.Identity.Name).Position %>" target="main">考取证书</a></li>
     </ul>
     <h4>我的考试</h4>
     <ul>

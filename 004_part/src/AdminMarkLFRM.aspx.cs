@@ -7,9 +7,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using LMS.BFL;
-using LMS.Resources;
 using System.Data.SqlClient;
-using LMS.Common;
 using LMS.Model;
 using System.Drawing;
 using SMART_Authority.Model;
@@ -187,7 +185,7 @@ public partial class Exam_ExamMarkLFRM : LMS.PageBase
             LinkButton beditor = (LinkButton)e.Row.FindControl("ibtnLock");
             // When no exam is chosen, as when returning through "back", the name comes from the
             // query string. In that path examtype "4" is read as a single exam, "1" as a course
-            // exam through its CourseID, and any other value as an ability exam.
+            // exam through its CourseID, "2" as a plan exam, and any other value as an ability exam.
             if (ddlSubject.SelectedItem.ToString() != "请选择")
             {
                 lbl.Text = ddlSubject.SelectedItem.ToString();
@@ -210,6 +208,10 @@ public partial class Exam_ExamMarkLFRM : LMS.PageBase
                         eos = ExemOptionsSettingBFL.Instance.GetExemOptionsSetting(int.Parse(Request.QueryString["examid"].ToString()));
                         course = CourseBFL.Instance.GetCourse(int.Parse(eos.CourseID.ToString()));
                         lbl.Text = course.Name;
+                    }
+                    else if (Request.QueryString["examtype"].ToString() == "2")
+                    {
+                        lbl.Text = PlanBFL.Instance.GetPlanExemSetName(int.Parse(Request.QueryString["examid"].ToString()));
                     }
                     else
                     {

@@ -9,7 +9,6 @@ using System.Web.UI.HtmlControls;
 using System.Drawing;
 using LMS.BFL;
 using System.Data.SqlClient;
-using LMS.Common;
 public partial class Exam_UserAloneExamMarkLFRM  : LMS.PageBase
 {
     /// <summary>

@@ -633,15 +633,4 @@ public class Exam_UserExamResume : LMS.PageBase
             return ((System.Web.Profile.DefaultProfile)(this.Context.Profile));
         }
     }
-    /// <summary>
-    ///  Application 类的实例对象，
-    ///         它定义一个 .Net 应用程序的方法、事件和属性。
-    /// </summary>
-    protected ASP.global_asax ApplicationInstance
-    {
-        get
-        {
-            return ((ASP.global_asax)(this.Context.ApplicationInstance));
-        }
-    }
 }

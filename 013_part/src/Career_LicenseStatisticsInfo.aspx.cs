@@ -6,10 +6,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using SMART_Authority.WebSevice;
 using LMS.BFL;
 using LMS.Model;
-using CheckJob;
 /// <summary>
 /// Career_LicenseStatisticsInfo 的摘要说明。
 /// </summary>

@@ -9,14 +9,11 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using LMS.Common;
 using LMS.BFL;
-using LMS.HC;
 using LMS.Model;
 using SMART.Web.Tool;
 using Wuqi.Webdiyer;
 using System.Data.SqlClient;
-using AjaxControlToolkit;
 using System.Collections.Generic;
 using Label = System.Web.UI.WebControls.Label;
 using System.Data.OleDb;
@@ -202,7 +199,7 @@ public partial class Repoort_GeneralStatistics : LMS.PageBase
         }
         else if (e.CommandName.ToLower() == "aloneexam")
         {
-            string str = "../Repoort/PersonalCourseExam.aspx?postID=" + post + "&userID=" + userId;
+            string str = "../Repoort/PersonalAloneExam.aspx?postID=" + post + "&userID=" + userId;
             Js.RegisterStartupScript(this, "showAloneExam('" + str + "');");
         }
         else if (e.CommandName.ToLower() == "personalknowledge")

@@ -6,14 +6,11 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using LMS.Common;
 using LMS.BFL;
-using LMS.HC;
 using LMS.Model;
 using SMART.Web.Tool;
 using Wuqi.Webdiyer;
 using System.Data.SqlClient;
-using AjaxControlToolkit;
 using Label = System.Web.UI.WebControls.Label;
 public partial class Repoort_PersonalCourseExam : LMS.PageBase
 {

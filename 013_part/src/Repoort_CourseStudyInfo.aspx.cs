@@ -9,9 +9,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using SMART_Authority.WebSevice;
 using LMS.BFL;
-using Account;
 using LMS.Model;
 using Wuqi.Webdiyer;
 /// <summary>

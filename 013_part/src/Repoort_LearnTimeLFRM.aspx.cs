@@ -6,9 +6,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using SMART_Authority.WebSevice;
 using LMS.BFL;
-using Account;
 
 /// <summary>
 /// 用户的学习时间累计排名

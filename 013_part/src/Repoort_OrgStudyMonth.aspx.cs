@@ -10,10 +10,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using SMART_Authority.WebSevice;
 using SMART_Authority.Model;
 using LMS.BFL;
-using Account;
 
 
 /// <summary>

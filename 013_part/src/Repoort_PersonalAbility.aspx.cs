@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using LMS.BFL;
-using Account;
 using Wuqi.Webdiyer;
 /// <summary>
 /// 个人能力列表

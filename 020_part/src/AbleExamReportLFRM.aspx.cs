@@ -7,11 +7,9 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.DataVisualization.Charting;
-using AjaxControlToolkit;
 using System.Web.Configuration;
 using System.Web.Mail;
 using LMS.Model;
-using LMS.BLL;
 using LMS.BFL;
 using Wuqi.Webdiyer;
 public partial class Exam_AbleExamReportLFRM : LMS.PageBase

@@ -190,7 +190,7 @@ public partial class Exam_AllUserPlanExamMarkLFRM : LMS.PageBase
         string fileName = DateTime.Now.ToString("yyyyMMddHHmmss");
         string path = Server.MapPath("../TempDownFile") + "\\ExcelFile" + fileName + ".xls";
         DataTabletoExcel(dtN, path);
-        Response.Redirect("../TempDownFile/excelfile" + fileName+".xls");
+        Response.Redirect("../TempDownFile/ExcelFile" + fileName+".xls");
     }
 
     public void DataTabletoExcel(System.Data.DataTable tmpDataTable, String strFileName)

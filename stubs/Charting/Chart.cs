@@ -72,6 +72,28 @@ namespace System.Web.UI.DataVisualization.Charting
             get { return legends; }
         }
 
+        /// <summary>The rows (a DataTable or any list) whose columns the series name in XValueMember and YValueMembers.</summary>
+        public object DataSource { get; set; }
+
+        /// <summary>Fills each series that names its members with one point per row of DataSource.</summary>
+        public override void DataBind()
+        {
+            base.DataBind();
+            IEnumerable rows = DataSource is System.ComponentModel.IListSource ? ((System.ComponentModel.IListSource)DataSource).GetList() : DataSource as IEnumerable;
+            foreach (Series s in series)
+            {
+                if (rows == null || string.IsNullOrEmpty(s.YValueMembers))
+                {
+                    continue;
+                }
+                s.Points.Clear();
+                foreach (object row in rows)
+                {
+                    s.Points.AddXY(DataBinder.Eval(row, s.XValueMember), Array.ConvertAll(s.YValueMembers.Split(','), m => DataBinder.Eval(row, m.Trim())));
+                }
+            }
+        }
+
         protected override HtmlTextWriterTag TagKey
         {
             get { return HtmlTextWriterTag.Div; }
@@ -117,6 +139,8 @@ namespace System.Web.UI.DataVisualization.Charting
         public bool IsVisibleInLegend { get; set; }
         public bool IsValueShownAsLabel { get; set; }
         public string CustomProperties { get; set; }
+        public string XValueMember { get; set; }
+        public string YValueMembers { get; set; }
         public DataPointCollection Points { get; private set; }
 
         private readonly System.Collections.Generic.Dictionary<string, string> customProperties = new System.Collections.Generic.Dictionary<string, string>();

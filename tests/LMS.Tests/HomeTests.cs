@@ -157,7 +157,10 @@ namespace LMS.Tests
         [Fact]
         public void LearnersHomeRanksTheirLearningTimeRecommendsTheirCourseAndListsItsExamUntilPassed()
         {
-            string user = NewUserId();
+            // a user of the authority stand-in: the learning-time reports name every user they rank
+            string login = "学" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Site.Authority().AddUser(new SMART_Authority.Model.User { LoginName = login, UserCName = login, Sex = "M" }, "1|1");
+            string user = Site.Authority().GetUserByCon("", "", login)[0].ID;
             Site site = Site.SignedInAs(user, "u" + user, "学员" + user);
             string name = "课程" + Guid.NewGuid().ToString("N").Substring(0, 8);
             int course = SqlHelper.Insert("INSERT INTO Course (TypeID, Name, State, Minutes) VALUES (0, @n, 1, 45)", SqlHelper.P("@n", name));
@@ -168,7 +171,7 @@ namespace LMS.Tests
 
             string home = ManframeNew(site);
             Assert.Contains("<td>" + name + "</td><td>自选</td><td>45</td>", home);
-            Assert.Matches("学习时间\\(分钟\\)</th>\\s*</tr><tr>\\s*<td></td><td>" + minutes + "</td>", home);
+            Assert.Matches("学习时间\\(分钟\\)</th>\\s*</tr><tr>\\s*<td>(" + login + ")?</td><td>" + minutes + "</td>", home);
             Assert.Contains("<td>" + name + "</td><td>课程考试</td><td>未考试</td>", ManframeNew(site, "btnExam"));
 
             SqlHelper.Execute("INSERT INTO UserExamMark (UserID, ExamID, Type, ExamMark, ExamTime, IsPass) VALUES (@u, @e, 1, 90, NOW(), 1)", SqlHelper.P("@u", user), SqlHelper.P("@e", exam));

@@ -51,5 +51,45 @@ namespace LMS.BFL
             return SqlHelper.Query("Ability", "SELECT a.ID, a.Name AS name FROM AbilityAchieve aa INNER JOIN Ability a ON a.ID=aa.AbilityID"
                 + " WHERE aa.UserID=@u AND aa.State=1 AND aa.Deleted=0 AND a.Deleted=0 ORDER BY aa.ID", SqlHelper.P("@u", userId));
         }
+
+        /// <summary>
+        /// 用户已达到的能力：ID、Name、Descrip、LastWriteTime（达到的时间）
+        /// </summary>
+        public DataSet AbilityName(string userId)
+        {
+            return SqlHelper.Query("Ability", "SELECT a.ID, a.Name, a.Descrip, aa.LastWriteTime FROM AbilityAchieve aa INNER JOIN Ability a ON a.ID=aa.AbilityID"
+                + " WHERE aa.UserID=@u AND aa.State=1 AND aa.Deleted=0 AND a.Deleted=0 ORDER BY aa.LastWriteTime, aa.ID", SqlHelper.P("@u", userId));
+        }
+
+        /// <summary>
+        /// 用户每达到一项能力一行，先达到的在前：date（达到的日期 yyyy-MM-dd）、Name
+        /// </summary>
+        public DataSet SelectAbilityGetByID(string userId)
+        {
+            return SqlHelper.Query("Ability", "SELECT DATE_FORMAT(aa.LastWriteTime, '%Y-%m-%d') AS date, a.Name FROM AbilityAchieve aa INNER JOIN Ability a ON a.ID=aa.AbilityID"
+                + " WHERE aa.UserID=@u AND aa.State=1 AND aa.Deleted=0 AND a.Deleted=0 ORDER BY aa.LastWriteTime, aa.ID", SqlHelper.P("@u", userId));
+        }
+
+        /// <summary>
+        /// 用户各月达到的能力数：month（yyyy-MM）、num
+        /// </summary>
+        public DataSet SelectAbilityTrendByID(string userId)
+        {
+            return SqlHelper.Query("Ability", "SELECT DATE_FORMAT(aa.LastWriteTime, '%Y-%m') AS month, COUNT(*) AS num FROM AbilityAchieve aa INNER JOIN Ability a ON a.ID=aa.AbilityID"
+                + " WHERE aa.UserID=@u AND aa.State=1 AND aa.Deleted=0 AND a.Deleted=0 GROUP BY DATE_FORMAT(aa.LastWriteTime, '%Y-%m') ORDER BY month", SqlHelper.P("@u", userId));
+        }
+
+        /// <summary>
+        /// 达到能力最多的用户排名：UserID, Num，多的在前；top 为 " top 5 " 之类（取前 5 名），空白则全部
+        /// </summary>
+        public DataSet SelectAbilityGetTop5(string top)
+        {
+            string limit = "";
+            if (top.Trim() != "")
+            {
+                limit = " LIMIT " + int.Parse(top.Trim().Substring(3));
+            }
+            return SqlHelper.Query("AbilityAchieve", "SELECT UserID, COUNT(*) AS Num FROM AbilityAchieve WHERE State=1 AND Deleted=0 GROUP BY UserID ORDER BY COUNT(*) DESC" + limit);
+        }
     }
 }

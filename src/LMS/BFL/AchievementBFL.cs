@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Data;
 using LMS.DAL;
 using LMS.Model;
@@ -218,6 +219,423 @@ namespace LMS.BFL
                 + " FROM AloneExamSet a INNER JOIN AloneExamUsers u ON u.ExamID=a.ExamID AND u.UserID=@u"
                 + " LEFT JOIN UserExamMark m ON m.ExamID=a.ExamID AND m.Type=4 AND m.UserID=u.UserID ORDER BY a.ExamID DESC",
                 SqlHelper.P("@u", userId));
+        }
+
+        /// <summary>
+        /// 岗位（position）执照所要求能力的能力考试（岗位 → LicensePost → 执照 → LicenseAbility → 能力 → AbilityCourse → 课程的能力考试）
+        /// 及考生的成绩，新设的能力在前：CourseID、ExamID、AbleID、AbleName、ExamName、ExamMark、IsPass（未考为 NULL）
+        /// </summary>
+        public DataSet GetAllAbilityByUserID(string userId, string position)
+        {
+            return SqlHelper.Query("AbilitiesExamSet", "SELECT DISTINCT s.CourseID, s.ExamID, a.ID AS AbleID, a.Name AS AbleName, s.ExamName, m.ExamMark, m.IsPass"
+                + " FROM LicensePost p INNER JOIN License l ON l.ID=p.LicenseID INNER JOIN LicenseAbility la ON la.LicenseID=l.ID"
+                + " INNER JOIN Ability a ON a.ID=la.AbilityID INNER JOIN AbilityCourse ac ON ac.AbilityID=a.ID"
+                + " INNER JOIN AbilitiesExamSet s ON s.CourseID=ac.CourseID"
+                + " LEFT JOIN UserExamMark m ON m.ExamID=s.ExamID AND m.Type=3 AND m.UserID=@u"
+                + " WHERE p.PostID=@p AND l.Deleted=0 AND a.Deleted=0 ORDER BY a.ID DESC, s.ExamID",
+                SqlHelper.P("@u", userId), SqlHelper.P("@p", position));
+        }
+
+        /// <summary>
+        /// 岗位（position）执照所要求能力的课程（供练习），新课程在前：CourseID、Name、Descrip
+        /// </summary>
+        public DataSet GetCourseInfoInLicense(string userId, string position)
+        {
+            return SqlHelper.Query("Course", "SELECT DISTINCT c.CourseID, c.Name, c.Descrip"
+                + " FROM LicensePost p INNER JOIN License l ON l.ID=p.LicenseID INNER JOIN LicenseAbility la ON la.LicenseID=l.ID"
+                + " INNER JOIN Ability a ON a.ID=la.AbilityID INNER JOIN AbilityCourse ac ON ac.AbilityID=a.ID INNER JOIN Course c ON c.CourseID=ac.CourseID"
+                + " WHERE p.PostID=@p AND l.Deleted=0 AND a.Deleted=0 AND c.Deleted=0 ORDER BY c.CourseID DESC",
+                SqlHelper.P("@p", position));
+        }
+
+        /// <summary>
+        /// 考生已获准的选修课中设有考试的课程及其成绩（courseId 为 0 则不限课程，courseName 为课程名中的字）：
+        /// Name、ExamMark、ispass（未考为空）、CourseID、ExamID、ExamTime
+        /// </summary>
+        public DataSet GetCourseAndCourseID(string userId, int courseId, string courseName)
+        {
+            return SqlHelper.Query("Course", "SELECT c.Name, m.ExamMark, m.IsPass AS ispass, c.CourseID, s.ExamID, m.ExamTime"
+                + " FROM ApplyCourse a INNER JOIN Course c ON c.CourseID=a.ApplyCourseID"
+                + " INNER JOIN ExemOptionsSetting s ON s.CourseID=c.CourseID"
+                + " LEFT JOIN UserExamMark m ON m.ExamID=s.ExamID AND m.Type=1 AND m.UserID=a.ApplierID"
+                + " WHERE a.ApplierID=@u AND a.AuditID=1 AND a.Deleted=0 AND c.Deleted=0 AND (@c=0 OR c.CourseID=@c) AND c.Name LIKE @n ORDER BY c.CourseID",
+                SqlHelper.P("@u", userId), SqlHelper.P("@c", courseId), SqlHelper.P("@n", "%" + courseName + "%"));
+        }
+
+        /// <summary>
+        /// 考生参加的单独考试及其成绩（examName 为考试名中的字，examId 为 "0" 则不限考试）：
+        /// ExamName、ExamMark、ispass（未考为空）、ExamID、StartTime、EndTime
+        /// </summary>
+        public DataSet SelectUserAloneExamMark(string userId, string examName, string examId)
+        {
+            return SqlHelper.Query("AloneExamSet", "SELECT a.ExamName, m.ExamMark, m.IsPass AS ispass, a.ExamID, a.StartTime, a.EndTime"
+                + " FROM AloneExamSet a INNER JOIN AloneExamUsers u ON u.ExamID=a.ExamID AND u.UserID=@u"
+                + " LEFT JOIN UserExamMark m ON m.ExamID=a.ExamID AND m.Type=4 AND m.UserID=u.UserID"
+                + " WHERE a.ExamName LIKE @n AND (@e='0' OR a.ExamID=@e) ORDER BY a.ExamID DESC",
+                SqlHelper.P("@u", userId), SqlHelper.P("@n", "%" + examName + "%"), SqlHelper.P("@e", examId));
+        }
+
+        /// <summary>
+        /// 成绩行所属考试（Type：1 课程、2 计划、3 能力、4 单独）的及格分，用于 UserExamMark 的 UPDATE
+        /// </summary>
+        private const string PassMarkSql = "(CASE Type WHEN 1 THEN (SELECT s.PassMark FROM ExemOptionsSetting s WHERE s.ExamID=UserExamMark.ExamID)"
+            + " WHEN 2 THEN (SELECT s.PassMark FROM PlanExamSet s WHERE s.ExamID=UserExamMark.ExamID)"
+            + " WHEN 3 THEN (SELECT s.PassMark FROM AbilitiesExamSet s WHERE s.ExamID=UserExamMark.ExamID)"
+            + " ELSE (SELECT s.PassMark FROM AloneExamSet s WHERE s.ExamID=UserExamMark.ExamID) END)";
+
+        /// <summary>
+        /// 阅卷：问答题得分合计加到成绩上，按考试及格分重算是否通过（1 通过，2 未通过），并记为已阅（state=1）
+        /// </summary>
+        public void UpdateMark(int id, int sum)
+        {
+            SqlHelper.Execute("UPDATE UserExamMark SET IsPass=IF(ExamMark+@s>=" + PassMarkSql + ", 1, 2), ExamMark=ExamMark+@s, state=1, LastWriteTime=NOW() WHERE ID=@id",
+                SqlHelper.P("@s", sum), SqlHelper.P("@id", id));
+        }
+
+        /// <summary>
+        /// 记下一道问答题的得分（UserAnswer.Mark），id 为答案行的 ID
+        /// </summary>
+        public void InsertIntoMark(int mark, int id, int type)
+        {
+            SqlHelper.Execute("UPDATE UserAnswer SET Mark=@m WHERE ID=@id AND Type=@t",
+                SqlHelper.P("@m", mark), SqlHelper.P("@id", id), SqlHelper.P("@t", type));
+        }
+
+        /// <summary>
+        /// 改写成绩，并按考试及格分重算是否通过
+        /// </summary>
+        public void UpdateMarkUnusual(int id, int mark)
+        {
+            SqlHelper.Execute("UPDATE UserExamMark SET IsPass=IF(@m>=" + PassMarkSql + ", 1, 2), ExamMark=@m, LastWriteTime=NOW() WHERE ID=@id",
+                SqlHelper.P("@m", mark), SqlHelper.P("@id", id));
+        }
+
+        /// <summary>
+        /// 成绩行，strWhere 以 " and ..." 接在条件后
+        /// </summary>
+        public IList<UserExamMark> GetAchievementList(string strWhere)
+        {
+            return SqlHelper.List<UserExamMark>("SELECT * FROM UserExamMark WHERE 1=1" + strWhere);
+        }
+
+        /// <summary>
+        /// 考试各题型每题分数，同 SelectSetMark
+        /// </summary>
+        public DataSet SelectExamMarkSet(int examId, int type)
+        {
+            return SelectSetMark(examId, type);
+        }
+
+        /// <summary>
+        /// 考试设置的总题数（第 0 列）
+        /// </summary>
+        private static DataSet QuestionCount(string table, int examId)
+        {
+            return SqlHelper.Query(table, "SELECT RadioButtons+CheckBoxs+Opinions+Answer+Cloze AS num FROM " + table + " WHERE ExamID=@e", SqlHelper.P("@e", examId));
+        }
+
+        /// <summary>
+        /// 课程考试的总题数
+        /// </summary>
+        public DataSet GetExamSetElective(int examId)
+        {
+            return QuestionCount("ExemOptionsSetting", examId);
+        }
+
+        /// <summary>
+        /// 能力考试的总题数
+        /// </summary>
+        public DataSet GetExamSetAbility(int examId)
+        {
+            return QuestionCount("AbilitiesExamSet", examId);
+        }
+
+        /// <summary>
+        /// 计划考试的总题数
+        /// </summary>
+        public DataSet GetExamSetPlan(int examId)
+        {
+            return QuestionCount("PlanExamSet", examId);
+        }
+
+        /// <summary>
+        /// 单独考试的总题数
+        /// </summary>
+        public DataSet GetExamSetAlone(int examId)
+        {
+            return QuestionCount("AloneExamSet", examId);
+        }
+
+        /// <summary>
+        /// 考生在某考试中的成绩行（最新在前）：ID、ExamMark、ExamName、ExamTime、Userid、examid；setJoin 为考试设置表的连接，examName 为考试名称
+        /// </summary>
+        private static DataSet UserExamMarkOf(string examName, string setJoin, string userId, int examId, int type)
+        {
+            return SqlHelper.Query("UserExamMark", "SELECT m.ID, m.ExamMark, " + examName + " AS ExamName, m.ExamTime, m.UserID AS Userid, m.ExamID AS examid, m.IsPass"
+                + " FROM UserExamMark m INNER JOIN " + setJoin + " WHERE m.UserID=@u AND m.ExamID=@e AND m.Type=@t ORDER BY m.ID DESC",
+                SqlHelper.P("@u", userId), SqlHelper.P("@e", examId), SqlHelper.P("@t", type));
+        }
+
+        /// <summary>
+        /// 考生的课程考试成绩（考试名称为课程名）
+        /// </summary>
+        public DataSet SelectUserElectiveExamMark(string userId, int examId, int type)
+        {
+            return UserExamMarkOf("c.Name", "ExemOptionsSetting s ON s.ExamID=m.ExamID LEFT JOIN Course c ON c.CourseID=s.CourseID", userId, examId, type);
+        }
+
+        /// <summary>
+        /// 考生的计划考试成绩
+        /// </summary>
+        public DataSet SelectUserPlanExamMark(string userId, int examId, int type)
+        {
+            return UserExamMarkOf("s.ExamName", "PlanExamSet s ON s.ExamID=m.ExamID", userId, examId, type);
+        }
+
+        /// <summary>
+        /// 考生的能力考试成绩
+        /// </summary>
+        public DataSet SelectUserAbleExamMark(string userId, int examId, int type)
+        {
+            return UserExamMarkOf("s.ExamName", "AbilitiesExamSet s ON s.ExamID=m.ExamID", userId, examId, type);
+        }
+
+        /// <summary>
+        /// 考生的单独考试成绩
+        /// </summary>
+        public DataSet SelectUserAloneExamMark(string userId, int examId, int type)
+        {
+            return UserExamMarkOf("s.ExamName", "AloneExamSet s ON s.ExamID=m.ExamID", userId, examId, type);
+        }
+
+        /// <summary>
+        /// 考生在课程考试中的成绩（exammark）与课程名（name），最新在前
+        /// </summary>
+        public DataSet FindUserMark(string userId, int courseId)
+        {
+            return SqlHelper.Query("UserExamMark", "SELECT m.ExamMark AS exammark, c.Name AS name FROM UserExamMark m"
+                + " INNER JOIN ExemOptionsSetting s ON s.ExamID=m.ExamID INNER JOIN Course c ON c.CourseID=s.CourseID"
+                + " WHERE m.UserID=@u AND m.Type=1 AND s.CourseID=@c ORDER BY m.ID DESC",
+                SqlHelper.P("@u", userId), SqlHelper.P("@c", courseId));
+        }
+
+        /// <summary>
+        /// 能力的考试（能力考试按课程设置，能力经 AbilityCourse 含课程）：ExamID、ExamName
+        /// </summary>
+        public DataSet GetExamIDAndExamNameByAID(int abilityId)
+        {
+            return SqlHelper.Query("AbilitiesExamSet", "SELECT s.ExamID, s.ExamName FROM AbilitiesExamSet s INNER JOIN AbilityCourse c ON c.CourseID=s.CourseID"
+                + " WHERE c.AbilityID=@a ORDER BY s.ExamID", SqlHelper.P("@a", abilityId));
+        }
+
+        /// <summary>
+        /// 考试（examType 为类别：1 课程、2 计划、3 能力、4 单独）已交卷成绩的分布：10 行，第 i 行 num 为得分在 [10i, 10i+10) 的人数
+        /// （100 分计入最后一段），Score 为分数段
+        /// </summary>
+        public DataSet SelectAbleMarkMap(int examId, string examType)
+        {
+            return SqlHelper.Query("UserExamMark", "SELECT COUNT(m.ID) AS num, CONCAT(b.n*10, '-', b.n*10+10, '分') AS Score FROM (SELECT 0 AS n UNION ALL SELECT 1"
+                + " UNION ALL SELECT 2 UNION ALL SELECT 3 UNION ALL SELECT 4 UNION ALL SELECT 5 UNION ALL SELECT 6 UNION ALL SELECT 7 UNION ALL SELECT 8 UNION ALL SELECT 9) b"
+                + " LEFT JOIN UserExamMark m ON m.ExamID=@e AND m.Type=@t AND m.ExamMark>=0 AND LEAST(FLOOR(m.ExamMark/10), 9)=b.n GROUP BY b.n ORDER BY b.n",
+                SqlHelper.P("@e", examId), SqlHelper.P("@t", examType));
+        }
+
+        /// <summary>
+        /// 通过能力考试的人数
+        /// </summary>
+        public int AdminSelectAbleExamPassNum(int examId)
+        {
+            return SqlHelper.Count("SELECT COUNT(DISTINCT UserID) FROM UserExamMark WHERE ExamID=@e AND Type=3 AND IsPass=1", SqlHelper.P("@e", examId));
+        }
+
+        /// <summary>
+        /// 参加过能力考试（已交卷）的人数：total
+        /// </summary>
+        public DataSet GetAbilityAndNumByExamID(int examId)
+        {
+            return SqlHelper.Query("UserExamMark", "SELECT COUNT(DISTINCT UserID) AS total FROM UserExamMark WHERE ExamID=@e AND Type=3 AND ExamMark>=0",
+                SqlHelper.P("@e", examId));
+        }
+
+        /// <summary>
+        /// 能力考试经 能力 → 执照 → 岗位 所到的岗位：AbilityID、LicenseID、PostID（岗位的组织 ID）
+        /// </summary>
+        public DataSet GetAIDAndLIDAndPIDByExamID(int examId)
+        {
+            return SqlHelper.Query("LicensePost", "SELECT c.AbilityID, la.LicenseID, p.PostID FROM AbilitiesExamSet s INNER JOIN AbilityCourse c ON c.CourseID=s.CourseID"
+                + " INNER JOIN LicenseAbility la ON la.AbilityID=c.AbilityID INNER JOIN LicensePost p ON p.LicenseID=la.LicenseID WHERE s.ExamID=@e",
+                SqlHelper.P("@e", examId));
+        }
+
+        /// <summary>
+        /// 学员所在计划（PlanBFL.GetPlanOfUser）的作业活动：HomeWorkID（活动所配置的作业，0 为未配置）、HomeWorkName、
+        /// ExamMark（已交的成绩）、PlanName、Configured（同 HomeWorkID，"0" 为未配置）、State（作业启用为 1，停用为 0）
+        /// </summary>
+        public DataSet GetHomeWorkInfoOfUser(string userId, string position)
+        {
+            string plans = "";
+            foreach (DataRow row in PlanBFL.Instance.GetPlanOfUser(userId, position).Tables[0].Rows)
+            {
+                plans += row["PlanID"] + ",";
+            }
+            return SqlHelper.Query("Activity", "SELECT a.ActivityID AS HomeWorkID, COALESCE(h.HomeWorkName, a.Name) AS HomeWorkName,"
+                + " (SELECT MAX(m.ExamMark) FROM UserHomeWorkMark m WHERE m.UserID=@u AND m.HomeWorkID=a.ActivityID AND m.ExamMark>=0) AS ExamMark,"
+                + " p.PlanName, a.ActivityID AS Configured, h.State FROM Activity a INNER JOIN Plan p ON p.PlanID=a.PlanID"
+                + " LEFT JOIN HomeWorkSet h ON h.HomeWorkID=a.ActivityID WHERE a.Type=3 AND a.Deleted=0 AND FIND_IN_SET(a.PlanID, @plans) ORDER BY a.PlanID, a.ID",
+                SqlHelper.P("@u", userId), SqlHelper.P("@plans", plans.TrimEnd(',')));
+        }
+
+        /// <summary>
+        /// 考试时间的条件（m 为 UserExamMark）：start、end 为日期文字，空则不限；end 当天全天在内
+        /// </summary>
+        private static string ExamTimeWhere(string start, string end, System.Collections.Generic.List<MySqlConnector.MySqlParameter> ps)
+        {
+            string where = "";
+            if (start.Trim() != "")
+            {
+                where += " AND m.ExamTime>=@start";
+                ps.Add(SqlHelper.P("@start", System.DateTime.Parse(start.Trim())));
+            }
+            if (end.Trim() != "")
+            {
+                where += " AND m.ExamTime<@end";
+                ps.Add(SqlHelper.P("@end", System.DateTime.Parse(end.Trim()).Date.AddDays(1)));
+            }
+            return where;
+        }
+
+        /// <summary>
+        /// 分页查询：Tables[0] 为总数，Tables[1] 为第 pageIndex 页（从 1 起）的行
+        /// </summary>
+        private static DataSet PageOf(string tableName, string select, string from, string order, System.Collections.Generic.List<MySqlConnector.MySqlParameter> ps,
+            int pageSize, int pageIndex, out int recordCount, out int pageCount)
+        {
+            if (pageIndex < 1)
+            {
+                pageIndex = 1;
+            }
+            DataSet ds = SqlHelper.Query("Total", "SELECT COUNT(*) AS Total" + from, ps.ToArray());
+            recordCount = System.Convert.ToInt32(ds.Tables[0].Rows[0][0]);
+            pageCount = (recordCount + pageSize - 1) / pageSize;
+            ps.Add(SqlHelper.P("@skip", (pageIndex - 1) * pageSize));
+            ps.Add(SqlHelper.P("@take", pageSize));
+            ds.Tables.Add(SqlHelper.Query(tableName, select + from + order + " LIMIT @skip, @take", ps.ToArray()).Tables[0].Copy());
+            return ds;
+        }
+
+        /// <summary>
+        /// 全部考生的单独考试成绩（管理员）：userId 为空则不限考生，examName 为考试名中的字，examId 为 "0" 则不限考试，
+        /// timeStart、timeEnd 为考试日期范围（空则不限）。Tables[1]：UserID、ExamName、ExamMark、ispass（未考为空）、ExamTime、ExamID
+        /// </summary>
+        public DataSet AdminSelectAloneExamMark(string userId, string examName, string examId, string timeStart, string timeEnd, int pageSize, int pageIndex,
+            out int recordCount, out int pageCount)
+        {
+            System.Collections.Generic.List<MySqlConnector.MySqlParameter> ps = new System.Collections.Generic.List<MySqlConnector.MySqlParameter>
+            {
+                SqlHelper.P("@u", userId), SqlHelper.P("@n", "%" + examName + "%"), SqlHelper.P("@e", examId)
+            };
+            string from = " FROM AloneExamUsers u INNER JOIN AloneExamSet a ON a.ExamID=u.ExamID"
+                + " LEFT JOIN UserExamMark m ON m.ExamID=u.ExamID AND m.Type=4 AND m.UserID=u.UserID"
+                + " WHERE (@u='' OR u.UserID=@u) AND a.ExamName LIKE @n AND (@e='0' OR a.ExamID=@e)" + ExamTimeWhere(timeStart, timeEnd, ps);
+            return PageOf("UserExamMark", "SELECT u.UserID, a.ExamName, m.ExamMark, m.IsPass AS ispass, m.ExamTime, u.ExamID", from,
+                " ORDER BY m.ExamTime DESC, u.ExamID DESC, u.UserID", ps, pageSize, pageIndex, out recordCount, out pageCount);
+        }
+
+        /// <summary>
+        /// 全部考生的课程考试成绩（管理员）：考生为选修获准者与参加过考试者；courseId 为 "0" 则不限课程，pass 为 "0" 不限、"1" 已通过、"2" 未通过，
+        /// courseName 为课程名中的字，timeStart、timeEnd 为考试日期范围（空则不限）。Tables[1]：UserID、Name、ExamMark、ispass（未考为空）、ExamTime、ExamID
+        /// </summary>
+        public DataSet AdminGetCourseAndCourseID(string courseId, string pass, string courseName, string timeStart, string timeEnd, int pageSize, int pageIndex,
+            out int recordCount, out int pageCount)
+        {
+            System.Collections.Generic.List<MySqlConnector.MySqlParameter> ps = new System.Collections.Generic.List<MySqlConnector.MySqlParameter>
+            {
+                SqlHelper.P("@c", courseId), SqlHelper.P("@p", pass), SqlHelper.P("@n", "%" + courseName + "%")
+            };
+            string from = " FROM (SELECT ApplierID AS UserID, ApplyCourseID AS CourseID FROM ApplyCourse WHERE AuditID=1 AND Deleted=0"
+                + " UNION SELECT m.UserID, s.CourseID FROM UserExamMark m INNER JOIN ExemOptionsSetting s ON s.ExamID=m.ExamID WHERE m.Type=1) u"
+                + " INNER JOIN Course c ON c.CourseID=u.CourseID INNER JOIN ExemOptionsSetting s ON s.CourseID=c.CourseID"
+                + " LEFT JOIN UserExamMark m ON m.ExamID=s.ExamID AND m.Type=1 AND m.UserID=u.UserID"
+                + " WHERE c.Deleted=0 AND (@c='0' OR c.CourseID=@c) AND (@p='0' OR m.IsPass=@p) AND c.Name LIKE @n" + ExamTimeWhere(timeStart, timeEnd, ps);
+            return PageOf("UserExamMark", "SELECT u.UserID, c.Name, m.ExamMark, m.IsPass AS ispass, m.ExamTime, s.ExamID", from,
+                " ORDER BY m.ExamTime DESC, c.CourseID DESC, u.UserID", ps, pageSize, pageIndex, out recordCount, out pageCount);
+        }
+
+        /// <summary>
+        /// 计划的考试活动与计划的学员（PlanBFL.GetUserListByPlanID），每名学员每场考试一行：planname、examname、userid、examid
+        /// （成绩由调用方另查）
+        /// </summary>
+        public DataTable GetExamInfoByPlanID(string planId)
+        {
+            DataTable exams = SqlHelper.Query("Activity", "SELECT p.PlanName, e.ExamName, e.ExamID FROM Activity a INNER JOIN Plan p ON p.PlanID=a.PlanID"
+                + " INNER JOIN PlanExamSet e ON e.ExamID=a.ActivityID WHERE a.PlanID=@p AND a.Type=2 AND a.Deleted=0 ORDER BY a.ID",
+                SqlHelper.P("@p", planId)).Tables[0];
+            DataTable dt = new DataTable("Plan");
+            dt.Columns.Add("planname");
+            dt.Columns.Add("examname");
+            dt.Columns.Add("userid");
+            dt.Columns.Add("examid");
+            foreach (string userId in PlanBFL.Instance.GetUserListByPlanID(planId))
+            {
+                foreach (DataRow exam in exams.Rows)
+                {
+                    dt.Rows.Add(exam["PlanName"], exam["ExamName"], userId, exam["ExamID"]);
+                }
+            }
+            return dt;
+        }
+
+        /// <summary>
+        /// 考生在某考试（type 为类别：2 计划、3 能力）中的成绩：ExamTime、ExamMark、IsPass，未考则无行
+        /// </summary>
+        public DataSet SelectExamMarkAble(string userId, int examId, int type)
+        {
+            return SqlHelper.Query("UserExamMark", "SELECT ExamTime, ExamMark, IsPass FROM UserExamMark WHERE UserID=@u AND ExamID=@e AND Type=@t ORDER BY ID DESC",
+                SqlHelper.P("@u", userId), SqlHelper.P("@e", examId), SqlHelper.P("@t", type));
+        }
+
+        /// <summary>
+        /// 执照：ID、Name 等；strWhere 为条件本身（空则全部）
+        /// </summary>
+        public DataSet GetLicenseDS(string strWhere)
+        {
+            return LicenseBFL.Instance.GetLicenseDS(strWhere);
+        }
+
+        /// <summary>
+        /// 执照的能力考试（执照 → LicenseAbility → 能力 → AbilityCourse → 课程的能力考试）及参加过的考生，每名考生每场考试一行：
+        /// AbleName、UserID、ExamName、CourseName、ExamID（成绩由调用方另查）
+        /// </summary>
+        public DataTable GetUserIDbyLicenseID(int licenseId)
+        {
+            return SqlHelper.Query("UserExamMark", "SELECT DISTINCT a.Name AS AbleName, m.UserID, s.ExamName, c.Name AS CourseName, s.ExamID"
+                + " FROM LicenseAbility la INNER JOIN Ability a ON a.ID=la.AbilityID INNER JOIN AbilityCourse ac ON ac.AbilityID=a.ID"
+                + " INNER JOIN AbilitiesExamSet s ON s.CourseID=ac.CourseID INNER JOIN Course c ON c.CourseID=s.CourseID"
+                + " INNER JOIN UserExamMark m ON m.ExamID=s.ExamID AND m.Type=3"
+                + " WHERE la.LicenseID=@l AND a.Deleted=0 ORDER BY m.UserID, s.ExamID", SqlHelper.P("@l", licenseId)).Tables[0];
+        }
+
+        /// <summary>
+        /// 执照所要求能力的能力考试及考生的成绩：AbleName、CourseName、ExamName、ExamMark、ispass（未考为空）、ExamTime、ExamID
+        /// </summary>
+        public DataSet GetCourseInLicense(string userId, int licenseId, string position)
+        {
+            return SqlHelper.Query("AbilitiesExamSet", "SELECT DISTINCT a.Name AS AbleName, c.Name AS CourseName, s.ExamName, m.ExamMark, m.IsPass AS ispass, m.ExamTime, s.ExamID"
+                + " FROM LicenseAbility la INNER JOIN Ability a ON a.ID=la.AbilityID INNER JOIN AbilityCourse ac ON ac.AbilityID=a.ID"
+                + " INNER JOIN AbilitiesExamSet s ON s.CourseID=ac.CourseID INNER JOIN Course c ON c.CourseID=s.CourseID"
+                + " LEFT JOIN UserExamMark m ON m.ExamID=s.ExamID AND m.Type=3 AND m.UserID=@u"
+                + " WHERE la.LicenseID=@l AND a.Deleted=0 ORDER BY a.ID, s.ExamID", SqlHelper.P("@u", userId), SqlHelper.P("@l", licenseId));
+        }
+
+        /// <summary>
+        /// 计划的考试活动及考生的成绩：PlanName、ExamName、ExamMark、ispass（未考为空）、ExamTime、ExamID
+        /// </summary>
+        public DataSet GetAchievementOfUser(string userId, string position, int planId)
+        {
+            return SqlHelper.Query("Activity", "SELECT p.PlanName, e.ExamName, m.ExamMark, m.IsPass AS ispass, m.ExamTime, e.ExamID"
+                + " FROM Activity a INNER JOIN Plan p ON p.PlanID=a.PlanID INNER JOIN PlanExamSet e ON e.ExamID=a.ActivityID"
+                + " LEFT JOIN UserExamMark m ON m.ExamID=e.ExamID AND m.Type=2 AND m.UserID=@u"
+                + " WHERE a.PlanID=@p AND a.Type=2 AND a.Deleted=0 ORDER BY a.ID", SqlHelper.P("@u", userId), SqlHelper.P("@p", planId));
         }
     }
 }

@@ -134,5 +134,18 @@ namespace LMS.BFL
         {
             return SqlHelper.Query("CourseAdjunct", "SELECT * FROM CourseAdjunct WHERE CourseID=@id ORDER BY ID", SqlHelper.P("@id", courseId));
         }
+
+        /// <summary>
+        /// 学习过该课程（有学习时间）的用户，按首次学习的先后
+        /// </summary>
+        public System.Collections.ArrayList GetCourseStudyUserId(string courseId)
+        {
+            System.Collections.ArrayList list = new System.Collections.ArrayList();
+            foreach (DataRow r in SqlHelper.Query("LearnTime", "SELECT UserID FROM LearnTime WHERE CourseID=@c GROUP BY UserID ORDER BY MIN(ID)", SqlHelper.P("@c", courseId)).Tables[0].Rows)
+            {
+                list.Add(r["UserID"].ToString());
+            }
+            return list;
+        }
     }
 }

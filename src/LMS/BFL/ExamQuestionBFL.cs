@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using LMS.DAL;
 using LMS.Model;
@@ -97,6 +98,78 @@ namespace LMS.BFL
         {
             SqlHelper.Execute("DELETE FROM ExamOptions WHERE ThemaID=@ThemaID", SqlHelper.P("@ThemaID", themaId));
             SqlHelper.Execute("DELETE FROM ExamQuestion WHERE ThemaID=@ThemaID", SqlHelper.P("@ThemaID", themaId));
+        }
+
+        /// <summary>
+        /// 做错的试题（ThemaID 以逗号分隔），按所给顺序：ThemaID、Question、Type、CourseID
+        /// </summary>
+        public System.Data.DataSet SelectUserCourse(string themaIds)
+        {
+            return SqlHelper.Query("ExamQuestion", "SELECT ThemaID, Question, Type, CourseID FROM ExamQuestion WHERE FIND_IN_SET(ThemaID, @q) ORDER BY FIND_IN_SET(ThemaID, @q)",
+                SqlHelper.P("@q", themaIds));
+        }
+
+        /// <summary>
+        /// 答卷复查行，按出题顺序：ThemaID、ID（答案行）、Question、Type、UserAnswer、RightAnswer、Mark（问答题得分）、CourseID、ExamNameID；
+        /// filter 以 " AND ..." 接在条件后。每次开考都删去上次的答案，答案表只有最近一场的，开考时间（examTime）不必再筛
+        /// </summary>
+        private static System.Data.DataSet Resume(string userId, int examId, int type, string filter)
+        {
+            return SqlHelper.Query("UserAnswer", "SELECT a.ThemaID, a.ID, q.Question, q.Type, a.Answer AS UserAnswer, q.Answer AS RightAnswer, a.Mark, q.CourseID, a.ExamNameID"
+                + " FROM UserAnswer a INNER JOIN ExamQuestion q ON q.ThemaID=a.ThemaID"
+                + " WHERE a.UserID=@u AND a.ExamNameID=@e AND a.Type=@t" + filter + " ORDER BY a.ID",
+                SqlHelper.P("@u", userId), SqlHelper.P("@e", examId), SqlHelper.P("@t", type));
+        }
+
+        /// <summary>
+        /// 计划、能力、单独考试（type 2|3|4）的答卷复查行
+        /// </summary>
+        public System.Data.DataSet SelectUserAloneResume(string userId, int examId, DateTime examTime, int type)
+        {
+            return Resume(userId, examId, type, "");
+        }
+
+        /// <summary>
+        /// 课程考试（type 1）的答卷复查行
+        /// </summary>
+        public System.Data.DataSet SelectUserElectiveResume(string userId, int examId, DateTime examTime, int type)
+        {
+            return Resume(userId, examId, type, "");
+        }
+
+        /// <summary>
+        /// 答卷中的问答题（阅卷用）
+        /// </summary>
+        public System.Data.DataSet SelectUserAllResume(string userId, int examId, DateTime examTime, int type)
+        {
+            return Resume(userId, examId, type, " AND q.Type=4");
+        }
+
+        /// <summary>
+        /// 考生在课程考试中的单选、多选、判断题答卷（复查页只显示这三种题型），列同 Resume
+        /// </summary>
+        public System.Data.DataSet SelectUserResume(string userId, int courseId)
+        {
+            return SqlHelper.Query("UserAnswer", "SELECT a.ThemaID, a.ID, q.Question, q.Type, a.Answer AS UserAnswer, q.Answer AS RightAnswer, a.Mark, q.CourseID, a.ExamNameID"
+                + " FROM UserAnswer a INNER JOIN ExamQuestion q ON q.ThemaID=a.ThemaID INNER JOIN ExemOptionsSetting s ON s.ExamID=a.ExamNameID"
+                + " WHERE a.UserID=@u AND a.Type=1 AND s.CourseID=@c AND q.Type<=3 ORDER BY a.ID",
+                SqlHelper.P("@u", userId), SqlHelper.P("@c", courseId));
+        }
+
+        /// <summary>
+        /// 试题及其选项，每个选项一行（A..H）：ThemaID、Question、Type、Answer、Content、OptionType
+        /// </summary>
+        public System.Data.DataSet FindQuestion(int themaId)
+        {
+            return AchievementBFL.Instance.FindQuestion(themaId);
+        }
+
+        /// <summary>
+        /// 问答题的参考答案：其选项行的 Content
+        /// </summary>
+        public System.Data.DataSet SelectRightAnswer(int themaId)
+        {
+            return SqlHelper.Query("ExamOptions", "SELECT Content FROM ExamOptions WHERE ThemaID=@ThemaID ORDER BY OptionID", SqlHelper.P("@ThemaID", themaId));
         }
     }
 }

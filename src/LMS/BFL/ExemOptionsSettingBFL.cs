@@ -725,5 +725,96 @@ namespace LMS.BFL
             }
             return SqlHelper.Query("PlanExamJoinTable", sql + " ORDER BY ID");
         }
+
+        /// <summary>
+        /// 课程考试（ExamID、ExamName 为课程名）
+        /// </summary>
+        public DataSet GetElectiveExam()
+        {
+            return GetElectiveExemSetDataSet("");
+        }
+
+        /// <summary>
+        /// 课程考试设置及课程名（ExamName），strWhere 为条件本身（空则全部）
+        /// </summary>
+        public DataSet GetElectiveExemSetDataSet(string strWhere)
+        {
+            string sql = "SELECT s.*, c.Name AS ExamName FROM ExemOptionsSetting s INNER JOIN Course c ON c.CourseID=s.CourseID";
+            if (strWhere.Trim() != "")
+            {
+                sql += " WHERE " + strWhere;
+            }
+            return SqlHelper.Query("ExemOptionsSetting", sql + " ORDER BY s.ExamID DESC");
+        }
+
+        /// <summary>
+        /// 能力考试（ExamID、ExamName）
+        /// </summary>
+        public DataSet GetEnableExem()
+        {
+            return GetEnableExemSetDS("");
+        }
+
+        /// <summary>
+        /// 能力考试设置，strWhere 为条件本身（空则全部）
+        /// </summary>
+        public DataSet GetEnableExemSetDS(string strWhere)
+        {
+            string sql = "SELECT * FROM AbilitiesExamSet";
+            if (strWhere.Trim() != "")
+            {
+                sql += " WHERE " + strWhere;
+            }
+            return SqlHelper.Query("AbilitiesExamSet", sql + " ORDER BY ExamID DESC");
+        }
+
+        /// <summary>
+        /// 计划考试（ExamID、ExamName）
+        /// </summary>
+        public DataSet GetPlanExem()
+        {
+            return GetPlanExamSetDS("");
+        }
+
+        /// <summary>
+        /// 计划考试设置，strWhere 为条件本身（空则全部）
+        /// </summary>
+        public DataSet GetPlanExamSetDS(string strWhere)
+        {
+            string sql = "SELECT * FROM PlanExamSet";
+            if (strWhere.Trim() != "")
+            {
+                sql += " WHERE " + strWhere;
+            }
+            return SqlHelper.Query("PlanExamSet", sql + " ORDER BY ExamID DESC");
+        }
+
+        /// <summary>
+        /// 单独考试（ExamID、ExamName）
+        /// </summary>
+        public DataSet GetAloneExem()
+        {
+            return GetAloneExemSetDataSet("");
+        }
+
+        /// <summary>
+        /// 某考试（type 为考试类别）已交卷的答卷：UserId、ExamID、ExamTime、ExamMark、state（1 已阅）；
+        /// date 为 yyyy-MM-dd 时只取当天开考的，空则全部；未阅的在前
+        /// </summary>
+        public DataSet GetAbleExemUser(int examId, int type, string date)
+        {
+            return SqlHelper.Query("UserExamMark", "SELECT UserID AS UserId, ExamID, ExamTime, ExamMark, state FROM UserExamMark"
+                + " WHERE ExamID=@e AND Type=@t AND ExamMark>=0 AND (@d='' OR DATE(ExamTime)=@d) ORDER BY state, ExamTime DESC, ID DESC",
+                SqlHelper.P("@e", examId), SqlHelper.P("@t", type), SqlHelper.P("@d", date));
+        }
+
+        /// <summary>
+        /// 某考试尚未阅卷（state=0）的已交卷考生（Userid），先交的在前
+        /// </summary>
+        public DataSet GetAbleExemUser(int examId, int type)
+        {
+            return SqlHelper.Query("UserExamMark", "SELECT UserID AS Userid FROM UserExamMark WHERE ExamID=@e AND Type=@t AND ExamMark>=0 AND state=0 ORDER BY ExamTime, ID",
+                SqlHelper.P("@e", examId), SqlHelper.P("@t", type));
+        }
     }
 }

@@ -229,5 +229,146 @@ namespace LMS.BFL
                 + " WHERE s.HomeWorkID=@id AND q.Type=t.Type) AS num, t.Type"
                 + " FROM (SELECT 1 AS Type UNION ALL SELECT 2 UNION ALL SELECT 3 UNION ALL SELECT 4) t ORDER BY t.Type", SqlHelper.P("@id", homeWorkId));
         }
+
+        /// <summary>
+        /// 作业的科目题量行：CourseID 与各题型各难度的题数
+        /// </summary>
+        public DataSet SelectHomeWorkCourse(int homeWorkId)
+        {
+            return SqlHelper.Query("HomeWorkSetJoinTable", "SELECT * FROM HomeWorkSetJoinTable WHERE HomeWorkID=@id ORDER BY ID", SqlHelper.P("@id", homeWorkId));
+        }
+
+        /// <summary>
+        /// 作业设置，strWhere 为条件本身（如 "HomeWorkID=5"）
+        /// </summary>
+        public DataSet GetHomeWorkSetDS(string strWhere)
+        {
+            string sql = "SELECT * FROM HomeWorkSet";
+            if (strWhere.Trim() != "")
+            {
+                sql += " WHERE " + strWhere;
+            }
+            return SqlHelper.Query("HomeWorkSet", sql);
+        }
+
+        /// <summary>
+        /// 作业各题型每题分数（Radio、Check、Options、Answer）；无行则按题数自动计分
+        /// </summary>
+        public DataSet SelectSetMark(int homeWorkId)
+        {
+            return GetExamQuestionMarkDateSet(homeWorkId);
+        }
+
+        /// <summary>
+        /// 作业的统一试题（ThemaID），strWhere 为条件本身（如 "HomeWorkID=5"），按出题顺序
+        /// </summary>
+        public DataSet GetHomeWorkQuestionDataSet(string strWhere)
+        {
+            return SqlHelper.Query("SameHomeWorkQuestion", "SELECT ThemaID, CourseID FROM SameHomeWorkQuestion WHERE " + strWhere + " ORDER BY ID");
+        }
+
+        /// <summary>
+        /// 学员在某作业中的成绩行（ID、ExamMark、IsPass），未做过则无行
+        /// </summary>
+        public DataSet FindHomeWorkMsg(string userId, int homeWorkId)
+        {
+            return SqlHelper.Query("UserHomeWorkMark", "SELECT ID, ExamMark, IsPass FROM UserHomeWorkMark WHERE UserID=@u AND HomeWorkID=@h ORDER BY ID DESC",
+                SqlHelper.P("@u", userId), SqlHelper.P("@h", homeWorkId));
+        }
+
+        /// <summary>
+        /// 开始作业时新增学员的成绩行，返回新的 ID
+        /// </summary>
+        public int AddHomeWorkMark(UserHomeWorkMark model)
+        {
+            return SqlHelper.Insert("INSERT INTO UserHomeWorkMark (UserID, HomeWorkID, ExamMark, ExamTime, IsPass, LastWriteTime) VALUES (@u, @h, @m, @t, @p, @w)",
+                SqlHelper.P("@u", model.UserID), SqlHelper.P("@h", model.HomeWorkID), SqlHelper.P("@m", model.ExamMark), SqlHelper.P("@t", model.ExamTime),
+                SqlHelper.P("@p", model.IsPass), SqlHelper.P("@w", model.LastWriteTime));
+        }
+
+        /// <summary>
+        /// 交作业：写入成绩（问答题待批阅），记为未阅（IsPass=2）；返回改动的行数
+        /// </summary>
+        public int Modify(int id, int mark)
+        {
+            return SqlHelper.Execute("UPDATE UserHomeWorkMark SET ExamMark=@m, IsPass=2, LastWriteTime=NOW() WHERE ID=@id", SqlHelper.P("@m", mark), SqlHelper.P("@id", id));
+        }
+
+        /// <summary>
+        /// 删除学员在某作业中的全部答案
+        /// </summary>
+        public void DeleteOldHomeWork(HomeWorkAnswers model)
+        {
+            SqlHelper.Execute("DELETE FROM HomeWorkAnswers WHERE HomeWorkID=@h AND UserID=@u", SqlHelper.P("@h", model.HomeWorkID), SqlHelper.P("@u", model.UserID));
+        }
+
+        /// <summary>
+        /// 为作业中的一道题新增学员答案行
+        /// </summary>
+        public void InsertAnswer(HomeWorkAnswers model)
+        {
+            SqlHelper.Execute("INSERT INTO HomeWorkAnswers (UserID, HomeWorkID, ThemaID, Answer, LastWriteTime) VALUES (@u, @h, @q, @a, NOW())",
+                SqlHelper.P("@u", model.UserID), SqlHelper.P("@h", model.HomeWorkID), SqlHelper.P("@q", model.ThemaID), SqlHelper.P("@a", model.Answer));
+        }
+
+        /// <summary>
+        /// 保存学员对一道作业题的答案，返回找到的行数
+        /// </summary>
+        public int ModifyAnswer(HomeWorkAnswers model)
+        {
+            return SqlHelper.Execute("UPDATE HomeWorkAnswers SET Answer=@a, LastWriteTime=NOW() WHERE ThemaID=@q AND HomeWorkID=@h AND UserID=@u",
+                SqlHelper.P("@a", model.Answer), SqlHelper.P("@q", model.ThemaID), SqlHelper.P("@h", model.HomeWorkID), SqlHelper.P("@u", model.UserID));
+        }
+
+        /// <summary>
+        /// 培训计划（PlanID、PlanName 等），strWhere 为条件本身（如 " deleted=0"）
+        /// </summary>
+        public DataSet GetPlanDS(string strWhere)
+        {
+            string sql = "SELECT * FROM Plan";
+            if (strWhere.Trim() != "")
+            {
+                sql += " WHERE " + strWhere;
+            }
+            return SqlHelper.Query("Plan", sql + " ORDER BY PlanID");
+        }
+
+        /// <summary>
+        /// 计划中作业活动（Type 3）所配置的作业：HomeWorkID、HomeWorkName
+        /// </summary>
+        public DataSet GetHomeExem(int planId)
+        {
+            return SqlHelper.Query("HomeWorkSet", "SELECT h.HomeWorkID, h.HomeWorkName FROM Activity a INNER JOIN HomeWorkSet h ON h.HomeWorkID=a.ActivityID"
+                + " WHERE a.PlanID=@p AND a.Type=3 AND a.Deleted=0 ORDER BY a.ID", SqlHelper.P("@p", planId));
+        }
+
+        /// <summary>
+        /// 已交某作业的学员：UserID、HomeWorkID、ExamMark、IsPass（1 已阅）、ExamTime；date 为 yyyy-MM-dd 时只取当天开始的作业，空则全部
+        /// </summary>
+        public DataSet GetAbleExemUser(int homeWorkId, string date)
+        {
+            return SqlHelper.Query("UserHomeWorkMark", "SELECT UserID, HomeWorkID, ExamMark, IsPass, ExamTime FROM UserHomeWorkMark"
+                + " WHERE HomeWorkID=@h AND ExamMark>=0 AND (@d='' OR DATE(ExamTime)=@d) ORDER BY ExamTime DESC, ID DESC",
+                SqlHelper.P("@h", homeWorkId), SqlHelper.P("@d", date));
+        }
+
+        /// <summary>
+        /// 学员某作业的答案，供批阅：ThemaID、Question、Type、UserAnswer（学员答案）、Answer（正确答案）
+        /// </summary>
+        public DataSet SelectUserHomeWork(string userId, int homeWorkId)
+        {
+            return SqlHelper.Query("HomeWorkAnswers", "SELECT q.ThemaID, q.Question, q.Type, a.Answer AS UserAnswer, q.Answer FROM HomeWorkAnswers a"
+                + " INNER JOIN ExamQuestion q ON q.ThemaID=a.ThemaID WHERE a.UserID=@u AND a.HomeWorkID=@h ORDER BY a.ID",
+                SqlHelper.P("@u", userId), SqlHelper.P("@h", homeWorkId));
+        }
+
+        /// <summary>
+        /// 批阅作业：成绩改为 mark，记为已阅（IsPass=1）
+        /// </summary>
+        public void MarkHomeWork(string userId, int homeWorkId, int mark)
+        {
+            SqlHelper.Execute("UPDATE UserHomeWorkMark SET ExamMark=@m, IsPass=1, LastWriteTime=NOW() WHERE UserID=@u AND HomeWorkID=@h",
+                SqlHelper.P("@m", mark), SqlHelper.P("@u", userId), SqlHelper.P("@h", homeWorkId));
+        }
     }
 }

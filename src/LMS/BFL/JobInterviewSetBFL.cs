@@ -213,5 +213,135 @@ namespace LMS.BFL
                 + " FROM JobInterviewQuestion j INNER JOIN ExamQuestion q ON q.ThemaID=j.ThemaID LEFT JOIN Course c ON c.CourseID=j.CourseID"
                 + " WHERE " + strWhere + " ORDER BY j.ID");
         }
+
+        /// <summary>
+        /// 面试的选定试题（ThemaID），strWhere 为条件本身（如 "JobID=5"），按出题顺序
+        /// </summary>
+        public DataSet GetJobQuestionDataSet(string strWhere)
+        {
+            return SqlHelper.Query("JobInterviewQuestion", "SELECT ThemaID, CourseID FROM JobInterviewQuestion WHERE " + strWhere + " ORDER BY ID");
+        }
+
+        /// <summary>
+        /// 身份证号为 userId 的考生在该面试中的成绩行，未参加则无行
+        /// </summary>
+        public DataSet FindJobMsg(string userId, int jobId)
+        {
+            return SqlHelper.Query("JobInterviewMark", "SELECT ID, ExamMark, IsPass FROM JobInterviewMark WHERE UserID=@u AND JobID=@j",
+                SqlHelper.P("@u", userId), SqlHelper.P("@j", jobId));
+        }
+
+        /// <summary>
+        /// 开考时新增面试考生行，返回新的 ID
+        /// </summary>
+        public int AddJobInterviewMark(JobInterviewMark model)
+        {
+            return SqlHelper.Insert("INSERT INTO JobInterviewMark (JobID, UserID, UserName, Tel, Postion, ExamMark, ExamTime, IsPass, LastWriteTime)"
+                + " VALUES (@j, @u, @n, @tel, @pos, @m, @t, @p, @w)", SqlHelper.P("@j", model.JobID), SqlHelper.P("@u", model.UserID),
+                SqlHelper.P("@n", model.UserName), SqlHelper.P("@tel", model.Tel), SqlHelper.P("@pos", model.Postion), SqlHelper.P("@m", model.ExamMark),
+                SqlHelper.P("@t", model.ExamTime), SqlHelper.P("@p", model.IsPass), SqlHelper.P("@w", model.LastWriteTime));
+        }
+
+        /// <summary>
+        /// 交卷：写入答对的题数；返回改动的行数
+        /// </summary>
+        public int Modify(int id, int mark)
+        {
+            return SqlHelper.Execute("UPDATE JobInterviewMark SET ExamMark=@m, LastWriteTime=NOW() WHERE ID=@id", SqlHelper.P("@m", mark), SqlHelper.P("@id", id));
+        }
+
+        /// <summary>
+        /// 为试卷中的一道题新增考生答案行
+        /// </summary>
+        public void InsertAnswer(JobInterviewAnswers model)
+        {
+            SqlHelper.Execute("INSERT INTO JobInterviewAnswers (UserID, HomeWorkID, ThemaID, Answer, LastWriteTime) VALUES (@u, @j, @q, @a, @w)",
+                SqlHelper.P("@u", model.UserID), SqlHelper.P("@j", model.HomeWorkID), SqlHelper.P("@q", model.ThemaID), SqlHelper.P("@a", model.Answer),
+                SqlHelper.P("@w", model.LastWriteTime));
+        }
+
+        /// <summary>
+        /// 保存考生对一道题的答案，返回找到的行数
+        /// </summary>
+        public int ModifyAnswer(JobInterviewAnswers model)
+        {
+            return SqlHelper.Execute("UPDATE JobInterviewAnswers SET Answer=@a, LastWriteTime=NOW() WHERE ThemaID=@q AND HomeWorkID=@j AND UserID=@u",
+                SqlHelper.P("@a", model.Answer), SqlHelper.P("@q", model.ThemaID), SqlHelper.P("@j", model.HomeWorkID), SqlHelper.P("@u", model.UserID));
+        }
+
+        /// <summary>
+        /// 考生某天（examTime 为 yyyy-MM-dd）参加的面试成绩：ID、ExamMark、ExamTime、JobName
+        /// </summary>
+        public DataSet SelectUserHomeWorkMark(string userId, int jobId, string examTime)
+        {
+            return SqlHelper.Query("JobInterviewMark", "SELECT m.ID, m.ExamMark, m.ExamTime, m.IsPass, s.JobName FROM JobInterviewMark m INNER JOIN JobInterviewSet s ON s.JobID=m.JobID"
+                + " WHERE m.UserID=@u AND m.JobID=@j AND DATE(m.ExamTime)=@d ORDER BY m.ID DESC",
+                SqlHelper.P("@u", userId), SqlHelper.P("@j", jobId), SqlHelper.P("@d", examTime));
+        }
+
+        /// <summary>
+        /// 考生自 examTime 起作答的面试答卷：ThemaID、Question、Type、UserAnswer（考生答案）、Answer（正确答案）
+        /// </summary>
+        public DataSet SelectJobExam(string userId, int jobId, DateTime examTime)
+        {
+            return SqlHelper.Query("JobInterviewAnswers", "SELECT q.ThemaID, q.Question, q.Type, a.Answer AS UserAnswer, q.Answer FROM JobInterviewAnswers a"
+                + " INNER JOIN ExamQuestion q ON q.ThemaID=a.ThemaID WHERE a.UserID=@u AND a.HomeWorkID=@j AND a.LastWriteTime>=@t ORDER BY a.ID",
+                SqlHelper.P("@u", userId), SqlHelper.P("@j", jobId), SqlHelper.P("@t", examTime));
+        }
+
+        /// <summary>
+        /// 阅卷：面试通过（IsPass=1）
+        /// </summary>
+        public void UpDateJobMork(int id)
+        {
+            SqlHelper.Execute("UPDATE JobInterviewMark SET IsPass=1, LastWriteTime=NOW() WHERE ID=@id", SqlHelper.P("@id", id));
+        }
+
+        /// <summary>
+        /// 面试考生分页列表（Tables[1]）：UserName、UserID（身份证号）、Tel、ExamMark、IsPass（1 通过，2 未通过）、JobID、ExamTime；
+        /// name 为姓名中的文字，startDate 非空时只取该日起参加的
+        /// </summary>
+        public DataSet SelectUserList(string name, int jobId, string startDate, int pageSize, int pageIndex, out int recordCount, out int pageCount)
+        {
+            if (pageIndex < 1)
+            {
+                pageIndex = 1;
+            }
+            string from = " FROM JobInterviewMark WHERE JobID=@j AND UserName LIKE @n AND (@d='' OR ExamTime>=@d)";
+            DataSet ds = SqlHelper.Query("Total", "SELECT COUNT(*) AS Total" + from, SqlHelper.P("@j", jobId), SqlHelper.P("@n", "%" + name + "%"), SqlHelper.P("@d", startDate));
+            recordCount = Convert.ToInt32(ds.Tables[0].Rows[0][0]);
+            pageCount = (recordCount + pageSize - 1) / pageSize;
+            DataSet page = SqlHelper.Query("JobInterviewMark", "SELECT UserName, UserID, Tel, ExamMark, IsPass, JobID, ExamTime" + from + " ORDER BY ID DESC LIMIT @skip, @take",
+                SqlHelper.P("@j", jobId), SqlHelper.P("@n", "%" + name + "%"), SqlHelper.P("@d", startDate), SqlHelper.P("@skip", (pageIndex - 1) * pageSize), SqlHelper.P("@take", pageSize));
+            ds.Tables.Add(page.Tables[0].Copy());
+            return ds;
+        }
+
+        /// <summary>
+        /// 招聘考试成绩分页（Tables[1]）：UserName、UserID、JobName、Postion、ExamMark、IsPass、ExamTime；
+        /// 应聘岗位、姓名为模糊查询，jobId 为空则全部考试，pass 为 1 通过、2 未通过、0 全部，考试日期在 timeStart..timeEnd 之间（空则不限）
+        /// </summary>
+        public DataSet AdminSelectJobIDMark(string post, string jobId, string pass, string name, string timeStart, string timeEnd, int pageSize, int pageIndex, out int recordCount, out int pageCount)
+        {
+            if (pageIndex < 1)
+            {
+                pageIndex = 1;
+            }
+            string from = " FROM JobInterviewMark m LEFT JOIN JobInterviewSet j ON j.JobID=m.JobID"
+                + " WHERE m.ExamMark>=0 AND IFNULL(m.Postion, '') LIKE @post AND IFNULL(m.UserName, '') LIKE @name AND (@job='' OR m.JobID=@job) AND (@pass='0' OR m.IsPass=@pass)"
+                + " AND (@ts='' OR m.ExamTime>=@ts) AND (@te='' OR m.ExamTime<DATE_ADD(@te, INTERVAL 1 DAY))";
+            Func<MySqlConnector.MySqlParameter[]> ps = () => new MySqlConnector.MySqlParameter[]
+            {
+                SqlHelper.P("@post", "%" + post + "%"), SqlHelper.P("@name", "%" + name + "%"), SqlHelper.P("@job", jobId), SqlHelper.P("@pass", pass),
+                SqlHelper.P("@ts", timeStart), SqlHelper.P("@te", timeEnd), SqlHelper.P("@skip", (pageIndex - 1) * pageSize), SqlHelper.P("@take", pageSize)
+            };
+            DataSet ds = SqlHelper.Query("Total", "SELECT COUNT(*) AS Total" + from, ps());
+            recordCount = Convert.ToInt32(ds.Tables[0].Rows[0][0]);
+            pageCount = (recordCount + pageSize - 1) / pageSize;
+            DataSet page = SqlHelper.Query("JobInterviewMark", "SELECT m.UserName, m.UserID, j.JobName, m.Postion, m.ExamMark, m.IsPass, m.ExamTime" + from
+                + " ORDER BY m.ExamTime DESC, m.ID DESC LIMIT @skip, @take", ps());
+            ds.Tables.Add(page.Tables[0].Copy());
+            return ds;
+        }
     }
 }

@@ -89,6 +89,16 @@ namespace LMS.BFL
         }
 
         /// <summary>
+        /// 用户已完成的计划（同下，不分页）：PlanID、TypeID、PlanName、BeginTime、EndTime、LastWriteTime
+        /// </summary>
+        public DataSet GetDonePlan(string userId, string positionId)
+        {
+            int count, pages;
+            GetDonePlan(userId, positionId, 1, 1, out count, out pages);
+            return GetDonePlan(userId, positionId, System.Math.Max(count, 1), 1, out count, out pages).DataSet;
+        }
+
+        /// <summary>
         /// 用户已完成的计划：计划有完成条件（ConditionType 不为 1），且每个完成条件的活动成绩都在其范围内
         /// （学习为本计划中该课程的学习分钟数，考试、作业为最高分，未考为 -1）
         /// </summary>
@@ -99,6 +109,7 @@ namespace LMS.BFL
                 pageIndex = 1;
             }
             string result = "CASE v.Type WHEN 1 THEN (SELECT COALESCE(SUM(l.TotalTime),0) FROM LearnTime l WHERE l.UserID=@u AND l.Module=3 AND l.ModuleID=p.PlanID AND l.CourseID=v.ActivityID)"
+                + " WHEN 3 THEN (SELECT COALESCE(MAX(h.ExamMark),-1) FROM UserHomeWorkMark h WHERE h.UserID=@u AND h.HomeWorkID=v.ActivityID)"
                 + " ELSE (SELECT COALESCE(MAX(m.ExamMark),-1) FROM UserExamMark m WHERE m.UserID=@u AND m.ExamID=v.ActivityID AND m.Type=v.Type) END";
             string from = " FROM Plan p WHERE" + UserPlanWhere
                 + " AND EXISTS (SELECT 1 FROM Conditions c WHERE c.PlanID=p.PlanID AND c.ConditionType<>1)"
@@ -156,6 +167,7 @@ namespace LMS.BFL
                 pageIndex = 1;
             }
             string result = "CASE v.Type WHEN 1 THEN (SELECT COALESCE(SUM(l.TotalTime),0) FROM LearnTime l WHERE l.UserID=@u AND l.Module=3 AND l.ModuleID=p.PlanID AND l.CourseID=v.ActivityID)"
+                + " WHEN 3 THEN (SELECT COALESCE(MAX(h.ExamMark),-1) FROM UserHomeWorkMark h WHERE h.UserID=@u AND h.HomeWorkID=v.ActivityID)"
                 + " ELSE (SELECT COALESCE(MAX(m.ExamMark),-1) FROM UserExamMark m WHERE m.UserID=@u AND m.ExamID=v.ActivityID AND m.Type=v.Type) END";
             string done = "SELECT COUNT(*) FROM Plan p WHERE p.PlanID=@p"
                 + " AND EXISTS (SELECT 1 FROM Conditions c WHERE c.PlanID=p.PlanID AND c.ConditionType<>1)"

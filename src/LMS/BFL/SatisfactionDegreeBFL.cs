@@ -31,6 +31,23 @@ namespace LMS.BFL
                 Parameters(model));
         }
 
+        /// <summary>
+        /// 课程（ObjectType 1）所得评价之和；起止日期（含）为空则不限
+        /// </summary>
+        public int GetSumDegreeOfCourse(string courseId, string startDate, string endDate)
+        {
+            string sql = "SELECT IFNULL(SUM(Degree), 0) FROM SatisfactionDegree WHERE ObjectType=1 AND ObjectID=@c";
+            if (startDate.Trim() != "")
+            {
+                sql += " AND DATE(LastWriteTime)>=@s";
+            }
+            if (endDate.Trim() != "")
+            {
+                sql += " AND DATE(LastWriteTime)<=@e";
+            }
+            return SqlHelper.Count(sql, SqlHelper.P("@c", courseId), SqlHelper.P("@s", startDate.Trim()), SqlHelper.P("@e", endDate.Trim()));
+        }
+
         private static MySqlConnector.MySqlParameter[] Parameters(SatisfactionDegree model)
         {
             return new MySqlConnector.MySqlParameter[]

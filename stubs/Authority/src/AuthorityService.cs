@@ -290,9 +290,10 @@ namespace Authority
             return Rows(Db.Query("Organization", "SELECT * FROM Organization WHERE 1=1 " + strCon), ToOrganization);
         }
 
+        /// <summary>The organisations of the type (all of them when the type is "").</summary>
         public Organization[] GetOrganizationListByTypeId(string strTypeId)
         {
-            return Rows(Db.Query("Organization", "SELECT * FROM Organization WHERE TypeID=@t AND DeleteFlag=0 ORDER BY SortHeight DESC, ID",
+            return Rows(Db.Query("Organization", "SELECT * FROM Organization WHERE (@t='' OR TypeID=@t) AND DeleteFlag=0 ORDER BY SortHeight DESC, ID",
                 Db.P("@t", strTypeId)), ToOrganization);
         }
 

@@ -1,0 +1,6 @@
+public partial class Exam_AllUserAbleMarkLFRM
+{
+    protected global::System.Web.UI.WebControls.DropDownList ddlAble;
+    protected global::System.Web.UI.WebControls.GridView gvAchievement;
+    protected global::Wuqi.Webdiyer.AspNetPager myAspNetPager;
+}

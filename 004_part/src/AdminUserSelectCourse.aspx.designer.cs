@@ -1,0 +1,9 @@
+public partial class Exam_UserSelectCourse
+{
+    protected global::System.Web.UI.WebControls.RadioButton rbtnNotMust;
+    protected global::System.Web.UI.WebControls.RadioButton rbtnMust;
+    protected global::System.Web.UI.WebControls.DropDownList ddlCourseName;
+    protected global::System.Web.UI.WebControls.TextBox txtCourseName;
+    protected global::System.Web.UI.WebControls.GridView gvAchievement;
+    protected global::Wuqi.Webdiyer.AspNetPager myAspNetPager;
+}

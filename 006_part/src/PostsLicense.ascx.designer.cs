@@ -1,0 +1,5 @@
+public partial class UserControls_PostsLicense
+{
+    protected global::System.Web.UI.WebControls.DataList dlMyLicense;
+    protected global::System.Web.UI.HtmlControls.HtmlGenericControl p1;
+}

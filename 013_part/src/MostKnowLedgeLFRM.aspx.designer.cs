@@ -1,0 +1,4 @@
+public partial class Repoort_MostKnowLedgeLFRM
+{
+    protected global::System.Web.UI.WebControls.GridView gvAchievement;
+}

@@ -1,0 +1,5 @@
+public partial class Repoort_PersonalAloneExam
+{
+    protected global::System.Web.UI.WebControls.GridView gvAchievement;
+    protected global::Wuqi.Webdiyer.AspNetPager myAspNetPager;
+}

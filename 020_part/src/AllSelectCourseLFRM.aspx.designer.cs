@@ -1,0 +1,11 @@
+public partial class Exam_AllSelectCourseLFRM
+{
+    protected global::System.Web.UI.WebControls.Label lblnum;
+    protected global::System.Web.UI.WebControls.DropDownList ddlCourse;
+    protected global::System.Web.UI.WebControls.DropDownList ddlPass;
+    protected global::System.Web.UI.WebControls.TextBox txtCourseName;
+    protected global::System.Web.UI.HtmlControls.HtmlInputText txtExamTimeStart;
+    protected global::System.Web.UI.HtmlControls.HtmlInputText txtExamTimeEnd;
+    protected global::System.Web.UI.WebControls.GridView gvAchievement;
+    protected global::Wuqi.Webdiyer.AspNetPager myAspNetPager;
+}

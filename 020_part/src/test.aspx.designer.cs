@@ -1,0 +1,4 @@
+public partial class Exam_test
+{
+    protected global::UserControls_SetAbilityExam SetAbilityExam1;
+}
