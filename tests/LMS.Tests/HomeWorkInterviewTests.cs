@@ -38,7 +38,8 @@ namespace LMS.Tests
             SqlHelper.Execute("INSERT INTO HomeWorkQuestionMark (HomeWorkID, Radio, `Check`, Options, Answer) VALUES (@h, 40, 0, 0, 60)", SqlHelper.P("@h", hw));
             SqlHelper.Execute("INSERT INTO SameHomeWorkQuestion (HomeWorkID, CourseID, ThemaID) VALUES (@h, @c, @r), (@h, @c, @e)",
                 SqlHelper.P("@h", hw), SqlHelper.P("@c", course), SqlHelper.P("@r", radio), SqlHelper.P("@e", essay));
-            int plan = SqlHelper.Insert("INSERT INTO Plan (TypeID, PlanName, BeginTime, EndTime, State) VALUES (0, @n, NOW(), NOW() + INTERVAL 30 DAY, 1)", SqlHelper.P("@n", name));
+            int type = SqlHelper.Insert("INSERT INTO PlanType (Name) VALUES (@n)", SqlHelper.P("@n", name));
+            int plan = SqlHelper.Insert("INSERT INTO Plan (TypeID, PlanName, BeginTime, EndTime, State) VALUES (@t, @n, NOW(), NOW() + INTERVAL 30 DAY, 1)", SqlHelper.P("@t", type), SqlHelper.P("@n", name));
             SqlHelper.Execute("INSERT INTO QueryCondition (Type, ComeFromCon, ConditionType, ConditionValue) VALUES (1, @p, '4', @u)", SqlHelper.P("@p", plan), SqlHelper.P("@u", Site.AdminId));
             SqlHelper.Execute("INSERT INTO Activity (PlanID, Name, Type, ActivityID) VALUES (@p, @n, 3, @h)", SqlHelper.P("@p", plan), SqlHelper.P("@n", name), SqlHelper.P("@h", hw));
             return new[] { hw, plan };
@@ -54,7 +55,8 @@ namespace LMS.Tests
         {
             Site site = Site.SignedIn();
             string name = ExamData.NewName("作业");
-            int hw = PlanHomeWork(name)[0];
+            int[] hp = PlanHomeWork(name);
+            int hw = hp[0];
             string list = site.GetText("Exam/JoinPlanHomeWorkLFRM.aspx");
             HttpResponseMessage r = site.PostBack("Exam/JoinPlanHomeWorkLFRM.aspx", list, new Dictionary<string, string>(), ExamData.RowLink(list, "gvAchievement", name, "ibtnEdit"));
             Assert.Equal("/Exam/OnLineHomeWork.aspx?ExamID=" + hw, r.Headers.Location.OriginalString);
@@ -77,6 +79,7 @@ namespace LMS.Tests
             Assert.Equal("B|我的回答", (string)SqlHelper.Scalar("SELECT GROUP_CONCAT(Answer ORDER BY ID SEPARATOR '|') FROM HomeWorkAnswers WHERE HomeWorkID=@h AND UserID=@u",
                 SqlHelper.P("@h", hw), SqlHelper.P("@u", Site.AdminId)));
             Assert.Matches(name + "</td><td>40</td>", site.GetText("Exam/JoinPlanHomeWorkLFRM.aspx"));
+            Assert.Matches("<td>作业</td><td>无</td><td>\\s*<span[^>]*>40分</span>", site.GetText("Plan/PersonalActivity.aspx?Id=" + hp[1]));
         }
 
         [Fact]

@@ -81,6 +81,17 @@ namespace LMS.Tests
         }
 
         [Fact]
+        public void AfterMarkingAPlanExamTheListShowsThePlanExamsName()
+        {
+            string[] user = NewUser();
+            string name = ExamData.NewName("计划考试");
+            int exam = SqlHelper.Insert("INSERT INTO PlanExamSet (ExamName) VALUES (@n)", SqlHelper.P("@n", name));
+            SqlHelper.Execute("INSERT INTO UserExamMark (UserID, ExamID, Type, ExamMark, ExamTime) VALUES (@u, @e, 2, 50, NOW())", SqlHelper.P("@u", user[0]), SqlHelper.P("@e", exam));
+            string page = Site.SignedIn("MarkMessageSEE").GetText("Exam/ExamMarkLFRM.aspx?back=1&examtype=2&examid=" + exam);
+            Assert.Matches("(?s)" + user[1] + "((?!</tr>).)*>" + name + "<((?!</tr>).)*>未阅<", page);
+        }
+
+        [Fact]
         public void AnEssayIsMarkedAndTheTotalAndPassAreRecomputed()
         {
             string[] user = NewUser();
