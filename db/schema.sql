@@ -172,6 +172,7 @@ CREATE TABLE LearnTime (
 CREATE TABLE Ability (
     ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     Name VARCHAR(200) NOT NULL,
+    Descrip TEXT NULL,
     States INT NOT NULL DEFAULT 0,
     Deleted INT NOT NULL DEFAULT 0,
     LastWriteTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
@@ -1023,6 +1024,3 @@ CREATE TABLE LicenseAbility (
     LicenseID INT NOT NULL,
     AbilityID INT NOT NULL
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-
--- What each ability means (shown as the tip on a user's ability list).
-ALTER TABLE Ability ADD Descrip TEXT NULL;
