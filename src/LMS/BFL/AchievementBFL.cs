@@ -505,25 +505,6 @@ namespace LMS.BFL
         }
 
         /// <summary>
-        /// 分页查询：Tables[0] 为总数，Tables[1] 为第 pageIndex 页（从 1 起）的行
-        /// </summary>
-        private static DataSet PageOf(string tableName, string select, string from, string order, System.Collections.Generic.List<MySqlConnector.MySqlParameter> ps,
-            int pageSize, int pageIndex, out int recordCount, out int pageCount)
-        {
-            if (pageIndex < 1)
-            {
-                pageIndex = 1;
-            }
-            DataSet ds = SqlHelper.Query("Total", "SELECT COUNT(*) AS Total" + from, ps.ToArray());
-            recordCount = System.Convert.ToInt32(ds.Tables[0].Rows[0][0]);
-            pageCount = (recordCount + pageSize - 1) / pageSize;
-            ps.Add(SqlHelper.P("@skip", (pageIndex - 1) * pageSize));
-            ps.Add(SqlHelper.P("@take", pageSize));
-            ds.Tables.Add(SqlHelper.Query(tableName, select + from + order + " LIMIT @skip, @take", ps.ToArray()).Tables[0].Copy());
-            return ds;
-        }
-
-        /// <summary>
         /// 全部考生的单独考试成绩（管理员）：userId 为空则不限考生，examName 为考试名中的字，examId 为 "0" 则不限考试，
         /// timeStart、timeEnd 为考试日期范围（空则不限）。Tables[1]：UserID、ExamName、ExamMark、ispass（未考为空）、ExamTime、ExamID
         /// </summary>
@@ -537,8 +518,8 @@ namespace LMS.BFL
             string from = " FROM AloneExamUsers u INNER JOIN AloneExamSet a ON a.ExamID=u.ExamID"
                 + " LEFT JOIN UserExamMark m ON m.ExamID=u.ExamID AND m.Type=4 AND m.UserID=u.UserID"
                 + " WHERE (@u='' OR u.UserID=@u) AND a.ExamName LIKE @n AND (@e='0' OR a.ExamID=@e)" + ExamTimeWhere(timeStart, timeEnd, ps);
-            return PageOf("UserExamMark", "SELECT u.UserID, a.ExamName, m.ExamMark, m.IsPass AS ispass, m.ExamTime, u.ExamID", from,
-                " ORDER BY m.ExamTime DESC, u.ExamID DESC, u.UserID", ps, pageSize, pageIndex, out recordCount, out pageCount);
+            return SqlHelper.Page("UserExamMark", "SELECT u.UserID, a.ExamName, m.ExamMark, m.IsPass AS ispass, m.ExamTime, u.ExamID", from,
+                " ORDER BY m.ExamTime DESC, u.ExamID DESC, u.UserID", pageSize, pageIndex, out recordCount, out pageCount, ps.ToArray());
         }
 
         /// <summary>
@@ -557,8 +538,8 @@ namespace LMS.BFL
                 + " INNER JOIN Course c ON c.CourseID=u.CourseID INNER JOIN ExemOptionsSetting s ON s.CourseID=c.CourseID"
                 + " LEFT JOIN UserExamMark m ON m.ExamID=s.ExamID AND m.Type=1 AND m.UserID=u.UserID"
                 + " WHERE c.Deleted=0 AND (@c='0' OR c.CourseID=@c) AND (@p='0' OR m.IsPass=@p) AND c.Name LIKE @n" + ExamTimeWhere(timeStart, timeEnd, ps);
-            return PageOf("UserExamMark", "SELECT u.UserID, c.Name, m.ExamMark, m.IsPass AS ispass, m.ExamTime, s.ExamID", from,
-                " ORDER BY m.ExamTime DESC, c.CourseID DESC, u.UserID", ps, pageSize, pageIndex, out recordCount, out pageCount);
+            return SqlHelper.Page("UserExamMark", "SELECT u.UserID, c.Name, m.ExamMark, m.IsPass AS ispass, m.ExamTime, s.ExamID", from,
+                " ORDER BY m.ExamTime DESC, c.CourseID DESC, u.UserID", pageSize, pageIndex, out recordCount, out pageCount, ps.ToArray());
         }
 
         /// <summary>

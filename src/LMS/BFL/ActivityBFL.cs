@@ -44,12 +44,10 @@ namespace LMS.BFL
         /// </summary>
         public DataSet GetActivityInPlan(string planId, string userId)
         {
-            return SqlHelper.Query("Activity", "SELECT a.ID, a.Name, a.Type AS type, a.ActivityID, COALESCE(s.`Condition`, '') AS `Condition`, p.State,"
-                + " CAST(CASE a.Type WHEN 1 THEN (SELECT COALESCE(SUM(l.TotalTime), 0) FROM LearnTime l WHERE l.UserID=@u AND l.Module=3 AND l.ModuleID=a.PlanID AND l.CourseID=a.ActivityID)"
-                + " WHEN 3 THEN (SELECT COALESCE(MAX(h.ExamMark),-1) FROM UserHomeWorkMark h WHERE h.UserID=@u AND h.HomeWorkID=a.ActivityID)"
-                + " ELSE (SELECT COALESCE(MAX(m.ExamMark), -1) FROM UserExamMark m WHERE m.UserID=@u AND m.ExamID=a.ActivityID AND m.Type=a.Type) END AS SIGNED) AS Result"
-                + " FROM Activity a JOIN Plan p ON p.PlanID=a.PlanID LEFT JOIN ConditionSet s ON s.PlanID=a.PlanID AND s.ActivityID=a.ID"
-                + " WHERE a.PlanID=@p AND a.Deleted=0 ORDER BY a.Type, a.ID",
+            return SqlHelper.Query("Activity", "SELECT v.ID, v.Name, v.Type AS type, v.ActivityID, COALESCE(s.`Condition`, '') AS `Condition`, p.State,"
+                + " CAST(" + PlanBFL.ActivityResult + " AS SIGNED) AS Result"
+                + " FROM Activity v JOIN Plan p ON p.PlanID=v.PlanID LEFT JOIN ConditionSet s ON s.PlanID=v.PlanID AND s.ActivityID=v.ID"
+                + " WHERE v.PlanID=@p AND v.Deleted=0 ORDER BY v.Type, v.ID",
                 SqlHelper.P("@p", planId), SqlHelper.P("@u", userId));
         }
 

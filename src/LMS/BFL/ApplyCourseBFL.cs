@@ -140,10 +140,6 @@ namespace LMS.BFL
         /// </summary>
         public DataSet GetCourse(string strWhere, int top, int pageSize, int pageIndex, out int totalRecord, out int pageCount)
         {
-            if (pageIndex < 1)
-            {
-                pageIndex = 1;
-            }
             string from = " FROM Course a WHERE 1=1 " + strWhere;
             string order = " ORDER BY a.CourseID DESC";
             if (top > 0)
@@ -151,13 +147,7 @@ namespace LMS.BFL
                 from = " FROM (SELECT a.*" + from + " ORDER BY (SELECT COUNT(*) FROM ApplyCourse h WHERE h.ApplyCourseID=a.CourseID AND h.Deleted=0) DESC, a.CourseID DESC LIMIT " + top + ") a";
                 order = "";
             }
-            DataSet ds = SqlHelper.Query("Total", "SELECT COUNT(*) AS Total" + from);
-            totalRecord = System.Convert.ToInt32(ds.Tables[0].Rows[0][0]);
-            pageCount = (totalRecord + pageSize - 1) / pageSize;
-            DataSet page = SqlHelper.Query("Course", "SELECT a.*" + from + order + " LIMIT @skip, @take",
-                SqlHelper.P("@skip", (pageIndex - 1) * pageSize), SqlHelper.P("@take", pageSize));
-            ds.Tables.Add(page.Tables[0].Copy());
-            return ds;
+            return SqlHelper.Page("Course", "SELECT a.*", from, order, pageSize, pageIndex, out totalRecord, out pageCount);
         }
 
         /// <summary>

@@ -75,7 +75,7 @@ namespace LMS.BFL
         public DataSet GetAllPlan(string strWhere, int pageSize, int pageIndex, out int recordCount, out int pageCount)
         {
             string from = " FROM Plan b INNER JOIN PlanType t ON t.TypeID=b.TypeID WHERE b.Deleted=0 AND b.State=1 " + strWhere;
-            return Page("Plan", "SELECT b.*, t.Name AS TypeName", from, " ORDER BY b.PlanID DESC", pageSize, pageIndex, out recordCount, out pageCount);
+            return SqlHelper.Page("Plan", "SELECT b.*, t.Name AS TypeName", from, " ORDER BY b.PlanID DESC", pageSize, pageIndex, out recordCount, out pageCount);
         }
 
         /// <summary>
@@ -89,7 +89,7 @@ namespace LMS.BFL
             {
                 from += " WHERE " + strWhere.Replace("[%]", "\\%").Replace("[_]", "\\_").Replace("[[]", "[");
             }
-            return Page("ApplyPlan", "SELECT a.ApplyID, a.PlanID, a.UserID, c.PlanName, a.ApplyTime, a.ApplyTrainAetiology, c.EndTime, c.ApplyNum,"
+            return SqlHelper.Page("ApplyPlan", "SELECT a.ApplyID, a.PlanID, a.UserID, c.PlanName, a.ApplyTime, a.ApplyTrainAetiology, c.EndTime, c.ApplyNum,"
                 + " a.IsPass, CASE a.IsPass WHEN 0 THEN '未审核' WHEN 1 THEN '通过' ELSE '不通过' END AS PassState, a.AuditCause",
                 from, " ORDER BY a.ApplyID DESC", pageSize, pageIndex, out recordCount, out pageCount);
         }
@@ -126,24 +126,6 @@ namespace LMS.BFL
                 SqlHelper.P("@AuditerID", model.AuditerID), SqlHelper.P("@AuditTime", model.AuditTime), SqlHelper.P("@AuditCause", model.AuditCause),
                 SqlHelper.P("@Deleted", model.Deleted ?? 0), SqlHelper.P("@LastWriteTime", model.LastWriteTime ?? System.DateTime.Now)
             };
-        }
-
-        /// <summary>
-        /// 分页查询：Tables[0] 为总数，Tables[1] 为第 pageIndex 页（小于 1 按 1）
-        /// </summary>
-        private static DataSet Page(string tableName, string select, string from, string order, int pageSize, int pageIndex, out int recordCount, out int pageCount)
-        {
-            if (pageIndex < 1)
-            {
-                pageIndex = 1;
-            }
-            DataSet ds = SqlHelper.Query("Total", "SELECT COUNT(*) AS Total" + from);
-            recordCount = System.Convert.ToInt32(ds.Tables[0].Rows[0][0]);
-            pageCount = (recordCount + pageSize - 1) / pageSize;
-            DataSet page = SqlHelper.Query(tableName, select + from + order + " LIMIT @skip, @take",
-                SqlHelper.P("@skip", (pageIndex - 1) * pageSize), SqlHelper.P("@take", pageSize));
-            ds.Tables.Add(page.Tables[0].Copy());
-            return ds;
         }
     }
 }

@@ -169,18 +169,10 @@ namespace LMS.BFL
         /// </summary>
         public DataSet GetExemDSOne(int courseId, int pageSize, int pageIndex, out int recordCount, out int pageCount, string courseName)
         {
-            string where = " WHERE (@CourseID=0 OR s.CourseID=@CourseID) AND c.Name LIKE @Name";
-            recordCount = SqlHelper.Count("SELECT COUNT(*) FROM ExemOptionsSetting s INNER JOIN Course c ON c.CourseID=s.CourseID" + where,
+            return SqlHelper.Page("ExemOptionsSetting", "SELECT s.*, c.Name",
+                " FROM ExemOptionsSetting s INNER JOIN Course c ON c.CourseID=s.CourseID WHERE (@CourseID=0 OR s.CourseID=@CourseID) AND c.Name LIKE @Name",
+                " ORDER BY s.ExamID DESC", pageSize, pageIndex, out recordCount, out pageCount,
                 SqlHelper.P("@CourseID", courseId), SqlHelper.P("@Name", "%" + courseName + "%"));
-            pageCount = (recordCount + pageSize - 1) / pageSize;
-            DataSet ds = new DataSet();
-            ds.Tables.Add(new DataTable("Count"));
-            DataTable rows = SqlHelper.Query("ExemOptionsSetting", "SELECT s.*, c.Name FROM ExemOptionsSetting s INNER JOIN Course c ON c.CourseID=s.CourseID" + where
-                + " ORDER BY s.ExamID DESC LIMIT @Skip, @Take", SqlHelper.P("@CourseID", courseId), SqlHelper.P("@Name", "%" + courseName + "%"),
-                SqlHelper.P("@Skip", (pageIndex - 1) * pageSize), SqlHelper.P("@Take", pageSize)).Tables[0];
-            rows.DataSet.Tables.Remove(rows);
-            ds.Tables.Add(rows);
-            return ds;
         }
 
         /// <summary>

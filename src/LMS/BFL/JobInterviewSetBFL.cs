@@ -33,18 +33,8 @@ namespace LMS.BFL
         /// </summary>
         public DataSet GetExemDS(string post, int pageSize, int pageIndex, out int recordCount, out int pageCount)
         {
-            if (pageIndex < 1)
-            {
-                pageIndex = 1;
-            }
-            string from = " FROM JobInterviewSet WHERE (@post='' OR Post=@post)";
-            DataSet ds = SqlHelper.Query("Total", "SELECT COUNT(*) AS Total" + from, SqlHelper.P("@post", post));
-            recordCount = Convert.ToInt32(ds.Tables[0].Rows[0][0]);
-            pageCount = (recordCount + pageSize - 1) / pageSize;
-            DataSet page = SqlHelper.Query("JobInterviewSet", "SELECT *" + from + " ORDER BY JobID DESC LIMIT @skip, @take",
-                SqlHelper.P("@post", post), SqlHelper.P("@skip", (pageIndex - 1) * pageSize), SqlHelper.P("@take", pageSize));
-            ds.Tables.Add(page.Tables[0].Copy());
-            return ds;
+            return SqlHelper.Page("JobInterviewSet", "SELECT *", " FROM JobInterviewSet WHERE (@post='' OR Post=@post)", " ORDER BY JobID DESC",
+                pageSize, pageIndex, out recordCount, out pageCount, SqlHelper.P("@post", post));
         }
 
         public int AddJobInterviewSet(JobInterviewSet model)
@@ -303,18 +293,9 @@ namespace LMS.BFL
         /// </summary>
         public DataSet SelectUserList(string name, int jobId, string startDate, int pageSize, int pageIndex, out int recordCount, out int pageCount)
         {
-            if (pageIndex < 1)
-            {
-                pageIndex = 1;
-            }
-            string from = " FROM JobInterviewMark WHERE JobID=@j AND UserName LIKE @n AND (@d='' OR ExamTime>=@d)";
-            DataSet ds = SqlHelper.Query("Total", "SELECT COUNT(*) AS Total" + from, SqlHelper.P("@j", jobId), SqlHelper.P("@n", "%" + name + "%"), SqlHelper.P("@d", startDate));
-            recordCount = Convert.ToInt32(ds.Tables[0].Rows[0][0]);
-            pageCount = (recordCount + pageSize - 1) / pageSize;
-            DataSet page = SqlHelper.Query("JobInterviewMark", "SELECT UserName, UserID, Tel, ExamMark, IsPass, JobID, ExamTime" + from + " ORDER BY ID DESC LIMIT @skip, @take",
-                SqlHelper.P("@j", jobId), SqlHelper.P("@n", "%" + name + "%"), SqlHelper.P("@d", startDate), SqlHelper.P("@skip", (pageIndex - 1) * pageSize), SqlHelper.P("@take", pageSize));
-            ds.Tables.Add(page.Tables[0].Copy());
-            return ds;
+            return SqlHelper.Page("JobInterviewMark", "SELECT UserName, UserID, Tel, ExamMark, IsPass, JobID, ExamTime",
+                " FROM JobInterviewMark WHERE JobID=@j AND UserName LIKE @n AND (@d='' OR ExamTime>=@d)", " ORDER BY ID DESC", pageSize, pageIndex,
+                out recordCount, out pageCount, SqlHelper.P("@j", jobId), SqlHelper.P("@n", "%" + name + "%"), SqlHelper.P("@d", startDate));
         }
 
         /// <summary>
@@ -323,25 +304,13 @@ namespace LMS.BFL
         /// </summary>
         public DataSet AdminSelectJobIDMark(string post, string jobId, string pass, string name, string timeStart, string timeEnd, int pageSize, int pageIndex, out int recordCount, out int pageCount)
         {
-            if (pageIndex < 1)
-            {
-                pageIndex = 1;
-            }
             string from = " FROM JobInterviewMark m LEFT JOIN JobInterviewSet j ON j.JobID=m.JobID"
                 + " WHERE m.ExamMark>=0 AND IFNULL(m.Postion, '') LIKE @post AND IFNULL(m.UserName, '') LIKE @name AND (@job='' OR m.JobID=@job) AND (@pass='0' OR m.IsPass=@pass)"
                 + " AND (@ts='' OR m.ExamTime>=@ts) AND (@te='' OR m.ExamTime<DATE_ADD(@te, INTERVAL 1 DAY))";
-            Func<MySqlConnector.MySqlParameter[]> ps = () => new MySqlConnector.MySqlParameter[]
-            {
+            return SqlHelper.Page("JobInterviewMark", "SELECT m.UserName, m.UserID, j.JobName, m.Postion, m.ExamMark, m.IsPass, m.ExamTime", from,
+                " ORDER BY m.ExamTime DESC, m.ID DESC", pageSize, pageIndex, out recordCount, out pageCount,
                 SqlHelper.P("@post", "%" + post + "%"), SqlHelper.P("@name", "%" + name + "%"), SqlHelper.P("@job", jobId), SqlHelper.P("@pass", pass),
-                SqlHelper.P("@ts", timeStart), SqlHelper.P("@te", timeEnd), SqlHelper.P("@skip", (pageIndex - 1) * pageSize), SqlHelper.P("@take", pageSize)
-            };
-            DataSet ds = SqlHelper.Query("Total", "SELECT COUNT(*) AS Total" + from, ps());
-            recordCount = Convert.ToInt32(ds.Tables[0].Rows[0][0]);
-            pageCount = (recordCount + pageSize - 1) / pageSize;
-            DataSet page = SqlHelper.Query("JobInterviewMark", "SELECT m.UserName, m.UserID, j.JobName, m.Postion, m.ExamMark, m.IsPass, m.ExamTime" + from
-                + " ORDER BY m.ExamTime DESC, m.ID DESC LIMIT @skip, @take", ps());
-            ds.Tables.Add(page.Tables[0].Copy());
-            return ds;
+                SqlHelper.P("@ts", timeStart), SqlHelper.P("@te", timeEnd));
         }
     }
 }

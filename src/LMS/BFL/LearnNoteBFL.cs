@@ -55,14 +55,8 @@ namespace LMS.BFL
         /// </summary>
         public DataTable GetLearnList(string strWhere, int pageSize, int pageIndex, out int total, out int pageCount)
         {
-            if (pageIndex < 1)
-            {
-                pageIndex = 1;
-            }
-            total = SqlHelper.Count("SELECT COUNT(*) FROM " + Notes + " WHERE 1=1" + strWhere);
-            pageCount = (total + pageSize - 1) / pageSize;
-            return SqlHelper.Query("LearnNote", "SELECT * FROM " + Notes + " WHERE 1=1" + strWhere + " ORDER BY LastWriteTime DESC, ID DESC LIMIT @skip, @size",
-                SqlHelper.P("@skip", (pageIndex - 1) * pageSize), SqlHelper.P("@size", pageSize)).Tables[0];
+            return SqlHelper.Page("LearnNote", "SELECT *", " FROM " + Notes + " WHERE 1=1" + strWhere, " ORDER BY LastWriteTime DESC, ID DESC",
+                pageSize, pageIndex, out total, out pageCount).Tables[1];
         }
     }
 }

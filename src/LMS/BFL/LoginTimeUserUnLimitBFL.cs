@@ -29,14 +29,8 @@ namespace LMS.BFL
         /// </summary>
         public DataTable GettLoginTimeUserUnLimitArray(string strWhere, int pageSize, int pageIndex, out int total, out int pageCount)
         {
-            if (pageIndex < 1)
-            {
-                pageIndex = 1;
-            }
-            total = SqlHelper.Count("SELECT COUNT(*) FROM LoginTimeUserUnLimit WHERE 1=1 " + strWhere);
-            pageCount = (total + pageSize - 1) / pageSize;
-            return SqlHelper.Query("LoginTimeUserUnLimit", "SELECT ID AS id, UserID AS userid, LastWriteTime FROM LoginTimeUserUnLimit WHERE 1=1 " + strWhere
-                + " ORDER BY ID DESC LIMIT @skip, @take", SqlHelper.P("@skip", (pageIndex - 1) * pageSize), SqlHelper.P("@take", pageSize)).Tables[0];
+            return SqlHelper.Page("LoginTimeUserUnLimit", "SELECT ID AS id, UserID AS userid, LastWriteTime", " FROM LoginTimeUserUnLimit WHERE 1=1 " + strWhere,
+                " ORDER BY ID DESC", pageSize, pageIndex, out total, out pageCount).Tables[1];
         }
 
         public void AddLoginTimeUserUnLimit(LMS.Model.LoginTimeUserUnLimit model)

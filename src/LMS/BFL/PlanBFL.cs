@@ -76,6 +76,20 @@ namespace LMS.BFL
         /// <summary>
         /// 用户的计划（已启用、未删除）：人员条件（type 1）含其岗位或白名单含其本人且黑名单不含，或其申请已通过
         /// </summary>
+        /// <summary>
+        /// 用户（@u）在活动 v（计划 p 中）的成绩：学习为本计划中该课程的学习分钟数，作业为作业的最高分，考试为该类考试的最高分，未做为 -1
+        /// </summary>
+        internal const string ActivityResult = "CASE v.Type WHEN 1 THEN (SELECT COALESCE(SUM(l.TotalTime),0) FROM LearnTime l WHERE l.UserID=@u AND l.Module=3 AND l.ModuleID=p.PlanID AND l.CourseID=v.ActivityID)"
+            + " WHEN 3 THEN (SELECT COALESCE(MAX(h.ExamMark),-1) FROM UserHomeWorkMark h WHERE h.UserID=@u AND h.HomeWorkID=v.ActivityID)"
+            + " ELSE (SELECT COALESCE(MAX(m.ExamMark),-1) FROM UserExamMark m WHERE m.UserID=@u AND m.ExamID=v.ActivityID AND m.Type=v.Type) END";
+
+        /// <summary>
+        /// 计划 p 已由用户（@u）完成：有完成条件（ConditionType 不为 1），且每个完成条件的活动成绩都在其范围内
+        /// </summary>
+        private const string Done = " AND EXISTS (SELECT 1 FROM Conditions c WHERE c.PlanID=p.PlanID AND c.ConditionType<>1)"
+            + " AND NOT EXISTS (SELECT 1 FROM Conditions c INNER JOIN Activity v ON v.ID=c.ActivityID WHERE c.PlanID=p.PlanID AND c.ConditionType<>1"
+            + " AND NOT (" + ActivityResult + ">=CAST(c.GreaterEqual AS SIGNED) AND (COALESCE(c.LessThan,'')='' OR " + ActivityResult + "<CAST(c.LessThan AS SIGNED))))";
+
         private const string UserPlanWhere = " p.Deleted=0 AND p.State=1 AND ("
             + "(EXISTS (SELECT 1 FROM QueryCondition q WHERE q.Type=1 AND q.ComeFromCon=p.PlanID AND q.ConditionType NOT IN ('4','5') AND q.ConditionValue=@pos)"
             + " OR EXISTS (SELECT 1 FROM QueryCondition q WHERE q.Type=1 AND q.ComeFromCon=p.PlanID AND q.ConditionType='4' AND q.ConditionValue=@u))"
@@ -93,10 +107,11 @@ namespace LMS.BFL
         /// </summary>
         public DataSet GetDonePlan(string userId, string positionId)
         {
-            int count, pages;
-            GetDonePlan(userId, positionId, 1, 1, out count, out pages);
-            return GetDonePlan(userId, positionId, System.Math.Max(count, 1), 1, out count, out pages).DataSet;
+            return SqlHelper.Query("Plan", DonePlanColumns + " FROM Plan p WHERE" + UserPlanWhere + Done + " ORDER BY p.PlanID",
+                SqlHelper.P("@u", userId), SqlHelper.P("@pos", positionId));
         }
+
+        private const string DonePlanColumns = "SELECT p.PlanID, p.TypeID, p.PlanName, p.BeginTime, p.EndTime, p.LastWriteTime";
 
         /// <summary>
         /// 用户已完成的计划：计划有完成条件（ConditionType 不为 1），且每个完成条件的活动成绩都在其范围内
@@ -104,21 +119,9 @@ namespace LMS.BFL
         /// </summary>
         public DataTable GetDonePlan(string userId, string positionId, int pageSize, int pageIndex, out int dataCount, out int totalPage)
         {
-            if (pageIndex < 1)
-            {
-                pageIndex = 1;
-            }
-            string result = "CASE v.Type WHEN 1 THEN (SELECT COALESCE(SUM(l.TotalTime),0) FROM LearnTime l WHERE l.UserID=@u AND l.Module=3 AND l.ModuleID=p.PlanID AND l.CourseID=v.ActivityID)"
-                + " WHEN 3 THEN (SELECT COALESCE(MAX(h.ExamMark),-1) FROM UserHomeWorkMark h WHERE h.UserID=@u AND h.HomeWorkID=v.ActivityID)"
-                + " ELSE (SELECT COALESCE(MAX(m.ExamMark),-1) FROM UserExamMark m WHERE m.UserID=@u AND m.ExamID=v.ActivityID AND m.Type=v.Type) END";
-            string from = " FROM Plan p WHERE" + UserPlanWhere
-                + " AND EXISTS (SELECT 1 FROM Conditions c WHERE c.PlanID=p.PlanID AND c.ConditionType<>1)"
-                + " AND NOT EXISTS (SELECT 1 FROM Conditions c INNER JOIN Activity v ON v.ID=c.ActivityID WHERE c.PlanID=p.PlanID AND c.ConditionType<>1"
-                + " AND NOT (" + result + ">=CAST(c.GreaterEqual AS SIGNED) AND (COALESCE(c.LessThan,'')='' OR " + result + "<CAST(c.LessThan AS SIGNED))))";
-            dataCount = SqlHelper.Count("SELECT COUNT(*)" + from, SqlHelper.P("@u", userId), SqlHelper.P("@pos", positionId));
-            totalPage = (dataCount + pageSize - 1) / pageSize;
-            return SqlHelper.Query("Plan", "SELECT p.PlanID, p.TypeID, p.PlanName, p.BeginTime, p.EndTime, p.LastWriteTime" + from + " ORDER BY p.PlanID LIMIT @skip, @take",
-                SqlHelper.P("@u", userId), SqlHelper.P("@pos", positionId), SqlHelper.P("@skip", (pageIndex - 1) * pageSize), SqlHelper.P("@take", pageSize)).Tables[0];
+            string from = " FROM Plan p WHERE" + UserPlanWhere + Done;
+            return SqlHelper.Page("Plan", DonePlanColumns, from, " ORDER BY p.PlanID",
+                pageSize, pageIndex, out dataCount, out totalPage, SqlHelper.P("@u", userId), SqlHelper.P("@pos", positionId)).Tables[1];
         }
 
         /// <summary>
@@ -166,13 +169,7 @@ namespace LMS.BFL
             {
                 pageIndex = 1;
             }
-            string result = "CASE v.Type WHEN 1 THEN (SELECT COALESCE(SUM(l.TotalTime),0) FROM LearnTime l WHERE l.UserID=@u AND l.Module=3 AND l.ModuleID=p.PlanID AND l.CourseID=v.ActivityID)"
-                + " WHEN 3 THEN (SELECT COALESCE(MAX(h.ExamMark),-1) FROM UserHomeWorkMark h WHERE h.UserID=@u AND h.HomeWorkID=v.ActivityID)"
-                + " ELSE (SELECT COALESCE(MAX(m.ExamMark),-1) FROM UserExamMark m WHERE m.UserID=@u AND m.ExamID=v.ActivityID AND m.Type=v.Type) END";
-            string done = "SELECT COUNT(*) FROM Plan p WHERE p.PlanID=@p"
-                + " AND EXISTS (SELECT 1 FROM Conditions c WHERE c.PlanID=p.PlanID AND c.ConditionType<>1)"
-                + " AND NOT EXISTS (SELECT 1 FROM Conditions c INNER JOIN Activity v ON v.ID=c.ActivityID WHERE c.PlanID=p.PlanID AND c.ConditionType<>1"
-                + " AND NOT (" + result + ">=CAST(c.GreaterEqual AS SIGNED) AND (COALESCE(c.LessThan,'')='' OR " + result + "<CAST(c.LessThan AS SIGNED))))";
+            string done = "SELECT COUNT(*) FROM Plan p WHERE p.PlanID=@p" + Done;
             Plan plan = GetPlan(int.Parse(planId));
             DataTable dt = new DataTable("Plan");
             dt.Columns.Add("UserID", typeof(string));
@@ -240,13 +237,8 @@ namespace LMS.BFL
         /// </summary>
         public DataTable GetDataPageList(string strWhere, int pageSize, int pageIndex, out int total, out int rowCurrent)
         {
-            if (pageIndex < 1)
-            {
-                pageIndex = 1;
-            }
-            total = SqlHelper.Count("SELECT COUNT(*) FROM Plan WHERE Deleted=0" + strWhere);
-            DataTable dt = SqlHelper.Query("Plan", "SELECT * FROM Plan WHERE Deleted=0" + strWhere + " ORDER BY PlanID DESC LIMIT @skip, @size",
-                SqlHelper.P("@skip", (pageIndex - 1) * pageSize), SqlHelper.P("@size", pageSize)).Tables[0];
+            int pageCount;
+            DataTable dt = SqlHelper.Page("Plan", "SELECT *", " FROM Plan WHERE Deleted=0" + strWhere, " ORDER BY PlanID DESC", pageSize, pageIndex, out total, out pageCount).Tables[1];
             rowCurrent = dt.Rows.Count;
             return dt;
         }

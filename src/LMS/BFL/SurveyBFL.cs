@@ -29,14 +29,7 @@ namespace LMS.BFL
         /// </summary>
         public DataTable GetSurveyArray(string strWhere, int pageSize, int pageIndex, out int total, out int pageCount)
         {
-            if (pageIndex < 1)
-            {
-                pageIndex = 1;
-            }
-            total = SqlHelper.Count("SELECT COUNT(*) FROM Survey WHERE 1=1" + strWhere);
-            pageCount = (total + pageSize - 1) / pageSize;
-            return SqlHelper.Query("Survey", "SELECT * FROM Survey WHERE 1=1" + strWhere + " ORDER BY ID DESC LIMIT @skip, @size",
-                SqlHelper.P("@skip", (pageIndex - 1) * pageSize), SqlHelper.P("@size", pageSize)).Tables[0];
+            return SqlHelper.Page("Survey", "SELECT *", " FROM Survey WHERE 1=1" + strWhere, " ORDER BY ID DESC", pageSize, pageIndex, out total, out pageCount).Tables[1];
         }
 
         /// <summary>

@@ -29,14 +29,7 @@ namespace LMS.BFL
         /// </summary>
         public DataTable GetSubjectArray(string strWhere, int pageSize, int pageIndex, out int total, out int pageCount)
         {
-            if (pageIndex < 1)
-            {
-                pageIndex = 1;
-            }
-            total = SqlHelper.Count("SELECT COUNT(*) FROM SurveySubject WHERE 1=1 " + strWhere);
-            pageCount = (total + pageSize - 1) / pageSize;
-            return SqlHelper.Query("SurveySubject", "SELECT * FROM SurveySubject WHERE 1=1 " + strWhere + " ORDER BY ID LIMIT @skip, @size",
-                SqlHelper.P("@skip", (pageIndex - 1) * pageSize), SqlHelper.P("@size", pageSize)).Tables[0];
+            return SqlHelper.Page("SurveySubject", "SELECT *", " FROM SurveySubject WHERE 1=1 " + strWhere, " ORDER BY ID", pageSize, pageIndex, out total, out pageCount).Tables[1];
         }
 
         /// <summary>

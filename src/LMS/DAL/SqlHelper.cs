@@ -43,6 +43,25 @@ namespace LMS.DAL
             }
         }
 
+        /// <summary>
+        /// One page of a query: Tables[0] holds the row count (Total), Tables[1] (named tableName) the rows of page pageIndex
+        /// (from 1; below 1 counts as 1). from is the FROM ... WHERE part that ps fill in, order the ORDER BY.
+        /// </summary>
+        public static DataSet Page(string tableName, string select, string from, string order, int pageSize, int pageIndex,
+            out int recordCount, out int pageCount, params MySqlParameter[] ps)
+        {
+            if (pageIndex < 1)
+            {
+                pageIndex = 1;
+            }
+            DataSet ds = Query("Total", "SELECT COUNT(*) AS Total" + from, ps);
+            recordCount = Convert.ToInt32(ds.Tables[0].Rows[0][0]);
+            pageCount = (recordCount + pageSize - 1) / pageSize;
+            List<MySqlParameter> all = new List<MySqlParameter>(ps) { P("@skip", (pageIndex - 1) * pageSize), P("@take", pageSize) };
+            ds.Tables.Add(Query(tableName, select + from + order + " LIMIT @skip, @take", all.ToArray()).Tables[0].Copy());
+            return ds;
+        }
+
         public static int Execute(string sql, params MySqlParameter[] ps)
         {
             using (MySqlConnection conn = new MySqlConnection(ConnectionString))
