@@ -26,19 +26,18 @@ public partial class remindAjax : LMS.PageBase
     public int Approval()
     {
         int ApprovalCount = 0;
-        // The approval counts are added only when the user lacks the matching right, as the code
-        // stands.
-        if (!this.CheckRight("ApprovalCourseSEE"))
+        // Each kind of pending application is counted only for a user who has the right to approve it.
+        if (this.CheckRight("ApprovalCourseSEE"))
         {
             DataTable PlanTB = ApplyCourseBFL.Instance.GetApplyCourseDS(" auditid=0 and Deleted=0 ").Tables[0];
             ApprovalCount = ApprovalCount + PlanTB.Rows.Count;
         }
-        if (!this.CheckRight("ApprovalLicenseSEE"))
+        if (this.CheckRight("ApprovalLicenseSEE"))
         {
             DataTable PlanTB = ApplyLicenseBFL.Instance.GetApplyLicenseDS(" a.states=0 and b.Deleted=0").Tables[0];
             ApprovalCount = ApprovalCount + PlanTB.Rows.Count;
         }
-        if (!this.CheckRight("ApprovalPlanSEE"))
+        if (this.CheckRight("ApprovalPlanSEE"))
         {
             DataTable PlanTB = ApplyPlanBFL.Instance.GetApplyPlanDS(" a.ispass=0 and a.Deleted=0 and b.deleted=0 ").Tables[0];
             ApprovalCount = ApprovalCount + PlanTB.Rows.Count;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
 using System.Text.RegularExpressions;
-using System.Web.Security;
 using LMS.DAL;
 using SMART_Authority.Model;
 using Xunit;
@@ -230,7 +229,9 @@ namespace LMS.Tests
         public void CoursesOfAUnitAndApprovedApplicationsAreTheLearnersCourses()
         {
             Site admin = Site.SignedIn("CourseTypeSEE", "CourseSEE");
-            string unit = NewName("单位"), unitId = NewUnit(unit), type = NewName("类别"), name = NewName("课程"), applied = NewName("选修");
+            string unit = NewName("单位"), type = NewName("类别"), name = NewName("课程"), applied = NewName("选修");
+            string[] learner = Site.NewLearner(unit);
+            string unitId = learner[1];
             int typeId = AddType(admin, type);
             int id = AddCourse(admin, name, typeId);
             int appliedId = AddCourse(admin, applied, typeId);
@@ -244,12 +245,9 @@ namespace LMS.Tests
             Assert.Contains("保存成功", Text(admin.PostBack(url, page, new Dictionary<string, string> { { "btnSave", "保存" } })));
             Assert.Equal(id, Convert.ToInt32(SqlHelper.Scalar("SELECT CourseId FROM CourseToOrg WHERE OrgId=@o", SqlHelper.P("@o", unitId))));
 
-            // A learner of that unit whose application for the other course was approved (the application pages add such rows).
-            string learner = new Random(Guid.NewGuid().GetHashCode()).Next(100000, int.MaxValue).ToString();
-            SqlHelper.Execute("INSERT INTO ApplyCourse (ApplierID, ApplyCourseID, AuditID, ApplyTime) VALUES (@u, @c, 1, NOW())", SqlHelper.P("@u", learner), SqlHelper.P("@c", appliedId));
-            Site site = new Site();
-            site.SetCookie(FormsAuthentication.FormsCookieName, FormsAuthentication.Encrypt(new FormsAuthenticationTicket(2,
-                learner + "|l|学员|l|M|||||" + unitId + "|" + unit + "|123456", DateTime.Now, DateTime.Now.AddHours(1), false, "", "/")));
+            // The unit's learner, whose application for the other course was approved (the application pages add such rows).
+            SqlHelper.Execute("INSERT INTO ApplyCourse (ApplierID, ApplyCourseID, AuditID, ApplyTime) VALUES (@u, @c, 1, NOW())", SqlHelper.P("@u", learner[0]), SqlHelper.P("@c", appliedId));
+            Site site = Site.SignedInAs(learner[0], unit, unit);
             page = site.GetText("Course/LearnMyCourse.aspx");
             Assert.Matches("<td>必修</td><td><span[^>]*>" + name + "</span></td><td>" + type + "</td>", page);
             Assert.Matches("<td>自选</td><td><span[^>]*>" + applied + "</span></td><td>" + type + "</td>", page);

@@ -19,6 +19,14 @@ namespace LMS.Tests
             return new Random().Next(100000000, 999999999).ToString();
         }
 
+        /// <summary>A new user who has answered every open survey (the surveys box counts those for everyone); returns the id.</summary>
+        private static string NewIdleUserId()
+        {
+            string user = NewUserId();
+            SqlHelper.Execute("INSERT INTO SurveyAnswers (SurveyID, SubjectID, userid, Answers) SELECT ID, 0, @u, '' FROM Survey WHERE State=1 AND Maturity > NOW()", SqlHelper.P("@u", user));
+            return user;
+        }
+
         private static int Label(string html, string id)
         {
             return int.Parse(Regex.Match(html, "<span id=\"" + id + "\">([0-9]+)</span>").Groups[1].Value);
@@ -45,7 +53,7 @@ namespace LMS.Tests
         [Fact]
         public void AnUnreadLicenceUrgeRaisesTheReminderCountShowsOnThePanelAndMakesItBusy()
         {
-            string user = NewUserId();
+            string user = NewIdleUserId();
             Site site = Site.SignedInAs(user, "u" + user, "学员" + user, "ApprovalCourseSEE", "ApprovalLicenseSEE", "ApprovalPlanSEE");
             int before = RemindCount(site);
             Assert.Equal(HttpStatusCode.OK, site.Get("remind.aspx?ajax=1").StatusCode);
@@ -58,6 +66,31 @@ namespace LMS.Tests
             Assert.Equal(HttpStatusCode.Found, busy.StatusCode);
             Assert.EndsWith("/busy.aspx", busy.Headers.Location.ToString());
             Assert.Contains(licence + "：请尽快学习", site.GetText("remind.aspx"));
+        }
+
+        [Fact]
+        public void APendingCourseApplicationCountsForItsApproverOnly()
+        {
+            string user = NewUserId();
+            Site learner = Site.SignedInAs(user, "u" + user, "学员" + user), approver = Site.SignedInAs(user, "u" + user, "学员" + user, "ApprovalCourseSEE");
+            int learnerBefore = RemindCount(learner), approverBefore = RemindCount(approver);
+            int course = SqlHelper.Insert("INSERT INTO Course (TypeID, Name, State, IsCanApply) VALUES (0, @n, 1, 1)", SqlHelper.P("@n", "课程" + user));
+            SqlHelper.Execute("INSERT INTO ApplyCourse (ApplierID, ApplyCourseID, ApplyTime, AuditID) VALUES ('1', @c, NOW(), 0)", SqlHelper.P("@c", course));
+            Assert.Equal(learnerBefore, RemindCount(learner));
+            Assert.Equal(approverBefore + 1, RemindCount(approver));
+        }
+
+        [Fact]
+        public void AScheduleEntryDueTomorrowMakesThePanelBusy()
+        {
+            string user = NewIdleUserId();
+            Site site = Site.SignedInAs(user, "u" + user, "学员" + user);
+            Assert.Equal(HttpStatusCode.OK, site.Get("remind.aspx?ajax=1").StatusCode);
+            SqlHelper.Execute("INSERT INTO DailyArrange (UserID, Type, Title, StartTime, EndTime) VALUES (@u, 2, '会议', @s, @s)",
+                SqlHelper.P("@u", user), SqlHelper.P("@s", DateTime.Today.AddDays(1).AddHours(9)));
+            HttpResponseMessage busy = site.Get("remind.aspx?ajax=1");
+            Assert.Equal(HttpStatusCode.Found, busy.StatusCode);
+            Assert.EndsWith("/busy.aspx", busy.Headers.Location.ToString());
         }
 
         [Fact]
@@ -122,6 +155,22 @@ namespace LMS.Tests
             string resources2 = site.GetText("resourceMIntro.aspx");
             Assert.Equal(Label(resources, "lblAllCourse") + 1, Label(resources2, "lblAllCourse"));
             Assert.Equal(FileTypes(resources) + 1, FileTypes(resources2));
+        }
+
+        [Fact]
+        public void TheResourcePageChartsTheEightBestRatedCourses()
+        {
+            // nine newly rated courses above every other, the last of them best: the chart has colours for eight
+            int top = Convert.ToInt32(SqlHelper.Scalar("SELECT IFNULL(MAX(t), 0) + 1 FROM (SELECT SUM(Degree) AS t FROM SatisfactionDegree WHERE ObjectType=1 GROUP BY ObjectID) x"));
+            string prefix = "评" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            for (int i = 0; i < 9; i++)
+            {
+                int course = SqlHelper.Insert("INSERT INTO Course (TypeID, Name, State) VALUES (0, @n, 1)", SqlHelper.P("@n", prefix + i));
+                SqlHelper.Execute("INSERT INTO SatisfactionDegree (ObjectID, ObjectType, Degree, UserID) VALUES (@c, 1, @d, '1')", SqlHelper.P("@c", course), SqlHelper.P("@d", top + i));
+            }
+            string page = Site.SignedIn().GetText("resourceMIntro.aspx");
+            Assert.Contains(prefix + "8 " + (top + 8) + "分", page);
+            Assert.Contains(prefix + "1 " + (top + 1) + "分", page);
         }
 
         [Fact]

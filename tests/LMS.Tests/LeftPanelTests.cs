@@ -47,7 +47,7 @@ namespace LMS.Tests
         [Fact]
         public void ThePanelShowsTheUsersLicenceCareerKnowledgeAbilityAndCountsTheirCoursesAndPlans()
         {
-            string user = NewUserId();
+            string unit = Unique("部门"), user = Site.NewLearner(unit)[0];
             Site site = Site.SignedInAs(user, "u" + user, "学员" + user);
             string before = site.GetText("left_new.aspx");
 
@@ -68,7 +68,7 @@ namespace LMS.Tests
 
             string left = site.GetText("Left.aspx");
             Assert.Contains("<span id=\"lblName\">学员" + user + "</span>", left);
-            Assert.Contains("<span id=\"lblPosition\">总公司</span>", left);
+            Assert.Contains("<span id=\"lblPosition\">" + unit + "</span>", left);
             Assert.Contains("upload/userphoto/" + user + ".jpg", left);
             Assert.Contains(held + "</td>", left);
             Assert.Contains(career, left);

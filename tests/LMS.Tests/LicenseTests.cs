@@ -180,17 +180,23 @@ namespace LMS.Tests
         }
 
         [Fact]
-        public void TheControlsShowTheUsersPostLicencesAndReachedAbilities()
+        public void TheControlsShowTheUsersPostLicencesReachedAbilitiesAndPlans()
         {
             string user = NewUserId(), post = Unique("p"), held = Unique("证书"), ability = Unique("能力");
             int licence = Licence(held, post);
             Issue(user, licence);
             int a = SqlHelper.Insert("INSERT INTO Ability (Name, Descrip, States) VALUES (@n, @d, 1)", SqlHelper.P("@n", ability), SqlHelper.P("@d", "说明" + ability));
             SqlHelper.Execute("INSERT INTO AbilityAchieve (UserID, AbilityID, State) VALUES (@u, @a, 1)", SqlHelper.P("@u", user), SqlHelper.P("@a", a));
+            // an enabled plan given to the post (as PlanTarget saves it)
+            string plan = Unique("计划");
+            int type = SqlHelper.Insert("INSERT INTO PlanType (Name) VALUES (@n)", SqlHelper.P("@n", Unique("类")));
+            int p = SqlHelper.Insert("INSERT INTO Plan (TypeID, PlanName, BeginTime, EndTime, State) VALUES (@t, @n, '2000-01-01', '2100-01-01', 1)", SqlHelper.P("@t", type), SqlHelper.P("@n", plan));
+            SqlHelper.Execute("INSERT INTO QueryCondition (Type, ComeFromCon, ConditionType, ConditionValue) VALUES (1, @p, '2', @v)", SqlHelper.P("@p", p), SqlHelper.P("@v", post));
 
             Site site = Site.SignedIn();
             string url = "UserControls/ControlHost.aspx?userID=" + user + "&postID=" + post;
             string page = site.GetText(url);
+            Assert.Contains(">" + plan + "</a>", page);
             Assert.Contains(held, page);
             Assert.Contains("<td>" + ability + "</td>", page);
             Assert.Contains("showtip(&#39;说明" + ability + "&#39;)", page);

@@ -20,17 +20,6 @@ namespace LMS.Tests
             return prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
         }
 
-        /// <summary>A new bottom unit under the root with one user in it (also standing in the root, type 1): unit id, user id.</summary>
-        private static string[] NewUnitWithUser(string unit)
-        {
-            AuthorityServiceClient client = Site.Authority();
-            string type = client.GetBottomNode().ID;
-            client.AddOrganization(new Organization { CName = unit, PreID = "1", TypeID = type, SortHeight = "0" });
-            string org = client.GetOrganizationListByPreId("1").Single(o => o.CName == unit).ID;
-            client.AddUser(new User { LoginName = unit, UserCName = unit, Sex = "M" }, "1|1-" + org + "|" + type);
-            return new[] { org, client.GetUserByCon(org, "", "")[0].ID };
-        }
-
         /// <summary>The text of each data row of the grid (cells joined by tabs, tags dropped).</summary>
         private static string[] Rows(string html, string grid)
         {
@@ -44,26 +33,26 @@ namespace LMS.Tests
         public void TheHubFindsAUserByDepartmentAndOpensEachOfTheirReports()
         {
             string unit = Unique("部门");
-            string[] ou = NewUnitWithUser(unit);
+            string[] lu = Site.NewLearner(unit);
             Site site = Site.SignedIn("GeneralStatisticsSEE");
             string page = site.GetText(Hub);
-            Assert.Contains("<option value=\"" + ou[0] + "\">-" + unit + "</option>", page);
+            Assert.Contains("<option value=\"" + lu[1] + "\">-" + unit + "</option>", page);
 
-            page = ExamData.Text(site.PostBack(Hub, page, new Dictionary<string, string> { { "ddlDepartment", ou[0] } }, "ddlDepartment"));
+            page = ExamData.Text(site.PostBack(Hub, page, new Dictionary<string, string> { { "ddlDepartment", lu[1] } }, "ddlDepartment"));
             Assert.Equal(new[] { unit + "\t" + unit + "\t培训计划 课程考试 单独考试 个人知识 职业规划 能力趋势 能力获得" },
                 Rows(page, "gvUserList").Select(r => Regex.Replace(r, "[ \\r\\n]+", " ")).ToArray());
             Assert.Contains("共 <font color=red>1</font> 条记录", page);
 
-            string q = "?postID=1&userID=" + ou[1];
+            string q = "?postID=" + lu[1] + "&userID=" + lu[0];
             var links = new Dictionary<string, string>
             {
                 { "lbtnTrainPlan", "showPlan('../Repoort/PersonalPlan.aspx" + q + "');" },
                 { "lbtnCourseExam", "showCourseExam('../Repoort/PersonalCourseExam.aspx" + q + "');" },
                 { "lbtnAloneExam", "showAloneExam('../Repoort/PersonalAloneExam.aspx" + q + "');" },
-                { "lbtnKnowledge", "showKnowlege('../Repoort/MyKnowledge.aspx?userID=" + ou[1] + "');" },
+                { "lbtnKnowledge", "showKnowlege('../Repoort/MyKnowledge.aspx?userID=" + lu[0] + "');" },
                 { "lbtnCareerPlan", "window.showModalDialog('../Repoort/CareerIntro.aspx" + q + "'" },
-                { "lbtnAbilityGet", "window.showModalDialog('../Repoort/AbilityTrend.aspx?userID=" + ou[1] + "'" },
-                { "lbtnAbilityTrend", "window.showModalDialog('../Repoort/AbilityGet.aspx?userID=" + ou[1] + "'" },
+                { "lbtnAbilityGet", "window.showModalDialog('../Repoort/AbilityTrend.aspx?userID=" + lu[0] + "'" },
+                { "lbtnAbilityTrend", "window.showModalDialog('../Repoort/AbilityGet.aspx?userID=" + lu[0] + "'" },
             };
             foreach (KeyValuePair<string, string> link in links)
             {
@@ -75,7 +64,7 @@ namespace LMS.Tests
         public void EachPersonalReportShowsTheUsersOwnExamsPlansKnowledgeAndAbilities()
         {
             string name = Unique("员工");
-            string user = NewUnitWithUser(name)[1];
+            string user = Site.NewLearner(name)[0];
 
             // A taken and an untaken exam of approved elective courses, and a failed stand-alone exam.
             string taken = Unique("课程"), untaken = Unique("课程"), alone = Unique("单独");

@@ -170,9 +170,8 @@ namespace LMS.Tests
             Assert.Contains("【" + course + "】的学习时间大于等于30分钟", page);
             Assert.Equal(1, SqlHelper.Count("SELECT COUNT(*) FROM Conditions WHERE PlanID=@id AND ConditionType=2 AND GreaterEqual='30'", SqlHelper.P("@id", id)));
 
-            AuthorityServiceClient client = Site.Authority();
-            client.AddOrganization(new Organization { CName = unit, PreID = "1", TypeID = client.GetBottomNode().ID, SortHeight = "0" });
-            string unitId = client.GetOrganizationListByPreId("1").Single(o => o.CName == unit).ID;
+            string[] learner = Site.NewLearner(unit);
+            string unitId = learner[1];
             string url = "Plan/AssignUser.aspx?id=" + id;
             page = site.GetText(url);
             string box = Regex.Match(page, "name=\"(TreeView1_cs_[0-9_]+)\" type=\"checkbox\" /><a[^>]*>" + unit + "<").Groups[1].Value;
@@ -185,6 +184,8 @@ namespace LMS.Tests
             Assert.Contains(">线型<", page);
             Assert.Equal(1, State(id));
             Assert.Contains("<font color=green>启用</font>", Search(site, name));
+            // The unit's learner, signed in as the login would, has the plan among his own.
+            Assert.Contains(name + "</td>", Site.SignedInAs(learner[0], unit, unit).GetText("Plan/PersonalPlans.aspx"));
         }
 
         [Fact]

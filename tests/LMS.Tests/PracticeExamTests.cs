@@ -26,7 +26,7 @@ namespace LMS.Tests
             return SqlHelper.Insert("INSERT INTO AbilitiesExamSet (CourseID, ExamName, ExamTime, PassMark) VALUES (@c, @n, 30, 60)", SqlHelper.P("@c", courseId), SqlHelper.P("@n", name));
         }
 
-        /// <summary>A licence for the signed-in user's post ("1", or another post), an ability it asks for with the given courses; returns {licenceId, abilityId}.</summary>
+        /// <summary>A licence for the post (the learner's, or another), an ability it asks for with the given courses; returns {licenceId, abilityId}.</summary>
         private static int[] Ability(string post, params int[] courses)
         {
             int licence = SqlHelper.Insert("INSERT INTO License (Name, State) VALUES (@n, 1)", SqlHelper.P("@n", ExamData.NewName("执照")));
@@ -40,6 +40,14 @@ namespace LMS.Tests
             return new[] { licence, ability };
         }
 
+        /// <summary>A learner in a unit of his own (his post); returns {userId, unitId}.</summary>
+        private static string[] Learner(out Site site)
+        {
+            string[] learner = Site.NewLearner(ExamData.NewName("学员"));
+            site = Site.SignedInAs(learner[0], "l" + learner[0], "学员");
+            return learner;
+        }
+
         /// <summary>Clicks the row's link in the list; returns the answer.</summary>
         private static HttpResponseMessage Click(Site site, string list, string text)
         {
@@ -50,15 +58,16 @@ namespace LMS.Tests
         [Fact]
         public void AbilityExamListShowsTheExamsOfThePostsLicencesWithTheLearnersResults()
         {
-            Site site = Site.SignedIn();
+            Site site;
+            string[] learner = Learner(out site);
             string taken = ExamData.NewName("能力考试"), open = ExamData.NewName("能力考试"), other = ExamData.NewName("能力考试");
             int takenCourse = Course(ExamData.NewName("课程"), 0), openCourse = Course(ExamData.NewName("课程"), 0), otherCourse = Course(ExamData.NewName("课程"), 0);
             int takenExam = AbleExam(takenCourse, taken);
             AbleExam(openCourse, open);
             AbleExam(otherCourse, other);
             SqlHelper.Execute("INSERT INTO UserExamMark (UserID, ExamID, Type, ExamMark, ExamTime, IsPass) VALUES (@u, @e, 3, 80, NOW(), 1)",
-                SqlHelper.P("@u", Site.AdminId), SqlHelper.P("@e", takenExam));
-            int[] la = Ability("1", takenCourse, openCourse);
+                SqlHelper.P("@u", learner[0]), SqlHelper.P("@e", takenExam));
+            int[] la = Ability(learner[1], takenCourse, openCourse);
             Ability("9" + Guid.NewGuid().ToString("N").Substring(0, 8), otherCourse);
 
             Assert.Contains("href=\"JoinAbleExamLFRM.aspx\"", site.GetText("Exam/ExamInToLFRM.aspx"));
@@ -76,20 +85,21 @@ namespace LMS.Tests
         [Fact]
         public void AbilityExamStartsOnlyWithEightyPercentOfTheCourseTimeLearnedUnderALicenceAskingForTheAbility()
         {
-            Site site = Site.SignedIn();
+            Site site;
+            string[] learner = Learner(out site);
             string name = ExamData.NewName("能力考试");
             int course = Course(ExamData.NewName("课程"), 50);
             int exam = AbleExam(course, name);
-            int[] la = Ability("1", course);
+            int[] la = Ability(learner[1], course);
             const string list = "Exam/JoinAbleExamLFRM.aspx";
             Assert.Contains("学习时间不足，不能参加考试！", ExamData.Text(Click(site, list, name)));
 
             SqlHelper.Execute("INSERT INTO LearnTime (UserID, Module, ModuleID, CourseID, TotalTime) VALUES (@u, 2, @l, @c, 40)",
-                SqlHelper.P("@u", Site.AdminId), SqlHelper.P("@l", la[0] + 100000), SqlHelper.P("@c", course));
+                SqlHelper.P("@u", learner[0]), SqlHelper.P("@l", la[0] + 100000), SqlHelper.P("@c", course));
             Assert.Contains("学习时间不足，不能参加考试！", ExamData.Text(Click(site, list, name)));
 
             SqlHelper.Execute("INSERT INTO LearnTime (UserID, Module, ModuleID, CourseID, TotalTime) VALUES (@u, 2, @l, @c, 39)",
-                SqlHelper.P("@u", Site.AdminId), SqlHelper.P("@l", la[0]), SqlHelper.P("@c", course));
+                SqlHelper.P("@u", learner[0]), SqlHelper.P("@l", la[0]), SqlHelper.P("@c", course));
             Assert.Contains("学习时间不足，不能参加考试！", ExamData.Text(Click(site, list, name)));
 
             SqlHelper.Execute("UPDATE LearnTime SET TotalTime=40 WHERE ModuleID=@l AND CourseID=@c", SqlHelper.P("@l", la[0]), SqlHelper.P("@c", course));
@@ -101,10 +111,11 @@ namespace LMS.Tests
         [Fact]
         public void PracticeListShowsTheCoursesOfThePostsLicences()
         {
-            Site site = Site.SignedIn();
+            Site site;
+            string[] learner = Learner(out site);
             string name = ExamData.NewName("练习课程");
             int course = Course(name, 0, new string('述', 90));
-            Ability("1", course);
+            Ability(learner[1], course);
 
             Assert.Contains("href=\"OnLineExerciseAbleLFRM.aspx\"", site.GetText("Exam/ExerciseInToLFRM.aspx"));
             string list = site.GetText("Exam/OnLineExerciseAbleLFRM.aspx");

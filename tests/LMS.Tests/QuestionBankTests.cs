@@ -57,11 +57,11 @@ namespace LMS.Tests
             return new Dictionary<string, string> { { button + ".x", "3" }, { button + ".y", "3" } };
         }
 
-        /// <summary>Goes through the setting wizard for the course: basics, counts (key to value), marks when given, then saves; returns the answer.</summary>
-        private static string SaveSetting(Site site, string url, Dictionary<string, string> counts, Dictionary<string, string> marks)
+        /// <summary>Goes through the setting wizard for the course: basics (the exam open the given days after the application), counts (key to value), marks when given, then saves; returns the answer.</summary>
+        internal static string SaveSetting(Site site, string url, Dictionary<string, string> counts, Dictionary<string, string> marks, string days = "7")
         {
             string page = site.GetText(url);
-            Dictionary<string, string> basics = new Dictionary<string, string> { { "ddlType", "1" }, { "txtReExam", "2" }, { "txtPassMark", "60" }, { "txtTime", "30" }, { "txtDate", "7" },
+            Dictionary<string, string> basics = new Dictionary<string, string> { { "ddlType", "1" }, { "txtReExam", "2" }, { "txtPassMark", "60" }, { "txtTime", "30" }, { "txtDate", days },
                 { "ddlSetMarkType", marks == null ? "1" : "2" }, { "ddlGetType", "1" }, { "ShowAnswer", "rbtnNo" }, { "Exercise", "rbtnN" } };
             page = Text(site.PostBack(url, page, basics, "ddlSetMarkType"));
             foreach (KeyValuePair<string, string> x in Image("ibtnStepTwo")) basics[x.Key] = x.Value;

@@ -71,6 +71,8 @@ namespace LMS.Tests
         public void HubsLinkToTheScoreLists()
         {
             Site site = Site.SignedIn();
+            // the ability score lists open on the first licence: there is one
+            SqlHelper.Execute("INSERT INTO License (Name, State) VALUES (@n, 1)", SqlHelper.P("@n", ExamData.NewName("执照")));
             foreach (KeyValuePair<string, string[]> hub in new Dictionary<string, string[]>
             {
                 { "Exam/MarkInToLFRM.aspx", new[] { "AllSelectCourseLFRM.aspx?id=3", "AllAloneExamMarkLFRM.aspx?numfos=1", "AllUserPlanExamMarkLFRM.aspx", "UserSelectAbleMark.aspx" } },

@@ -58,11 +58,18 @@ namespace LMS.Tests
         }
 
         [Fact]
-        public void CourseExamIsDrawnAnsweredAndMarked()
+        public void CourseExamWithUniformMarksIsDrawnAnsweredAndMarked()
         {
-            Site site = Site.SignedIn();
+            Site site = Site.SignedIn("ExemOptionsSettingSEE");
             string name = ExamData.NewName("课程考试");
-            int[] ce = CourseExam(name, 50, 1);
+            // The setting is made on AddExamSet with uniform marks (统一设置: each question 100/count), pass mark 60.
+            int course = SqlHelper.Insert("INSERT INTO Course (TypeID, Name, State, IsCanApply) VALUES (0, @n, 1, 1)", SqlHelper.P("@n", name));
+            Question(course);
+            Question(course);
+            SqlHelper.Execute("INSERT INTO ApplyCourse (ApplierID, ApplyCourseID, ApplyTime, AuditID, AuditTime) VALUES (@u, @c, NOW(), 1, NOW())", SqlHelper.P("@u", Site.AdminId), SqlHelper.P("@c", course));
+            Assert.Contains("新增成功", QuestionBankTests.SaveSetting(site, "Exam/AddExamSet.aspx?courseid=" + course,
+                new Dictionary<string, string> { { "txtRadioEasy", "2" }, { "txtRadioButtons", "2" } }, null, "0"));
+            int[] ce = { course, SqlHelper.Count("SELECT ExamID FROM ExemOptionsSetting WHERE CourseID=@c", SqlHelper.P("@c", course)) };
             string url = Join(site, "Exam/AddExamLFRM.aspx", name);
             Assert.Equal("/Exam/OnLineExam.aspx?ExamID=" + ce[1] + "&&CourseID=" + ce[0], url);
             url = "Exam/OnLineExam.aspx?ExamID=" + ce[1] + "&CourseID=" + ce[0];
@@ -75,11 +82,11 @@ namespace LMS.Tests
             page = Post(site, url, page, "btnEnd", "交卷", "rbtnA");
             Assert.Contains("<font color='red' size='5px'>50</font>", page);
 
-            Assert.Equal("50,1,1", (string)SqlHelper.Scalar("SELECT CONCAT(ExamMark, ',', IsPass, ',', IsCurrentFinish) FROM UserExamMark WHERE ExamID=@e AND Type=1 AND UserID=@u",
+            Assert.Equal("50,2,1", (string)SqlHelper.Scalar("SELECT CONCAT(ExamMark, ',', IsPass, ',', IsCurrentFinish) FROM UserExamMark WHERE ExamID=@e AND Type=1 AND UserID=@u",
                 SqlHelper.P("@e", ce[1]), SqlHelper.P("@u", Site.AdminId)));
             Assert.Equal("A,B", (string)SqlHelper.Scalar("SELECT GROUP_CONCAT(Answer ORDER BY Answer) FROM UserAnswer WHERE ExamNameID=@e AND Type=1 AND UserID=@u",
                 SqlHelper.P("@e", ce[1]), SqlHelper.P("@u", Site.AdminId)));
-            Assert.Matches(name + "((?!</tr>).)*>50<((?!</tr>).)*>通过<", site.GetText("Exam/AddExamLFRM.aspx"));
+            Assert.Matches(name + "((?!</tr>).)*>50<((?!</tr>).)*>未通过<", site.GetText("Exam/AddExamLFRM.aspx"));
         }
 
         [Fact]

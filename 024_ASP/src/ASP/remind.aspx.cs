@@ -86,7 +86,16 @@ namespace ASP
                     Approval1.IDs = "0";
                     CourseLearnTime1.IDs = "0";
                 }
+            }
+        }
 
+        /// <summary>
+        /// Runs after the reminder controls' Page_Load, which fills their Count.
+        /// </summary>
+        protected void Page_PreRender(object sender, EventArgs e)
+        {
+            if (!IsPostBack)
+            {
                 // In an ajax request, any pending item sends the user to busy.aspx. Approval1 is
                 // not part of the sum, so pending approvals alone never redirect.
                 // Response.Redirect ends the response here.

@@ -229,8 +229,8 @@ namespace ASP
 
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
-                    // Only rows 0 to 6 are filled. Points from index 7 on read the all-zero row
-                    // and are drawn black. Any index of 8 or more is outside the array and throws.
+                    // Only rows 0 to 6 are filled; the eighth point reads the all-zero row and is
+                    // drawn black. GetSurveyForCourse returns at most eight courses, one per row.
                     int[,] color = new int[8, 3];
                     color[0, 0] = 255; color[0, 1] = 248; color[0, 2] = 198;
                     color[1, 0] = 195; color[1, 1] = 229; color[1, 2] = 251;

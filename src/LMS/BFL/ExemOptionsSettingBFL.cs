@@ -102,19 +102,21 @@ namespace LMS.BFL
         }
 
         /// <summary>
-        /// 新增课程考试设置及其各题型分数（类别 1）
+        /// 新增课程考试设置；按题型设分（SetMarkType 2）时另存其各题型分数（类别 1），统一设置的按 100/题数计分，不存分数
         /// </summary>
         public void AddExemOptionsSetting(ExemOptionsSetting model, ExamQuestionMark mark)
         {
             int examId = SqlHelper.Insert("INSERT INTO ExemOptionsSetting (" + ExemColumns + ") VALUES (@" + ExemColumns.Replace(" ", "").Replace(",", ", @") + ")",
                 ExemParameters(model));
             mark.ExamID = examId;
-            SqlHelper.Execute("INSERT INTO ExamQuestionMark (ExamID, Type, Radio, `Check`, Options, Answer, Cloze, LastWriteTime)"
-                + " VALUES (@ExamID, @Type, @Radio, @Check, @Options, @Answer, @Cloze, @LastWriteTime)", MarkParameters(mark));
+            if (model.SetMarkType == 2)
+            {
+                AddMarkSet(mark);
+            }
         }
 
         /// <summary>
-        /// 修改课程考试设置及其各题型分数
+        /// 修改课程考试设置；各题型分数只在按题型设分时保留
         /// </summary>
         public void UpdateExemOptionsSetting(ExemOptionsSetting model, ExamQuestionMark mark)
         {
@@ -125,8 +127,14 @@ namespace LMS.BFL
             }
             SqlHelper.Execute("UPDATE ExemOptionsSetting SET " + set + ", LastWriteTime=NOW() WHERE ExamID=@ExamID", ExemParameters(model));
             mark.ExamID = model.ExamID.Value;
-            SqlHelper.Execute("UPDATE ExamQuestionMark SET Radio=@Radio, `Check`=@Check, Options=@Options, Answer=@Answer, Cloze=@Cloze, LastWriteTime=@LastWriteTime"
-                + " WHERE ExamID=@ExamID AND Type=@Type", MarkParameters(mark));
+            if (model.SetMarkType == 2)
+            {
+                AddMarkSet(mark);
+            }
+            else
+            {
+                DeleteSameMarkSet(mark.ExamID, mark.Type);
+            }
         }
 
         private static MySqlConnector.MySqlParameter[] MarkParameters(ExamQuestionMark mark)

@@ -32,12 +32,12 @@ namespace LMS.BFL
         }
 
         /// <summary>
-        /// 课程满意度：Name, count（评分之和）；orderBy 为调用方给的 order by 子句（可空）
+        /// 课程满意度的前 8 门（首页图表的颜色数）：Name, count（评分之和）；orderBy 为调用方给的 order by 子句（可空）
         /// </summary>
         public DataSet GetSurveyForCourse(string orderBy)
         {
             return SqlHelper.Query("SurveyForCourse", "SELECT c.Name, SUM(s.Degree) AS count FROM SatisfactionDegree s JOIN Course c ON c.CourseID=s.ObjectID"
-                + " WHERE s.ObjectType=1 AND c.Deleted=0 GROUP BY c.CourseID, c.Name " + orderBy);
+                + " WHERE s.ObjectType=1 AND c.Deleted=0 GROUP BY c.CourseID, c.Name " + orderBy + " LIMIT 8");
         }
     
 
