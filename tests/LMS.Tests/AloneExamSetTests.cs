@@ -206,8 +206,8 @@ namespace LMS.Tests
             Assert.Equal(1, SqlHelper.Count("SELECT COUNT(*) FROM AbilitiesExamSet WHERE ExamName=@n", SqlHelper.P("@n", name)));
         }
 
-        /// <summary>A new ability exam on Text1.aspx: course chosen, fixed paper marked per type, counts entered and the paper drawn.</summary>
-        private static string AbilityPaper(Site site, int courseId, string name, string radio, string radioMark)
+        /// <summary>A new ability exam on Text1.aspx: course chosen, fixed paper marked per type, counts (the essays hard, marked 60) entered and the paper drawn.</summary>
+        internal static string AbilityPaper(Site site, int courseId, string name, string radio, string radioMark, string essays = "1")
         {
             const string url = "Exam/Text1.aspx";
             string page = ExamData.Text(site.PostBack(url, site.GetText(url), new Dictionary<string, string> { { A + "ddlSubject", courseId.ToString() } }, A + "ddlSubject"));
@@ -218,8 +218,8 @@ namespace LMS.Tests
                 { A + "txtName", name }, { A + "ddlSubject", courseId.ToString() }, { A + "ddlGetType", "2" }, { A + "ddlSetMarkType", "2" },
                 { A + "txtTime", "20" }, { A + "txtPassMark", "60" }, { A + "txtReExam", "0" }
             });
-            page = ExamData.Click(site, url, page, A + "ibrnStepThree", Counts(A, radio, radio, "1"));
-            Dictionary<string, string> marks = Marks(A, radioMark, "60");
+            page = ExamData.Click(site, url, page, A + "ibrnStepThree", Counts(A, radio, radio, essays));
+            Dictionary<string, string> marks = Marks(A, radioMark, essays == "0" ? "0" : "60");
             marks[A + "btnGetQuestion"] = "④生成统一试题";
             return ExamData.Text(site.PostBack(url, page, marks));
         }

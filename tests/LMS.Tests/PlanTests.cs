@@ -267,14 +267,10 @@ namespace LMS.Tests
                 + " WHERE p.PlanName=@p AND a.Type=3 AND h.HomeWorkName=@n", SqlHelper.P("@p", name), SqlHelper.P("@n", work)));
         }
 
-        [Fact]
-        public void AnExamActivityIsAddedToAPlanThroughSetPlanExam()
+        /// <summary>Adds an exam activity to the plan on AddExam (SetPlanExam): marks 100/count, one easy single-choice question drawn from the course; returns its name.</summary>
+        private static string AddExamActivity(Site site, int planId, int courseId)
         {
-            Site site = Site.SignedIn("PlanTypeSEE", "PlanSEE", "CourseTypeSEE", "CourseSEE");
-            int id = AddPlan(site, NewName("计划"), AddType(site, NewName("计类")));
-            int courseId = ExamData.Course(site);
-            ExamData.Question(courseId, 1, 1);
-            string exam = NewName("考试"), url = "Plan/AddExam.aspx?planid=" + id, p = "SetPlanExam1$";
+            string exam = NewName("考试"), url = "Plan/AddExam.aspx?planid=" + planId, p = "SetPlanExam1$";
             Dictionary<string, string> select = new Dictionary<string, string> { { p + "ddlType", "2" }, { p + "ddlSetMarkType", "1" }, { p + "ddlGetType", "1" } };
 
             string page = Text(site.PostBack(url, site.GetText(url), new Dictionary<string, string>(select)
@@ -290,9 +286,53 @@ namespace LMS.Tests
                 { p + "ddlSubject", courseId.ToString() }, { p + "txtRadioButtons", "1" }, { p + "txtRadioEasy", "1" }, { p + "btnAdd", "保存" }
             })));
             Assert.Contains("保存成功", ExamData.Click(site, url, page, p + "btnEnd", new Dictionary<string, string>(select)));
+            return exam;
+        }
+
+        [Fact]
+        public void AnExamActivityIsAddedToAPlanThroughSetPlanExam()
+        {
+            Site site = Site.SignedIn("PlanTypeSEE", "PlanSEE", "CourseTypeSEE", "CourseSEE");
+            int id = AddPlan(site, NewName("计划"), AddType(site, NewName("计类")));
+            int courseId = ExamData.Course(site);
+            ExamData.Question(courseId, 1, 1);
+            string exam = AddExamActivity(site, id, courseId);
 
             Assert.Equal(1, SqlHelper.Count("SELECT COUNT(*) FROM Activity a JOIN ActivityInPlan i ON i.ActivityID=a.ID AND i.PlanID=a.PlanID JOIN PlanExamSet e ON e.ExamID=a.ActivityID"
                 + " WHERE a.PlanID=@id AND a.Type=2 AND a.Name=@n AND e.ExamName=@n AND e.State=1 AND e.RadioButtons=1 AND e.ExamTime=30", SqlHelper.P("@id", id), SqlHelper.P("@n", exam)));
+        }
+
+        [Fact]
+        public void ALearnerTakesThePlansExamFromItsActivities()
+        {
+            Site site = Site.SignedIn("PlanTypeSEE", "PlanSEE", "CourseTypeSEE", "CourseSEE");
+            int id = AddPlan(site, NewName("计划"), AddType(site, NewName("计类")));
+            int courseId = ExamData.Course(site);
+            int question = ExamData.Question(courseId, 1, 1);
+            SqlHelper.Execute("INSERT INTO ExamOptions (ThemaID, Content, OptionType) VALUES (@q, '甲', 1), (@q, '乙', 1)", SqlHelper.P("@q", question));
+            string exam = AddExamActivity(site, id, courseId);
+            int examId = SqlHelper.Count("SELECT ActivityID FROM Activity WHERE PlanID=@id AND Type=2", SqlHelper.P("@id", id));
+            string[] learner = Site.NewLearner(NewName("学员"));
+            SqlHelper.Execute("INSERT INTO ApplyPlan (PlanID, UserID, IsPass) VALUES (@p, @u, 1)", SqlHelper.P("@p", id), SqlHelper.P("@u", learner[0]));
+
+            Site l = Site.SignedInAs(learner[0], "l", "学员");
+            string url = "Plan/PersonalActivity.aspx?Id=" + id;
+            System.Net.Http.HttpResponseMessage r = l.PostBack(url, l.GetText(url), new Dictionary<string, string>(), "gvActivitys$ctl02$ibtnActivity");
+            Assert.Equal("/Exam/OnLineExamPlan.aspx?ExamID=" + examId, r.Headers.Location.OriginalString);
+            string examUrl = r.Headers.Location.OriginalString;
+            l.Referer = url;
+            string page = l.GetText(examUrl);
+            Assert.Contains(exam, page);
+            page = Text(l.PostBack(examUrl, page, new Dictionary<string, string> { { "btnStart", "开始考试" } }));
+            Assert.Contains("（单选题）", page);
+            page = Text(l.PostBack(examUrl, page, new Dictionary<string, string> { { "ExamPaper1$rptQuestion$ctl00$rblOption", "A" }, { "btnEnd", "交卷" } }));
+            Assert.Contains("考试结束！您的得分：100", page);
+
+            Assert.Equal("100,1,1", (string)SqlHelper.Scalar("SELECT CONCAT(ExamMark, ',', IsPass, ',', IsCurrentFinish) FROM UserExamMark WHERE ExamID=@e AND Type=2 AND UserID=@u",
+                SqlHelper.P("@e", examId), SqlHelper.P("@u", learner[0])));
+            Assert.Equal("A", (string)SqlHelper.Scalar("SELECT Answer FROM UserAnswer WHERE ExamNameID=@e AND Type=2 AND UserID=@u AND ThemaID=@q",
+                SqlHelper.P("@e", examId), SqlHelper.P("@u", learner[0]), SqlHelper.P("@q", question)));
+            Assert.Contains("该考试您已通过", l.GetText(examUrl));
         }
 
         [Fact]

@@ -109,7 +109,39 @@ namespace LMS.Tests
         }
 
         [Fact]
-        public void PracticeListShowsTheCoursesOfThePostsLicences()
+        public void AnAbilityExamSetUpOnSetAbilityExamIsTakenAndPassingItReachesTheAbility()
+        {
+            Site admin = Site.SignedIn("CourseTypeSEE", "CourseSEE");
+            int course = ExamData.Course(admin);
+            int radio = ExamData.Question(course, 1, 1);
+            SqlHelper.Execute("INSERT INTO ExamOptions (ThemaID, Content, OptionType) VALUES (@q, '甲', 1), (@q, '乙', 1)", SqlHelper.P("@q", radio));
+            // a fixed paper of the single-choice question, marked 100
+            string name = ExamData.NewName("能力考试");
+            Assert.Contains("新增考试设置成功", ExamData.Click(admin, "Exam/Text1.aspx", AloneExamSetTests.AbilityPaper(admin, course, name, "1", "100", "0"), "SetAbilityExam1$btnAdd"));
+            int exam = SqlHelper.Count("SELECT ExamID FROM AbilitiesExamSet WHERE ExamName=@n", SqlHelper.P("@n", name));
+
+            Site site;
+            string[] learner = Learner(out site);
+            int[] la = Ability(learner[1], course);
+            SqlHelper.Execute("INSERT INTO LearnTime (UserID, Module, ModuleID, CourseID, TotalTime) VALUES (@u, 2, @l, @c, 30)",
+                SqlHelper.P("@u", learner[0]), SqlHelper.P("@l", la[0]), SqlHelper.P("@c", course));
+            const string list = "Exam/JoinAbleExamLFRM.aspx";
+            string url = Click(site, list, name).Headers.Location.OriginalString;
+            Assert.Equal("/Exam/OnLineExamAble.aspx?ExamID=" + exam + "&&strAbleID=" + la[1] + "&&CourseID=" + course, url);
+
+            site.Referer = list;
+            string page = ExamData.Text(site.PostBack(url, site.GetText(url), new Dictionary<string, string> { { "btnStart", "开始考试" } }));
+            Assert.Contains("（单选题）", page);
+            page = ExamData.Text(site.PostBack(url, page, new Dictionary<string, string> { { "ExamPaper1$rptQuestion$ctl00$rblOption", "A" }, { "btnEnd", "交卷" } }));
+            Assert.Contains("考试结束！您的得分：100", page);
+            Assert.Equal("100,1", (string)SqlHelper.Scalar("SELECT CONCAT(ExamMark, ',', IsPass) FROM UserExamMark WHERE ExamID=@e AND Type=3 AND UserID=@u",
+                SqlHelper.P("@e", exam), SqlHelper.P("@u", learner[0])));
+            Assert.Equal(1, SqlHelper.Count("SELECT COUNT(*) FROM AbilityAchieve WHERE UserID=@u AND AbilityID=@a AND State=1", SqlHelper.P("@u", learner[0]), SqlHelper.P("@a", la[1])));
+            Assert.Matches(name + "</td><td>100</td><td>通过</td>", site.GetText(list));
+        }
+
+        [Fact]
+        public void PracticeListShowsTheCoursesOfThePostsLicencesAndPracticeChecksTheAnswers()
         {
             Site site;
             string[] learner = Learner(out site);
@@ -121,6 +153,21 @@ namespace LMS.Tests
             string list = site.GetText("Exam/OnLineExerciseAbleLFRM.aspx");
             Assert.Contains(name + "</td><td>" + new string('述', 80) + "...</td>", list);
             Assert.Equal("/Exam/OnLineExercise.aspx?CourseID=" + course, Click(site, "Exam/OnLineExerciseAbleLFRM.aspx", name).Headers.Location.OriginalString);
+
+            // practice on the course's bank: a single-choice question (answer B) and a judgement (wrong) answered, checked
+            int single = SqlHelper.Insert("INSERT INTO ExamQuestion (CourseID, Type, Question, Answer, Difficulty, State, CreateTime) VALUES (@c, 1, '单', 'B', 1, 1, NOW())", SqlHelper.P("@c", course));
+            SqlHelper.Execute("INSERT INTO ExamOptions (ThemaID, Content, OptionType) VALUES (@q, '甲', 1), (@q, '乙', 1)", SqlHelper.P("@q", single));
+            SqlHelper.Execute("INSERT INTO ExamQuestion (CourseID, Type, Question, Answer, Difficulty, State, CreateTime) VALUES (@c, 3, '判', 'B', 1, 1, NOW())", SqlHelper.P("@c", course));
+            string url = "Exam/OnLineExercise.aspx?CourseID=" + course;
+            string page = site.GetText(url);
+            Assert.Contains("1.（单选题）单", page);
+            Assert.Contains("2.（判断题）判", page);
+            page = ExamData.Text(site.PostBack(url, page, new Dictionary<string, string>
+            {
+                { "ExamPaper1$rptQuestion$ctl00$rblOption", "A" }, { "ExamPaper1$rptQuestion$ctl01$rblOption", "B" }, { "btnCheck", "查看答案" }
+            }));
+            Assert.Contains("回答错误，正确答案：B", page);
+            Assert.Contains("回答正确", page);
             HttpResponseMessage back = site.PostBack("Exam/OnLineExerciseAbleLFRM.aspx", list, new Dictionary<string, string> { { "btnReturn", "返回" } });
             Assert.Equal("/Exam/ExerciseInToLFRM.aspx", back.Headers.Location.OriginalString);
         }

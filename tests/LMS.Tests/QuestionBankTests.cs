@@ -57,12 +57,12 @@ namespace LMS.Tests
             return new Dictionary<string, string> { { button + ".x", "3" }, { button + ".y", "3" } };
         }
 
-        /// <summary>Goes through the setting wizard for the course: basics (the exam open the given days after the application), counts (key to value), marks when given, then saves; returns the answer.</summary>
-        internal static string SaveSetting(Site site, string url, Dictionary<string, string> counts, Dictionary<string, string> marks, string days = "7")
+        /// <summary>Goes through the setting wizard for the course: basics (the exam open the given days after the application, the paper drawn or fixed), counts (key to value), marks when given, then saves; returns the answer.</summary>
+        internal static string SaveSetting(Site site, string url, Dictionary<string, string> counts, Dictionary<string, string> marks, string days = "7", string getType = "1")
         {
             string page = site.GetText(url);
             Dictionary<string, string> basics = new Dictionary<string, string> { { "ddlType", "1" }, { "txtReExam", "2" }, { "txtPassMark", "60" }, { "txtTime", "30" }, { "txtDate", days },
-                { "ddlSetMarkType", marks == null ? "1" : "2" }, { "ddlGetType", "1" }, { "ShowAnswer", "rbtnNo" }, { "Exercise", "rbtnN" } };
+                { "ddlSetMarkType", marks == null ? "1" : "2" }, { "ddlGetType", getType }, { "ShowAnswer", "rbtnNo" }, { "Exercise", "rbtnN" } };
             page = Text(site.PostBack(url, page, basics, "ddlSetMarkType"));
             foreach (KeyValuePair<string, string> x in Image("ibtnStepTwo")) basics[x.Key] = x.Value;
             page = Text(site.PostBack(url, page, basics));
@@ -143,6 +143,40 @@ namespace LMS.Tests
             list = Text(site.PostBack("Exam/ExemOptionsSettingLFRM.aspx", list, new Dictionary<string, string> { { "ddlSubject", "0" }, { "txtCourseName", name }, { "btnSearch", "查询" } }));
             Assert.Contains(name + "</td><td>允许</td><td>2</td><td>不许</td><td>不许</td><td>60</td>", list);
             Assert.Contains("共 <font color=red>1</font>", list);
+        }
+
+        [Fact]
+        public void AFixedPaperIsChosenForACourseExamWithTheSettingsCountsAndIsTheExamsPaper()
+        {
+            Site site = Site.SignedIn("ExemOptionsSettingSEE");
+            int course = NewCourse();
+            AddQuestion(site, course, "1", Single("第一题", "1", "rbtnA"));
+            AddQuestion(site, course, "1", Single("第二题", "1", "rbtnB"));
+            Assert.Contains("新增成功", SaveSetting(site, "Exam/AddExamSet.aspx?courseid=" + course, new Dictionary<string, string> { { "txtRadioEasy", "1" }, { "txtRadioButtons", "1" } }, NoMarks, "0", "2"));
+            int exam = SqlHelper.Count("SELECT ExamID FROM ExemOptionsSetting WHERE CourseID=@c", SqlHelper.P("@c", course));
+
+            string name = Convert.ToString(SqlHelper.Scalar("SELECT Name FROM Course WHERE CourseID=@c", SqlHelper.P("@c", course)));
+            Dictionary<string, string> search = new Dictionary<string, string> { { "ddlSubject", "0" }, { "txtCourseName", name } };
+            string list = Text(site.PostBack("Exam/ExemOptionsSettingLFRM.aspx", site.GetText("Exam/ExemOptionsSettingLFRM.aspx"), new Dictionary<string, string>(search) { { "btnSearch", "查询" } }));
+            string url = site.PostBack("Exam/ExemOptionsSettingLFRM.aspx", list, search, "gvExemOptionsSetting$ctl02$lbtnGet").Headers.Location.OriginalString;
+            Assert.StartsWith("/Exam/SameQuestionLFRM.aspx?id=" + exam + "&page=", url);
+
+            string page = site.GetText(url);
+            Assert.Contains("单选题1题", page);
+            Assert.Contains("所选单选题数（2）与考试设置的单选题数（1）不相等", Text(site.PostBack(url, page,
+                new Dictionary<string, string> { { "gvQuestion$ctl02$chkSel", "on" }, { "gvQuestion$ctl03$chkSel", "on" }, { "btnSave", "保存" } })));
+            Assert.Contains("保存成功", Text(site.PostBack(url, page, new Dictionary<string, string> { { "gvQuestion$ctl03$chkSel", "on" }, { "btnSave", "保存" } })));
+            Assert.Contains("name=\"gvQuestion$ctl03$chkSel\" checked=\"checked\"", site.GetText(url));
+            Assert.Equal("/Exam/ExemOptionsSettingLFRM.aspx?page=" + url.Substring(url.IndexOf("&page=") + 6),
+                site.PostBack(url, page, new Dictionary<string, string> { { "btnReturn", "返回" } }).Headers.Location.OriginalString);
+
+            // The learner, whose application for the course was approved, is given the chosen question.
+            SqlHelper.Execute("INSERT INTO ApplyCourse (ApplierID, ApplyCourseID, ApplyTime, AuditID, AuditTime) VALUES (@u, @c, NOW(), 1, NOW())", SqlHelper.P("@u", Site.AdminId), SqlHelper.P("@c", course));
+            string examUrl = "Exam/OnLineExam.aspx?ExamID=" + exam + "&CourseID=" + course;
+            site.Referer = "Exam/AddExamLFRM.aspx";
+            page = Text(site.PostBack(examUrl, site.GetText(examUrl), new Dictionary<string, string> { { "btnStart", "开始考试" } }));
+            Assert.Contains("第二题", page);
+            Assert.DoesNotContain("第一题", page);
         }
 
         [Fact]

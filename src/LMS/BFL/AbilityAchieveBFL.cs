@@ -49,6 +49,27 @@ namespace LMS.BFL
             {
                 return;
             }
+            Achieve(userId, abilityId);
+        }
+
+        /// <summary>
+        /// 通过能力考试后：该能力各课程的能力考试都已通过时，记为已达到该能力
+        /// </summary>
+        public void CheckAndInsertAbilityByExam(string userId, int abilityId)
+        {
+            if (SqlHelper.Count("SELECT COUNT(*) FROM AbilityCourse ac INNER JOIN AbilitiesExamSet s ON s.CourseID=ac.CourseID WHERE ac.AbilityID=@a"
+                + " AND NOT EXISTS (SELECT 1 FROM UserExamMark m WHERE m.ExamID=s.ExamID AND m.Type=3 AND m.UserID=@u AND m.IsPass=1)",
+                SqlHelper.P("@u", userId), SqlHelper.P("@a", abilityId)) == 0)
+            {
+                Achieve(userId, abilityId);
+            }
+        }
+
+        /// <summary>
+        /// 记用户已达到该能力（State 1）：改写已有的达成记录，没有则新增
+        /// </summary>
+        private void Achieve(string userId, int abilityId)
+        {
             if (SqlHelper.Execute("UPDATE AbilityAchieve SET State=1, LastWriteTime=NOW() WHERE UserID=@u AND AbilityID=@a AND Deleted=0",
                 SqlHelper.P("@u", userId), SqlHelper.P("@a", abilityId)) == 0)
             {

@@ -1,0 +1,16 @@
+<%@ Control Language="C#" Inherits="UserControls_ExamPaper" %>
+<asp:Repeater ID="rptQuestion" runat="server" OnItemDataBound="rptQuestion_ItemDataBound">
+    <ItemTemplate>
+        <div>
+            <asp:HiddenField ID="hidType" runat="server" />
+            <asp:Label ID="lblQuestion" runat="server" />
+            <asp:RadioButtonList ID="rblOption" runat="server" Visible="false" />
+            <asp:CheckBoxList ID="cblOption" runat="server" Visible="false" />
+            <asp:TextBox ID="txtAnswer" runat="server" TextMode="MultiLine" Rows="4" Columns="60" Visible="false" />
+            <asp:Repeater ID="rptBlank" runat="server">
+                <ItemTemplate>第<%# Container.ItemIndex + 1 %>空：<asp:TextBox ID="txtBlank" runat="server" /></ItemTemplate>
+            </asp:Repeater>
+            <asp:Label ID="lblResult" runat="server" ForeColor="Red" />
+        </div>
+    </ItemTemplate>
+</asp:Repeater>
