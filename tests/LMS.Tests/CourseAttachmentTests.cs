@@ -70,10 +70,16 @@ namespace LMS.Tests
         }
 
         [Fact]
-        public void AScormZipIsUnpackedAndItsScosRecordedInManifestOrder()
+        public void AScormZipAddedOnThePackagePageIsUnpackedItsScosRecordedInManifestOrderAndPlayed()
         {
             int course = NewCourse();
-            string folder = Guid.NewGuid().ToString("N");
+            Site site = Site.SignedIn("CourseSEE");
+            string url = "Course/CourseAdjunctLFRM.aspx?Id=" + course;
+            string form = site.GetText(site.PostBack(url, site.GetText(url), new Dictionary<string, string> { { "btnAddSCORM", "添加SCORM课件" } }).Headers.Location.OriginalString);
+            Assert.Contains("href=\"../Course/CourseAdjunctLFRM.aspx?Id=" + course + "\"", form);
+            string action = Regex.Match(form, "action=\"\\.\\./([^\"]+)\"").Groups[1].Value;
+            Assert.StartsWith("js/JQueryUpload/UploadSCORM.aspx?courseid=" + course + "%24FolderName=", action);
+            string folder = action.Substring(action.IndexOf("%24FolderName=") + 14);
             MemoryStream zip = new MemoryStream();
             using (ZipOutputStream z = new ZipOutputStream(zip) { IsStreamOwner = false })
             {
@@ -83,7 +89,7 @@ namespace LMS.Tests
                     + "</organization></organizations><resources><resource identifier=\"R1\" href=\"one.html\"/><resource identifier=\"R2\" href=\"two/index.html\"/></resources></manifest>");
                 add("two/index.html", "<p>二</p>");
             }
-            Assert.Equal("1", Upload("js/JQueryUpload/UploadSCORM.aspx?courseid=" + course + "%24FolderName=" + folder, "/js/JQueryUpload/TempSCORMFile", "package.zip", zip.ToArray()));
+            Assert.Equal("1", Upload(action, Regex.Match(form, "name=\"folder\" value=\"([^\"]+)\"").Groups[1].Value, "package.zip", zip.ToArray()));
 
             Assert.Equal("<p>二</p>", File.ReadAllText(Path.Combine(Web, "js/JQueryUpload/scormfiles", folder, "two/index.html")));
             var adjunct = CourseAdjunctBFL.Instance.GetCourseAdjunctList(" and CourseID=" + course).Single();
@@ -91,8 +97,16 @@ namespace LMS.Tests
             var scos = SCO_LMS.GetSCODataList(" and courseid=" + course + " and adjunctid=" + adjunct.ID);
             Assert.Equal(new[] { "第一节|one.html", "第二节|two/index.html" }, scos.Select(s => s.Title + "|" + s.SCOEntryPoint));
 
-            string list = Site.SignedIn("CourseSEE").GetText("Course/CourseAdjunctLFRM.aspx?Id=" + course);
+            string list = site.GetText(url);
             Assert.Contains("<td>SCORM课件</td><td>package.zip</td>", list);
+
+            // a learner starts the second SCO: the player frames its unpacked page and offers the SCORM API
+            string learn = "Learn/learnSCORM.aspx?adjunctID=" + adjunct.ID + "&folder=" + folder;
+            string player = site.PostBack(learn, site.GetText(learn), new Dictionary<string, string>(), "dlSCO$ctl01$lbtnStudy").Headers.Location.OriginalString;
+            Assert.StartsWith("/scorm/default.aspx?url=scormfiles/" + folder + "/two/index.html&SCOInstanceID=", player);
+            string played = site.GetText(player);
+            Assert.Contains("LMSInitialize", played);
+            Assert.Equal("<p>二</p>", site.GetText("scorm/" + Regex.Match(played, "<iframe src=\"([^\"]+)\"").Groups[1].Value));
         }
 
         [Fact]

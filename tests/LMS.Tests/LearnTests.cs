@@ -183,6 +183,31 @@ namespace LMS.Tests
         }
 
         [Fact]
+        public void TickedNotesBecomeOnePersonalKnowledgeEntry()
+        {
+            int course = NewCourse();
+            Site site = Site.SignedIn();
+            AddNote(site, course, "笔记甲");
+            AddNote(site, course, "笔记乙");
+            string cls = "类" + Guid.NewGuid().ToString("N").Substring(0, 8), title = "知识" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            int classId = SqlHelper.Insert("INSERT INTO KnowledgeClass_P (UserID, ClassName) VALUES ('1', @n)", SqlHelper.P("@n", cls));
+            string url = "Learn/StudyNotesInfo.aspx", list = Notes(site, course);
+            Assert.Contains("至少选择一个笔记进行知识转换", Text(site.PostBack(url, list, new Dictionary<string, string> { { "btnConversion", "转为知识" } })));
+            string to = site.PostBack(url, list, new Dictionary<string, string> { { "dlOne$ctl00$cblist", "on" }, { "dlOne$ctl01$cblist", "on" }, { "btnConversion", "转为知识" } }).Headers.Location.OriginalString;
+            Assert.Matches("^/Learn/ConversionKnowledge.aspx\\?ids=\\d+\\|\\d+$", to);
+
+            string page = site.GetText(to);
+            Assert.Contains(">" + cls + "</option>", page);
+            string content = WebUtility.HtmlDecode(Regex.Match(page, "id=\"txtContent\"[^>]*>\\s*(.*?)</textarea>", RegexOptions.Singleline).Groups[1].Value);
+            Assert.Contains("请输入标题", Text(site.PostBack(to, page, new Dictionary<string, string> { { "ddlClass", classId.ToString() }, { "txtContent", content }, { "btnSave", "保存" } })));
+            string saved = Text(site.PostBack(to, page, new Dictionary<string, string> { { "txtTitle", title }, { "ddlClass", classId.ToString() }, { "txtContent", content }, { "btnSave", "保存" } }));
+            Assert.Contains("转换成功！');window.location.href='StudyNotesInfo.aspx'", saved);
+            string stored = (string)SqlHelper.Scalar("SELECT Content FROM Knowledge_P WHERE Title=@t AND UserID='1' AND ClassID=@c", SqlHelper.P("@t", title), SqlHelper.P("@c", classId));
+            Assert.Contains("笔记甲", stored);
+            Assert.Contains("笔记乙", stored);
+        }
+
+        [Fact]
         public void AnEmptyNoteOrAMergeOfOneNoteIsRefused()
         {
             int course = NewCourse();

@@ -106,6 +106,30 @@ namespace LMS.Tests
             Assert.DoesNotContain("考试题型", page);
         }
 
+        [Fact]
+        public void AnUnfinishedPlanExamGoesOnWithItsPaperAndOneTakenWithoutRetakesIsNotStartedAgain()
+        {
+            Site site = Site.SignedIn();
+            string name = ExamData.NewName("计划考试");
+            int course = SqlHelper.Insert("INSERT INTO Course (TypeID, Name, State, IsCanApply) VALUES (0, @n, 1, 1)", SqlHelper.P("@n", name));
+            Question(course);
+            Question(course);
+            int exam = SqlHelper.Insert("INSERT INTO PlanExamSet (ExamName, ExamTime, PassMark, IsCanRetry, ReExam, SetType, SetMarkType, RadioButtons, State)"
+                + " VALUES (@n, 30, 60, 2, 0, 1, 1, 1, 1)", SqlHelper.P("@n", name));
+            SqlHelper.Execute("INSERT INTO PlanExamJoinTable (ExamNameID, CourseID, RadioButtons, RadioEasy) VALUES (@e, @c, 1, 1)", SqlHelper.P("@e", exam), SqlHelper.P("@c", course));
+            string url = "Exam/OnLineExamPlan.aspx?ExamID=" + exam;
+            string first = ExamData.Text(site.PostBack(url, site.GetText(url), new Dictionary<string, string> { { "btnStart", "开始考试" } }));
+            string again = ExamData.Text(site.PostBack(url, site.GetText(url), new Dictionary<string, string> { { "btnStart", "开始考试" } }));
+            string question = System.Text.RegularExpressions.Regex.Match(first, "（单选题）(题[0-9a-f]+)").Groups[1].Value;
+            Assert.Contains(question, again);
+            Assert.Equal(1, SqlHelper.Count("SELECT COUNT(*) FROM UserAnswer WHERE ExamNameID=@e AND Type=2 AND UserID=@u", SqlHelper.P("@e", exam), SqlHelper.P("@u", Site.AdminId)));
+
+            Assert.Contains("您的得分：0", ExamData.Text(site.PostBack(url, again, new Dictionary<string, string> { { "ExamPaper1$rptQuestion$ctl00$rblOption", "A" }, { "btnEnd", "交卷" } })));
+            string closed = site.GetText(url);
+            Assert.Contains("该考试不允许重复考试！您已经考过试了！", closed);
+            Assert.DoesNotContain("name=\"btnStart\"", closed);
+        }
+
         /// <summary>A stand-alone exam of one easy single-choice question from a new course, open from start to end, with the admin as candidate.</summary>
         private static int AloneExam(string name, DateTime start, DateTime end)
         {
