@@ -74,7 +74,7 @@ public abstract class ExamSittingPage : LMS.PageBase
             lblExamName.Text = setting["ExamName"].ToString();
             lblExamInfo.Text = "及格分数：" + setting["PassMark"] + "  考试时长：" + setting["ExamTime"] + "分钟"
                 + (setting["IsCanRetry"].ToString() == "1" ? "  该考试允许重考" + setting["ReExam"] + "次" : "  该考试不允许重考");
-            string refusal = CanStart(setting);
+            string refusal = CanStart(setting, AchievementBFL.Instance.FindExamMsg(SysAccess.UserId, ExamId, ExamType).Tables[0]);
             if (refusal != "")
             {
                 lblMark.Text = refusal;
@@ -84,17 +84,16 @@ public abstract class ExamSittingPage : LMS.PageBase
     }
 
     /// <summary>
-    /// 不能开考的原因：设置本身、已通过、不许重考或重考次数已满（空则可以）
+    /// 不能开考的原因：设置本身、已通过、不许重考或重考次数已满（空则可以）；marks 为考生在该考试中的成绩行（FindExamMsg）
     /// </summary>
-    private string CanStart(DataRow setting)
+    private string CanStart(DataRow setting, DataTable marks)
     {
         string refusal = Refusal(setting);
-        DataTable marks = AchievementBFL.Instance.FindExamMsg(SysAccess.UserId, ExamId, ExamType).Tables[0];
         if (refusal != "" || marks.Rows.Count == 0 || marks.Rows[0]["IsCurrentFinish"].ToString() != "1")
         {
             return refusal;
         }
-        if (AchievementBFL.Instance.WhetherPassExam(SysAccess.UserId, ExamId, ExamType).Tables[0].Rows[0]["IsPass"].ToString() == "1")
+        if (marks.Rows[0]["IsPass"].ToString() == "1")
         {
             return "该考试您已通过！不能再次参加考试！";
         }
@@ -112,7 +111,8 @@ public abstract class ExamSittingPage : LMS.PageBase
     protected void btnStart_Click(object sender, EventArgs e)
     {
         DataRow setting = Setting(ExamId);
-        string refusal = CanStart(setting);
+        DataTable marks = AchievementBFL.Instance.FindExamMsg(SysAccess.UserId, ExamId, ExamType).Tables[0];
+        string refusal = CanStart(setting, marks);
         if (refusal != "")
         {
             Js.InfoArtMsg(this, refusal);
@@ -132,7 +132,6 @@ public abstract class ExamSittingPage : LMS.PageBase
         ua.Type = ExamType;
         ua.Answer = "";
         List<int> questions = new List<int>();
-        DataTable marks = AchievementBFL.Instance.FindExamMsg(SysAccess.UserId, ExamId, ExamType).Tables[0];
         if (marks.Rows.Count > 0)
         {
             em.ID = Convert.ToInt32(marks.Rows[0]["ID"]);
@@ -173,7 +172,6 @@ public abstract class ExamSittingPage : LMS.PageBase
             }
         }
         ViewState["MarkID"] = em.ID;
-        ViewState["PassMark"] = Convert.ToInt32(setting["PassMark"]);
         ExamPaper1.BindQuestions(questions.ToArray());
         btnStart.Visible = false;
         btnEnd.Visible = true;
@@ -220,7 +218,8 @@ public abstract class ExamSittingPage : LMS.PageBase
 
     protected void btnEnd_Click(object sender, EventArgs e)
     {
-        bool byType = Setting(ExamId)["SetMarkType"].ToString() == "2";
+        DataRow setting = Setting(ExamId);
+        bool byType = setting["SetMarkType"].ToString() == "2";
         DataTable typeMarks = AchievementBFL.Instance.SelectSetMark(ExamId, ExamType).Tables[0];
         int right = 0, mark = 0;
         bool essay = false;
@@ -249,7 +248,7 @@ public abstract class ExamSittingPage : LMS.PageBase
         {
             mark = right * 100 / questions.Length;
         }
-        bool passed = mark >= (int)ViewState["PassMark"];
+        bool passed = mark >= Convert.ToInt32(setting["PassMark"]);
         AchievementBFL.Instance.Modify((int)ViewState["MarkID"], mark, passed ? 1 : 2);
         lblMark.Text = "考试结束！您的得分：" + mark + (essay ? "（不包括问答题）" : "");
         ExamPaper1.Visible = false;

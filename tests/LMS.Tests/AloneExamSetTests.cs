@@ -69,18 +69,6 @@ namespace LMS.Tests
             return Convert.ToInt32(SqlHelper.Scalar("SELECT ExamID FROM " + table + " WHERE ExamName=@n", SqlHelper.P("@n", name)));
         }
 
-        /// <summary>A new bottom unit under the root organisation with one user in it; returns the unit's name and the user's id.</summary>
-        private static string[] NewUnitWithUser()
-        {
-            string unit = ExamData.NewName("单位");
-            AuthorityServiceClient client = Site.Authority();
-            string type = client.GetBottomNode().ID;
-            client.AddOrganization(new Organization { CName = unit, PreID = "1", TypeID = type, SortHeight = "0" });
-            string org = client.GetOrganizationListByPreId("1").Single(o => o.CName == unit).ID;
-            client.AddUser(new User { LoginName = unit, UserCName = unit, UserEName = "a" }, "1|1-" + org + "|" + type);
-            return new[] { unit, client.GetUserByCon(org, "", "")[0].ID };
-        }
-
         [Fact]
         public void AStandAloneExamIsSetUpWithCourseMarksFixedPaperAndCandidatesThenListedEditedAndDeleted()
         {
@@ -102,21 +90,21 @@ namespace LMS.Tests
             Assert.Contains("保存题目成功", ExamData.Text(site.PostBack(Url, page, new Dictionary<string, string> { { P + "btnSave", "保存试题" } })));
 
             // Candidates: a unit ticked in the chooser that the step opens, then the list rebuilt from it.
-            string[] unit = NewUnitWithUser();
+            string unit = ExamData.NewName("单位"), candidate = Site.NewUnit(unit, "")[1];
             string chooser = "UserControls/ChooseUserQuery.aspx?type=3&ComeId=" + examId;
             string choose = site.GetText(chooser);
-            string box = Regex.Match(choose, "name=\"(TreeView1_cs_[0-9_]+)\" type=\"checkbox\" /><a[^>]*>" + unit[0] + "<").Groups[1].Value;
+            string box = Regex.Match(choose, "name=\"(TreeView1_cs_[0-9_]+)\" type=\"checkbox\" /><a[^>]*>" + unit + "<").Groups[1].Value;
             Assert.Contains("保存成功", ExamData.Text(site.PostBack(chooser, choose, new Dictionary<string, string> { { box, "on" }, { "btnSave", "保存" } })));
             page = ExamData.Text(site.PostBack(Url, page, new Dictionary<string, string> { { P + "btnAddUsers", "考试人员" } }));
             page = ExamData.Text(site.PostBack(Url, page, new Dictionary<string, string> { { P + "btnBindData", "刷新" } }));
-            Assert.Contains(unit[0], page);
-            Assert.Equal(unit[1], (string)SqlHelper.Scalar("SELECT GROUP_CONCAT(UserID) FROM AloneExamUsers WHERE ExamID=@e", SqlHelper.P("@e", examId)));
+            Assert.Contains(unit, page);
+            Assert.Equal(candidate, (string)SqlHelper.Scalar("SELECT GROUP_CONCAT(UserID) FROM AloneExamUsers WHERE ExamID=@e", SqlHelper.P("@e", examId)));
 
             Assert.Contains("保存成功", ExamData.Click(site, Url, page, P + "btnEnd", new Dictionary<string, string> { { P + "gvUser$ctl02$chkSel", "on" } }));
             Assert.Equal(1, SqlHelper.Count("SELECT state FROM AloneExamSet WHERE ExamID=@e", SqlHelper.P("@e", examId)));
             Assert.Equal(radio + "," + essay, (string)SqlHelper.Scalar("SELECT GROUP_CONCAT(ThemaID ORDER BY ThemaID) FROM SameQuestion WHERE ExamNameID=@e AND Type=4",
                 SqlHelper.P("@e", examId)));
-            Assert.Equal(unit[1], (string)SqlHelper.Scalar("SELECT RecID FROM SMessage WHERE Comefrom=4 AND URLText2=@e", SqlHelper.P("@e", examId.ToString())));
+            Assert.Equal(candidate, (string)SqlHelper.Scalar("SELECT RecID FROM SMessage WHERE Comefrom=4 AND URLText2=@e", SqlHelper.P("@e", examId.ToString())));
 
             string list = ExamData.Text(site.PostBack("Exam/AloneExamSetLFRM.aspx", site.GetText("Exam/AloneExamSetLFRM.aspx"),
                 new Dictionary<string, string> { { "txtExamName", name }, { "btnSearch", "查询" } }));

@@ -68,9 +68,7 @@ namespace LMS.Tests
         private static string[] UnitWithUsers(string unit)
         {
             AuthorityServiceClient client = Site.Authority();
-            string type = client.GetBottomNode().ID;
-            client.AddOrganization(new Organization { CName = unit, PreID = "1", TypeID = type, SortHeight = "0" });
-            string org = client.GetOrganizationListByPreId("1").Single(o => o.CName == unit).ID;
+            string type = client.GetBottomNode().ID, org = Site.NewUnit(unit)[0];
             foreach (string name in new[] { "甲", "乙", "丙" })
             {
                 client.AddUser(new User { LoginName = unit + name, UserCName = unit + name }, "1|1" + (name == "丙" ? "" : "-" + org + "|" + type));

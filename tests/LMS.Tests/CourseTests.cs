@@ -87,14 +87,6 @@ namespace LMS.Tests
             return SqlHelper.Scalar("SELECT " + column + " FROM Course WHERE CourseID=@id", SqlHelper.P("@id", courseId));
         }
 
-        /// <summary>A new unit of the bottom organisation type under the root; returns its id.</summary>
-        private static string NewUnit(string unit)
-        {
-            AuthorityServiceClient client = Site.Authority();
-            client.AddOrganization(new Organization { CName = unit, PreID = "1", TypeID = client.GetBottomNode().ID, SortHeight = "0" });
-            return client.GetOrganizationListByPreId("1").Single(o => o.CName == unit).ID;
-        }
-
         [Fact]
         public void CourseTypesAreAddedRenamedAndDeletedInTheTree()
         {
@@ -209,7 +201,7 @@ namespace LMS.Tests
         public void AssignUserSavesTheTickedUnitsOfACourseAndPreviewShowsTheCourse()
         {
             Site site = Site.SignedIn("CourseTypeSEE", "CourseSEE");
-            string unit = NewName("单位"), unitId = NewUnit(unit), type = NewName("类别"), name = NewName("课程");
+            string unit = NewName("单位"), unitId = Site.NewUnit(unit)[0], type = NewName("类别"), name = NewName("课程");
             int id = AddCourse(site, name, AddType(site, type));
             string url = "Course/AssignUser.aspx?id=" + id;
             string page = site.GetText(url);
@@ -230,8 +222,8 @@ namespace LMS.Tests
         {
             Site admin = Site.SignedIn("CourseTypeSEE", "CourseSEE");
             string unit = NewName("单位"), type = NewName("类别"), name = NewName("课程"), applied = NewName("选修");
-            string[] learner = Site.NewLearner(unit);
-            string unitId = learner[1];
+            string[] learner = Site.NewUnit(unit, "");
+            string unitId = learner[0];
             int typeId = AddType(admin, type);
             int id = AddCourse(admin, name, typeId);
             int appliedId = AddCourse(admin, applied, typeId);
@@ -246,8 +238,8 @@ namespace LMS.Tests
             Assert.Equal(id, Convert.ToInt32(SqlHelper.Scalar("SELECT CourseId FROM CourseToOrg WHERE OrgId=@o", SqlHelper.P("@o", unitId))));
 
             // The unit's learner, whose application for the other course was approved (the application pages add such rows).
-            SqlHelper.Execute("INSERT INTO ApplyCourse (ApplierID, ApplyCourseID, AuditID, ApplyTime) VALUES (@u, @c, 1, NOW())", SqlHelper.P("@u", learner[0]), SqlHelper.P("@c", appliedId));
-            Site site = Site.SignedInAs(learner[0], unit, unit);
+            SqlHelper.Execute("INSERT INTO ApplyCourse (ApplierID, ApplyCourseID, AuditID, ApplyTime) VALUES (@u, @c, 1, NOW())", SqlHelper.P("@u", learner[1]), SqlHelper.P("@c", appliedId));
+            Site site = Site.SignedInAs(learner[1], unit, unit);
             page = site.GetText("Course/LearnMyCourse.aspx");
             Assert.Matches("<td>必修</td><td><span[^>]*>" + name + "</span></td><td>" + type + "</td>", page);
             Assert.Matches("<td>自选</td><td><span[^>]*>" + applied + "</span></td><td>" + type + "</td>", page);

@@ -66,11 +66,7 @@ namespace LMS.Tests
             int[] ae = AbilityExam();
             Mark(ae[1], 3, 80);
             Mark(ae[1], 3, 70);
-            AuthorityServiceClient client = Site.Authority();
-            string unit = ExamData.NewName("岗位"), type = client.GetBottomNode().ID;
-            client.AddOrganization(new Organization { CName = unit, PreID = "1", TypeID = type, SortHeight = "0" });
-            string post = client.GetOrganizationListByPreId("1").Single(o => o.CName == unit).ID;
-            client.AddUser(new User { LoginName = unit, UserCName = unit, UserEName = "a" }, "1|1-" + post + "|" + type);
+            string unit = ExamData.NewName("岗位"), post = Site.NewUnit(unit, "")[0];
             int licence = SqlHelper.Insert("INSERT INTO License (Name, State) VALUES (@n, 1)", SqlHelper.P("@n", unit));
             SqlHelper.Execute("INSERT INTO LicenseAbility (LicenseID, AbilityID) VALUES (@l, @a)", SqlHelper.P("@l", licence), SqlHelper.P("@a", ae[0]));
             SqlHelper.Execute("INSERT INTO LicensePost (LicenseID, PostID) VALUES (@l, @p)", SqlHelper.P("@l", licence), SqlHelper.P("@p", post));

@@ -29,10 +29,7 @@ namespace LMS.Tests
         /// <summary>A new bottom unit under the root with two users in it: unit id, type id, the two user ids.</summary>
         private static string[] NewUnitWithTwoUsers(string unit)
         {
-            AuthorityServiceClient client = Site.Authority();
-            string type = client.GetBottomNode().ID;
-            client.AddOrganization(new Organization { CName = unit, PreID = "1", TypeID = type, SortHeight = "0" });
-            string org = client.GetOrganizationListByPreId("1").Single(o => o.CName == unit).ID;
+            string type = Site.Authority().GetBottomNode().ID, org = Site.NewUnit(unit)[0];
             return new[] { org, type, NewUser(unit + "甲", "1|1-" + org + "|" + type), NewUser(unit + "乙", "1|1-" + org + "|" + type) };
         }
 

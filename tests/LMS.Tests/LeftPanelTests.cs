@@ -47,7 +47,7 @@ namespace LMS.Tests
         [Fact]
         public void ThePanelShowsTheUsersLicenceCareerKnowledgeAbilityAndCountsTheirCoursesAndPlans()
         {
-            string unit = Unique("部门"), user = Site.NewLearner(unit)[0];
+            string unit = Unique("部门"), user = Site.NewUnit(unit, "")[1];
             Site site = Site.SignedInAs(user, "u" + user, "学员" + user);
             string before = site.GetText("left_new.aspx");
 

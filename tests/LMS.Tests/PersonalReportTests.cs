@@ -33,26 +33,26 @@ namespace LMS.Tests
         public void TheHubFindsAUserByDepartmentAndOpensEachOfTheirReports()
         {
             string unit = Unique("部门");
-            string[] lu = Site.NewLearner(unit);
+            string[] lu = Site.NewUnit(unit, "");
             Site site = Site.SignedIn("GeneralStatisticsSEE");
             string page = site.GetText(Hub);
-            Assert.Contains("<option value=\"" + lu[1] + "\">-" + unit + "</option>", page);
+            Assert.Contains("<option value=\"" + lu[0] + "\">-" + unit + "</option>", page);
 
-            page = ExamData.Text(site.PostBack(Hub, page, new Dictionary<string, string> { { "ddlDepartment", lu[1] } }, "ddlDepartment"));
+            page = ExamData.Text(site.PostBack(Hub, page, new Dictionary<string, string> { { "ddlDepartment", lu[0] } }, "ddlDepartment"));
             Assert.Equal(new[] { unit + "\t" + unit + "\t培训计划 课程考试 单独考试 个人知识 职业规划 能力趋势 能力获得" },
                 Rows(page, "gvUserList").Select(r => Regex.Replace(r, "[ \\r\\n]+", " ")).ToArray());
             Assert.Contains("共 <font color=red>1</font> 条记录", page);
 
-            string q = "?postID=" + lu[1] + "&userID=" + lu[0];
+            string q = "?postID=" + lu[0] + "&userID=" + lu[1];
             var links = new Dictionary<string, string>
             {
                 { "lbtnTrainPlan", "showPlan('../Repoort/PersonalPlan.aspx" + q + "');" },
                 { "lbtnCourseExam", "showCourseExam('../Repoort/PersonalCourseExam.aspx" + q + "');" },
                 { "lbtnAloneExam", "showAloneExam('../Repoort/PersonalAloneExam.aspx" + q + "');" },
-                { "lbtnKnowledge", "showKnowlege('../Repoort/MyKnowledge.aspx?userID=" + lu[0] + "');" },
+                { "lbtnKnowledge", "showKnowlege('../Repoort/MyKnowledge.aspx?userID=" + lu[1] + "');" },
                 { "lbtnCareerPlan", "window.showModalDialog('../Repoort/CareerIntro.aspx" + q + "'" },
-                { "lbtnAbilityGet", "window.showModalDialog('../Repoort/AbilityTrend.aspx?userID=" + lu[0] + "'" },
-                { "lbtnAbilityTrend", "window.showModalDialog('../Repoort/AbilityGet.aspx?userID=" + lu[0] + "'" },
+                { "lbtnAbilityGet", "window.showModalDialog('../Repoort/AbilityTrend.aspx?userID=" + lu[1] + "'" },
+                { "lbtnAbilityTrend", "window.showModalDialog('../Repoort/AbilityGet.aspx?userID=" + lu[1] + "'" },
             };
             foreach (KeyValuePair<string, string> link in links)
             {
@@ -64,7 +64,7 @@ namespace LMS.Tests
         public void EachPersonalReportShowsTheUsersOwnExamsPlansKnowledgeAndAbilities()
         {
             string name = Unique("员工");
-            string user = Site.NewLearner(name)[0];
+            string user = Site.NewUnit(name, "")[1];
 
             // A taken and an untaken exam of approved elective courses, and a failed stand-alone exam.
             string taken = Unique("课程"), untaken = Unique("课程"), alone = Unique("单独");

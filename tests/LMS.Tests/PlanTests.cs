@@ -170,8 +170,8 @@ namespace LMS.Tests
             Assert.Contains("【" + course + "】的学习时间大于等于30分钟", page);
             Assert.Equal(1, SqlHelper.Count("SELECT COUNT(*) FROM Conditions WHERE PlanID=@id AND ConditionType=2 AND GreaterEqual='30'", SqlHelper.P("@id", id)));
 
-            string[] learner = Site.NewLearner(unit);
-            string unitId = learner[1];
+            string[] made = Site.NewUnit(unit, "");
+            string unitId = made[0];
             string url = "Plan/AssignUser.aspx?id=" + id;
             page = site.GetText(url);
             string box = Regex.Match(page, "name=\"(TreeView1_cs_[0-9_]+)\" type=\"checkbox\" /><a[^>]*>" + unit + "<").Groups[1].Value;
@@ -185,7 +185,7 @@ namespace LMS.Tests
             Assert.Equal(1, State(id));
             Assert.Contains("<font color=green>启用</font>", Search(site, name));
             // The unit's learner, signed in as the login would, has the plan among his own.
-            Assert.Contains(name + "</td>", Site.SignedInAs(learner[0], unit, unit).GetText("Plan/PersonalPlans.aspx"));
+            Assert.Contains(name + "</td>", Site.SignedInAs(made[1], unit, unit).GetText("Plan/PersonalPlans.aspx"));
         }
 
         [Fact]
@@ -195,9 +195,7 @@ namespace LMS.Tests
             string name = NewName("计划"), unit = NewName("单位");
             int id = AddPlan(site, name, AddType(site, NewName("计类")));
             AuthorityServiceClient client = Site.Authority();
-            string type = client.GetBottomNode().ID;
-            client.AddOrganization(new Organization { CName = unit, PreID = "1", TypeID = type, SortHeight = "0" });
-            string unitId = client.GetOrganizationListByPreId("1").Single(o => o.CName == unit).ID;
+            string type = client.GetBottomNode().ID, unitId = Site.NewUnit(unit)[0];
             client.AddUser(new User { LoginName = unit, UserCName = "员" + unit, UserEName = "a" }, "1|1-" + unitId + "|" + type);
 
             string page = Search(site, name);
@@ -312,10 +310,10 @@ namespace LMS.Tests
             SqlHelper.Execute("INSERT INTO ExamOptions (ThemaID, Content, OptionType) VALUES (@q, '甲', 1), (@q, '乙', 1)", SqlHelper.P("@q", question));
             string exam = AddExamActivity(site, id, courseId);
             int examId = SqlHelper.Count("SELECT ActivityID FROM Activity WHERE PlanID=@id AND Type=2", SqlHelper.P("@id", id));
-            string[] learner = Site.NewLearner(NewName("学员"));
-            SqlHelper.Execute("INSERT INTO ApplyPlan (PlanID, UserID, IsPass) VALUES (@p, @u, 1)", SqlHelper.P("@p", id), SqlHelper.P("@u", learner[0]));
+            string learner = Site.NewUnit(NewName("学员"), "")[1];
+            SqlHelper.Execute("INSERT INTO ApplyPlan (PlanID, UserID, IsPass) VALUES (@p, @u, 1)", SqlHelper.P("@p", id), SqlHelper.P("@u", learner));
 
-            Site l = Site.SignedInAs(learner[0], "l", "学员");
+            Site l = Site.SignedInAs(learner, "l", "学员");
             string url = "Plan/PersonalActivity.aspx?Id=" + id;
             System.Net.Http.HttpResponseMessage r = l.PostBack(url, l.GetText(url), new Dictionary<string, string>(), "gvActivitys$ctl02$ibtnActivity");
             Assert.Equal("/Exam/OnLineExamPlan.aspx?ExamID=" + examId, r.Headers.Location.OriginalString);
@@ -329,9 +327,9 @@ namespace LMS.Tests
             Assert.Contains("考试结束！您的得分：100", page);
 
             Assert.Equal("100,1,1", (string)SqlHelper.Scalar("SELECT CONCAT(ExamMark, ',', IsPass, ',', IsCurrentFinish) FROM UserExamMark WHERE ExamID=@e AND Type=2 AND UserID=@u",
-                SqlHelper.P("@e", examId), SqlHelper.P("@u", learner[0])));
+                SqlHelper.P("@e", examId), SqlHelper.P("@u", learner)));
             Assert.Equal("A", (string)SqlHelper.Scalar("SELECT Answer FROM UserAnswer WHERE ExamNameID=@e AND Type=2 AND UserID=@u AND ThemaID=@q",
-                SqlHelper.P("@e", examId), SqlHelper.P("@u", learner[0]), SqlHelper.P("@q", question)));
+                SqlHelper.P("@e", examId), SqlHelper.P("@u", learner), SqlHelper.P("@q", question)));
             Assert.Contains("该考试您已通过", l.GetText(examUrl));
         }
 

@@ -43,9 +43,9 @@ namespace LMS.Tests
         /// <summary>A learner in a unit of his own (his post); returns {userId, unitId}.</summary>
         private static string[] Learner(out Site site)
         {
-            string[] learner = Site.NewLearner(ExamData.NewName("学员"));
-            site = Site.SignedInAs(learner[0], "l" + learner[0], "学员");
-            return learner;
+            string[] made = Site.NewUnit(ExamData.NewName("学员"), "");
+            site = Site.SignedInAs(made[1], "l" + made[1], "学员");
+            return new[] { made[1], made[0] };
         }
 
         /// <summary>Clicks the row's link in the list; returns the answer.</summary>

@@ -40,20 +40,6 @@ namespace LMS.Tests
             return Regex.Matches(html, "<tr.*?</tr>", RegexOptions.Singleline).Cast<Match>().Select(m => m.Value).FirstOrDefault(r => r.Contains(text));
         }
 
-        /// <summary>A new bottom unit with users of the given names; returns the unit id and the users' ids.</summary>
-        private static string[] NewUnit(string unit, params string[] names)
-        {
-            AuthorityServiceClient client = Site.Authority();
-            string type = client.GetBottomNode().ID;
-            client.AddOrganization(new Organization { CName = unit, PreID = "1", TypeID = type, SortHeight = "0" });
-            string org = client.GetOrganizationListByPreId("1").Single(o => o.CName == unit).ID;
-            foreach (string name in names)
-            {
-                client.AddUser(new User { LoginName = unit + name, UserCName = unit + name, UserEName = name }, "1|1-" + org + "|" + type);
-            }
-            return new[] { org }.Concat(client.GetUserByCon(org, "", "").OrderBy(u => int.Parse(u.ID)).Select(u => u.ID)).ToArray();
-        }
-
         /// <summary>Picks the users under the root organisation in the page's ChooseUserAdvance1 and confirms.</summary>
         private static string Choose(Site site, string url, string page, params string[] ids)
         {
@@ -205,7 +191,7 @@ namespace LMS.Tests
         public void AnAdministratorExemptsUsersFromTheLoginTimeLimitAndRemovesThem()
         {
             string unit = Unique("单位");
-            string[] ids = NewUnit(unit, "甲", "乙");
+            string[] ids = Site.NewUnit(unit, "甲", "乙");
             Site site = Site.SignedIn();
             string url = "SysManage/UserTimeLimit.aspx";
             string page = Text(site.PostBack(url, site.GetText(url), F("btnUrge", "添加人员")));
@@ -229,7 +215,7 @@ namespace LMS.Tests
         public void AnAdministratorUrgesTheUsersOfAPostWhoLackALicence()
         {
             string unit = Unique("岗位");
-            string[] ids = NewUnit(unit, "甲", "乙");
+            string[] ids = Site.NewUnit(unit, "甲", "乙");
             string licence = Unique("执照");
             int lid = SqlHelper.Insert("INSERT INTO License (Name, State, Deleted) VALUES (@n, 1, 0)", SqlHelper.P("@n", licence));
             SqlHelper.Execute("INSERT INTO LicensePost (LicenseID, PostID) VALUES (@l, @p)", SqlHelper.P("@l", lid), SqlHelper.P("@p", ids[0]));
@@ -252,7 +238,7 @@ namespace LMS.Tests
         public void TwoStaffAreComparedOnLicencesHoursAndPoints()
         {
             string unit = Unique("对比");
-            string[] ids = NewUnit(unit, "甲", "乙");
+            string[] ids = Site.NewUnit(unit, "甲", "乙");
             string licence = Unique("执照");
             int lid = SqlHelper.Insert("INSERT INTO License (Name, State, Deleted) VALUES (@n, 1, 0)", SqlHelper.P("@n", licence));
             SqlHelper.Execute("INSERT INTO UserLicense (UserID, LicenseID) VALUES (@u, @l)", SqlHelper.P("@u", ids[1]), SqlHelper.P("@l", lid));
@@ -277,7 +263,7 @@ namespace LMS.Tests
         public void AnAdministratorUrgesTheUsersWhoHaveNotFinishedAPlan()
         {
             string unit = Unique("计划");
-            string[] ids = NewUnit(unit, "甲", "乙");
+            string[] ids = Site.NewUnit(unit, "甲", "乙");
             string name = Unique("计划");
             int type = SqlHelper.Insert("INSERT INTO PlanType (Name) VALUES (@n)", SqlHelper.P("@n", "类" + name));
             int plan = SqlHelper.Insert("INSERT INTO Plan (TypeID, PlanName, Descrip, BeginTime, EndTime, IsCanApply, ApplyNum, State) VALUES (@t, @n, '简介', '2000-01-01', '2100-01-01', 1, 0, 1)",
@@ -305,7 +291,7 @@ namespace LMS.Tests
         public void TwoStaffAreComparedOnLicencesAbilitiesAndPoints()
         {
             string unit = Unique("比较");
-            string[] ids = NewUnit(unit, "甲", "乙");
+            string[] ids = Site.NewUnit(unit, "甲", "乙");
             string licence = Unique("执照"), ability = Unique("能力");
             int lid = SqlHelper.Insert("INSERT INTO License (Name, State, Deleted) VALUES (@n, 1, 0)", SqlHelper.P("@n", licence));
             SqlHelper.Execute("INSERT INTO UserLicense (UserID, LicenseID) VALUES (@u, @l)", SqlHelper.P("@u", ids[1]), SqlHelper.P("@l", lid));

@@ -17,21 +17,6 @@ namespace LMS.Tests
             Site.UseSiteConfig();
         }
 
-        /// <summary>A new bottom unit under the root organisation with two users in it (ids in that order).</summary>
-        private static string[] NewUnitWithTwoUsers(string unit)
-        {
-            AuthorityServiceClient client = Site.Authority();
-            string type = client.GetBottomNode().ID;
-            client.AddOrganization(new Organization { CName = unit, PreID = "1", TypeID = type, SortHeight = "0" });
-            string org = client.GetOrganizationListByPreId("1").Single(o => o.CName == unit).ID;
-            foreach (string name in new[] { "甲", "乙" })
-            {
-                client.AddUser(new User { LoginName = unit + name, UserCName = unit + name, UserEName = name }, "1|1-" + org + "|" + type);
-            }
-            User[] users = client.GetUserByCon(org, "", "");
-            return new[] { org, users[0].ID, users[1].ID };
-        }
-
         private static string Unit()
         {
             return "单位" + Guid.NewGuid().ToString("N").Substring(0, 8);
@@ -62,7 +47,7 @@ namespace LMS.Tests
         public void ChooseUserQueryPicksTheUsersOfATickedUnitAndSavesTheChoiceForTheHost()
         {
             string unit = Unit();
-            string[] ids = NewUnitWithTwoUsers(unit);
+            string[] ids = Site.NewUnit(unit, "甲", "乙");
             int comeId = ComeId();
             string url = "UserControls/ChooseUserQuery.aspx?type=3&comeid=" + comeId;
             Site site = Site.SignedIn();
@@ -84,7 +69,7 @@ namespace LMS.Tests
         public void WhiteListAddsAUserOutsideTheTickedUnitsAndBlackListTakesOneOut()
         {
             string unit = Unit();
-            string[] ids = NewUnitWithTwoUsers(unit);
+            string[] ids = Site.NewUnit(unit, "甲", "乙");
             int comeId = ComeId();
             string url = "UserControls/ChooseUserQuery.aspx?type=3&comeid=" + comeId;
             Site site = Site.SignedIn();

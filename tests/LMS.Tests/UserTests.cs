@@ -23,14 +23,6 @@ namespace LMS.Tests
             return "u" + Guid.NewGuid().ToString("N").Substring(0, 10);
         }
 
-        /// <summary>A new bottom unit under the root organisation; its id.</summary>
-        private static string NewUnit(string unit)
-        {
-            AuthorityServiceClient client = Site.Authority();
-            client.AddOrganization(new Organization { CName = unit, PreID = "1", TypeID = client.GetBottomNode().ID, SortHeight = "0" });
-            return client.GetOrganizationListByPreId("1").Single(o => o.CName == unit).ID;
-        }
-
         /// <summary>A new user in the root organisation with the password 111111.</summary>
         private static User NewUser()
         {
@@ -62,7 +54,7 @@ namespace LMS.Tests
         public void AdminAddsAUserInAUnitEditsItFindsItInTheListAndResetsItsPassword()
         {
             string unit = "单位" + Name(), login = Name();
-            string org = NewUnit(unit);
+            string org = Site.NewUnit(unit)[0];
             Site site = Site.SignedIn("LMSUserSEE", "UserInfoListSEE");
 
             string page = site.GetText("UserInfo/userEFRM.aspx");
@@ -171,7 +163,7 @@ namespace LMS.Tests
         public void AddingAUserRefusesATakenLoginNameAndAUnitThatIsNotAtTheBottom()
         {
             string unit = "单位" + Name();
-            NewUnit(unit);
+            Site.NewUnit(unit);
             User taken = NewUser();
             Site site = Site.SignedIn("LMSUserSEE");
 

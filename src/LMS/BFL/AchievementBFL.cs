@@ -67,11 +67,11 @@ namespace LMS.BFL
         }
 
         /// <summary>
-        /// 考生在某考试中的成绩行（ID、ExamMark、ReExamTime、IsCurrentFinish、state、usetime），未考过则无行
+        /// 考生在某考试中的成绩行（ID、ExamMark、IsPass、ReExamTime、IsCurrentFinish、state、usetime），未考过则无行
         /// </summary>
         public DataSet FindExamMsg(string userId, int examId, int type)
         {
-            return SqlHelper.Query("UserExamMark", "SELECT ID, ExamMark, ReExamTime, IsCurrentFinish, state, UseTime AS usetime FROM UserExamMark"
+            return SqlHelper.Query("UserExamMark", "SELECT ID, ExamMark, IsPass, ReExamTime, IsCurrentFinish, state, UseTime AS usetime FROM UserExamMark"
                 + " WHERE UserID=@u AND ExamID=@e AND Type=@t ORDER BY ID DESC",
                 SqlHelper.P("@u", userId), SqlHelper.P("@e", examId), SqlHelper.P("@t", type));
         }

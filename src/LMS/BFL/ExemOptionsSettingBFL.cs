@@ -109,10 +109,7 @@ namespace LMS.BFL
             int examId = SqlHelper.Insert("INSERT INTO ExemOptionsSetting (" + ExemColumns + ") VALUES (@" + ExemColumns.Replace(" ", "").Replace(",", ", @") + ")",
                 ExemParameters(model));
             mark.ExamID = examId;
-            if (model.SetMarkType == 2)
-            {
-                AddMarkSet(mark);
-            }
+            KeepMarkSet(model, mark);
         }
 
         /// <summary>
@@ -127,6 +124,14 @@ namespace LMS.BFL
             }
             SqlHelper.Execute("UPDATE ExemOptionsSetting SET " + set + ", LastWriteTime=NOW() WHERE ExamID=@ExamID", ExemParameters(model));
             mark.ExamID = model.ExamID.Value;
+            KeepMarkSet(model, mark);
+        }
+
+        /// <summary>
+        /// 课程考试的各题型分数：按题型设分（SetMarkType 2）时保存（替换已有的），否则删除
+        /// </summary>
+        private void KeepMarkSet(ExemOptionsSetting model, ExamQuestionMark mark)
+        {
             if (model.SetMarkType == 2)
             {
                 AddMarkSet(mark);
