@@ -154,20 +154,24 @@ namespace LMS.Tests
             Assert.Contains(name + "</td><td>" + new string('述', 80) + "...</td>", list);
             Assert.Equal("/Exam/OnLineExercise.aspx?CourseID=" + course, Click(site, "Exam/OnLineExerciseAbleLFRM.aspx", name).Headers.Location.OriginalString);
 
-            // practice on the course's bank: a single-choice question (answer B) and a judgement (wrong) answered, checked
+            // practice on the course's bank: a single-choice question (answer B), a multiple-choice (AC) and a judgement (wrong) answered, checked
             int single = SqlHelper.Insert("INSERT INTO ExamQuestion (CourseID, Type, Question, Answer, Difficulty, State, CreateTime) VALUES (@c, 1, '单', 'B', 1, 1, NOW())", SqlHelper.P("@c", course));
             SqlHelper.Execute("INSERT INTO ExamOptions (ThemaID, Content, OptionType) VALUES (@q, '甲', 1), (@q, '乙', 1)", SqlHelper.P("@q", single));
             SqlHelper.Execute("INSERT INTO ExamQuestion (CourseID, Type, Question, Answer, Difficulty, State, CreateTime) VALUES (@c, 3, '判', 'B', 1, 1, NOW())", SqlHelper.P("@c", course));
+            int multiple = SqlHelper.Insert("INSERT INTO ExamQuestion (CourseID, Type, Question, Answer, Difficulty, State, CreateTime) VALUES (@c, 2, '多', 'AC', 1, 1, NOW())", SqlHelper.P("@c", course));
+            SqlHelper.Execute("INSERT INTO ExamOptions (ThemaID, Content, OptionType) VALUES (@q, '甲', 1), (@q, '乙', 1), (@q, '丙', 1)", SqlHelper.P("@q", multiple));
             string url = "Exam/OnLineExercise.aspx?CourseID=" + course;
             string page = site.GetText(url);
             Assert.Contains("1.（单选题）单", page);
-            Assert.Contains("2.（判断题）判", page);
+            Assert.Contains("2.（多选题）多", page);
+            Assert.Contains("3.（判断题）判", page);
             page = ExamData.Text(site.PostBack(url, page, new Dictionary<string, string>
             {
-                { "ExamPaper1$rptQuestion$ctl00$rblOption", "A" }, { "ExamPaper1$rptQuestion$ctl01$rblOption", "B" }, { "btnCheck", "查看答案" }
+                { "ExamPaper1$rptQuestion$ctl00$rblOption", "A" }, { "ExamPaper1$rptQuestion$ctl02$rblOption", "B" },
+                { "ExamPaper1$rptQuestion$ctl01$cblOption$0", "A" }, { "ExamPaper1$rptQuestion$ctl01$cblOption$2", "C" }, { "btnCheck", "查看答案" }
             }));
             Assert.Contains("回答错误，正确答案：B", page);
-            Assert.Contains("回答正确", page);
+            Assert.Equal(2, Regex.Matches(page, "回答正确").Count);
             HttpResponseMessage back = site.PostBack("Exam/OnLineExerciseAbleLFRM.aspx", list, new Dictionary<string, string> { { "btnReturn", "返回" } });
             Assert.Equal("/Exam/ExerciseInToLFRM.aspx", back.Headers.Location.OriginalString);
         }

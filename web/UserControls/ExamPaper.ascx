@@ -1,5 +1,6 @@
 <%@ Control Language="C#" Inherits="UserControls_ExamPaper" %>
-<asp:Repeater ID="rptQuestion" runat="server" OnItemDataBound="rptQuestion_ItemDataBound">
+<%-- AutoID: Mono's CheckBoxList reads the checked box's number from the posted name after the list's ClientID, so that id must match the name. --%>
+<asp:Repeater ID="rptQuestion" runat="server" ClientIDMode="AutoID" OnItemDataBound="rptQuestion_ItemDataBound">
     <ItemTemplate>
         <div>
             <asp:HiddenField ID="hidType" runat="server" />
