@@ -151,7 +151,7 @@ public class Plan_PlanWizard : System.Web.UI.Page, System.Web.SessionState.IRequ
     }
     
     protected void btnReturn_Click(object sender, global::System.EventArgs e) {
-        this.Response.Redirect("planlfrm.aspx");
+        this.Response.Redirect("PlanLFRM.aspx");
     }
     
     /// <summary>

@@ -163,7 +163,7 @@ public partial class Learn_LearnCourse : LMS.PageBase
     {
         if (Request.QueryString["show"] != null)
         {
-            Response.Redirect("../Course/diyCoursepreview.aspx");
+            Response.Redirect("../Course/DIYCoursePreview.aspx");
         }
         switch (Request.QueryString["type"].ToString())
         {
@@ -174,7 +174,7 @@ public partial class Learn_LearnCourse : LMS.PageBase
                 Response.Redirect("../Career/EnterLicense.aspx?Id=" + Request.QueryString["pid"] + "&Name=" + Request.QueryString["Name"]);
                 break;
             case "3":
-                Response.Redirect("../plan/PersonalActivity.aspx?Id=" + Request.QueryString["pid"]);
+                Response.Redirect("../Plan/PersonalActivity.aspx?Id=" + Request.QueryString["pid"]);
                 break;
         }
     }

@@ -17,7 +17,7 @@ public partial class UserInfo_UserInfoList : PageBase
 
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (!CheckRight("UserInfoListSEE")) { Response.Redirect("../err_noright.aspx"); }
+        if (!CheckRight("UserInfoListSEE")) { Response.Redirect("../Err_NoRight.aspx"); }
         if (!IsPostBack)
         {
             if (Request.QueryString["id"] != null)

@@ -20,7 +20,7 @@ public partial class UserInfo_userEFRM : LMS.PageBase
         //检查权限
         if (!CheckRight("LMSUserSEE"))
         {
-            Response.Redirect("../err_noright.aspx");
+            Response.Redirect("../Err_NoRight.aspx");
         }
         if (!IsPostBack)
         {
@@ -336,6 +336,6 @@ public partial class UserInfo_userEFRM : LMS.PageBase
     }
     protected void btnReturn_Click(object sender, EventArgs e)
     {
-        Response.Redirect("userLFRM.aspx");
+        Response.Redirect("UserLFRM.aspx");
     }
 }

@@ -17,7 +17,7 @@ public partial class UserInfo_UserLFRM : PageBase
 
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (!CheckRight("LMSUserSEE")) { Response.Redirect("../err_noright.aspx"); }
+        if (!CheckRight("LMSUserSEE")) { Response.Redirect("../Err_NoRight.aspx"); }
         if (!IsPostBack)
         {
             InitData();
@@ -171,7 +171,7 @@ public partial class UserInfo_UserLFRM : PageBase
     }
     protected void btnAdd_Click(object sender, EventArgs e)
     {
-        Response.Redirect("userefrm.aspx");
+        Response.Redirect("userEFRM.aspx");
     }
     protected void btnSearch_Click(object sender, EventArgs e)
     {

@@ -17,7 +17,7 @@ public partial class Course_CourseWizard : System.Web.UI.Page
         if (!this.IsPostBack && Request.QueryString["CourseId"] != null)
         {
             this.hideCourseId.Value = Request.QueryString["CourseId"].ToString();
-            string str = "document.getElementById('iframeContent').src='courseEFRM.aspx?id=" + ScriptUrlValue(Request.QueryString["CourseId"].ToString()) + "';";
+            string str = "document.getElementById('iframeContent').src='CourseEFRM.aspx?id=" + ScriptUrlValue(Request.QueryString["CourseId"].ToString()) + "';";
             Js.RegisterStartupScript(this, str);
         }
         ControlVisible();
@@ -90,7 +90,7 @@ public partial class Course_CourseWizard : System.Web.UI.Page
     {
         if (this.hideCourseId.Value != "")
         {
-            string str = "document.getElementById('iframeContent').src='courseEFRM.aspx?id=" + ScriptUrlValue(this.hideCourseId.Value) + "';";
+            string str = "document.getElementById('iframeContent').src='CourseEFRM.aspx?id=" + ScriptUrlValue(this.hideCourseId.Value) + "';";
             Js.RegisterStartupScript(this, str);
         }
         ControlVisible();
@@ -106,7 +106,7 @@ public partial class Course_CourseWizard : System.Web.UI.Page
     protected void btnStep1_Click(object sender, EventArgs e)
     {
         ControlClicked((Button)sender);
-        string str = "document.getElementById('iframeContent').src='courseEFRM.aspx?id=" + ScriptUrlValue(hideCourseId.Value) + "';";
+        string str = "document.getElementById('iframeContent').src='CourseEFRM.aspx?id=" + ScriptUrlValue(hideCourseId.Value) + "';";
         Js.RegisterStartupScript(this, str);
     }
 

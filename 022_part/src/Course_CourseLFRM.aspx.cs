@@ -268,7 +268,7 @@ public partial class Course_CourseLFRM : LMS.PageBase
         { Response.Redirect("CourseEFRM.aspx?id=" + id); }
 
         if (e.CommandName.ToLower().Equals("editwizard"))//修改
-        { Response.Redirect("Coursewizard.aspx?CourseId=" + id); }
+        { Response.Redirect("CourseWizard.aspx?CourseId=" + id); }
 
         if (e.CommandName.ToLower().Equals("adjunct")) //课程附件
         { Response.Redirect("CourseAdjunctLFRM.aspx?id=" + id); }

@@ -531,7 +531,7 @@ public partial class Top : LMS.PageBase
         catch { }
         // This sits outside the try, so forms sign-out happens even when the list update fails.
         FormsAuthentication.SignOut();
-        string js = "<script language=javascript>parent.location.href='eLogin.aspx'</script>";
+        string js = "<script language=javascript>parent.location.href='elogin.aspx'</script>";
         // parent.location is used so the whole page navigates, not just this top frame.
         Page.RegisterStartupScript("sHtml", js);
     }

@@ -222,7 +222,7 @@ public partial class manframe_new : LMS.PageBase
         string id = gvTrainingPlan.DataKeys[row].Value.ToString();
         if (e.CommandName.ToLower().Equals("enter"))
         {
-            this.Response.Redirect("plan/PersonalActivity.aspx?Id=" + id);
+            this.Response.Redirect("Plan/PersonalActivity.aspx?Id=" + id);
         }
     }
 

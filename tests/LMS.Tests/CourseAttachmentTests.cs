@@ -45,11 +45,16 @@ namespace LMS.Tests
         public void AnUploadedFileIsListedWithItsTypeRenamedAndDeleted()
         {
             int course = NewCourse();
+            Site site = Site.SignedIn("CourseSEE");
+            // 上传课件 on the list's upload page opens the uploader for the course
+            string choose = site.GetText("Course/SelectUpload.aspx?courseid=" + course);
+            string dialog = Regex.Match(site.PostBack("Course/SelectUpload.aspx?courseid=" + course, choose, new Dictionary<string, string> { { "btnOneAdjunct", "上传课件" } }).Content.ReadAsStringAsync().Result, "showSingle\\('\\.\\./([^']*)'").Groups[1].Value;
+            Assert.StartsWith("Course/jqueryUpload.aspx?courseid=" + course + "&UploadID=", dialog);
+            Assert.Contains("value=\"" + course + "\"", site.GetText(dialog));
             Assert.Equal("1", Upload("js/JQueryUpload/UploadCourse.aspx?courseid=" + course, "/Upload/CourseAdjunct", "notes.pdf", Encoding.UTF8.GetBytes("%PDF-test")));
             var adjunct = CourseAdjunctBFL.Instance.GetCourseAdjunctList(" and CourseID=" + course).Single();
             Assert.Equal("%PDF-test", File.ReadAllText(Path.Combine(Web, "Upload/CourseAdjunct", adjunct.FilePath)));
 
-            Site site = Site.SignedIn("CourseSEE");
             string list = site.GetText("Course/CourseAdjunctLFRM.aspx?Id=" + course);
             Assert.Contains("<td>PDF文档</td><td>notes.pdf</td>", list);
 

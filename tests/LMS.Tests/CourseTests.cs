@@ -137,7 +137,9 @@ namespace LMS.Tests
             Site site = Site.SignedIn("CourseTypeSEE", "CourseSEE");
             string type = NewName("类别"), name = NewName("课程"), renamed = NewName("新名");
             int id = AddCourse(site, name, AddType(site, type));
-            Assert.Contains("iframeContent').src='courseEFRM.aspx?id=" + id, site.GetText("Course/CourseWizard.aspx?CourseId=" + id));
+            string wizard = site.PostBack("Course/CourseLFRM.aspx", Search(site, name), new Dictionary<string, string> { { "ddlSearchType", "0" }, { "rblState", "2" } }, "gvCourse$ctl02$lbtnEdit").Headers.Location.OriginalString;
+            Assert.Equal("/Course/CourseWizard.aspx?CourseId=" + id, wizard);
+            Assert.Contains("iframeContent').src='CourseEFRM.aspx?id=" + id, site.GetText("Course/CourseWizard.aspx?CourseId=" + id));
 
             string url = "Course/CourseEFRM.aspx?id=" + id;
             string page = site.GetText(url);

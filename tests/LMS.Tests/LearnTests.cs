@@ -113,12 +113,15 @@ namespace LMS.Tests
         {
             int course = NewCourse();
             Site site = Site.SignedIn();
-            var back = new Dictionary<int, string> { { 1, "/Course/LearnMyCourse.aspx" }, { 2, "/Career/EnterLicense.aspx?Id=" + course + "&Name=" }, { 3, "/plan/PersonalActivity.aspx?Id=" + course } };
+            var back = new Dictionary<int, string> { { 1, "/Course/LearnMyCourse.aspx" }, { 2, "/Career/EnterLicense.aspx?Id=" + course + "&Name=" }, { 3, "/Plan/PersonalActivity.aspx?Id=" + course } };
             foreach (var b in back)
             {
                 HttpResponseMessage r = site.PostBack(Learn(course, b.Key), site.GetText(Learn(course, b.Key)), new Dictionary<string, string> { { "btnReturn", "返回" } });
                 Assert.Equal(b.Value, r.Headers.Location.OriginalString);
             }
+            // opened from the course preview (DIYCoursePreview adds show=1)
+            string preview = Learn(course) + "&show=1";
+            Assert.Equal("/Course/DIYCoursePreview.aspx", site.PostBack(preview, site.GetText(preview), new Dictionary<string, string> { { "btnReturn", "返回" } }).Headers.Location.OriginalString);
         }
 
         [Fact]

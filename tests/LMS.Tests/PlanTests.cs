@@ -159,7 +159,9 @@ namespace LMS.Tests
             Site site = Site.SignedIn("PlanTypeSEE", "PlanSEE", "CourseTypeSEE", "CourseSEE");
             string type = NewName("计类"), name = NewName("计划"), course = AddCourse(site), unit = NewName("单位");
             int id = AddPlan(site, name, AddType(site, type));
-            Assert.Contains("iframeContent').src='PlanInfoEFRM.aspx?planid=" + id, site.GetText("Plan/PlanWizard.aspx?PlanId=" + id));
+            string wizard = site.GetText("Plan/PlanWizard.aspx?PlanId=" + id);
+            Assert.Contains("iframeContent').src='PlanInfoEFRM.aspx?planid=" + id, wizard);
+            Assert.Equal("/Plan/PlanLFRM.aspx", site.PostBack("Plan/PlanWizard.aspx?PlanId=" + id, wizard, new Dictionary<string, string> { { "btnReturn", "返回列表" } }).Headers.Location.OriginalString);
 
             AddCourseActivity(site, id, course);
             string page = site.GetText("Plan/SetActiveLFRM.aspx?planid=" + id);
@@ -184,8 +186,11 @@ namespace LMS.Tests
             Assert.Contains(">线型<", page);
             Assert.Equal(1, State(id));
             Assert.Contains("<font color=green>启用</font>", Search(site, name));
-            // The unit's learner, signed in as the login would, has the plan among his own.
-            Assert.Contains(name + "</td>", Site.SignedInAs(made[1], unit, unit).GetText("Plan/PersonalPlans.aspx"));
+            // The unit's learner, signed in as the login would, has the plan among his own, and enters it from his home page.
+            Site learner = Site.SignedInAs(made[1], unit, unit);
+            Assert.Contains(name + "</td>", learner.GetText("Plan/PersonalPlans.aspx"));
+            string home = Text(learner.PostBack("manframe_new.aspx", learner.GetText("manframe_new.aspx"), new Dictionary<string, string> { { "btnPlan", "我的计划" } }));
+            Assert.Equal("/Plan/PersonalActivity.aspx?Id=" + id, learner.PostBack("manframe_new.aspx", home, new Dictionary<string, string>(), "gvTrainingPlan$ctl02$ibtn").Headers.Location.OriginalString);
         }
 
         [Fact]

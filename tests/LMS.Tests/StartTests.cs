@@ -58,11 +58,11 @@ namespace LMS.Tests
             Assert.Contains("Plan/PlanLFRM.aspx", top);
 
             HttpResponseMessage off = site.PostBack("Top.aspx", top, new Dictionary<string, string>(), "lbtnLogOff");
-            Assert.Contains("parent.location.href='eLogin.aspx'", off.Content.ReadAsStringAsync().Result);
+            Assert.Contains("parent.location.href='elogin.aspx'", off.Content.ReadAsStringAsync().Result);
             HttpResponseMessage again = site.Get("index.aspx");
             Assert.Equal(HttpStatusCode.Found, again.StatusCode);
             Assert.Contains("elogin.aspx", again.Headers.Location.ToString());
-            Assert.Contains("tbxCode", site.GetText("eLogin.aspx"));
+            Assert.Contains("tbxCode", site.GetText("elogin.aspx"));
         }
 
         [Fact]

@@ -57,7 +57,9 @@ namespace LMS.Tests
             string org = Site.NewUnit(unit)[0];
             Site site = Site.SignedIn("LMSUserSEE", "UserInfoListSEE");
 
+            Assert.Equal("/UserInfo/userEFRM.aspx", site.PostBack("UserInfo/UserLFRM.aspx", site.GetText("UserInfo/UserLFRM.aspx"), new Dictionary<string, string> { { "btnAdd", "新增用户" } }).Headers.Location.OriginalString);
             string page = site.GetText("UserInfo/userEFRM.aspx");
+            Assert.Equal("/UserInfo/UserLFRM.aspx", site.PostBack("UserInfo/userEFRM.aspx", page, new Dictionary<string, string> { { "btnReturn", "返回" } }).Headers.Location.OriginalString);
             page = Text(site.PostBack("UserInfo/userEFRM.aspx", page, new Dictionary<string, string> { { "__EVENTARGUMENT", TreeNode(page, unit) } }, "TreeView1"));
             page = Text(site.PostBack("UserInfo/userEFRM.aspx", page, new Dictionary<string, string>
                 { { "txtLoginName", login }, { "txtCName", "新员工" }, { "ddlSex", "F" }, { "active", "rbtnActive" }, { "btnSave", "保存" } }));
@@ -190,9 +192,9 @@ namespace LMS.Tests
             {
                 HttpResponseMessage r = site.Get(path);
                 Assert.Equal(HttpStatusCode.Found, r.StatusCode);
-                Assert.EndsWith("err_noright.aspx", r.Headers.Location.ToString());
+                Assert.EndsWith("/Err_NoRight.aspx", r.Headers.Location.ToString());
             }
-            Assert.EndsWith("err_noright.aspx", Site.SignedIn("LMSUserSEE").Get("UserInfo/UserInfoList.aspx").Headers.Location.ToString());
+            Assert.EndsWith("/Err_NoRight.aspx", Site.SignedIn("LMSUserSEE").Get("UserInfo/UserInfoList.aspx").Headers.Location.ToString());
         }
     }
 }
