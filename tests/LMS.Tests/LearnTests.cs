@@ -106,6 +106,28 @@ namespace LMS.Tests
             string sco = Frame(Text(site.PostBack(Learn(course), open, new Dictionary<string, string>(), row + "$rptSCO$ctl01$lbtnStudy")));
             string instance = SqlHelper.Scalar("SELECT i.ID FROM SCOInstance i JOIN SCOData d ON d.ID=i.SCOID WHERE d.AdjunctID=@a AND d.Title='第二节' AND i.UserID='1'", SqlHelper.P("@a", zip)).ToString();
             Assert.Equal("../scorm/default.aspx?url=scormfiles/pkg/two.html&username=张三&userid=1&SCOInstanceID=" + instance, sco);
+
+            // the player's API, its script run as a browser would: what the SCO sets it reads back, and the learner is the URL's
+            string api = Regex.Match(site.GetText(sco.Substring(3)), "<script type=\"text/javascript\">(.*?)</script>", RegexOptions.Singleline).Groups[1].Value;
+            Assert.Equal("completed|incomplete||1|张三|1|张三", Node("var window = {};" + api + "var a = window.API, b = window.API_1484_11;"
+                + "a.LMSSetValue('cmi.core.lesson_status', 'completed'); b.SetValue('cmi.completion_status', 'incomplete');"
+                + "console.log([a.LMSGetValue('cmi.core.lesson_status'), b.GetValue('cmi.completion_status'), a.LMSGetValue('cmi.suspend_data'),"
+                + " a.LMSGetValue('cmi.core.student_id'), a.LMSGetValue('cmi.core.student_name'), b.GetValue('cmi.learner_id'), b.GetValue('cmi.learner_name')].join('|'));"));
+        }
+
+        /// <summary>What node prints for the script.</summary>
+        private static string Node(string script)
+        {
+            var start = new System.Diagnostics.ProcessStartInfo("node") { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, StandardOutputEncoding = System.Text.Encoding.UTF8 };
+            using (var node = System.Diagnostics.Process.Start(start))
+            {
+                var input = new StreamWriter(node.StandardInput.BaseStream, new System.Text.UTF8Encoding(false));
+                input.Write(script);
+                input.Close();
+                string output = node.StandardOutput.ReadToEnd().Trim();
+                node.WaitForExit();
+                return output;
+            }
         }
 
         [Fact]

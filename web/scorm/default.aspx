@@ -2,8 +2,9 @@
 <%-- Stand-in for the player of the outside SCORM module (?url=scormfiles/<folder>/<entry>&SCOInstanceID=&username=&userid=),
      which LearnSCORM and LearnCourse open: it shows the SCO's entry page, unpacked by js/JQueryUpload/UploadSCORM.aspx
      under its scormfiles folder, in a frame, and gives it the SCORM run-time API that SCOs look for in their parent
-     (API for SCORM 1.2, API_1484_11 for 2004), answering every call without error. What a SCO reports is not kept:
-     no page of this program reads it. --%>
+     (API for SCORM 1.2, API_1484_11 for 2004), answering every call without error. What a SCO sets is given back to it
+     while the page is open, and the learner's id and name are those of the URL; nothing reaches the server, as no page
+     of this program reads what a SCO reports. --%>
 <!DOCTYPE html>
 <html>
 <head>
@@ -11,9 +12,13 @@
     <title>SCORM课件</title>
     <script type="text/javascript">
         var ok = function () { return "true"; }, none = function () { return ""; }, noError = function () { return "0"; };
-        window.API = { LMSInitialize: ok, LMSFinish: ok, LMSGetValue: none, LMSSetValue: ok, LMSCommit: ok,
+        var userId = <%= HttpUtility.JavaScriptStringEncode(Request.QueryString["userid"] ?? "", true) %>, userName = <%= HttpUtility.JavaScriptStringEncode(Request.QueryString["username"] ?? "", true) %>;
+        var values = { "cmi.core.student_id": userId, "cmi.core.student_name": userName, "cmi.learner_id": userId, "cmi.learner_name": userName };
+        var getValue = function (name) { return values.hasOwnProperty(name) ? values[name] : ""; };
+        var setValue = function (name, value) { values[name] = String(value); return "true"; };
+        window.API = { LMSInitialize: ok, LMSFinish: ok, LMSGetValue: getValue, LMSSetValue: setValue, LMSCommit: ok,
             LMSGetLastError: noError, LMSGetErrorString: none, LMSGetDiagnostic: none };
-        window.API_1484_11 = { Initialize: ok, Terminate: ok, GetValue: none, SetValue: ok, Commit: ok,
+        window.API_1484_11 = { Initialize: ok, Terminate: ok, GetValue: getValue, SetValue: setValue, Commit: ok,
             GetLastError: noError, GetErrorString: none, GetDiagnostic: none };
     </script>
 </head>
