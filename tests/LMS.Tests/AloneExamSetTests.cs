@@ -133,6 +133,9 @@ namespace LMS.Tests
             string name = ExamData.NewName("能力");
             string page = AbilityPaper(site, courseId, name, "1", "40");
             Assert.Contains("单选题</td><td>容易", page);
+            // the drawn paper kept (保存试题) before the exam is saved
+            page = ExamData.Text(site.PostBack("Exam/Text1.aspx", page, new Dictionary<string, string> { { A + "btnSave", "保存试题" } }));
+            Assert.Contains("保存题目成功", page);
             Assert.Contains("新增考试设置成功", ExamData.Click(site, "Exam/Text1.aspx", page, A + "btnAdd"));
 
             int examId = ExamId("AbilitiesExamSet", name);
@@ -141,6 +144,14 @@ namespace LMS.Tests
             Assert.Equal(1, SqlHelper.Count("SELECT COUNT(*) FROM ExamQuestionMark WHERE ExamID=@e AND Type=3 AND Radio=40 AND Answer=60", SqlHelper.P("@e", examId)));
             Assert.Equal(radio + "," + essay, (string)SqlHelper.Scalar("SELECT GROUP_CONCAT(ThemaID ORDER BY ThemaID) FROM SameQuestion WHERE ExamNameID=@e AND Type=3",
                 SqlHelper.P("@e", examId)));
+
+            // the next new exam, on another course, draws its own paper
+            int other = ExamData.Course(site);
+            int otherRadio = ExamData.Question(other, 1, 1);
+            ExamData.Question(other, 4, 3);
+            string next = AbilityPaper(site, other, ExamData.NewName("能力"), "1", "40");
+            Assert.Contains((string)SqlHelper.Scalar("SELECT Question FROM ExamQuestion WHERE ThemaID=@q", SqlHelper.P("@q", otherRadio)), next);
+            Assert.DoesNotContain((string)SqlHelper.Scalar("SELECT Question FROM ExamQuestion WHERE ThemaID=@q", SqlHelper.P("@q", radio)), next);
         }
 
         [Fact]

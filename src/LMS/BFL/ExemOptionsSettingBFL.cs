@@ -467,12 +467,14 @@ namespace LMS.BFL
             + " Cloze, ClozeEasy, ClozeCommonly, ClozeHard";
 
         /// <summary>
-        /// 新增能力考试设置、其题目分数（类别 3）及统一试题（SetType 2 时取 sameQuestions 的 CourseID、ThemaID），返回新的 ExamID
+        /// 新增能力考试设置、其题目分数（类别 3）及统一试题（SetType 2 时取 sameQuestions 的 CourseID、ThemaID），返回新的 ExamID。
+        /// 保存前以“保存试题”存于考试 0 下的试题属于此考试，随之删去，下一个新考试另行生成
         /// </summary>
         public int AddAbilitiesExamSet(AbilitiesExamSet model, ExamQuestionMark mark, DataSet sameQuestions)
         {
             model.ExamID = SqlHelper.Insert(InsertSql("AbilitiesExamSet", AbilityColumns), ModelParameters(model, AbilityColumns));
             SaveAbilityMarkAndQuestions(model, mark, sameQuestions);
+            DeleteSameQuestion(0, 3);
             return model.ExamID;
         }
 
