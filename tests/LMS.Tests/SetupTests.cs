@@ -79,7 +79,7 @@ namespace LMS.Tests
         }
     }
 
-    /// <summary>Each test saves once at most, at its end: a save restarts the copy, and a request meanwhile gets no answer.</summary>
+    /// <summary>Each test saves once at most, at its end: a save restarts the copy, and the answer to it may be cut off.</summary>
     public class SetupTests : IDisposable
     {
         private const string Factory = "111";
@@ -121,6 +121,23 @@ namespace LMS.Tests
             return Text(site.PostBack("Install/Setup.aspx", page, fields));
         }
 
+        /// <summary>
+        /// Clicks a save button. The save rewrites web.config, which restarts the copy and may cut off the answer, so the
+        /// answer is not read: the page is opened afresh until it shows what was saved (or a minute has passed); returns it.
+        /// </summary>
+        private static string Save(Site site, string page, string button, Dictionary<string, string> fields, Func<string> open, string saved)
+        {
+            fields[button] = "x";
+            try { site.PostBack("Install/Setup.aspx", page, fields); } catch (AggregateException) { }
+            string afresh = "";
+            for (int i = 0; i < 120 && !afresh.Contains(saved); i++)
+            {
+                System.Threading.Thread.Sleep(500);
+                try { afresh = open(); } catch (Exception) { afresh = ""; }
+            }
+            return afresh;
+        }
+
         [Fact]
         public void FactoryPasswordAsksForANewOneWhichIsSavedDoublyHashed()
         {
@@ -128,7 +145,10 @@ namespace LMS.Tests
             string page = EnterPassword(site, Factory);
             Assert.Contains("Wizard1$txtNewPWD2", page);
             string pwd = Guid.NewGuid().ToString("N").Substring(0, 8);
-            Click(site, page, "Wizard1$btnSavePWD", new Dictionary<string, string> { { "Wizard1$txtNewPWD", pwd }, { "Wizard1$txtNewPWD2", pwd } });
+            page = Save(site, page, "Wizard1$btnSavePWD", new Dictionary<string, string> { { "Wizard1$txtNewPWD", pwd }, { "Wizard1$txtNewPWD2", pwd } },
+                () => EnterPassword(site, pwd), "Wizard1$btnEditPWD");
+            Assert.Contains("Wizard1$btnEditPWD", page);
+            Assert.DoesNotContain("Wizard1$txtNewPWD2", page);
             Assert.Equal(Md5Twice(pwd), copy.Setting("InstallPWD"));
         }
 
@@ -138,8 +158,9 @@ namespace LMS.Tests
             Site site = Site.SignedIn().At(SetupSiteCopy.Url);
             string page = OpenStep(site, 2);
             Assert.Contains("value=\"8081\"", page);
-            page = Click(site, page, "Wizard1$btnTestSAConn", new Dictionary<string, string> { { "Wizard1$txtSAServer", "localhost" }, { "Wizard1$txtSAServerPort", "8081" } });
-            Assert.Contains("连接成功，设置已保存。", page);
+            page = Save(site, page, "Wizard1$btnTestSAConn", new Dictionary<string, string> { { "Wizard1$txtSAServer", "localhost" }, { "Wizard1$txtSAServerPort", "8081" } },
+                () => OpenStep(site, 2), "value=\"localhost\"");
+            Assert.Contains("value=\"localhost\"", page);
             Assert.Equal("http://localhost:8081/WebServices/WSLogin.asmx", copy.Setting("WebServiceLogin.WSLogin"));
             Assert.Equal("http://localhost:8081/WebServices/WSLog.asmx", copy.Setting("WebServiceLog.WSLog"));
             Assert.Equal("http://localhost:8081/WCFService/AuthorityService.svc", copy.AuthorityEndpoint());
@@ -151,7 +172,9 @@ namespace LMS.Tests
             Site site = Site.SignedIn().At(SetupSiteCopy.Url);
             string host = "up" + Guid.NewGuid().ToString("N").Substring(0, 6);
             string page = OpenStep(site, 3);
-            Click(site, page, "Wizard1$btnSaveUpload", new Dictionary<string, string> { { "Wizard1$txtUploadServer", host }, { "Wizard1$txtUploadServerPort", "8099" } });
+            page = Save(site, page, "Wizard1$btnSaveUpload", new Dictionary<string, string> { { "Wizard1$txtUploadServer", host }, { "Wizard1$txtUploadServerPort", "8099" } },
+                () => OpenStep(site, 3), "value=\"" + host + "\"");
+            Assert.Contains("value=\"8099\"", page);
             Assert.Equal("http://" + host + ":8099/Services/SilverlightUploadService.asmx", copy.Setting("UploadServiceCFG"));
         }
 
@@ -161,7 +184,9 @@ namespace LMS.Tests
             Site site = Site.SignedIn().At(SetupSiteCopy.Url);
             string company = "公司" + Guid.NewGuid().ToString("N").Substring(0, 6);
             string page = OpenStep(site, 4);
-            Click(site, page, "Wizard1$btnReg", new Dictionary<string, string> { { "Wizard1$txtCompanyName", company }, { "Wizard1$txtSNo", "SN-" + company } });
+            page = Save(site, page, "Wizard1$btnReg", new Dictionary<string, string> { { "Wizard1$txtCompanyName", company }, { "Wizard1$txtSNo", "SN-" + company } },
+                () => OpenStep(site, 4), "value=\"SN-" + company + "\"");
+            Assert.Contains("value=\"" + company + "\"", page);
             Assert.Equal(company, copy.Setting("CompanyName"));
             Assert.Equal("SN-" + company, copy.Setting("Timelimit"));
         }
@@ -176,21 +201,24 @@ namespace LMS.Tests
             Assert.Contains("-none文件夹不存在，请先创建。", refused);
             Assert.NotEqual(err, copy.Setting("ErrLogPath"));
 
-            Click(site, page, "Wizard1$btnSaveFolder", new Dictionary<string, string> { { "Wizard1$txtErrFolder", err }, { "Wizard1$txtChartFolder", copy.Root } });
+            page = Save(site, page, "Wizard1$btnSaveFolder", new Dictionary<string, string> { { "Wizard1$txtErrFolder", err }, { "Wizard1$txtChartFolder", copy.Root } },
+                () => OpenStep(site, 5), "value=\"" + err + "\"");
+            Assert.Contains("value=\"" + copy.Root + "\"", page);
             Assert.Equal(err, copy.Setting("ErrLogPath"));
             Assert.Equal("storage=file;timeout=20;dir=" + copy.Root + ";", copy.Setting("ChartImageHandler"));
         }
 
         [Fact]
-        public void MediaUrlIsSavedAndItsTestMoviePlayedInTheFrame()
+        public void MediaUrlIsSavedAndItsTestMoviePlays()
         {
             Site site = Site.SignedIn().At(SetupSiteCopy.Url);
             string url = "http://media" + Guid.NewGuid().ToString("N").Substring(0, 6) + "/";
             Assert.Contains("src=\"" + url + "test.wmv\"", site.GetText("Install/mediatest.aspx?movie=" + url + "test.wmv"));
 
             string page = OpenStep(site, 6);
-            page = Click(site, page, "Wizard1$btnSaveMediaURL", new Dictionary<string, string> { { "Wizard1$txtMediaURL", url }, { "Wizard1$media", "rbtnMediaYes" } });
-            Assert.Contains("src=\"mediatest.aspx?movie=" + url + "test.wmv\"", page);
+            page = Save(site, page, "Wizard1$btnSaveMediaURL", new Dictionary<string, string> { { "Wizard1$txtMediaURL", url }, { "Wizard1$media", "rbtnMediaYes" } },
+                () => OpenStep(site, 6), "value=\"" + url + "\"");
+            Assert.Matches("id=\"Wizard1_rbtnMediaYes\"[^>]*checked=\"checked\"|checked=\"checked\"[^>]*id=\"Wizard1_rbtnMediaYes\"", page);
             Assert.Equal(url, copy.Setting("StreamURL"));
             Assert.Equal("1", copy.Setting("StreamMedia"));
         }
