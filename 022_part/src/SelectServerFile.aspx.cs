@@ -80,7 +80,7 @@ public partial class Course_SelectServerFile : LMS.PageBase
             this.Session["Path_ReName"] = tmp;
             this.Session["Path"] = this.lblCurrentPath.Text;
 
-            string url = "editfolder.aspx?name=1";
+            string url = "EditFolder.aspx?name=1";
             Js.OpenWindowString(this, url, "");
         }
         if (e.CommandName.ToLower() == "linktocourse" && lblLength.Text != "-1")

@@ -35,6 +35,17 @@ namespace LMS.Tests
                 return http.PostAsync(Site.Url + page, form).Result.Content.ReadAsStringAsync().Result;
         }
 
+        private static string Text(HttpResponseMessage r)
+        {
+            return r.Content.ReadAsStringAsync().Result;
+        }
+
+        /// <summary>The page that the answer opens in a new window.</summary>
+        private static string Opened(HttpResponseMessage r)
+        {
+            return "Course/" + Regex.Match(Text(r), "window.open\\('([^']*)'").Groups[1].Value;
+        }
+
         private static string RowPrefix(string html, string grid, string text)
         {
             Match row = Regex.Matches(html, "<tr.*?</tr>", RegexOptions.Singleline).Cast<Match>().First(m => m.Value.Contains(text));
@@ -118,6 +129,48 @@ namespace LMS.Tests
         public void TheUploaderGetsZeroWhenNoFileCame()
         {
             Assert.Equal("0", Upload("js/JQueryUpload/UploadCourse.aspx?courseid=1", "/Upload/CourseAdjunct", null, null));
+        }
+
+        [Fact]
+        public void AFolderMadeOnTheServerTakesAnUploadedFileAndIsRenamed()
+        {
+            string url = "Course/SelectServerFile.aspx?courseid=" + NewCourse();
+            string name = "新" + Guid.NewGuid().ToString("N").Substring(0, 8), renamed = name + "改";
+            Site site = Site.SignedIn("CourseSEE");
+            string root = site.GetText(url);
+
+            // 新建文件夹 in the root folder: an empty name and one already there are refused
+            string edit = Opened(site.PostBack(url, root, new Dictionary<string, string> { { "btnAddFolder", "新建文件夹" } }));
+            Assert.Equal("Course/EditFolder.aspx?path=1", edit);
+            string page = site.GetText(edit);
+            Assert.Contains("文件夹名称不能为空", Text(site.PostBack(edit, page, new Dictionary<string, string> { { "txtName", " " }, { "btnSave", "保存" } })));
+            Assert.Contains("新建文件夹成功", Text(site.PostBack(edit, page, new Dictionary<string, string> { { "txtName", name }, { "btnSave", "保存" } })));
+            Assert.Contains("该文件夹已存在", Text(site.PostBack(edit, page, new Dictionary<string, string> { { "txtName", name }, { "btnSave", "保存" } })));
+
+            // 刷新 lists it; opened, 上传文件 puts a file in it
+            root = Text(site.PostBack(url, root, new Dictionary<string, string> { { "btnRefresh", "刷新" } }));
+            string folder = Text(site.PostBack(url, root, new Dictionary<string, string>(), RowPrefix(root, "gvContentInfo", name) + "$lbtnName"));
+            string upload = Opened(site.PostBack(url, folder, new Dictionary<string, string> { { "btnUpload", "上传文件" } }));
+            Assert.Equal("Course/uploadfile.aspx?path=1", upload);
+            page = site.GetText(upload);
+            Assert.Contains("请先选择要上传的文件", Text(site.PostBack(upload, page, new Dictionary<string, string> { { "btnUpload", "上传" } })));
+            Assert.Contains("上传成功", Text(site.PostBack(upload, page, new Dictionary<string, string> { { "btnUpload", "上传" } }, "fileUpload", "notes.txt", Encoding.UTF8.GetBytes("三"))));
+
+            // 重命名 on the folder's row, one level up
+            root = Text(site.PostBack(url, folder, new Dictionary<string, string> { { "btnReturn", "上一级" } }));
+            string rename = Opened(site.PostBack(url, root, new Dictionary<string, string>(), RowPrefix(root, "gvContentInfo", name) + "$lbtnReName"));
+            Assert.Equal("Course/EditFolder.aspx?name=1", rename);
+            page = site.GetText(rename);
+            Assert.Contains("value=\"" + name + "\"", page);
+            Assert.Contains("重命名成功", Text(site.PostBack(rename, page, new Dictionary<string, string> { { "txtName", renamed }, { "btnSave", "保存" } })));
+
+            // the file is listed under the folder's new name
+            root = Text(site.PostBack(url, root, new Dictionary<string, string> { { "btnRefresh", "刷新" } }));
+            Assert.DoesNotContain(">" + name + "<", root);
+            folder = Text(site.PostBack(url, root, new Dictionary<string, string>(), RowPrefix(root, "gvContentInfo", renamed) + "$lbtnName"));
+            Assert.Contains("../serverfiles/course/" + renamed + "</span>", folder);
+            Assert.Contains(">notes.txt<", folder);
+            Assert.Equal("三", File.ReadAllText(Path.Combine(Web, "serverfiles/course", renamed, "notes.txt")));
         }
 
         [Fact]
