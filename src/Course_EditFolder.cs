@@ -23,7 +23,10 @@ public class Course_EditFolder : LMS.PageBase
         }
     }
 
-    private static string Decode(object base64)
+    /// <summary>
+    /// SelectServerFile 存入会话的 Base64 文本（目录、文件夹名）；上传文件页（Course_UploadFile）也用
+    /// </summary>
+    internal static string Decode(object base64)
     {
         return Encoding.UTF8.GetString(Convert.FromBase64String(base64.ToString()));
     }

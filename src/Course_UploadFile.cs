@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Text;
 using System.Web.UI.WebControls;
 
 /// <summary>
@@ -25,7 +24,7 @@ public class Course_UploadFile : LMS.PageBase
             Js.InfoArtMsg(this, "请先选择要上传的文件！");
             return;
         }
-        string folder = Encoding.UTF8.GetString(Convert.FromBase64String(Session["Path"].ToString()));
+        string folder = Course_EditFolder.Decode(Session["Path"]);
         fileUpload.SaveAs(Path.Combine(Server.MapPath(folder), Path.GetFileName(fileUpload.FileName)));
         Js.InfoArtMsg(this, "上传成功！", "succeed");
     }

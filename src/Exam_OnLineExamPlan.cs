@@ -2,7 +2,7 @@ using System.Data;
 using LMS.BFL;
 
 /// <summary>
-/// 参加计划考试（?ExamID=计划考试设置 PlanExamSet 的 ExamID，即计划中考试活动的 ActivityID）：PersonalActivity 与首页的考试列表由此进入。
+/// 参加计划考试（?ExamID=计划考试设置 PlanExamSet 的 ExamID，即计划中考试活动的 ActivityID）：计划活动页（PersonalActivity）的考试活动由此进入。
 /// 随机出题按计划考试各科目的题数（PlanExamJoinTable），成绩为考试类别 2。
 /// </summary>
 public class Exam_OnLineExamPlan : ExamSittingPage
