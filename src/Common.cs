@@ -139,6 +139,17 @@ public static class Common
         }
     }
 
+    /// <summary>File types the web server runs as pages or reads as its settings.</summary>
+    private static readonly string[] ServerPageTypes = { "asp", "asa", "aspx", "ashx", "asmx", "axd", "cer", "cdx", "config", "cshtml", "vbhtml",
+        "svc", "soap", "rem", "shtml", "shtm", "stm", "htr", "idc", "xamlx", "xoml" };
+
+    /// <summary>True when the file's type is one of ServerPageTypes (trailing dots and spaces aside, which Windows drops).</summary>
+    public static bool IsServerPageType(string fileName)
+    {
+        string type = System.IO.Path.GetExtension(fileName.TrimEnd('.', ' ')).TrimStart('.').ToLowerInvariant();
+        return Array.IndexOf(ServerPageTypes, type) >= 0;
+    }
+
     /// <summary>Merges equal adjacent cells of a column into one cell spanning their rows.</summary>
     public static void GroupRows(GridView gv, int column)
     {

@@ -43,6 +43,11 @@ public partial class KnowledgeAdjunctUpload : System.Web.UI.Page
             js.MessageBox(this, "请先选择要上传的文件！");
             return;
         }
+        if (Common.IsServerPageType(uploadFile.PostedFile.FileName))
+        {
+            js.MessageBox(this, "不允许上传该类型的文件！");
+            return;
+        }
 
         string strFileName = System.IO.Path.GetFileNameWithoutExtension(uploadFile.PostedFile.FileName)
             + "(" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + ")"
