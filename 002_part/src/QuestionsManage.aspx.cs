@@ -128,7 +128,12 @@ public partial class Knowledge_GradeManage : PageBase
          // The low limit comes from a label, not from user input. It was set by InitRank_Highlimit
          // or by the record being edited.
          int lowlimit =Convert.ToInt32(lblLowLimit.Text.Trim());
-        int highlimit =Convert.ToInt32(txtHighLimit.Text.Trim());
+        int highlimit;
+        if (!int.TryParse(txtHighLimit.Text.Trim(), out highlimit))
+        {
+            Js.InfoArtMsg(this, "请输入积分范围。");
+            return;
+        }
 
         ///积分等级
         if (string.IsNullOrEmpty(highlimit.ToString()))
