@@ -577,8 +577,8 @@ public class Remind_RemindInfo : LMS.PageBase
                 divTime.Style.Add("display", "none");
                 txtTP1.Value = da.StartTime.ToString();
             }
-            // The repeat list is filled from IsEnd, while saving writes the choice to IsSustain.
-            rbtlist.SelectedValue = da.IsEnd.ToString();
+            // The repeat list is filled from IsSustain, where saving writes the choice.
+            rbtlist.SelectedValue = da.IsSustain.ToString();
             txtTitle1.Text = da.Title;
             txtContent1.Text = da.Detail;
 

@@ -122,17 +122,19 @@ namespace LMS.Tests
             string page = Text(site.PostBack(url, site.GetText(url), F("__EVENTARGUMENT", Day(day)), "CalendarRemind"));
             page = Text(site.PostBack(url, page, F("btnTian", "添加提醒")));
             page = Text(site.PostBack(url, page, F("tm", "rbtnTimeSpan1", "txtTSS1", day.ToString("yyyy-MM-dd"), "txtTSE1", day.AddDays(2).ToString("yyyy-MM-dd"),
-                "ddlh", "9", "ddlm", "30", "rbtlist", "0", "txtTitle1", "开会", "txtContent1", "三楼", "btnSave", "保存")));
+                "ddlh", "9", "ddlm", "30", "rbtlist", "1", "txtTitle1", "开会", "txtContent1", "三楼", "btnSave", "保存")));
             Assert.Contains("添加成功", page);
             Assert.Contains("开会", Row(page, "时间段"));
-            Assert.Equal(1, SqlHelper.Count("SELECT COUNT(*) FROM DailyArrange WHERE UserID=@u AND Type=1 AND StartTime=@s AND EndTime=@e AND Detail='三楼'",
+            Assert.Equal(1, SqlHelper.Count("SELECT COUNT(*) FROM DailyArrange WHERE UserID=@u AND Type=1 AND StartTime=@s AND EndTime=@e AND Detail='三楼' AND IsSustain=1",
                 SqlHelper.P("@u", userId), SqlHelper.P("@s", day.AddHours(9.5)), SqlHelper.P("@e", day.AddDays(2).AddHours(9.5))));
 
             // The span shows on each of its days.
             page = Text(site.PostBack(url, page, F("__EVENTARGUMENT", Day(day.AddDays(2))), "CalendarRemind"));
             string edit = Regex.Match(Row(page, "<td>开会</td>"), "dlist\\$ctl\\d+\\$ibtnEdit").Value;
             page = Text(site.PostBack(url, page, F(), edit));
-            page = Text(site.PostBack(url, page, F("tm", "rbtnTimePoint1", "txtTP1", day.ToString("yyyy-MM-dd") + " 14:00", "rbtlist", "0", "txtTitle1", "改期", "txtContent1", "二楼", "btnSave", "保存")));
+            // The form shows the stored repeat choice.
+            Assert.Matches("name=\"rbtlist\" value=\"1\" checked=\"checked\"", page);
+            page = Text(site.PostBack(url, page, F("tm", "rbtnTimePoint1", "txtTP1", day.ToString("yyyy-MM-dd") + " 14:00", "rbtlist", "1", "txtTitle1", "改期", "txtContent1", "二楼", "btnSave", "保存")));
             Assert.Contains("修改成功", page);
             Assert.Equal(1, SqlHelper.Count("SELECT COUNT(*) FROM DailyArrange WHERE UserID=@u AND Type=2 AND StartTime=@s AND Title='改期'",
                 SqlHelper.P("@u", userId), SqlHelper.P("@s", day.AddHours(14))));
