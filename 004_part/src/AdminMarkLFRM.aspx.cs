@@ -283,6 +283,10 @@ public partial class Exam_ExamMarkLFRM : LMS.PageBase
             {
                 examType = 1;
             }
+            else if (ddlExamType.SelectedValue == "0" && Request.QueryString["examtype"] != null)
+            {
+                examType = int.Parse(Request.QueryString["examtype"].ToString());
+            }
             else
             {
                 examType = 4;

@@ -123,6 +123,12 @@ namespace LMS.Tests
             string answer = Text(admin.PostBack(paper[0], paper[1], new Dictionary<string, string> { { "gvShowWrongQuestion$ctl01$txtMark", "51" }, { "btnSave", "保存" } }));
             Assert.Contains("第1题的给分超过该题分数！", answer);
             Assert.Equal("50,2,0", Mark(user[0], exam));
+
+            // Back on the list by 返回, the paper is opened again for the same exam type.
+            string list = admin.PostBack(paper[0], paper[1], new Dictionary<string, string> { { "btnReturn", "返回" } }).Headers.Location.OriginalString.TrimStart('/');
+            Assert.Equal("Exam/ExamMarkLFRM.aspx?back=1&examtype=1&examid=" + exam, list);
+            string page = admin.GetText(list);
+            Assert.EndsWith("&ExamType=1", admin.PostBack(list, page, new Dictionary<string, string>(), ExamData.RowLink(page, "gvExam", user[1], "ibtnLock")).Headers.Location.OriginalString);
         }
 
         [Fact]
