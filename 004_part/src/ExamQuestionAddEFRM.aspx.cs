@@ -260,6 +260,7 @@ public partial class ExamQuestionAddEFRM : System.Web.UI.Page
     private string UploadImage(string FileType, int Num, FileUpload name)
     {
         string Imgtype = FileType.Substring(FileType.LastIndexOf("/") + 1).ToUpper();
+        if (Imgtype == "JPEG") Imgtype = "PJPEG";
 
         if (Imgtype == "PJPEG" || Imgtype == "GIF" || Imgtype == "WAV" || Imgtype == "MPEG")
         {
@@ -289,7 +290,7 @@ public partial class ExamQuestionAddEFRM : System.Web.UI.Page
             string path = "";
             string sqlpath = "";
             
-            string NewTime = DateTime.Now.ToString("hhmmss");//图片名为时间类型
+            string NewTime = DateTime.Now.ToString("yyyyMMddHHmmss") + Guid.NewGuid().ToString("N");//图片名为时间加唯一标识
             if (Imgtype == "PJPEG")
             {
                 sqlpath = "../Exam/ImageAnswer/" + NewTime + ".jpg";
