@@ -413,7 +413,7 @@ public partial class Exam_JobMarkMessageLFRM : LMS.PageBase
     private void SelectDate()
     {
         ViewState["Num"] = 1;
-        ViewState["dex"] = 0;
+        ViewState["dex"] = this.pageIndex - 1;
         DataSet ds = JobInterviewSetBFL.Instance.SelectUserHomeWorkMark(Request.QueryString["UserID"], int.Parse(Request.QueryString["JobID"]), Request.QueryString["ExamTime"]);
         ViewState["ds"] = ds;
         if (ds.Tables[0].Rows.Count > 0)
