@@ -147,7 +147,7 @@ public partial class Exam_LockOldExamLFRM : LMS.PageBase
                 ds = ExamQuestionBFL.Instance.SelectUserAloneResume(this.ViewState["strUserId"].ToString(), int.Parse(this.ViewState["strExamid"].ToString()), DateTime.Parse(this.ViewState["Date"].ToString()), 4);//根据用户获得考卷信息
                 break;
             case "4":
-                ds = ExamQuestionBFL.Instance.SelectUserAloneResume(this.ViewState["strUserId"].ToString(), int.Parse(this.ViewState["strExamid"].ToString()), DateTime.Parse(this.ViewState["Date"].ToString()), 1);//根据用户获得考卷信息
+                ds = ExamQuestionBFL.Instance.SelectUserElectiveResume(this.ViewState["strUserId"].ToString(), int.Parse(this.ViewState["strExamid"].ToString()), DateTime.Parse(this.ViewState["Date"].ToString()), 1);//根据用户获得考卷信息
 
                 break;
         }
@@ -371,6 +371,10 @@ public partial class Exam_LockOldExamLFRM : LMS.PageBase
                 if (e.Row.Cells[2].Text == "单选题")
                 {
                     lblMark2.Text = this.ViewState["raido"].ToString();
+                }
+                else if (e.Row.Cells[2].Text == "填空题")
+                {
+                    lblMark2.Text = this.ViewState["Cloze"].ToString();
                 }
                 else
                 {
