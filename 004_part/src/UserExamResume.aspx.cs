@@ -546,6 +546,7 @@ public class Exam_UserExamResume : LMS.PageBase
     protected void btnSearch_Click(object sender, EventArgs e)
     {
         ViewState["Num"] = 1;
+        ViewState["dex"] = 0;
         string courseid=ddlSubject.SelectedValue ;
         if (ddlName.SelectedValue == ""|| ddlName.SelectedValue == null)
         {
