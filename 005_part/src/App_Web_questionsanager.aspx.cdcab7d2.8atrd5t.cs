@@ -179,6 +179,12 @@ public class Knowledge_QuestionsManage : LMS.PageBase, System.Web.SessionState.I
         if (System.Convert.ToBoolean(this.ViewState["isEditing"])) {
             try {
                 newQuestions.ID = int.Parse(this.txtProductID.Text);
+                LMS.Model.Questions oldQuestions = LMS.BFL.QuestionsBFL.Instance.GetQuestions(newQuestions.ID.Value);
+                if ((oldQuestions == null) 
+                            || (oldQuestions.UserID != this.SysAccess.UserId)) {
+                    Js.InfoArtMsg(this, "未找到此信息，重新加载列表以查看此信息是否已经被删除。");
+                    return;
+                }
                 LMS.BFL.QuestionsBFL.Instance.UpdateQuestions(newQuestions);
                 Js.InfoArtMsg(this, "更新成功。", "succeed");
                 this.btnAddGoOn.Visible = true;
