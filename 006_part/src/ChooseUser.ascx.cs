@@ -272,11 +272,14 @@ public partial class UserControl_ChooseUser : System.Web.UI.UserControl
 
         myAspNetPager.RecordCount = Users.Count;
         myAspNetPager.CustomInfoHTML = "共 <font color=red>" + myAspNetPager.RecordCount + "</font> 条记录";
-        // The pager is hidden on an empty result but never made visible again here, so it stays
-        // hidden through later searches within the same view state.
+        // The pager is hidden on an empty result and shown again when a later search finds users.
         if (myAspNetPager.RecordCount == 0)
         {
             myAspNetPager.Visible = false;
+        }
+        else
+        {
+            myAspNetPager.Visible = true;
         }
         // The grid container is only ever switched on here, never off, so an empty result leaves
         // older visibility unchanged.
@@ -351,6 +354,10 @@ public partial class UserControl_ChooseUser : System.Web.UI.UserControl
         if (myAspNetPager.RecordCount == 0)
         {
             myAspNetPager.Visible = false;
+        }
+        else
+        {
+            myAspNetPager.Visible = true;
         }
 
         if (Users.Count > 0)
