@@ -45,8 +45,13 @@ public partial class UserControls_SatisfactionDegree : System.Web.UI.UserControl
     /// <param name="e"></param>
     protected void btnOk_Click(object sender, EventArgs e)
     {
-        // SelectedValue is empty when no rating is picked, and int.Parse then throws before any
+        // SelectedValue is empty when no rating is picked, so the submit stops before any
         // saving happens.
+        if (string.IsNullOrEmpty(rblfos.SelectedValue))
+        {
+            Js.RegisterStartupScript(page, string.Format("alert('{0}');", "请选择评价！"));
+            return;
+        }
         LMS.Model.SatisfactionDegree sd = new LMS.Model.SatisfactionDegree
         {
             Degree = int.Parse(rblfos.SelectedValue),
