@@ -16,6 +16,7 @@ public partial class UserControls_SetAloneExam : System.Web.UI.UserControl
     readonly AuthorityServiceClient client = new AuthorityServiceClient();
 
     private int examid;
+    private bool baseSaved;
     private System.Web.UI.Page page;
     /// <summary>
     /// The page passed to every Js message call.
@@ -268,6 +269,7 @@ public partial class UserControls_SetAloneExam : System.Web.UI.UserControl
                 ViewState["examid"] = ExemOptionsSettingBFL.Instance.AddAloneExamSet(aloneExamSet);
                 Js.InfoArtMsg(page, "新增成功！", "succeed");
                 ViewState["OldData"] = strName;
+                baseSaved = true;
             }
             catch
             {
@@ -326,6 +328,7 @@ public partial class UserControls_SetAloneExam : System.Web.UI.UserControl
             try
             {
                 ExemOptionsSettingBFL.Instance.UpdateAloneExamSet(aloneExamSet);
+                baseSaved = true;
                 Js.InfoArtMsg(page, "修改成功！请在您配置完成后点击”完成“按钮！", "succeed");
             }
             catch
@@ -1335,7 +1338,7 @@ public partial class UserControls_SetAloneExam : System.Web.UI.UserControl
             ViewState["Num"] = 0;
             int id = int.Parse(this.ViewState["examid"].ToString());
             // When an existing exam already has a stored set, that set is shown. Otherwise a new
-            // set is drawn. On the stored-set path ViewState["id"] is not set.
+            // set is drawn. Both paths keep the id list in ViewState["id"].
             if (Request.QueryString["id"] != null)
             {
                 DataTable dt = ExemOptionsSettingBFL.Instance.GetSameQuestionDSfo(id).Tables[0];
@@ -1348,6 +1351,7 @@ public partial class UserControls_SetAloneExam : System.Web.UI.UserControl
                 {
                     // Drops the trailing comma from the id list.
                     strid = strid.Substring(0, strid.Length - 1);
+                    this.ViewState["id"] = strid;
                     BindData(strid);
                 }
                 else
@@ -1667,7 +1671,7 @@ public partial class UserControls_SetAloneExam : System.Web.UI.UserControl
     }
     /// <summary>
     /// The pager counts pages from 1 and the grid from 0. Rebinding reads ViewState["id"], which
-    /// only GetQuestion sets.
+    /// is set when step four shows a set.
     /// </summary>
     protected void AspNetPager1_PageChanging(object src, Wuqi.Webdiyer.PageChangingEventArgs e)
     {
@@ -1704,6 +1708,13 @@ public partial class UserControls_SetAloneExam : System.Web.UI.UserControl
     /// </summary>
     protected void btnSave_Click(object sender, EventArgs e)
     {
+        // ViewState["delCourse"] is reset to "" each time step four opens, and set to "yes" during
+        // row binding; it reads as empty when step four was opened without showing a set.
+        if (Convert.ToString(this.ViewState["delCourse"]) == "yes")
+        {
+            Js.InfoArtMsg(page, "考试设置中存在停用的科目！不能生成考题！");
+            return;
+        }
         try
         {
             ExemOptionsSettingBFL.Instance.DeleteSameQuestion(int.Parse(this.ViewState["examid"].ToString()), 4);
@@ -1711,13 +1722,6 @@ public partial class UserControls_SetAloneExam : System.Web.UI.UserControl
         catch
         {
             Js.InfoArtMsg(page, "读取失败！");
-        }
-        // ViewState["delCourse"] is reset to "" each time step four opens, and set to "yes" during
-        // row binding.
-        if (this.ViewState["delCourse"].ToString() == "yes")
-        {
-            Js.InfoArtMsg(page, "考试设置中存在停用的科目！不能生成考题！");
-            return;
         }
         try
         {
@@ -2257,6 +2261,10 @@ public partial class UserControls_SetAloneExam : System.Web.UI.UserControl
     protected void btnReCheck_Click(object sender, EventArgs e)
     {
         this.btnAddBase_Click(this, null);
+        if (!baseSaved)
+        {
+            return;
+        }
         try
         {
             if (int.Parse(txtPassMark.Text) >= 0 && int.Parse(txtPassMark.Text) <= 100)

@@ -118,6 +118,15 @@ namespace LMS.Tests
             Assert.Contains("修改成功", ExamData.Text(site.PostBack(Url + "?id=" + examId, page, edit)));
             Assert.Equal(70, SqlHelper.Count("SELECT PassMark FROM AloneExamSet WHERE ExamID=@e", SqlHelper.P("@e", examId)));
 
+            // Its course stopped, the stored paper shown again still pages, and saving it is refused without losing it.
+            SqlHelper.Execute("UPDATE Course SET State=0 WHERE CourseID=@c", SqlHelper.P("@c", courseId));
+            string edited = Url + "?id=" + examId;
+            page = ExamData.Click(site, edited, site.GetText(edited), P + "btnGetQuestion");
+            Assert.Contains("该课程已删除", page);
+            page = ExamData.Text(site.PostBack(edited, page, new Dictionary<string, string> { { "__EVENTARGUMENT", "1" } }, P + "myAspNetPager"));
+            Assert.Contains("考试设置中存在停用的科目", ExamData.Text(site.PostBack(edited, page, new Dictionary<string, string> { { P + "btnSave", "保存试题" } })));
+            Assert.Equal(2, SqlHelper.Count("SELECT COUNT(*) FROM SameQuestion WHERE ExamNameID=@e AND Type=4", SqlHelper.P("@e", examId)));
+
             Assert.Contains("删除成功", ExamData.Text(site.PostBack("Exam/AloneExamSetLFRM.aspx", list,
                 new Dictionary<string, string> { { "txtExamName", name }, { "gvExamName$ctl02$chkSel", "on" }, { "btnDel", "删除" } })));
             Assert.Equal(0, SqlHelper.Count("SELECT (SELECT COUNT(*) FROM AloneExamSet WHERE ExamID=@e) + (SELECT COUNT(*) FROM AloneExamSetJoinTable WHERE ExamNameID=@e)"
