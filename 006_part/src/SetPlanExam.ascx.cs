@@ -1336,6 +1336,7 @@ public partial class UserControls_SetPlanExam : System.Web.UI.UserControl
                 {
                     // Drops the trailing comma before the IDs are used in an IN list.
                     sId = sId.Substring(0, sId.Length - 1);
+                    this.ViewState["id"] = sId;
                     BindData(sId);
                 }
                 else
@@ -1721,22 +1722,20 @@ public partial class UserControls_SetPlanExam : System.Web.UI.UserControl
     /// </summary>
     protected void btnSave_Click(object sender, EventArgs e)
     {
+        // delCourse is reset to "" by btnGetQuestion_Click. A ViewState that was never set here
+        // reads as empty. A save rejected by this check keeps the saved shared set of type 2.
+        if (Convert.ToString(this.ViewState["delCourse"]) == "yes")
+        {
+            Js.InfoArtMsg(page, "考试设置中存在停用的科目！不能生成考题！");
+            return;
+        }
         try
         {
-            // The existing shared set of type 2 is deleted before the stopped-course check. A save
-            // rejected by that check therefore leaves the exam with no saved shared questions.
             ExemOptionsSettingBFL.Instance.DeleteSameQuestion(int.Parse(this.ViewState["examid"].ToString()), 2);
         }
         catch
         {
             Js.InfoArtMsg(page, "读取失败！");
-        }
-        // delCourse is reset to "" by btnGetQuestion_Click. A ViewState that was never set here
-        // makes ToString throw.
-        if (this.ViewState["delCourse"].ToString() == "yes")
-        {
-            Js.InfoArtMsg(page, "考试设置中存在停用的科目！不能生成考题！");
-            return;
         }
         try
         {
