@@ -491,7 +491,7 @@ public partial class UserControls_ChooseUserQuery : LMS.PageBase, IRequiresSessi
                 string strempd = reId;
                 // The duplicate check below needs both ID and text to match, so the text here must
                 // be built exactly as it is for any item it should match.
-                string strempname = user.UserCName + "(" + user.UserEName + ")";
+                string strempname = user.UserCName + user.UserEName;
                 bool adds = false;
                 for (int j = 0; j < lstBlackList.Items.Count; j++)
                 {

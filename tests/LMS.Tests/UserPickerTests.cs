@@ -92,7 +92,7 @@ namespace LMS.Tests
             string remove = Regex.Match(Grid(page), unit + "乙<.*?__doPostBack\\(&#39;([^&]+)&#39;", RegexOptions.Singleline).Groups[1].Value;
             page = Text(site.PostBack(url, page, new Dictionary<string, string> { { box, "on" } }, remove));
             Assert.DoesNotContain(unit + "乙", Grid(page));
-            Assert.Contains("value=\"" + ids[2] + "\">" + unit + "乙(乙)<", List(page, "lstBlackList"));
+            Assert.Contains("value=\"" + ids[2] + "\">" + unit + "乙乙<", List(page, "lstBlackList"));
             Text(site.PostBack(url, page, new Dictionary<string, string> { { box, "on" }, { "btnSave", "保存" } }));
             Assert.Equal(ids[1], PlanBFL.Instance.GetQueryConditionValue(3, "4", comeId).Tables[0].Rows[0]["ConditionValue"]);
             Assert.Equal(ids[2], PlanBFL.Instance.GetQueryConditionValue(3, "5", comeId).Tables[0].Rows[0]["ConditionValue"]);
