@@ -155,6 +155,10 @@ public partial class Plan_AddStepCon : System.Web.UI.Page
     }
     protected void ddlActivitys_SelectedIndexChanged(object sender, EventArgs e)
     {
+        if (string.IsNullOrEmpty(this.ddlActivitys.SelectedValue))
+        {
+            return;
+        }
         Activity act = ActivityBFL.Instance.GetActivity(int.Parse(this.ddlActivitys.SelectedValue));
         if (act != null)
         {

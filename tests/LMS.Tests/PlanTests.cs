@@ -345,6 +345,8 @@ namespace LMS.Tests
             int typeId = AddType(site, NewName("计类"));
             string name = NewName("计划");
             int id = AddPlan(site, name, typeId);
+            // The flow's finish-condition pop-up opens with the plan's empty activity list.
+            Assert.Contains("name=\"ddlActivitys\"", site.GetText("Plan/AddStepCon.aspx?planid=" + id + "&contype=2"));
 
             Assert.Contains("没有计划的完成条件", site.GetText("Plan/PlanPreview.aspx?planid=" + id));
             Assert.Contains("没有计划的完成条件", OnFirstRow(site, name, "lbtnChangeState"));
