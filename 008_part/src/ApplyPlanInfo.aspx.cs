@@ -102,8 +102,7 @@ public partial class Plan_ApplyPlanInfo : LMS.PageBase
                         trNYY.Style.Add("display", "block");
                         lblNYY.Text = dt.Rows[0]["AuditCause"].ToString();
                         Js.InfoArtMsg(this, "您已经申请了计划,没有通过审批！您也可以再次申请！");
-                        btnApply.Enabled = true;
-                        return;
+                        btnApply.Enabled = planModel.EndTime > DateTime.Now && lblIsCanApply.Text != "不允许";
                     }
                 }
                 else
