@@ -264,8 +264,6 @@ public partial class Plan_ApprovalPlan : LMS.PageBase
                     ApplyPlanBFL.Instance.UpdateApplyPlan(appPlan);
                     Js.InfoArtMsg(this, "批量通过成功！", "succeed");
 
-                    BindData();
-
                 }
 
                 catch
@@ -278,6 +276,10 @@ public partial class Plan_ApprovalPlan : LMS.PageBase
         {
             Js.InfoArtMsg(this, "请至少选择一项操作！");
 
+        }
+        else
+        {
+            BindData();
         }
 
 
@@ -304,8 +306,6 @@ public partial class Plan_ApprovalPlan : LMS.PageBase
 
                     Js.InfoArtMsg(this, "批量拒绝成功！", "succeed");
 
-                    BindData();
-
                 }
 
                 catch
@@ -319,6 +319,10 @@ public partial class Plan_ApprovalPlan : LMS.PageBase
         {
             Js.InfoArtMsg(this, "请至少选择一项操作！");
 
+        }
+        else
+        {
+            BindData();
         }
 
     }

@@ -146,19 +146,23 @@ namespace LMS.Tests
         {
             Site site = Site.SignedIn("ApprovalPlanSEE");
             string prefix = Name();
-            string first = prefix + "甲", second = prefix + "乙";
+            string first = prefix + "甲", second = prefix + "乙", third = prefix + "丙";
             NewPlan(first);
             NewPlan(second);
+            NewPlan(third);
             Apply(site, first, "一");
             Apply(site, second, "二");
+            Apply(site, third, "三");
 
-            string approval = Applications(site, prefix);
+            // Listed as pending, so a rejected row leaves the list: each ticked row is still rejected, and only those.
+            string approval = Text(site.PostBack(Approval, site.GetText(Approval), new Dictionary<string, string> { { "ddlState", "0" }, { "txtName", prefix }, { "btnSearch", "查询" } }));
             site.PostBack(Approval, approval, new Dictionary<string, string>
             {
-                { "ddlState", "-1" }, { "txtName", prefix }, { "btnBatchNo", "批量拒绝" },
+                { "ddlState", "0" }, { "txtName", prefix }, { "btnBatchNo", "批量拒绝" },
                 { Row(approval, "gvApplyPlan", first) + "$chkSel", "on" }, { Row(approval, "gvApplyPlan", second) + "$chkSel", "on" }
             });
-            Assert.Equal(2, SqlHelper.Count("SELECT COUNT(*) FROM ApplyPlan a JOIN Plan p ON p.PlanID=a.PlanID WHERE p.PlanName LIKE @n AND a.IsPass=2", SqlHelper.P("@n", prefix + "%")));
+            Assert.Equal(third + ",0;" + second + ",2;" + first + ",2", (string)SqlHelper.Scalar("SELECT GROUP_CONCAT(p.PlanName, ',', a.IsPass ORDER BY p.PlanName SEPARATOR ';') FROM ApplyPlan a JOIN Plan p ON p.PlanID=a.PlanID WHERE p.PlanName LIKE @n",
+                SqlHelper.P("@n", prefix + "%")));
             Assert.Contains(first + "</td>", Plans(site, first));
 
             string info = site.GetText("Plan/ApplyPlanInfo.aspx?id=" + SqlHelper.Scalar("SELECT PlanID FROM Plan WHERE PlanName=@n", SqlHelper.P("@n", first)));
