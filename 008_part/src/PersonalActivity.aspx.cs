@@ -13,6 +13,7 @@ using LMS.BFL;
 using System.Collections.Generic;
 using Winsteps.Validator;
 using LMS;
+using System.Text.RegularExpressions;
 
 /// <summary>
 ///功能：我的学习计划的学习，模仿活动页面
@@ -223,7 +224,7 @@ public partial class Plan_PersonalActivity : LMS.PageBase
                             cons = condition.Split(',');
                         }
 
-                        conditionStr = l.Condition;
+                        conditionStr = Regex.Replace(l.Condition, "\\d+", "\u0001$0\u0002");
 
                         for (int i = 0; i < cons.Length; i++)
                         {
@@ -239,7 +240,7 @@ public partial class Plan_PersonalActivity : LMS.PageBase
                                     conditionTip = conditionTip + "小于" + conditions.LessThan + "分钟；";
                                 }
 
-                                conditionStr = conditionStr.Replace("$", "并且\\n").Replace("|", "或者\\n").Replace(cons[i].ToString(), conditionTip);
+                                conditionStr = conditionStr.Replace("$", "并且\\n").Replace("|", "或者\\n").Replace("\u0001" + cons[i].ToString() + "\u0002", conditionTip);
                             }
                             if (activity.Type.ToString() == "2")
                             {
@@ -249,11 +250,12 @@ public partial class Plan_PersonalActivity : LMS.PageBase
                                 {
                                     conditionTip = conditionTip + "小于" + conditions.LessThan + "分；";
                                 }
-                                conditionStr = conditionStr.Replace("$", "并且\\n").Replace("|", "或者\\n").Replace(cons[i].ToString(), conditionTip);
+                                conditionStr = conditionStr.Replace("$", "并且\\n").Replace("|", "或者\\n").Replace("\u0001" + cons[i].ToString() + "\u0002", conditionTip);
 
                             }
 
                         }
+                        conditionStr = conditionStr.Replace("\u0001", "").Replace("\u0002", "");
                     }
 
                     Js.InfoArtMsg(this, "您还未达到进入此活动的要求！\\n" + conditionStr);
