@@ -1842,9 +1842,8 @@ public partial class Plan_PlanEFRM : LMS.PageBase
             }
 
             strCS = strCS + ")" + rblRelation.SelectedValue + "(";
-            // A failure while reading group two toggles the group via btnAddRelation_Click, which
-            // calls this method again with opertype 4 or 5 and resets the stored string from that
-            // call.
+            // A failure while reading group two hides the group and keeps only group one in the
+            // stored string, without rebuilding the rows again.
             try
             {
                 for (int i = 0; i < tblConditions2.Rows.Count; i++)
@@ -1860,7 +1859,12 @@ public partial class Plan_PlanEFRM : LMS.PageBase
             }
             catch
             {
-                btnAddRelation_Click(this, null);
+                trRelation.Visible = false;
+                trConditionGroup.Visible = false;
+                btnAddRelation.Text = "添加条件组";
+                hideConditionCount2.Value = "0";
+                hideConditionSetString.Value = strCS.Substring(1, strCS.IndexOf(')') - 1);
+                return;
             }
             strCS = strCS + ")";
         }
