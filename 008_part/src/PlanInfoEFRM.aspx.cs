@@ -103,10 +103,12 @@ public partial class Plan_PlanInfoEFRM : Page
         }
         DateTime? beginTime = new DateTime?(DateTime.Parse("2000-1-1 0:00:00"));
         DateTime? endTime = new DateTime?(DateTime.Parse("2100-1-1 0:00:00"));
-        if (txtBeginTime.Value != "" && txtEndTime.Value != "")
+        if (txtBeginTime.Value != "" || txtEndTime.Value != "")
         {
-            beginTime = new DateTime?(DateTime.Parse(txtBeginTime.Value));
-            endTime = new DateTime?(DateTime.Parse(txtEndTime.Value));
+            if (txtBeginTime.Value != "")
+                beginTime = new DateTime?(DateTime.Parse(txtBeginTime.Value));
+            if (txtEndTime.Value != "")
+                endTime = new DateTime?(DateTime.Parse(txtEndTime.Value));
             if (beginTime >= endTime)
             {
                 Js.InfoMsg(this, "开始时间不能大于结束时间！");
