@@ -17,7 +17,6 @@ public partial class Plan_PlanPreview : System.Web.UI.Page
         {
             BindData();
             BindActivity();
-            DoOn();
         }
     }
     private void BindActivity()

@@ -180,10 +180,13 @@ namespace LMS.Tests
             Assert.Contains("保存成功", Text(site.PostBack(url, page, new Dictionary<string, string> { { box, "on" }, { "btnSave", "保存" } })));
             Assert.Equal(unitId, SqlHelper.Scalar("SELECT ConditionValue FROM QueryCondition WHERE Type=1 AND ComeFromCon=@id", SqlHelper.P("@id", id)));
 
-            page = site.GetText("Plan/PlanPreview.aspx?planid=" + id);
-            Assert.Contains("计划启用成功", page);
+            string preview = "Plan/PlanPreview.aspx?planid=" + id;
+            page = site.GetText(preview);
             Assert.Contains(">" + type + "<", page);
             Assert.Contains(">线型<", page);
+            // Opening the preview leaves the plan as it is; its 启用 button enables it.
+            Assert.Equal(0, State(id));
+            Assert.Contains("计划启用成功", Text(site.PostBack(preview, page, new Dictionary<string, string> { { "btnOn", "启用" } })));
             Assert.Equal(1, State(id));
             Assert.Contains("<font color=green>启用</font>", Search(site, name));
             // The unit's learner, signed in as the login would, has the plan among his own, and enters it from his home page.
@@ -348,7 +351,8 @@ namespace LMS.Tests
             // The flow's finish-condition pop-up opens with the plan's empty activity list.
             Assert.Contains("name=\"ddlActivitys\"", site.GetText("Plan/AddStepCon.aspx?planid=" + id + "&contype=2"));
 
-            Assert.Contains("没有计划的完成条件", site.GetText("Plan/PlanPreview.aspx?planid=" + id));
+            string preview = "Plan/PlanPreview.aspx?planid=" + id;
+            Assert.Contains("没有计划的完成条件", Text(site.PostBack(preview, site.GetText(preview), new Dictionary<string, string> { { "btnOn", "启用" } })));
             Assert.Contains("没有计划的完成条件", OnFirstRow(site, name, "lbtnChangeState"));
             // An exam activity not yet set up (the exam pop-up adds it before its settings are saved).
             SqlHelper.Execute("INSERT INTO Activity (PlanID, Name, Type) VALUES (@id, '考试', 2)", SqlHelper.P("@id", id));
