@@ -133,12 +133,12 @@ public partial class Plan_PlanStepIntro : System.Web.UI.Page
         //先判断当前A组织下关联的活动数量与配置的流程的数量是否相同
         IList<PlanStep> lstStep = PlanStepBFL.Instance.GetPlanStepList(" and planid=" + int.Parse(Request.QueryString["planid"].ToString()) + " and linecode='A' ");
         // The rebuild is triggered when the number of line "A" steps differs from the number of
-        // non-deleted activities. Any add or delete of an activity changes the count, so the whole
+        // non-deleted course and exam activities. Any add or delete of one changes the count, so the whole
         // chain is regenerated from scratch.
         IList<Activity> lstAct = ActivityBFL.Instance.GetActivityList(" and planid=" + int.Parse(Request.QueryString["planid"].ToString()) + " and deleted=0");
         
         bool needrefresh = false;
-        if (lstStep.Count != lstAct.Count)//如果不同则先清空所有关联的数据
+        if (lstStep.Count != lstAct.Count(a => a.Type == (int)ActivityType.Course || a.Type == (int)ActivityType.Exam))//如果不同则先清空所有关联的数据
         {
             PlanStepBFL.Instance.DeletePlanStepSet(Request.QueryString["planid"].ToString());
             needrefresh = true;
@@ -481,7 +481,7 @@ public partial class Plan_PlanStepIntro : System.Web.UI.Page
         if (e.CommandName.ToLower() == "down")//向下箭头
         {
             // The last row has no row below it to swap with.
-            if (e.Item.ItemIndex == intStepCount - 1)//在最后一个行向下无效
+            if (e.Item.ItemIndex == int.Parse(this.ViewState["totalstepnum"].ToString()) - 1)//在最后一个行向下无效
             {
                 return;
             }

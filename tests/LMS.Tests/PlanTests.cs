@@ -171,6 +171,12 @@ namespace LMS.Tests
             page = site.GetText("Plan/PlanStepIntro.aspx?planid=" + id);
             Assert.Contains("【" + course + "】的学习时间大于等于30分钟", page);
             Assert.Equal(1, SqlHelper.Count("SELECT COUNT(*) FROM Conditions WHERE PlanID=@id AND ConditionType=2 AND GreaterEqual='30'", SqlHelper.P("@id", id)));
+            // A homework activity makes no step, so opening the flow again keeps the steps as they are.
+            object step = SqlHelper.Scalar("SELECT ID FROM Plan_Step WHERE PlanId=@id", SqlHelper.P("@id", id));
+            int homework = SqlHelper.Insert("INSERT INTO Activity (PlanID, Name, Type) VALUES (@id, '作业', 3)", SqlHelper.P("@id", id));
+            site.GetText("Plan/PlanStepIntro.aspx?planid=" + id);
+            Assert.Equal(step, SqlHelper.Scalar("SELECT ID FROM Plan_Step WHERE PlanId=@id", SqlHelper.P("@id", id)));
+            SqlHelper.Execute("UPDATE Activity SET Deleted=1 WHERE ID=@a", SqlHelper.P("@a", homework));
 
             string[] made = Site.NewUnit(unit, "");
             string unitId = made[0];
