@@ -15,13 +15,18 @@ public partial class js_JQueryUpload_UploadKnowledge : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
         HttpPostedFile postedFile = Request.Files["FileData"];
-        string fileFolder = Server.MapPath(Request["folder"] + "\\");//取文件要上传到服务器上的相对路径
+        string fileFolder = Server.MapPath("~/Upload/KnowledgeAdjunct/");//取文件要上传到服务器上的相对路径
         
         if (postedFile != null)
         {
             if (!Directory.Exists(fileFolder))//取得文件所在目录
             {
                 Directory.CreateDirectory(fileFolder);
+            }
+            if (Common.IsServerPageType(postedFile.FileName))
+            {
+                Response.Write("0");
+                return;
             }
             string newfilename =Path.GetFileNameWithoutExtension(postedFile.FileName) + "(" +
                            DateTime.Now.ToString("yyyyMMddHHmmssfff") + ")" +
