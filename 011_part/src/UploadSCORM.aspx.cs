@@ -23,6 +23,12 @@ public partial class js_JQueryUpload_UploadSCORM : System.Web.UI.Page
         string fileFolder = Server.MapPath(Request["folder"] + "\\");//取文件要上传到服务器上的相对路径
         if (postedFile != null)
         {
+            string fileType = str.GetFileType(postedFile.FileName).ToLower();
+            if (fileType != "zip" && fileType != "rar")
+            {
+                Response.Write("0");
+                return;
+            }
             if (!Directory.Exists(fileFolder))//取得文件所在目录
             {
                 Directory.CreateDirectory(fileFolder);
@@ -32,6 +38,12 @@ public partial class js_JQueryUpload_UploadSCORM : System.Web.UI.Page
             postedFile.SaveAs(fileFolder + strNewFileName);
             string CourseId = StringHelper.GetFirstStr(Request.QueryString["courseid"].ToString(), "$FolderName=");
             string FilePath = StringHelper.GetLastStr(Request.QueryString["courseid"].ToString(), "$FolderName=");
+            string scormRoot = Path.GetFullPath(Server.MapPath("scormfiles") + "/");
+            if (!Path.GetFullPath(scormRoot + FilePath.Replace('\\', '/') + "/").StartsWith(scormRoot, StringComparison.OrdinalIgnoreCase))
+            {
+                Response.Write("0");
+                return;
+            }
             SaveData(CourseId, str.GetFileType(postedFile.FileName), postedFile.FileName, FilePath, postedFile.ContentLength.ToString(), strNewFileName);
             Response.Write("1");
         }
