@@ -22,7 +22,7 @@ public partial class SysManage_LogOperate : System.Web.UI.Page
 
         if (txtSTime.Value.Trim() != "" && txtETime.Value.Trim() == "")
         {
-            strWhere = strWhere + " and OperateDateTime = '" + txtSTime.Value.Trim().Replace("'", "''") + "'";
+            strWhere = strWhere + " and OperateDateTime >= '" + txtSTime.Value.Trim().Replace("'", "''") + "'";
             
         }
 

@@ -164,9 +164,10 @@ namespace LMS.Tests
         {
             DateTime day = new DateTime(2040, 1, 1).AddDays(new Random().Next(3000));
             string name = Unique("操作");
-            LogOperateBFL.Instance.AddLogOperate(new LogOperate { UserId = "1", OperateName = name, ObjectName = "考试", OperateDetail = "详细", OperateDateTime = day });
+            LogOperateBFL.Instance.AddLogOperate(new LogOperate { UserId = "1", OperateName = name, ObjectName = "考试", OperateDetail = "详细", OperateDateTime = day.AddHours(10) });
             Site site = Site.SignedIn();
             string url = "SysManage/LogOperate.aspx";
+            // A start time alone finds what was logged from then on.
             string page = Text(site.PostBack(url, site.GetText(url), F("txtSTime", day.ToString("yyyy-MM-dd"), "txtETime", "", "btnSearch", "查询")));
             Assert.Contains("张三", Row(page, name));
             page = Text(site.PostBack(url, page, F("txtSTime", day.AddDays(1).ToString("yyyy-MM-dd"), "txtETime", day.AddDays(5).ToString("yyyy-MM-dd"), "btnSearch", "查询")));
