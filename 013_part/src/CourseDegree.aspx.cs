@@ -55,13 +55,14 @@ public partial class Repoort_CourseDegree : System.Web.UI.Page
             var rt = from p in dt.AsEnumerable() join s in list on p.Field<int>("TypeID") equals s.TypeID select new { ID = p.Field<int>("CourseID"), CName = p.Field<string>("Name"), TypeName = s.Name, Point = p.Field<int>("Point"), Minute = p.Field<int>("Minutes"), Cost = p.Field<decimal>("Cost"), Credit = p.Field<int>("Credit"), IsCanApply = p.Field<int>("IsCanApply"), IsMustExam = p.Field<int>("IsMustExam"), State = p.Field<int>("State"), PhotoPath = p.Field<string>("PhotoPath"), LastWriteTime = p.Field<DateTime>("LastWriteTime"), Degree = SatisfactionDegreeBFL.Instance.GetSumDegreeOfCourse(p.Field<int>("CourseID").ToString(), this.txtStartDate.Value, this.txtEndDate.Value).ToString() };
 
             this.myAspNetPager.RecordCount = rt.Count();
+            this.myAspNetPager.CurrentPageIndex = pageIndex;
             this.myAspNetPager.CustomInfoHTML = "共 <font color=red>" + myAspNetPager.RecordCount + "</font> 条记录";
             if (myAspNetPager.RecordCount == 0)
                 this.myAspNetPager.Visible = false;
             else
                 this.myAspNetPager.Visible = true;
 
-            this.gvCourse.DataSource = rt.ToList().OrderByDescending(x => int.Parse(x.Degree)).ToList();
+            this.gvCourse.DataSource = rt.ToList().OrderByDescending(x => int.Parse(x.Degree)).Skip((pageIndex - 1) * this.myAspNetPager.PageSize).Take(this.myAspNetPager.PageSize).ToList();
             this.gvCourse.DataBind();
         }
         catch (Exception ex)

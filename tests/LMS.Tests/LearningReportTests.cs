@@ -132,10 +132,18 @@ namespace LMS.Tests
             return NewCourse(name, SqlHelper.Insert("INSERT INTO CourseType (Name) VALUES (@n)", SqlHelper.P("@n", type)), 30);
         }
 
-        /// <summary>The course's row of the ranking for the dates given.</summary>
+        /// <summary>The course's row of the ranking for the dates given, read page by page.</summary>
         private static string Ranked(string name, string start, string end)
         {
-            string page = Post(Site.SignedIn(), "Repoort/CourseDegree.aspx", new Dictionary<string, string> { { "txtStartDate", start }, { "txtEndDate", end }, { "btnSearch", "查询" } });
+            const string url = "Repoort/CourseDegree.aspx";
+            Site site = Site.SignedIn();
+            Dictionary<string, string> dates = new Dictionary<string, string> { { "txtStartDate", start }, { "txtEndDate", end } };
+            string page = Text(site.PostBack(url, site.GetText(url), new Dictionary<string, string>(dates) { { "btnSearch", "查询" } }));
+            for (int next = 2; !Rows(page, "gvCourse").Any(r => r.StartsWith(name + "\t")); next++)
+            {
+                Assert.Contains(">" + next + "</a>", page);
+                page = Text(site.PostBack(url, page, new Dictionary<string, string>(dates) { { "__EVENTARGUMENT", next.ToString() } }, "myAspNetPager"));
+            }
             return Rows(page, "gvCourse").Single(r => r.StartsWith(name + "\t"));
         }
 
