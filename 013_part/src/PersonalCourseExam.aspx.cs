@@ -56,6 +56,7 @@ public partial class Repoort_PersonalCourseExam : LMS.PageBase
 
     protected void rbtnMust_CheckedChanged(object sender, EventArgs e)
     {
+        this.ViewState["dex1"] = 0;
         this.BindData();
     }
 
