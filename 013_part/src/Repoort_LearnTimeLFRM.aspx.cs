@@ -54,7 +54,11 @@ public partial class Repoort_LearnTimeLFRM : LMS.PageBase
             e.Row.Attributes.Add("onmouseout", "this.style.backgroundColor=c");
             System.Web.UI.WebControls.Image img = (System.Web.UI.WebControls.Image)(e.Row.FindControl("imgPhoto"));
             img.ImageUrl = "~/Upload/UserPhoto/" + e.Row.Cells[1].Text.ToString() + ".jpg";
-            e.Row.Cells[1].Text = client.GetUserById(e.Row.Cells[1].Text.ToString()).UserCName;
+            var user = client.GetUserById(e.Row.Cells[1].Text.ToString());
+            if (user != null)
+            {
+                e.Row.Cells[1].Text = user.UserCName;
+            }
         }
     }
     protected void brnAll_Click(object sender, EventArgs e)
