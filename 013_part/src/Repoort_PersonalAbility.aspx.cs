@@ -57,8 +57,8 @@ public partial class Repoort_PersonalAbility : System.Web.UI.Page
             if (e.Row.Cells.Count > 0)
             {
                 Label lblDescrip = (Label)e.Row.FindControl("lblDescrip");
-                string tip = lblDescrip.Text.Replace("\r\n", "</br>");
-                e.Row.Cells[1].Attributes["onmouseover"] = "javascript:showtip('" + @tip + "')";
+                string tip = HttpUtility.HtmlEncode(lblDescrip.Text).Replace("\r\n", "</br>");
+                e.Row.Cells[1].Attributes["onmouseover"] = "javascript:showtip('" + HttpUtility.JavaScriptStringEncode(tip) + "')";
                 e.Row.Cells[1].Attributes["onmouseout"] = "javascript:hidetip()"; 
             }
         }
