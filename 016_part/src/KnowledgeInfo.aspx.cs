@@ -48,7 +48,7 @@ public partial class Knowledge_KnowledgeInfo : LMS.PageBase
                 Session["condition"] = condition;
                 this.ViewState["UserID"] = entity.UserID;
                 int status = Convert.ToInt32(entity.Status);
-                if (status == 0 || status == 3)
+                if ((status == 0 || status == 3) && entity.UserID == SysAccess.UserId)
                 {
                     btnTransfer.Visible = true;
                 }
