@@ -59,7 +59,10 @@ public partial class Knowledge_PersonalQuestionsList : LMS.PageBase
         }
         if (ViewState["Condition"] != null)
             condition += ViewState["Condition"].ToString();
-        condition += " and q.UserID=" + userID;
+        if (userID != null)
+            condition += " and q.UserID=" + userID;
+        else
+            condition += " and 1=0";
         DataTable dt = LMS.BFL.QuestionsBFL.Instance.GetQuestionsList(classIDlist,condition,pageSize,pageIndex,out totalRowCount, out pageCount);
         gvQuestion.DataSource = dt;
         gvQuestion.DataBind();
