@@ -56,12 +56,9 @@ public partial class Survey_SurveyAdd : LMS.PageBase
                  btnOk.Visible = true;
                 ImgOne.Visible = true;
             }
-            // The page number is carried over in Session from the list page. Without it the
-            // question list starts at page 1.
-            if (Session["page"] != null)
-                ViewState["page"] = Session["page"];
-            else
-                ViewState["page"] = 1;
+            // The page number in Session belongs to the list page, so the question list always
+            // starts at page 1.
+            ViewState["page"] = 1;
        
         }
         // This runs on every request, postbacks included, so the question grid is rebound before
@@ -378,7 +375,7 @@ public partial class Survey_SurveyAdd : LMS.PageBase
             Js.InfoArtMsg(this, "请选择问题数量！");
             return;
         }
-        int count = dlistOne.Items.Count;
+        int count = ddltype.SelectedValue == "0" ? 0 : dlistOne.Items.Count;
 
         for (int i = 0; i < count; i++)
         {

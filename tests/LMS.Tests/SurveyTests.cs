@@ -123,7 +123,12 @@ namespace LMS.Tests
             page = AddQuestion(site, Add, page, "颜色", "1", "红", "绿", "蓝");
             Assert.Contains("问题添加成功", page);
             page = AddQuestion(site, Add, page, "水果", "2", "苹果", "梨");
-            page = AddQuestion(site, Add, page, "建议", "0");
+            // A choice with its two option rows shown, then changed to free text, is saved without options.
+            page = Text(site.PostBack(Add, page, F("btnTian", "添加问题")));
+            page = Text(site.PostBack(Add, page, F("txtTName", "建议", "ddltype", "1", "ddlNumber", "-1"), "ddltype"));
+            page = Text(site.PostBack(Add, page, F("txtTName", "建议", "ddltype", "1", "ddlNumber", "2"), "ddlNumber"));
+            page = Text(site.PostBack(Add, page, F("txtTName", "建议", "ddltype", "0", "ddlNumber", "2"), "ddltype"));
+            page = Text(site.PostBack(Add, page, F("txtTName", "建议", "ddltype", "0", "ddlNumber", "2", "btnq", "保存问题")));
             Assert.Matches("<td>颜色</td><td>单选题</td>.*<td>水果</td><td>多选题</td>.*<td>建议</td><td>问答题</td>", Regex.Replace(page, "\\s+", " "));
 
             string list = site.GetText(Manage);
