@@ -72,7 +72,7 @@ public partial class UserInfo_UserLFRM : PageBase
                     column = new DataColumn(name);
                     dt.Columns.Add(column);
                 }
-                row[name] = pi.GetValue(t, null);
+                row[name] = pi.GetValue(t, null) ?? DBNull.Value;
             }
             dt.Rows.Add(row);
         }
