@@ -25,8 +25,8 @@ public partial class Exam_AbleExamProfileLFRM : LMS.PageBase
             ddlAble.DataBind();
 
 
-            DataSet dss = AchievementBFL.Instance.GetExamIDAndExamNameByAID(int.Parse(ddlAble.SelectedValue));
-            if (dss.Tables[0].Rows.Count > 0)
+            DataSet dss = ddlAble.SelectedValue == "" ? null : AchievementBFL.Instance.GetExamIDAndExamNameByAID(int.Parse(ddlAble.SelectedValue));
+            if (dss != null && dss.Tables[0].Rows.Count > 0)
             {
                 ddlExam.Items.Clear();
                 ddlExam.DataSource = dss;
