@@ -152,7 +152,7 @@ public partial class Exam_AddExamSet : LMS.PageBase
         lbl9.Text = int.Parse(ds.Tables[0].Rows[6][0].ToString()).ToString();
         lbl10.Text = int.Parse(ds.Tables[0].Rows[7][0].ToString()).ToString();
         lbl11.Text = int.Parse(ds.Tables[0].Rows[8][0].ToString()).ToString();
-        // Rows 9–11 fill lbl14–lbl17. btnAdd_Click compares none of the Answer counts with these
+        // Rows 9–11 fill lbl14–lbl17. btnAdd_Click compares the Answer counts with these
         // labels.
         lbl17.Text = (int.Parse(ds.Tables[0].Rows[9][0].ToString()) + int.Parse(ds.Tables[0].Rows[10][0].ToString()) + int.Parse(ds.Tables[0].Rows[11][0].ToString())).ToString();
         lbl14.Text = int.Parse(ds.Tables[0].Rows[9][0].ToString()).ToString();
@@ -483,18 +483,38 @@ public partial class Exam_AddExamSet : LMS.PageBase
             if (txtAnswer.Text != "")
             {
                 intAnswer = int.Parse(txtAnswer.Text);
+                if (intAnswer > int.Parse(lbl17.Text))
+                {
+                    js.MessageBox(this, "问答题量总数不等各类型的和,请重新设计!");
+                    return;
+                }
             }
             if (txtAnswerEasy.Text != "")
             {
                 intAnswerEasy = int.Parse(txtAnswerEasy.Text);
+                if (intAnswerEasy > int.Parse(lbl14.Text))
+                {
+                    js.MessageBox(this, "问答容易题量总数不等各类型的和,请重新设计!");
+                    return;
+                }
             }
             if (txtAnswerCommonly.Text != "")
             {
                 intAnswerCommonly = int.Parse(txtAnswerCommonly.Text);
+                if (intAnswerCommonly > int.Parse(lbl15.Text))
+                {
+                    js.MessageBox(this, "问答普通题量总数不等各类型的和,请重新设计!");
+                    return;
+                }
             }
             if (txtAnswerHard.Text != "")
             {
                 intAnswerHard = int.Parse(txtAnswerHard.Text);
+                if (intAnswerHard > int.Parse(lbl16.Text))
+                {
+                    js.MessageBox(this, "问答困难题量总数不等各类型的和,请重新设计!");
+                    return;
+                }
             }
             if (txtCloze.Text != "")
             {
