@@ -279,6 +279,7 @@ public partial class Exam_MarkMessageLFRM : LMS.PageBase
         }
         catch
         {
+            Js.InfoArtMsg(this, "阅卷保存失败！");
         }
     }
     protected void btnReturn_Click(object sender, EventArgs e)
