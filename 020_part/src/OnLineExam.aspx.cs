@@ -711,7 +711,7 @@ public partial class OnLineExam : LMS.PageBase
         txtExamTime.Style["display"] = "none";
         if (!IsPostBack)
         {
-            ViewState["BackUrl"] = Request.UrlReferrer.ToString();
+            ViewState["BackUrl"] = Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.RawUrl;
             ViewState["ExamNumber"] = 0;
             DataSet ds = AchievementBFL.Instance.WhetherPassExam(SysAccess.UserId, int.Parse(Request.QueryString["ExamID"]), 1);
             if (ds.Tables[0].Rows.Count > 0 && int.Parse(ds.Tables[0].Rows[0]["IsPass"].ToString()) == 1)

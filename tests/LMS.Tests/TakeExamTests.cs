@@ -73,6 +73,8 @@ namespace LMS.Tests
             string url = Join(site, "Exam/AddExamLFRM.aspx", name);
             Assert.Equal("/Exam/OnLineExam.aspx?ExamID=" + ce[1] + "&&CourseID=" + ce[0], url);
             url = "Exam/OnLineExam.aspx?ExamID=" + ce[1] + "&CourseID=" + ce[0];
+            // Opened by its address, from no page, the exam opens too.
+            Assert.Contains("开始考试", site.GetText(url));
 
             string page = Start(site, "Exam/AddExamLFRM.aspx", url);
             Assert.Contains("考试题型：单选题。", page);
