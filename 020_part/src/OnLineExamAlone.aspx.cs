@@ -688,7 +688,7 @@ public partial class Exam_OnLineExamAlone : LMS.PageBase
         txtExamTime.Style["display"] = "none";
         if (!IsPostBack)
         {
-            this.ViewState["BackUrl"] = Request.UrlReferrer.ToString();
+            this.ViewState["BackUrl"] = Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.RawUrl;
             this.ViewState["ExamNumber"] = 0;
             DataSet AchieveData = AchievementBFL.Instance.WhetherPassExam(this.SysAccess.UserId, int.Parse(Request.QueryString["ExamID"]), 4);
             if (AchieveData.Tables[0].Rows.Count > 0)/*已经通过*/
@@ -1561,7 +1561,7 @@ public partial class Exam_OnLineExamAlone : LMS.PageBase
         bool state = false;
         try
         {
-            if (DateTime.Parse(hideExamETime.Value) <= DateTime.Now)
+            if (DateTime.Parse(((DataSet)ViewState["ds"]).Tables[0].Rows[0]["endtime"].ToString()) <= DateTime.Now)
             {
                 state = true;
             }

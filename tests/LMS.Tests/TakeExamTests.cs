@@ -171,6 +171,7 @@ namespace LMS.Tests
             HttpResponseMessage r = site.PostBack("Exam/JoinAloneExamLFRM.aspx", list, new Dictionary<string, string>(), ExamData.RowLink(list, "gvAchievement", name, "ibtnEdit"));
             Assert.Contains("非考试时间，不能参加考试！", ExamData.Text(r));
 
+            Assert.Contains("对不起！考试时间为", site.GetText("Exam/OnLineExamAlone.aspx?ExamID=" + exam));
             site.Referer = "Exam/JoinAloneExamLFRM.aspx";
             string page = site.GetText("Exam/OnLineExamAlone.aspx?ExamID=" + exam);
             Assert.Contains("对不起！考试时间为", page);
