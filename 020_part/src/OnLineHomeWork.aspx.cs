@@ -19,7 +19,7 @@ public partial class Exam_OnLineHomeWork : LMS.PageBase
 
         if (!IsPostBack)
         {
-            ViewState["BackUrl"] = Request.UrlReferrer.ToString();
+            ViewState["BackUrl"] = Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.RawUrl;
 
             ViewState["ExamNumber"] = 0;
 

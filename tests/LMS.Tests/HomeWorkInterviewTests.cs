@@ -62,6 +62,7 @@ namespace LMS.Tests
             Assert.Equal("/Exam/OnLineHomeWork.aspx?ExamID=" + hw, r.Headers.Location.OriginalString);
 
             string url = "Exam/OnLineHomeWork.aspx?ExamID=" + hw;
+            Assert.Contains("共2道题，其中单选题1题", site.GetText(url));
             site.Referer = "Exam/JoinPlanHomeWorkLFRM.aspx";
             string page = site.GetText(url);
             Assert.Contains("共2道题，其中单选题1题", page);
