@@ -15,7 +15,7 @@ public partial class Exam_ShowWrongQuestion: LMS.PageBase
     {
         if (!Page.IsPostBack)
         {
-            ViewState["BackUrl"] = Request.UrlReferrer.ToString();
+            ViewState["BackUrl"] = Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Request.RawUrl;
             if (Request.QueryString["ID"] == "1")
             {
                 gvShowWrongQuestion.Columns[0].HeaderText = "本次练习错误试题";
@@ -153,7 +153,7 @@ public partial class Exam_ShowWrongQuestion: LMS.PageBase
                 optiong.Visible = false;
                 optionh.Visible = false;
             }
-            if (e.Row.Cells[2].Text == "问答题")
+            else if (e.Row.Cells[2].Text == "问答题")
             {
                 optionanswera.Visible = false;
                 optionanswerb.Visible = false;

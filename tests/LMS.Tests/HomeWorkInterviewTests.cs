@@ -74,6 +74,8 @@ namespace LMS.Tests
             Assert.Contains("完成作业！谢谢！", page);
             Assert.Contains(">40</span>", page);
             Assert.Equal("/Exam/ShowWrongQuestion.aspx?ID=0", site.PostBack(url, page, new Dictionary<string, string> { { "btnLock", "查看错题" } }).Headers.Location.OriginalString);
+            site.Referer = null;
+            Assert.Contains("共 <font color=red>1</font> 条记录", site.GetText("Exam/ShowWrongQuestion.aspx?ID=0"));
 
             Assert.Equal("40,2", (string)SqlHelper.Scalar("SELECT CONCAT(ExamMark, ',', IsPass) FROM UserHomeWorkMark WHERE HomeWorkID=@h AND UserID=@u",
                 SqlHelper.P("@h", hw), SqlHelper.P("@u", Site.AdminId)));
