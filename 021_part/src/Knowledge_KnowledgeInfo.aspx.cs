@@ -51,6 +51,7 @@ public partial class Knowledge_KnowledgeInfo : LMS.PageBase,System.Web.SessionSt
        
         if (!IsPostBack)
         {
+            Session["isCommentReply"] = false;
             btnTransfer.Visible = false;
             if (type == 1)
             {
