@@ -35,7 +35,7 @@ public partial class Questions_QuestionsInfo : LMS.PageBase
             string condition = "QuestionID=" + id.ToString();
             condition += " and IsBestAnswer<>1 and TrueAnswer=0";
 
-            Session["condition"] = condition;
+            ViewState["condition"] = condition;
 
             if (Convert.ToBoolean(questionInfo.IsTransfer) || questionInfo.UserID != this.SysAccess.UserId || Convert.ToBoolean(questionInfo.IsEnd))
             {
@@ -111,7 +111,7 @@ public partial class Questions_QuestionsInfo : LMS.PageBase
     /// </summary>
     protected void GetAnswersList()
     {
-        string strWhere = Session["condition"].ToString();
+        string strWhere = ViewState["condition"].ToString();
         dlAnswerList.DataSource = AnswersBSL.Instance.GetAnswersDS(strWhere);
         dlAnswerList.DataBind();
     }
