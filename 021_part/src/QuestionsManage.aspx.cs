@@ -166,6 +166,7 @@ public class Knowledge_QuestionsManage_Admin : LMS.PageBase, System.Web.SessionS
                 questions.UserID = SysAccess.UserId;
                 questions.UserName = SysAccess.CName;
                 QuestionsBFL.Instance.AddQuestions(questions);
+                txtProductID.Text = questions.ID.ToString();
                 LayerAll.Style.Add("display", "block");
                 LayerOKConfirm.Style.Add("display", "block");
                 lblNav.Text = "问题编辑";

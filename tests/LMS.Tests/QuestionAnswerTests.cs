@@ -193,6 +193,32 @@ namespace LMS.Tests
         }
 
         [Fact]
+        public void AQuestionTheAdministratorAddsAfterAnEditIsTheOneHisNextSaveChanges()
+        {
+            User asker;
+            Site a = Member(out asker);
+            string cls = NewClass(), title = Name("问题"), added = Name("新问题");
+            int id = Ask(a, cls, title);
+            const string url = "Knowledge/QuestionsManage_Admin.aspx";
+            Site admin = Site.SignedIn("QuestionsManage_AdminSEE");
+            string page = admin.GetText(url);
+            Match row = Regex.Matches(page, "<tr.*?</tr>", RegexOptions.Singleline).Cast<Match>().Single(m => m.Value.Contains(">" + title + "</a>"));
+            page = Text(admin.PostBack(url, page, F("__EVENTARGUMENT", Regex.Match(row.Value, "Edit\\$[0-9]+").Value), "gvQuestion"));
+            Assert.Contains("更新成功", page = Text(admin.PostBack(url, page, F("txtName", title, "txtDescription", "内容" + title, "btnSave", "保存"))));
+            page = Text(admin.PostBack(url, page, F("btnAddGoOn", "继续添加")));
+            page = Text(admin.PostBack(url, page, F("btnSelectClas", "选择类别")));
+            page = Select(admin, url, page, "TreeView1", cls);
+            page = Text(admin.PostBack(url, page, F("btnSelectClass", "确定")));
+            page = Text(admin.PostBack(url, page, F("txtName", added, "txtDescription", "内容", "btnSave", "保存")));
+            // Not adding another keeps the new question on the form, and saving again changes it.
+            page = Text(admin.PostBack(url, page, F("btnNo", "否")));
+            Assert.Contains("更新成功", Text(admin.PostBack(url, page, F("txtName", added + "改", "txtDescription", "内容", "btnSave", "保存"))));
+            Assert.Equal(title, SqlHelper.Scalar("SELECT Title FROM Questions WHERE ID=@id", SqlHelper.P("@id", id)));
+            Assert.Equal(1, SqlHelper.Count("SELECT COUNT(*) FROM Questions WHERE Title=@t", SqlHelper.P("@t", added + "改")));
+            Assert.Equal(0, SqlHelper.Count("SELECT COUNT(*) FROM Questions WHERE Title=@t", SqlHelper.P("@t", added)));
+        }
+
+        [Fact]
         public void AMembersQuestionListShowsOnlyTheirQuestionsAndSearchesTheTitle()
         {
             User asker, other;

@@ -59,9 +59,12 @@ namespace LMS.BFL
                 SqlHelper.P("@skip", (pageIndex - 1) * pageSize), SqlHelper.P("@take", pageSize)).Tables[0];
         }
 
+        /// <summary>
+        /// 新增问题，model.ID 取得新问题的 ID
+        /// </summary>
         public void AddQuestions(Questions model)
         {
-            SqlHelper.Execute("INSERT INTO Questions (ClassID, Title, Content, Keyword, UserID, UserName, CreateTime) VALUES (@cid, @title, @content, @keyword, @uid, @uname, NOW())",
+            model.ID = SqlHelper.Insert("INSERT INTO Questions (ClassID, Title, Content, Keyword, UserID, UserName, CreateTime) VALUES (@cid, @title, @content, @keyword, @uid, @uname, NOW())",
                 SqlHelper.P("@cid", model.ClassID), SqlHelper.P("@title", model.Title), SqlHelper.P("@content", model.Content),
                 SqlHelper.P("@keyword", model.Keyword), SqlHelper.P("@uid", model.UserID), SqlHelper.P("@uname", model.UserName));
         }
