@@ -121,7 +121,7 @@ public partial class Course_ApplyCourseLFRM : LMS.PageBase
                 if (num == 1)
                 {
                     //考试时间判断
-                    if (dictime.Rows.Count != 0 && exam == 2 && int.Parse(dictime.Rows[0]["Examdate"].ToString()) != 0)
+                    if (dictime.Rows.Count != 0 && exam == 2 && dictime.Rows[0]["Examdate"].ToString() != "" && dictime.Rows[0]["Examdate"].ToString() != "&nbsp;" && int.Parse(dictime.Rows[0]["Examdate"].ToString()) != 0)
                     {
                         DateTime acdatetime = DateTime.Parse(dictime.Rows[0]["AuditTime"].ToString());
                         DateTime examdatetime;
