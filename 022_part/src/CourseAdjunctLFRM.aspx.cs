@@ -155,7 +155,7 @@ public partial class Course_CourseAdjunctLFRM : LMS.PageBase
         }
         if (e.CommandName.ToLower().Equals("edit1"))
         {
-            string url1 = "CourseAdjunctEFRM.aspx?pid=" + Request.QueryString["Id"].ToString() + "&id=" + str;
+            string url1 = "CourseAdjunctEFRM.aspx?pid=" + HttpUtility.UrlEncode(Request.QueryString["Id"].ToString()).Replace("'", "%27") + "&id=" + str;
             Js.RegisterStartupScript(this, "showEdit('" + url1 + "');");
         }
         else if (e.CommandName.ToLower().Equals("scorm"))
