@@ -20,7 +20,6 @@ public partial class Course_CoursePreview : System.Web.UI.Page
             BindData();
             BindDataAdjunct();
             BindTheme();
-            DoOn();     
 
         }
     }

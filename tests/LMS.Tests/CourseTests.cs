@@ -52,11 +52,14 @@ namespace LMS.Tests
             return int.Parse(Regex.Match(answer, "getElementById\\('hideCourseId'\\)\\.value=([0-9]+)").Groups[1].Value);
         }
 
-        /// <summary>Gives the course an attachment (the upload pages add such rows) and opens the wizard's preview, which enables it.</summary>
+        /// <summary>Gives the course an attachment (the upload pages add such rows) and enables it on the wizard's preview.</summary>
         private static void Enable(Site site, int courseId)
         {
             SqlHelper.Execute("INSERT INTO CourseAdjunct (CourseID, FileType, FileName, FilePath) VALUES (@id, 'doc', '讲义', 'a.doc')", SqlHelper.P("@id", courseId));
-            Assert.Contains("设置启用成功", site.GetText("Course/CoursePreview.aspx?id=" + courseId));
+            string url = "Course/CoursePreview.aspx?id=" + courseId, page = site.GetText(url);
+            // Opening the preview leaves the course as it is; its 设为启用 button enables it.
+            Assert.Equal(0, (int)SqlHelper.Scalar("SELECT State FROM Course WHERE CourseID=@id", SqlHelper.P("@id", courseId)));
+            Assert.Contains("设置启用成功", Text(site.PostBack(url, page, new Dictionary<string, string> { { "btnOn", "设为启用" } })));
         }
 
         /// <summary>Selects the tree node showing text (a postback on the tree); returns the new page.</summary>
@@ -213,10 +216,11 @@ namespace LMS.Tests
             Assert.Equal(unitId, SqlHelper.Scalar("SELECT ConditionValue FROM QueryCondition WHERE Type=3 AND ComeFromCon=@id", SqlHelper.P("@id", id)));
             Assert.Contains("name=\"" + box + "\" type=\"checkbox\" checked=\"checked\"", site.GetText(url));
 
-            page = site.GetText("Course/CoursePreview.aspx?id=" + id);
+            url = "Course/CoursePreview.aspx?id=" + id;
+            page = site.GetText(url);
             Assert.Contains(">" + name + "<", page);
             Assert.Contains(">" + type + "<", page);
-            Assert.Contains("未添加课件", page);
+            Assert.Contains("未添加课件", Text(site.PostBack(url, page, new Dictionary<string, string> { { "btnOn", "设为启用" } })));
         }
 
         [Fact]

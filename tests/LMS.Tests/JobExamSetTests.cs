@@ -33,7 +33,8 @@ namespace LMS.Tests
             }));
             int courseId = int.Parse(Regex.Match(answer, "getElementById\\('hideCourseId'\\)\\.value=([0-9]+)").Groups[1].Value);
             SqlHelper.Execute("INSERT INTO CourseAdjunct (CourseID, FileType, FileName, FilePath) VALUES (@id, 'doc', '讲义', 'a.doc')", SqlHelper.P("@id", courseId));
-            Assert.Contains("设置启用成功", site.GetText("Course/CoursePreview.aspx?id=" + courseId));
+            string preview = "Course/CoursePreview.aspx?id=" + courseId;
+            Assert.Contains("设置启用成功", Text(site.PostBack(preview, site.GetText(preview), new Dictionary<string, string> { { "btnOn", "设为启用" } })));
             return courseId;
         }
 
