@@ -31,7 +31,12 @@ public partial class Course_MyCourse : LMS.PageBase
     private void BindData()
     {
         DataTable dt = ApplyCourseBFL.Instance.SelectUserMarkElective(this.SysAccess.UserId);
-        gvCourse.DataSource = dt;
+        PagedDataSource pds = new PagedDataSource();
+        pds.DataSource = dt.DefaultView;
+        pds.AllowPaging = true;
+        pds.PageSize = 10;
+        pds.CurrentPageIndex = pageIndex - 1;
+        gvCourse.DataSource = pds;
         gvCourse.DataBind();
 
         this.myAspNetPager.PageSize = 10;
