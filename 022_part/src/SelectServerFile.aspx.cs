@@ -19,10 +19,10 @@ public partial class Course_SelectServerFile : LMS.PageBase
 {
     protected void Page_Load(object sender, EventArgs e)
     {
+        if (!base.CheckRight("CourseSEE"))
+            Response.Redirect("~/Err_NoRight.aspx");
         if (!IsPostBack)
         {
-            if (!base.CheckRight("CourseSEE"))
-                Response.Redirect("~/Err_NoRight.aspx");
             string strCourseFolder = "../serverfiles/course";
             this.BindFolderFiles(strCourseFolder);
         }
@@ -144,6 +144,7 @@ public partial class Course_SelectServerFile : LMS.PageBase
             }
             catch
             {
+                Js.InfoArtMsg(this, "设置失败！");
             }
             
         }
@@ -213,7 +214,7 @@ public partial class Course_SelectServerFile : LMS.PageBase
         string str_LastStr = StringHelper.GetLastStr(returnpath.TrimEnd(new char[] { '/' }), "/");
         string path1 = returnpath;
         if (str_LastStr.Length > 0)
-            path1 = returnpath.Replace("/" + str_LastStr, "/");
+            path1 = returnpath.Substring(0, returnpath.TrimEnd(new char[] { '/' }).LastIndexOf('/') + 1);
         this.BindFolderFiles(path1.Replace("//", "/"));
     }
     protected void btnAddFolder_Click(object sender, EventArgs e)
@@ -274,6 +275,8 @@ public partial class Course_SelectServerFile : LMS.PageBase
         }
         catch
         {
+            Js.InfoArtMsg(this, "删除失败!");
+            this.BindFolderFiles(this.lblCurrentPath.Text);
         }
     }
     protected void btnDownLoad_Click(object sender, EventArgs e)
@@ -295,7 +298,7 @@ public partial class Course_SelectServerFile : LMS.PageBase
                 }
             }
         }
-        string strDate = System.DateTime.Now.ToString("yyyyMMddHHmm");
+        string strDate = System.DateTime.Now.ToString("yyyyMMddHHmm") + Guid.NewGuid().ToString("N");
         if (al.Count == 0)
         {
             Js.InfoArtMsg(this, "请先勾选您要导出的文件！");
@@ -322,8 +325,16 @@ public partial class Course_SelectServerFile : LMS.PageBase
             {
                 ICSharpCode.SharpZipLib.Zip.FastZip fastZip = new ICSharpCode.SharpZipLib.Zip.FastZip();
                 fastZip.CreateZip(strzipPath, strRootDir, true, "");
+                Directory.Delete(strRootDir, true);
             }
-            DownLoadFile(strzipPath, tmpstr.GetFileName(strzipPath));
+            try
+            {
+                DownLoadFile(strzipPath, tmpstr.GetFileName(strzipPath));
+            }
+            finally
+            {
+                File.Delete(strzipPath);
+            }
         }
 
     }
