@@ -47,7 +47,8 @@ public partial class Course_lkCourseInfo : System.Web.UI.Page
                 this.trNYY.Style.Add("display", "block");
             }
             this.lblNYY.Text = ApplyCourse.AuditCause;
-            trNYY.Style.Add("display", "none");
+            if (ApplyCourse.AuditID.ToString() != "2")
+                trNYY.Style.Add("display", "none");
         }
     }
     protected void btnYes_Click(object sender, EventArgs e)
