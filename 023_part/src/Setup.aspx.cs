@@ -93,6 +93,7 @@ public partial class Install_Setup : System.Web.UI.Page
 
             btnEditPWD.Visible = true;
             hfLogin.Value = "1";
+            ViewState["InstallLogin"] = "1";
             return;
         }
         Js.InfoMsg(this, "管理密码不正确!");
@@ -144,7 +145,7 @@ public partial class Install_Setup : System.Web.UI.Page
     }
     protected void Wizard1_ActiveStepChanged(object sender, EventArgs e)
     {
-        if (Wizard1.ActiveStepIndex != 0 && hfLogin.Value!="1")
+        if (Wizard1.ActiveStepIndex != 0 && !"1".Equals(ViewState["InstallLogin"]))
         {
             Js.InfoMsg(this, "请先在开始页面输入管理密码!");
             Wizard1.ActiveStepIndex = 0;
