@@ -59,8 +59,10 @@ public class elogin : System.Web.UI.Page, System.Web.SessionState.IRequiresSessi
         }
 
         string inputCode = tbxCode.Text.Trim();
+        string sessionCode = Session["VerifyCode"].ToString();
+        Session.Remove("VerifyCode");
 
-        if (Session["VerifyCode"].ToString() != inputCode) {
+        if (sessionCode != inputCode) {
             txtUser.Focus();
             lblMsg.Text = "验证码填写错误";
             Js.RegisterStartupScript(this, "RefreshImage();");

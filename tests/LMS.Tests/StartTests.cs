@@ -29,8 +29,10 @@ namespace LMS.Tests
 
             HttpResponseMessage r = site.PostBack("elogin.aspx", page, LoginFields(wrong));
             Assert.Contains("验证码填写错误", r.Content.ReadAsStringAsync().Result);
+            // A code answers one attempt: the right one given again is refused, and the new image's code is taken.
+            Assert.Contains("验证码失效", site.PostBack("elogin.aspx", page, LoginFields(code)).Content.ReadAsStringAsync().Result);
 
-            r = site.PostBack("elogin.aspx", page, LoginFields(code));
+            r = site.PostBack("elogin.aspx", page, LoginFields(site.ReadVerifyCode()));
             Assert.Equal(HttpStatusCode.Found, r.StatusCode);
             Assert.EndsWith("/404.aspx", r.Headers.Location.ToString());
         }
