@@ -321,6 +321,11 @@ public partial class Top : LMS.PageBase
 
         if (intBM_C1 + intBM_C2 + intBM_C3 + intBM_C4 == 0)
         {
+            intBM_C0 = 0;
+        }
+
+        if (intBM_A0 + intBM_B0 + intBM_C0 == 0)
+        {
             intBM = 0;
         }
 

@@ -58,6 +58,10 @@ namespace LMS.Tests
             string top = site.GetText("Top.aspx");
             Assert.Contains("张三", top);
             Assert.Contains("Plan/PlanLFRM.aspx", top);
+            // The course menu shows the groups the user has rights in, without the settings group.
+            string course = Site.SignedIn("CourseSEE").GetText("Top.aspx");
+            Assert.Contains("/Course/CourseLFRM.aspx", course);
+            Assert.DoesNotContain("[课程专业配置]", course);
 
             HttpResponseMessage off = site.PostBack("Top.aspx", top, new Dictionary<string, string>(), "lbtnLogOff");
             Assert.Contains("parent.location.href='elogin.aspx'", off.Content.ReadAsStringAsync().Result);
