@@ -100,6 +100,7 @@ public partial class Knowledge_KnowledgeTransfer_E : LMS.PageBase
                                 
                                 KnowledgeTrans.UserID = txtUserID.Text;
                                 KnowledgeTrans.UserName = txtUserName.Text;
+                                int ProductID = Convert.ToInt32(txtProductID.Text);
                                 int KnowledgeID = Knowledge_EBFL.Instance.AddKnowledge_E(KnowledgeTrans);
                                 if (ViewState["AttachmentDS"]!=null)
                                 {
@@ -121,7 +122,7 @@ public partial class Knowledge_KnowledgeTransfer_E : LMS.PageBase
 
                                 {       //修改Status
                                     Knowledge_P KnowledgeProduct = new Knowledge_P();
-                                    KnowledgeProduct.ID = Convert.ToInt32(txtProductID.Text);
+                                    KnowledgeProduct.ID = ProductID;
                                     KnowledgeProduct.Status = 2;
                                     Knowledge_PBFL.Instance.UpdateKnowledge_PStatus(KnowledgeProduct);
                                     {           //增加积分
@@ -203,6 +204,7 @@ public partial class Knowledge_KnowledgeTransfer_E : LMS.PageBase
         lblNav.Text = " > 知识添加";
         ViewState["imgRow"] = false;
         ViewState["urlPath"] = "";
+        ViewState["AttachmentDS"] = null;
         btnSelectClas.Enabled = true;
     }
     private void InitTextbox(Knowledge_P knowledge)
