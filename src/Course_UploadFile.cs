@@ -24,6 +24,11 @@ public class Course_UploadFile : LMS.PageBase
             Js.InfoArtMsg(this, "请先选择要上传的文件！");
             return;
         }
+        if (Common.IsServerPageType(fileUpload.FileName))
+        {
+            Js.InfoArtMsg(this, "不允许上传该类型的文件！");
+            return;
+        }
         string folder = Course_EditFolder.Decode(Session["Path"]);
         fileUpload.SaveAs(Path.Combine(Server.MapPath(folder), Path.GetFileName(fileUpload.FileName)));
         Js.InfoArtMsg(this, "上传成功！", "succeed");
