@@ -477,6 +477,12 @@ public partial class UserControls_SetAbilityExam : System.Web.UI.UserControl
         if (ds.Tables[0].Rows.Count > 0)
         {
             this.ViewState["ds"] = ds;
+            string strid = "";
+            for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
+            {
+                strid += ds.Tables[0].Rows[i]["ThemaID"].ToString() + ",";
+            }
+            this.ViewState["id"] = strid.TrimEnd(',');
             myAspNetPager.RecordCount = ds.Tables[0].Rows.Count;
             myAspNetPager.CustomInfoHTML = "共 <font color=red>" + myAspNetPager.RecordCount + "</font> 条记录";
             this.gvSameQuestion.DataSource = ds;
@@ -866,22 +872,20 @@ public partial class UserControls_SetAbilityExam : System.Web.UI.UserControl
     /// <param name="e"></param>
     protected void btnSave_Click(object sender, EventArgs e)
     {
+        // The flag reads as empty when no set was shown since the page was loaded. A refused save
+        // keeps the stored fixed set of type 3.
+        if (Convert.ToString(this.ViewState["delCourse"]) == "yes")
+        {
+            js.MessageBox(page, "考试设置中存在停用的科目！不能生成考题！");
+            return;
+        }
         try
         {
-            // The stored fixed set of type 3 is deleted before the deleted-course check. If the
-            // check then refuses, the exam is left without a stored set.
             ExemOptionsSettingBFL.Instance.DeleteSameQuestion(int.Parse(this.ViewState["examid"].ToString()), 3);
         }
         catch
         {
             js.MessageBox(page, "读取失败！");
-        }
-        // This throws when the flag was never set, meaning no set was shown since the page was
-        // loaded.
-        if (this.ViewState["delCourse"].ToString() == "yes")
-        {
-            js.MessageBox(page, "考试设置中存在停用的科目！不能生成考题！");
-            return;
         }
 
         try
