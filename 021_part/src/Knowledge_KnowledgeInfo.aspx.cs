@@ -67,7 +67,7 @@ public partial class Knowledge_KnowledgeInfo : LMS.PageBase,System.Web.SessionSt
                 lblClickRate.Text = knowledge.ClickRate.ToString();
                 lblContent.Text = knowledge.Content;
                 string condition = string.Format("KnowledgeID={0} and Type={1}", id, type);
-                Session["condition"] = condition;
+                ViewState["condition"] = condition;
                 ViewState["UserID"] = knowledge.UserID;
                 HttpCookie cook = Request.Cookies["SelfClick_E"];
                 if (knowledge.UserID == SysAccess.UserId)
@@ -100,7 +100,7 @@ public partial class Knowledge_KnowledgeInfo : LMS.PageBase,System.Web.SessionSt
                 lblClickRate.Text = knowledge.ClickRate.ToString();
                 lblContent.Text = knowledge.Content;
                 string condition = string.Format("KnowledgeID={0} and Type={1}", id, type);
-                Session["condition"] = condition;
+                ViewState["condition"] = condition;
                 ViewState["UserID"] = knowledge.UserID;
                 int i = Convert.ToInt32(knowledge.Status);
                 if (i == 0 || i == 3)
@@ -134,7 +134,7 @@ public partial class Knowledge_KnowledgeInfo : LMS.PageBase,System.Web.SessionSt
     }
     protected void GetCommentList()
     {
-        string condition = Session["condition"].ToString();
+        string condition = ViewState["condition"].ToString();
         dlCommentList.DataSource = CommentBFL.Instance.GetCommentDS(condition);
         dlCommentList.DataBind();
     }
