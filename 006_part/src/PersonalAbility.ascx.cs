@@ -81,7 +81,7 @@ public partial class UserControls_PersonalAbility : System.Web.UI.UserControl
 
             if (e.Row.Cells.Count > 0)
             {
-                string str = (e.Row.FindControl("lblDescrip") as Label).Text.Replace("\r\n", "</br>");
+                string str = HttpUtility.HtmlEncode((e.Row.FindControl("lblDescrip") as Label).Text).Replace("\r\n", "</br>");
                 e.Row.Cells[1].Attributes["onmouseover"] = "javascript:showtip('" + EscapeScriptString(str) + "')";
                 e.Row.Cells[1].Attributes["onmouseout"] = "javascript:hidetip()";
             }
