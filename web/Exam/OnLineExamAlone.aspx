@@ -1,4 +1,4 @@
-<%@ Page Language="C#" Inherits="Exam_OnLineExamAlone" %>
+<%@ Page Language="C#" Inherits="Exam_OnLineExamAlone" ViewStateEncryptionMode="Always" %>
 <%@ Register Src="~/UserControls/WinMediaPlayer.ascx" TagName="WinMediaPlayer" TagPrefix="uc" %>
 <!DOCTYPE html>
 <html>
