@@ -12,7 +12,7 @@
     <asp:DataList ID="dataListOne" runat="server">
         <ItemTemplate>
             <%# Container.ItemIndex + 1 %>. <%# Eval("lblName") %>（<%# Eval("lblType") %>）<br />
-            选项：<%# Eval("lblCount") %>
+            选项：<%# HttpUtility.HtmlEncode(Eval("lblCount")) %>
         </ItemTemplate>
     </asp:DataList>
     <asp:Button ID="btnfan" runat="server" Text="返回" OnClick="btnfan_Click" />

@@ -15,7 +15,7 @@
         <ItemTemplate>
             <asp:Label ID="lblID" runat="server" Text='<%# Eval("ID") %>' Visible="false" />
             <%# Container.ItemIndex + 1 %>. <%# Eval("lblName") %>（<%# Eval("lblType") %>）<br />
-            选项：<%# Eval("lblCount") %><br />
+            选项：<%# HttpUtility.HtmlEncode(Eval("lblCount")) %><br />
             <%# Eval("count") %>
             <asp:Chart ID="ChartCourseType" runat="server">
                 <ChartAreas><asp:ChartArea Name="ChartArea1" /></ChartAreas>
