@@ -35,11 +35,9 @@ public partial class UserControls_AnsweredQuestion : System.Web.UI.UserControl
         int pageCount;
 
         int pageSize = 5;
-        this.gvAnsweredQuestions.DataSource = QuestionsBFL.Instance.GetAnsweredQuestions(userID, pageSize, pageIndex, out pageCount, out total);
+        this.gvAnsweredQuestions.DataSource = QuestionsBFL.Instance.GetAnsweredQuestions(userID, pageSize, pageIndex, out total, out pageCount);
         this.gvAnsweredQuestions.DataBind();
-        // RecordCount takes pageCount, not total, so the pager and the "条记录" text use that value
-        // as the record count.
-        myAspNetPager.RecordCount = pageCount;
+        myAspNetPager.RecordCount = total;
         myAspNetPager.PageSize = pageSize;
         myAspNetPager.CurrentPageIndex = pageIndex;
         myAspNetPager.CustomInfoHTML = "共 <font color=red>" + myAspNetPager.RecordCount + "</font> 条记录";

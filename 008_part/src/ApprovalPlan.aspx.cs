@@ -65,8 +65,8 @@ public partial class Plan_ApprovalPlan : LMS.PageBase
             }
         }
         DataTable dt;
-        dt = ApplyPlanBFL.Instance.GetAppApplyPlan(sqlWhere, pageSize, pageIndex, out pageCount, out recordCount).Tables[1];
-        this.myAspNetPager.RecordCount = pageCount;
+        dt = ApplyPlanBFL.Instance.GetAppApplyPlan(sqlWhere, pageSize, pageIndex, out recordCount, out pageCount).Tables[1];
+        this.myAspNetPager.RecordCount = recordCount;
         this.myAspNetPager.CustomInfoHTML = "共 <font color=red>" + this.myAspNetPager.RecordCount + "</font> 条记录";
 
         gvApplyPlan.PageIndex = (int.Parse(this.ViewState["pageIndex"].ToString()) - 1);

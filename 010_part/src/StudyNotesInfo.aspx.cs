@@ -73,7 +73,7 @@ public partial class StudyNotesInfo : LMS.PageBase
         int pageCount;
         int counts;
         int pageSize = 10;
-        var dtt = LearnNoteBFL.Instance.GetLearnList(WhereCon, pageSize, int.Parse(this.ViewState["page"].ToString()), out pageCount, out counts);
+        var dtt = LearnNoteBFL.Instance.GetLearnList(WhereCon, pageSize, int.Parse(this.ViewState["page"].ToString()), out counts, out pageCount);
         var user= client.GetUserByCon("","","");
         // Inner join: note rows whose UserID matches no user returned by the service are dropped
         // from the grid.
@@ -82,7 +82,7 @@ public partial class StudyNotesInfo : LMS.PageBase
                  select new{ID=c.Field<int>("ID"),Name=u.UserCName,CourseName=c.Field<string>("Name"),Contents = c.Field<string>("Contents") };
         gvLernlist.DataSource = tt.ToList();
         gvLernlist.DataBind();
-        myAspNetPager.RecordCount = pageCount;
+        myAspNetPager.RecordCount = counts;
         myAspNetPager.PageSize = pageSize;
         // ViewState page is one-based and PageIndex is zero-based, so page 3 becomes index 2.
         gvLernlist.PageIndex = int.Parse(this.ViewState["page"].ToString()) - 1;

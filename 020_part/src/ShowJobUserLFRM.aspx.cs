@@ -68,10 +68,10 @@ public class Exam_ShowJobUserLFRM : LMS.PageBase
     {
         int PageCount, RecordCount;
         const int PageSize = 10;
-        // Tables[1] of the result holds the rows; PageCount and RecordCount come back through the
+        // Tables[1] of the result holds the rows; RecordCount and PageCount come back through the
         // out parameters.
-        DataSet dsReturn = LMS.BFL.JobInterviewSetBFL.Instance.SelectUserList(txtName.Text, int.Parse(ddlJob.SelectedValue), txtStartTime.Value, PageSize, pageIndex, out PageCount, out RecordCount);
-        this.myAspNetPager.RecordCount = PageCount;
+        DataSet dsReturn = LMS.BFL.JobInterviewSetBFL.Instance.SelectUserList(txtName.Text, int.Parse(ddlJob.SelectedValue), txtStartTime.Value, PageSize, pageIndex, out RecordCount, out PageCount);
+        this.myAspNetPager.RecordCount = RecordCount;
         this.myAspNetPager.PageSize = PageSize;
         this.myAspNetPager.CurrentPageIndex = pageIndex;
         this.myAspNetPager.CustomInfoHTML = "共 <font color=red>" + this.myAspNetPager.RecordCount + "</font> 条记录";
