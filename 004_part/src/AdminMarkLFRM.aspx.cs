@@ -270,7 +270,7 @@ public partial class Exam_ExamMarkLFRM : LMS.PageBase
         {
             int examType;
             // Same mapping as BindDate, so that MarkMessageLFRM gets the same exam type code the
-            // list was queried with.
+            // list was queried with; a list reached back from marking has that code in examtype.
             if (ddlExamType.SelectedValue == "1")
             {
                 examType = 3;
