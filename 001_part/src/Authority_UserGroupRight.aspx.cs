@@ -11,6 +11,7 @@ public partial class Authority_UserGroupRight : LMS.PageBase
     str str = new str();
     assistant ass = new assistant();
     AuthorityServiceClient client = new AuthorityServiceClient();
+    string userRight;
     protected void Page_Load(object sender, EventArgs e)
     {
 
@@ -138,13 +139,22 @@ public partial class Authority_UserGroupRight : LMS.PageBase
                 imgP.ImageUrl = "../images/44.gif";
             }
             string rightstring = ViewState["RightString"].ToString();
+            if (userRight == null)
+            {
+                // The rights the editor holds now, from the authority server, not from the cookie.
+                userRight = "";
+                foreach (System.Data.DataRow dr in new WebServiceLogin.WSLogin().GetUserRight(SysAccess.UserId, System.Configuration.ConfigurationManager.AppSettings["SysId"]).Rows)
+                {
+                    userRight += dr["ActionFunCode"] + ",";
+                }
+            }
             foreach (ListItem li in cblstAction.Items)
             {
                 if (str.IsTagStringInTagString("|" + li.Value + "|", "|" + rightstring + "|"))
                 {
                     li.Selected = true;
                 }
-                if (!str.IsTagStringInTagString("," + li.Value + ",", "," + Request.Cookies[SysAccess.UserId + "Right"].Value + ","))
+                if (!str.IsTagStringInTagString("," + li.Value + ",", "," + userRight))
                 {
                     li.Enabled = false;
                 }

@@ -242,9 +242,12 @@ namespace LMS.Tests
         {
             string unit = "单位" + Tag();
             string[] ids = UnitWithUsers(unit);
-            string groupId = NewGroup("组" + Tag());
+            string groupId = NewGroup("组" + Tag()), editorGroupId = NewGroup("组" + Tag());
             Site.Authority().MutiAddQueryCondition(new[] { Site.Authority().GetBottomNode().ID + ";" + ids[0], "0;" + ids[2] }, groupId);
-            Site site = Site.SignedIn("LMSUserGroupRightSEE", "LoginLogSEE");
+            Site.Authority().MutiAddQueryCondition(new[] { "1;" + ids[3] }, editorGroupId);
+            Site.Authority().SaveGroupRight(editorGroupId, Site.Authority().GetModuleListByPreId("0", "0005")[0].ID, "LoginLogSEE");
+            // The editor's rights cookie still lists AfficheSEE, as it does when the right was withdrawn after sign-in.
+            Site site = Site.SignedInAs(ids[3], unit + "丙", unit + "丙", "LMSUserGroupRightSEE", "LoginLogSEE", "AfficheSEE");
             string url = "Authority/UserGroupRight.aspx?GroupId=" + groupId;
             string page = site.GetText(url);
             Assert.Matches("<input[^>]*disabled=\"disabled\"[^>]*value=\"AfficheSEE\"", page);
