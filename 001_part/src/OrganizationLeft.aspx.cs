@@ -9,11 +9,13 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using SMART_Authority.Model;
 
-public partial class Authority_OrganizationLeft : System.Web.UI.Page
+public partial class Authority_OrganizationLeft : LMS.PageBase
 {
     AuthorityServiceClient client = new AuthorityServiceClient();
     protected void Page_Load(object sender, EventArgs e)
     {
+        if (!CheckRight("LMSOrgSEE"))
+            Response.Redirect("~/Err_NoRight.aspx");
         BindRoot();
     }
     private void BindRoot()

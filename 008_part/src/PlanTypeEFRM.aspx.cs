@@ -10,10 +10,11 @@ using System.Web.UI.HtmlControls;
 using LMS.Model;
 using LMS.BFL;
 
-public partial class Plan_PlanTypeEFRM : System.Web.UI.Page
+public partial class Plan_PlanTypeEFRM : LMS.PageBase
 {
     protected void Page_Load(object sender, EventArgs e)
     {
+        if (!CheckRight("PlanTypeSEE")) Response.Redirect("~/Err_NoRight.aspx");
         if (!IsPostBack)
         {
             BindData();

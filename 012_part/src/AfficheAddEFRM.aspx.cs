@@ -10,6 +10,8 @@ public partial class SysManage_AfficheAddEFRM : LMS.PageBase
 {
     protected void Page_Load(object sender, EventArgs e)
     {
+        if (!CheckRight("AfficheSEE"))
+            Response.Redirect("~/Err_NoRight.aspx");
         if (!IsPostBack)
         {
             this.txtPublisher.Text = SysAccess.CName;

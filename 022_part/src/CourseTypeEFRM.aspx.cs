@@ -9,10 +9,14 @@ using System.Web.UI.WebControls.WebParts;
 using LMS.Model;
 using LMS.BFL;
 
-public partial class Course_CourseTypeEFRM : System.Web.UI.Page
+public partial class Course_CourseTypeEFRM : LMS.PageBase
 {
     protected void Page_Load(object sender, EventArgs e)
     {
+        if (!CheckRight("CourseTypeSEE"))
+        {
+            Response.Redirect("~/Err_NoRight.aspx");
+        }
         if (!this.IsPostBack)
         {
             BindData();

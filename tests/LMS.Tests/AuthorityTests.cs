@@ -262,7 +262,7 @@ namespace LMS.Tests
         public void EachPageWithoutItsRightCodeRedirectsToErrNoRight()
         {
             Site site = Site.SignedIn("LMSUserGroupSEE");
-            foreach (string page in new[] { "Organization.aspx", "OrganizationFrame.aspx", "UserGroupFrame.aspx", "UserGroupAssign.aspx?GroupId=1", "UserGroupRight.aspx?GroupId=1" })
+            foreach (string page in new[] { "Organization.aspx", "OrganizationFrame.aspx", "UserGroupFrame.aspx", "UserGroupAssign.aspx?GroupId=1", "UserGroupRight.aspx?GroupId=1", "OrganizationLeft.aspx" })
             {
                 HttpResponseMessage r = site.Get("Authority/" + page);
                 Assert.Equal(HttpStatusCode.Found, r.StatusCode);

@@ -99,6 +99,7 @@ namespace LMS.Tests
             Assert.Contains(">" + name + "<", site.GetText("Course/CourseTypeLFRM.aspx"));
 
             string url = "Course/CourseTypeEFRM.aspx?id=" + id;
+            Assert.EndsWith("/Err_NoRight.aspx", Site.SignedIn("CourseSEE").Get(url).Headers.Location.ToString());
             string page = site.GetText(url);
             Assert.Contains("value=\"" + name + "\"", page);
             Assert.Contains("修改类型成功", Text(site.PostBack(url, page, new Dictionary<string, string> { { "txtCourseTypeName", renamed }, { "btnOK", "保存" } })));

@@ -122,6 +122,7 @@ namespace LMS.Tests
             Assert.Contains(">" + name + "<", site.GetText("Plan/PlanTypeLFRM.aspx"));
 
             string url = "Plan/PlanTypeEFRM.aspx?id=" + id;
+            Assert.EndsWith("/Err_NoRight.aspx", Site.SignedIn("PlanSEE").Get(url).Headers.Location.ToString());
             string page = site.GetText(url);
             Assert.Contains("value=\"" + name + "\"", page);
             Assert.Contains("修改类型成功", Text(site.PostBack(url, page, new Dictionary<string, string> { { "txtPlanTypeName", renamed }, { "btnOK", "保存" } })));

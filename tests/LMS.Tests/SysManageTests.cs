@@ -104,6 +104,7 @@ namespace LMS.Tests
             Assert.Contains("公告内容不能为空", Text(admin.PostBack(add, admin.GetText(add), F("txtTitle", late, "txtContent", "", "txtMatureTime", "2030-01-01", "btnSave", "保存"))));
             Assert.Equal(0, SqlHelper.Count("SELECT COUNT(*) FROM Affiche WHERE Title=@t", SqlHelper.P("@t", late)));
             Assert.Contains("Err_NoRight.aspx", Site.SignedIn().Get("SysManage/AfficheLFRM.aspx").Headers.Location.ToString());
+            Assert.Contains("Err_NoRight.aspx", Site.SignedIn().Get(add).Headers.Location.ToString());
         }
 
         /// <summary>The calendar's postback argument for a day (days since 2000-01-01).</summary>
