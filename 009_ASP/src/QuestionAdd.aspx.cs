@@ -7,13 +7,13 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using LMS;
 
-public partial class Learn_QuestionAdd : System.Web.UI.Page
+public partial class Learn_QuestionAdd : LMS.PageBase
 {
     string userid;
     int courseid;
     protected void Page_Load(object sender, EventArgs e)
     {
-        userid = Request.QueryString["userid"].ToString();
+        userid = SysAccess.UserId;
         courseid = Convert.ToInt32(Request.QueryString["courseid"]);
         if (!IsPostBack)
         {

@@ -5,13 +5,13 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using SMART.Web.Data;
 
-public partial class Exam_SaveUseTime : System.Web.UI.Page
+public partial class Exam_SaveUseTime : LMS.PageBase
 {
     protected void Page_Load(object sender, EventArgs e)
     {
         try
         {
-            string userid = Request.QueryString["userid"].ToString().Replace("'", "''");
+            string userid = SysAccess.UserId.Replace("'", "''");
             string examid = int.Parse(Request.QueryString["examid"].ToString()).ToString();
             string passtime = Request.QueryString["passtime"].ToString();
             if (Request.QueryString["fulltime"] == null)

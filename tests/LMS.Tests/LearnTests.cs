@@ -82,8 +82,11 @@ namespace LMS.Tests
 
             site.GetText("Learn/Default3.aspx?" + Uri.EscapeUriString(query));
             site.GetText("Learn/Default3.aspx?" + Uri.EscapeUriString(query));
-            LearnTime time = LearnTimeBFL.Instance.GetLearnTimeList(" and CourseID=" + course).Single();
+            // Another learner's beat carrying the same query (userid=1) counts for that learner.
+            Site.SignedInAs("70003", "l", "学员").GetText("Learn/Default3.aspx?" + Uri.EscapeUriString(query));
+            LearnTime time = LearnTimeBFL.Instance.GetLearnTimeList(" and CourseID=" + course + " and UserID='1'").Single();
             Assert.Equal("1|3|" + course + "|10", time.UserID + "|" + time.Module + "|" + time.ModuleID + "|" + time.TotalTime);
+            Assert.Equal(5, LearnTimeBFL.Instance.GetLearnTimeList(" and CourseID=" + course + " and UserID='70003'").Single().TotalTime);
         }
 
         [Fact]
@@ -183,6 +186,8 @@ namespace LMS.Tests
             int course = NewCourse();
             Site site = Site.SignedIn();
             Assert.Contains("添加成功", AddNote(site, course, "第一条笔记"));
+            // Another learner's note, though the page's query names user 1, is that learner's.
+            Assert.Contains("添加成功", AddNote(Site.SignedInAs("70003", "l", "学员"), course, "他人笔记"));
             Assert.Equal(new[] { "第一条笔记" }, Contents(Notes(site, course)));
         }
 

@@ -154,6 +154,11 @@ namespace LMS.Tests
             string url = "Exam/OnLineExamAlone.aspx?ExamID=" + exam;
             string page = Start(site, "Exam/JoinAloneExamLFRM.aspx", url);
             Assert.Contains("考试题型：单选题。", page);
+            // The page's timer adds its seconds to the taker's row; another user's call with the same query adds nothing to it.
+            string beat = "Exam/SaveUseTime.aspx?userid=" + Site.AdminId + "&examid=" + exam + "&passtime=10";
+            site.GetText(beat);
+            Site.SignedInAs("70003", "l", "学员").GetText(beat);
+            Assert.Equal(10, SqlHelper.Count("SELECT UseTime FROM UserExamMark WHERE ExamID=@e AND Type=4 AND UserID=@u", SqlHelper.P("@e", exam), SqlHelper.P("@u", Site.AdminId)));
             page = Post(site, url, page, "btnEnd", "交卷", "rbtnB");
             Assert.Contains("<font color='red' size='5px'>100</font>", page);
             Assert.Equal("100,1", (string)SqlHelper.Scalar("SELECT CONCAT(ExamMark, ',', IsPass) FROM UserExamMark WHERE ExamID=@e AND Type=4 AND UserID=@u",

@@ -397,7 +397,7 @@ namespace ASP {
         }
     }
     
-    public class Default3 : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState {
+    public class Default3 : LMS.PageBase, System.Web.SessionState.IRequiresSessionState {
         
         protected System.Web.Profile.DefaultProfile Profile {
             get {
@@ -407,7 +407,7 @@ namespace ASP {
         
         
         protected void Page_Load(object sender, EventArgs e) {
-            string str_userid = this.Request.Params["userid"].Trim();
+            string str_userid = SysAccess.UserId;
             string str_Module = this.Request.Params["Module"].Trim();
             string str_ModuleID = this.Request.Params["ModuleID"].Trim();
             string str_CourseID = this.Request.Params["CourseID"].Trim();
