@@ -318,6 +318,12 @@ namespace ASP {
                     Js.InfoArtMsg(this, "笔记字数过多不能合并!");
                     return;
                 }
+                LearnNote LearnNote = new LearnNote();
+                LearnNote.CourseID = int.Parse(this.ViewState["IDS"].ToString());
+                LearnNote.UserID = SysAccess.UserId;
+                LearnNote.Contents = Contents.Substring(0, (Contents.Length - 1));
+                LearnNote.LastWriteTime = System.DateTime.Now;
+                LMS.BFL.LearnNoteBFL.Instance.AddLearnNote(LearnNote);
                 for (int i = 0; (i < iside); i = (i + 1)) {
                     CheckBox cb = ((CheckBox)(this.dlOne.Items[i].FindControl("cblist")));
                     Label lab = ((Label)(this.dlOne.Items[i].FindControl("lblid")));
@@ -325,12 +331,6 @@ namespace ASP {
                         LMS.BFL.LearnNoteBFL.Instance.DeleteLearnNote(int.Parse(lab.Text));
                     }
                 }
-                LearnNote LearnNote = new LearnNote();
-                LearnNote.CourseID = int.Parse(this.ViewState["IDS"].ToString());
-                LearnNote.UserID = SysAccess.UserId;
-                LearnNote.Contents = Contents.Substring(0, (Contents.Length - 1));
-                LearnNote.LastWriteTime = System.DateTime.Now;
-                LMS.BFL.LearnNoteBFL.Instance.AddLearnNote(LearnNote);
                 Js.InfoArtMsg(this, "合并成功!", "succeed");
                 this.BindData();
             }
