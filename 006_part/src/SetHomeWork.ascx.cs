@@ -1396,6 +1396,13 @@ public partial class UserControls_SetHomeWork : System.Web.UI.UserControl
     /// <param name="e"></param>
     protected void btnSave_Click(object sender, EventArgs e)
     {
+        // The flag reads as empty when no draw was made since the page was loaded. A refused save
+        // keeps the saved questions.
+        if (Convert.ToString(ViewState["delCourse"]) == "yes")
+        {
+            Tool.js.MessageBox(page, "作业设置中存在停用的科目！不能生成考题！"); 
+            return;
+        }
         try
         {
             //先删除以前生成过的相同题库里的题目;
@@ -1406,14 +1413,6 @@ public partial class UserControls_SetHomeWork : System.Web.UI.UserControl
         {
             Tool.js.MessageBox(page, "读取失败！");
             
-        }
-        // Checked after the delete above, so a blocked save leaves the homework with no saved
-        // questions. ViewState["delCourse"] is set to "" by btnGetQuestion_Click; without a prior
-        // draw it is null and ToString throws.
-        if (ViewState["delCourse"].ToString() == "yes")
-        {
-            Tool.js.MessageBox(page, "作业设置中存在停用的科目！不能生成考题！"); 
-            return;
         }
         try
         {

@@ -257,9 +257,9 @@ namespace LMS.Tests
         [Fact]
         public void AHomeWorkActivityIsSetUpInTheOnePageEditorThroughSetHomeWork()
         {
-            Site site = Site.SignedIn("PlanTypeSEE", "PlanSEE");
+            Site site = Site.SignedIn("PlanTypeSEE", "PlanSEE", "CourseTypeSEE", "CourseSEE");
             string name = NewName("计划"), work = NewName("作业"), url = "Plan/PlanEFRM.aspx", h = "Wizard1$SetHomeWork1$";
-            int typeId = AddType(site, NewName("计类"));
+            int typeId = AddType(site, NewName("计类")), courseId = ExamData.Course(site), question = ExamData.Question(courseId, 1, 1);
             string page = Text(site.PostBack(url, site.GetText(url), new Dictionary<string, string>
             {
                 { "Wizard1$ddlPlanType", typeId.ToString() }, { "Wizard1$txtPlanName", name }, { "Wizard1$txtDescrip", "说明" }, { "Wizard1$txtBeginTime", "" },
@@ -275,6 +275,20 @@ namespace LMS.Tests
                 { h + "txtOptionsNumber", "0" }, { h + "txtAnswerNumber", "0" }, { h + "btnAddBase", "保存作业信息" }
             }));
             Assert.Contains("新增成功", page);
+
+            // One easy single choice of a course, drawn and saved; once the course is stopped, a new draw's save is refused and the saved question stays.
+            page = ExamData.Click(site, url, page, h + "ibtnStepTwo");
+            page = Text(site.PostBack(url, page, new Dictionary<string, string> { { h + "btnAddCourse", "添加科目设置" } }));
+            page = Text(site.PostBack(url, page, new Dictionary<string, string> { { h + "ddlSubject", courseId.ToString() } }, h + "ddlSubject"));
+            page = Text(site.PostBack(url, page, new Dictionary<string, string> { { h + "ddlSubject", courseId.ToString() }, { h + "txtRadioButtons", "1" }, { h + "txtRadioEasy", "1" }, { h + "btnAdd", "保存" } }));
+            page = ExamData.Click(site, url, page, h + "btnGetQuestion");
+            Assert.Contains("保存题目成功", Text(site.PostBack(url, page, new Dictionary<string, string> { { h + "btnSave", "保存试题" } })));
+            SqlHelper.Execute("UPDATE Course SET State=0 WHERE CourseID=@c", SqlHelper.P("@c", courseId));
+            page = ExamData.Click(site, url, page, h + "btnGetQuestion");
+            Assert.Contains("存在停用的科目", Text(site.PostBack(url, page, new Dictionary<string, string> { { h + "btnSave", "保存试题" } })));
+            Assert.Equal(1, SqlHelper.Count("SELECT COUNT(*) FROM SameHomeWorkQuestion q JOIN HomeWorkSet h ON h.HomeWorkID=q.HomeWorkID WHERE h.HomeWorkName=@n AND q.ThemaID=@q",
+                SqlHelper.P("@n", work), SqlHelper.P("@q", question)));
+
             page = Text(site.PostBack(url, page, new Dictionary<string, string>(), "Wizard1$lbtnReturn"));
             Assert.Contains("<td>做" + work + "</td><td>作业</td><td>" + work, page);
             Assert.Equal(1, SqlHelper.Count("SELECT COUNT(*) FROM Activity a JOIN Plan p ON p.PlanID=a.PlanID JOIN HomeWorkSet h ON h.HomeWorkID=a.ActivityID"
