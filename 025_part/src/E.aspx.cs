@@ -227,7 +227,7 @@ public partial class Knowledge_KnowledgeTransfer_E : LMS.PageBase
 
                 if (cbx.Checked && Row.RowType == DataControlRowType.DataRow)
                 {
-                    Knowledge_EBFL.Instance.DeleteKnowledge_E(int.Parse(gvKnowledge.DataKeys[Row.RowIndex].Value.ToString()));
+                    Knowledge_PBFL.Instance.DeleteKnowledge_P(int.Parse(gvKnowledge.DataKeys[Row.RowIndex].Value.ToString()));
                 }
             }
             Js.InfoArtMsg(this, "删除成功!");
@@ -292,7 +292,7 @@ public partial class Knowledge_KnowledgeTransfer_E : LMS.PageBase
 
         try
         {
-            Knowledge_EBFL.Instance.DeleteKnowledge_E(index);
+            Knowledge_PBFL.Instance.DeleteKnowledge_P(index);
             BindData();
 
             panelGrid.Visible = true;

@@ -385,6 +385,23 @@ namespace LMS.Tests
             Assert.Contains(">不同意<", a.GetText("Knowledge/KnowledgeManage_P.aspx"));
             Assert.Contains("btnTransfer", a.GetText(info));
             Assert.Equal(0, SqlHelper.Count("SELECT COUNT(*) FROM Knowledge_E WHERE Title=@t", SqlHelper.P("@t", title)));
+
+            // Applied for again, it is deleted from the list by its row's link; another, ticked, by 删除.
+            a.PostBack(info, a.GetText(info), F("btnTransfer", "申请转为企业知识"));
+            string other = Name("心得");
+            AddKnowledgeP(a, other, true);
+            string otherInfo = "Knowledge/KnowledgeInfo.aspx?id=" + Id("Knowledge_P", other) + "&type=2";
+            a.PostBack(otherInfo, a.GetText(otherInfo), F("btnTransfer", "申请转为企业知识"));
+            int company = SqlHelper.Count("SELECT COUNT(*) FROM Knowledge_E");
+            page = admin.GetText(transfer);
+            List<string> titles = Regex.Matches(page, "type=2' target=\"_blank\">([^<]*)<").Cast<Match>().Select(m => m.Groups[1].Value).ToList();
+            page = Text(admin.PostBack(transfer, page, F("list", "rbtnApply", "__EVENTARGUMENT", "Delete$" + titles.IndexOf(title)), "gvKnowledge"));
+            Assert.DoesNotContain(">" + title + "<", page);
+            titles = Regex.Matches(page, "type=2' target=\"_blank\">([^<]*)<").Cast<Match>().Select(m => m.Groups[1].Value).ToList();
+            page = Text(admin.PostBack(transfer, page, F("list", "rbtnApply", "gvKnowledge$ctl" + (titles.IndexOf(other) + 2).ToString("00") + "$chkSel", "on", "btnDel", "删除")));
+            Assert.DoesNotContain(">" + other + "<", page);
+            Assert.Equal(0, SqlHelper.Count("SELECT COUNT(*) FROM Knowledge_P WHERE Title IN (@t, @o)", SqlHelper.P("@t", title), SqlHelper.P("@o", other)));
+            Assert.Equal(company, SqlHelper.Count("SELECT COUNT(*) FROM Knowledge_E"));
         }
 
         [Fact]

@@ -13,8 +13,9 @@
     <asp:Panel ID="panelGrid" runat="server">
         <asp:RadioButton ID="rbtnApply" runat="server" GroupName="list" Text="申请转化的知识" Checked="true" AutoPostBack="true" OnCheckedChanged="rbtnApply_CheckedChanged" />
         <asp:RadioButton ID="rbtnTop20" runat="server" GroupName="list" Text="点击率最高的20条" AutoPostBack="true" OnCheckedChanged="rbtnTop20_CheckedChanged" />
+        <asp:Button ID="btnDel" runat="server" Text="删除" OnClick="btnDel_Click" />
         <asp:GridView ID="gvKnowledge" runat="server" AutoGenerateColumns="false" DataKeyNames="ID"
-            OnRowDataBound="gvKnowledge_RowDataBound" OnRowEditing="gvKnowledge_RowEditing">
+            OnRowDataBound="gvKnowledge_RowDataBound" OnRowEditing="gvKnowledge_RowEditing" OnRowDeleting="gvKnowledge_RowDeleting">
             <Columns>
                 <asp:TemplateField HeaderText="选择">
                     <ItemTemplate> <asp:CheckBox ID="chkSel" runat="server" /><asp:TextBox ID="txtUserID" runat="server" Text='<%# Eval("UserID") %>' Visible="false" /></ItemTemplate>
@@ -27,6 +28,7 @@
                 <asp:BoundField DataField="CreateTime" HeaderText="发布时间" />
                 <asp:BoundField DataField="ClickRate" HeaderText="点击数" />
                 <asp:CommandField HeaderText="操作" ShowEditButton="true" EditText="转化" />
+                <asp:CommandField ShowDeleteButton="true" DeleteText="删除" />
             </Columns>
             <EmptyDataTemplate>没有知识。</EmptyDataTemplate>
         </asp:GridView>
