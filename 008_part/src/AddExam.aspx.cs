@@ -28,6 +28,7 @@ public partial class Plan_AddExam : System.Web.UI.Page
             if (Request.QueryString["ID"] != null)
             {
                 this.hideActivityID.Value = Request.QueryString["ID"].ToString();
+                this.ViewState["Activity"] = ActivityBFL.Instance.GetActivity(int.Parse(this.hideActivityID.Value));
             }
             if (Request.QueryString["planid"] != null)
             {
