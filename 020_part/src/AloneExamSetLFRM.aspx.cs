@@ -90,6 +90,10 @@ public partial class Exam_AloneExamSetLFRM : LMS.PageBase
         {
             where = " examname like '%" +  txtExamName.Text.Trim().Replace("'", "''") + "%'";
         }
+        if (this.ddlSubject.SelectedValue != "0")
+        {
+            where += (where == "" ? "" : " and") + " ExamID=" + int.Parse(this.ddlSubject.SelectedValue);
+        }
         DataSet ds = ExemOptionsSettingBFL.Instance.GetExamNameDS(where);
         this.gvExamName.PageIndex = int.Parse(this.ViewState["dex"].ToString()) - 1;
         this.myAspNetPager.RecordCount = ds.Tables[0].Rows.Count;

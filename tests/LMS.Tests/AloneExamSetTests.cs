@@ -110,6 +110,12 @@ namespace LMS.Tests
                 new Dictionary<string, string> { { "txtExamName", name }, { "btnSearch", "查询" } }));
             Assert.Matches(Regex.Escape(name) + "</td><td>2026-01-01 09:00</td><td>2030-01-01 09:00</td><td>30</td><td>60</td><td>0</td><td><font color='green'>启用</font></td><td>统一考题</td>"
                 + "<td>[^<]*</td><td>单独设置分数</td>", list);
+            // Chosen in the exam list, the exam is the only row, though another exam exists.
+            SqlHelper.Execute("INSERT INTO AloneExamSet (ExamName, StartTime, EndTime) VALUES (@n, NOW(), NOW())", SqlHelper.P("@n", ExamData.NewName("单独")));
+            string chosen = ExamData.Text(site.PostBack("Exam/AloneExamSetLFRM.aspx", site.GetText("Exam/AloneExamSetLFRM.aspx"),
+                new Dictionary<string, string> { { "ddlSubject", examId.ToString() } }, "ddlSubject"));
+            Assert.Single(Regex.Matches(chosen, "\\$chkSel\""));
+            Assert.Contains(name + "</td>", chosen);
 
             page = site.GetText(Url + "?id=" + examId);
             Assert.Contains("value=\"" + name + "\"", page);
