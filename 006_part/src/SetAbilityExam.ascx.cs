@@ -152,6 +152,12 @@ public partial class UserControls_SetAbilityExam : System.Web.UI.UserControl
                 if (sameds.Tables[0].Rows.Count > 0)
                 {
                     this.ViewState["ds"] = sameds;
+                    string strid = "";
+                    for (int i = 0; i < sameds.Tables[0].Rows.Count; i++)
+                    {
+                        strid += sameds.Tables[0].Rows[i]["ThemaID"].ToString() + ",";
+                    }
+                    this.ViewState["id"] = strid.TrimEnd(',');
                     myAspNetPager.RecordCount = sameds.Tables[0].Rows.Count;
                     myAspNetPager.CustomInfoHTML = "共 <font color=red>" + myAspNetPager.RecordCount + "</font> 条记录";
                     this.gvSameQuestion.DataSource = sameds;
