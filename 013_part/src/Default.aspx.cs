@@ -158,7 +158,7 @@ public partial class Repoort_GeneralStatistics : LMS.PageBase
     {
         this.gvUserList.PageIndex = e.NewPageIndex - 1;
         pageIndex = e.NewPageIndex;
-        this.BindData();
+        this.btnSearch_Click(src, e);
     }
     protected void gvUserList_RowDataBound(object sender, GridViewRowEventArgs e)
     {

@@ -37,6 +37,10 @@ namespace LMS.Tests
             Site site = Site.SignedIn("GeneralStatisticsSEE");
             string page = site.GetText(Hub);
             Assert.Contains("<option value=\"" + lu[0] + "\">-" + unit + "</option>", page);
+            // A search by name stays when the pager is used.
+            string found = ExamData.Text(site.PostBack(Hub, page, new Dictionary<string, string> { { "txtUserName", unit }, { "btnSearch", "查询" } }));
+            found = ExamData.Text(site.PostBack(Hub, found, new Dictionary<string, string> { { "txtUserName", unit }, { "__EVENTARGUMENT", "1" } }, "myAspNetPager"));
+            Assert.Equal(new[] { unit }, Rows(found, "gvUserList").Select(r => r.Split('\t')[0]).ToArray());
 
             page = ExamData.Text(site.PostBack(Hub, page, new Dictionary<string, string> { { "ddlDepartment", lu[0] } }, "ddlDepartment"));
             Assert.Equal(new[] { unit + "\t" + unit + "\t培训计划 课程考试 单独考试 个人知识 职业规划 能力趋势 能力获得" },
