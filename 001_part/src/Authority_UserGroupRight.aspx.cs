@@ -98,6 +98,12 @@ public partial class Authority_UserGroupRight : LMS.PageBase
             rightString += ligfs[i].ActionFunCode + "|";
         }
         ViewState["RightString"] = rightString;
+        // The rights the editor holds now, from the authority server, not from the cookie.
+        userRight = "";
+        foreach (System.Data.DataRow dr in new WebServiceLogin.WSLogin().GetUserRight(SysAccess.UserId, System.Configuration.ConfigurationManager.AppSettings["SysId"]).Rows)
+        {
+            userRight += dr["ActionFunCode"] + ",";
+        }
     }
     /// <summary>
     /// 绑定操作列表
@@ -139,15 +145,6 @@ public partial class Authority_UserGroupRight : LMS.PageBase
                 imgP.ImageUrl = "../images/44.gif";
             }
             string rightstring = ViewState["RightString"].ToString();
-            if (userRight == null)
-            {
-                // The rights the editor holds now, from the authority server, not from the cookie.
-                userRight = "";
-                foreach (System.Data.DataRow dr in new WebServiceLogin.WSLogin().GetUserRight(SysAccess.UserId, System.Configuration.ConfigurationManager.AppSettings["SysId"]).Rows)
-                {
-                    userRight += dr["ActionFunCode"] + ",";
-                }
-            }
             foreach (ListItem li in cblstAction.Items)
             {
                 if (str.IsTagStringInTagString("|" + li.Value + "|", "|" + rightstring + "|"))
