@@ -40,9 +40,12 @@ public partial class Repoort_LearnTimeLFRM : LMS.PageBase
             e.Row.Attributes.Add("onmouseout", "this.style.backgroundColor=c");
             System.Web.UI.WebControls.Image img = (System.Web.UI.WebControls.Image)(e.Row.FindControl("imgPhoto"));
             img.ImageUrl = "~/Upload/UserPhoto/" + e.Row.Cells[1].Text.ToString() + ".jpg";
-            string url = client.GetUserById(e.Row.Cells[1].Text.ToString()).PhotoURL;
-            e.Row.Cells[1].Text = client.GetUserById(e.Row.Cells[1].Text.ToString()).UserCName;
-
+            var user = client.GetUserById(e.Row.Cells[1].Text.ToString());
+            if (user != null)
+            {
+                string url = user.PhotoURL;
+                e.Row.Cells[1].Text = user.UserCName;
+            }
         }
 
     }

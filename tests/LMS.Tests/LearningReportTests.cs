@@ -186,6 +186,13 @@ namespace LMS.Tests
             Assert.Equal("\t" + login + "\t" + minutes, Rows(page, "gvTotal")[0]);
             Assert.Equal("\t" + login + "\t" + minutes, Rows(page, "gvAchievement")[0]);
             Assert.Matches("<tr><td>1</td><td>" + minutes + "</td><td> +" + user + " +" + minutes + "分</td></tr>", site.GetText("AjaxChart/TopLearnTimeUser.aspx"));
+
+            // a learner the authority server does not know keeps his id in both rankings
+            string unknown = (int.Parse(user) + 100000).ToString();
+            AddLearnTime(unknown, minutes + 1);
+            page = site.GetText("Repoort/LearnTimeLFRM.aspx");
+            Assert.Equal("\t" + unknown + "\t" + (minutes + 1), Rows(page, "gvAchievement")[0]);
+            Assert.Equal("\t" + unknown + "\t" + (minutes + 1), Rows(page, "gvTotal")[0]);
         }
 
         [Fact]
