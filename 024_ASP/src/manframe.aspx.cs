@@ -47,7 +47,11 @@ public partial class manframe : System.Web.UI.Page
             DataTable dt3 = LearnTimeBFL.Instance.GetLearnTimeDSS("").Tables[0];
             if (dt3.Rows.Count > 0)
             {
-                lblUserThree.Text = client.GetUserById(dt3.Rows[0]["UserID"].ToString()).UserCName;
+                var user = client.GetUserById(dt3.Rows[0]["UserID"].ToString());
+                if (user != null)
+                {
+                    lblUserThree.Text = user.UserCName;
+                }
                 ImageThree.ImageUrl = "~/Upload/UserPhoto/" + dt3.Rows[0]["UserID"] + ".jpg";
             }
             #endregion

@@ -245,6 +245,10 @@ namespace LMS.Tests
             Assert.Contains("<span id=\"lblUserOne\">" + login + "</span>", board);
             Assert.Contains("<span id=\"lblUserTwo\">" + login + "</span>", board);
             Assert.Contains("<span id=\"lblUserThree\">" + login + "</span>", board);
+
+            // a learner the authority server does not know leaves the learning-time name at its default
+            SqlHelper.Execute("INSERT INTO LearnTime (UserID, Module, ModuleID, CourseID, TotalTime) VALUES (@u, 1, 0, 0, @t)", SqlHelper.P("@u", int.Parse(user) + 100000), SqlHelper.P("@t", AboveTop("LearnTime", "TotalTime")));
+            Assert.Contains("<span id=\"lblUserThree\">暂无</span>", Site.SignedIn().GetText("manframe.aspx"));
         }
 
         [Fact]
