@@ -40,11 +40,6 @@ namespace LMS.Tests
             return d;
         }
 
-        private static string Select(string page, string name)
-        {
-            return Regex.Match(page, "<select name=\"" + Regex.Escape(name) + "\".*?</select>", RegexOptions.Singleline).Value;
-        }
-
         /// <summary>Saves the unit on the organisation page at url: its type, then its parent and name, as a person picks them.</summary>
         private static string SaveUnit(Site site, string url, string type, string parent, string name)
         {
@@ -113,7 +108,7 @@ namespace LMS.Tests
             string branchId = UnitId(site, branch);
             Assert.Contains("保存成功", SaveUnit(site, OrgUrl, "2", branchId, dept));
             string deptId = UnitId(site, dept);
-            Assert.Contains("selected=\"selected\" value=\"" + branchId + "\"", Select(site.GetText(OrgUrl + "?ID=" + deptId), "ddlOrg"));
+            Assert.Contains("selected=\"selected\" value=\"" + branchId + "\"", Site.Select(site.GetText(OrgUrl + "?ID=" + deptId), "ddlOrg"));
 
             Assert.Contains("保存成功", SaveUnit(site, OrgUrl + "?ID=" + deptId, "2", branchId, renamed));
             Assert.Equal(deptId, UnitId(site, renamed));
@@ -209,8 +204,8 @@ namespace LMS.Tests
 
             page = site.GetText(url);
             Assert.Contains("name=\"" + box + "\" type=\"checkbox\" checked=\"checked\"", page);
-            Assert.Contains("value=\"" + ids[3] + "\">" + unit + "丙<", Select(page, "lstWhiteList"));
-            Assert.Contains("value=\"" + ids[2] + "\">" + unit + "乙<", Select(page, "lstBlackList"));
+            Assert.Contains("value=\"" + ids[3] + "\">" + unit + "丙<", Site.Select(page, "lstWhiteList"));
+            Assert.Contains("value=\"" + ids[2] + "\">" + unit + "乙<", Site.Select(page, "lstBlackList"));
         }
 
         [Fact]

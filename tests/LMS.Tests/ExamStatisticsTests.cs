@@ -36,7 +36,7 @@ namespace LMS.Tests
         private static string ChooseAbility(Site site, string url, int ability)
         {
             string page = site.GetText(url);
-            if (Regex.Match(page, "<select name=\"ddlAble\".*?</select>", RegexOptions.Singleline).Value.Contains("<option selected=\"selected\" value=\"" + ability + "\">"))
+            if (Site.Select(page, "ddlAble").Contains("<option selected=\"selected\" value=\"" + ability + "\">"))
             {
                 return page;
             }

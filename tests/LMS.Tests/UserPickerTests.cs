@@ -38,11 +38,6 @@ namespace LMS.Tests
             return Regex.Match(page, "<table[^>]*id=\"gvUser\".*?</table>", RegexOptions.Singleline).Value;
         }
 
-        private static string List(string page, string name)
-        {
-            return Regex.Match(page, "<select name=\"" + Regex.Escape(name) + "\".*?</select>", RegexOptions.Singleline).Value;
-        }
-
         [Fact]
         public void ChooseUserQueryPicksTheUsersOfATickedUnitAndSavesTheChoiceForTheHost()
         {
@@ -82,7 +77,7 @@ namespace LMS.Tests
             page = Text(site.PostBack(url, page, new Dictionary<string, string> { { "__EVENTARGUMENT", root } }, "ChooseUserWhite$tree"));
             page = Text(site.PostBack(url, page, new Dictionary<string, string> { { "ChooseUserWhite$lstLeftList", ids[1] }, { "ChooseUserWhite$btnToRight", ">" } }));
             page = Text(site.PostBack(url, page, new Dictionary<string, string> { { "ChooseUserWhite$btnSave", "确定" } }));
-            Assert.Contains("value=\"" + ids[1] + "\">" + unit + "甲<", List(page, "lstWhiteList"));
+            Assert.Contains("value=\"" + ids[1] + "\">" + unit + "甲<", Site.Select(page, "lstWhiteList"));
             page = Text(site.PostBack(url, page, new Dictionary<string, string> { { "btnShow", "预览人员" } }));
             Assert.Contains(unit + "甲", Grid(page));
             Assert.DoesNotContain(unit + "乙", Grid(page));
@@ -92,7 +87,7 @@ namespace LMS.Tests
             string remove = Regex.Match(Grid(page), unit + "乙<.*?__doPostBack\\(&#39;([^&]+)&#39;", RegexOptions.Singleline).Groups[1].Value;
             page = Text(site.PostBack(url, page, new Dictionary<string, string> { { box, "on" } }, remove));
             Assert.DoesNotContain(unit + "乙", Grid(page));
-            Assert.Contains("value=\"" + ids[2] + "\">" + unit + "乙乙<", List(page, "lstBlackList"));
+            Assert.Contains("value=\"" + ids[2] + "\">" + unit + "乙乙<", Site.Select(page, "lstBlackList"));
             Text(site.PostBack(url, page, new Dictionary<string, string> { { box, "on" }, { "btnSave", "保存" } }));
             Assert.Equal(ids[1], PlanBFL.Instance.GetQueryConditionValue(3, "4", comeId).Tables[0].Rows[0]["ConditionValue"]);
             Assert.Equal(ids[2], PlanBFL.Instance.GetQueryConditionValue(3, "5", comeId).Tables[0].Rows[0]["ConditionValue"]);
