@@ -305,9 +305,8 @@ public partial class UserControls_SetHomeWork : System.Web.UI.UserControl
             {
                 ibrnStepThree.Visible = true;
                 ibtnTwo.Visible = true;
-                // The stored points are only loaded when the mark type is "2". SetMarkBindData
-                // reads row 0 without a check, so a homework of type "2" without a points row
-                // throws here.
+                // The stored points are only loaded when the mark type is "2"; without a saved
+                // points row the boxes keep their text.
                 SetMarkBindData(int.Parse(ViewState["HomeWorkid"].ToString()),2);
             }
             else
@@ -1043,10 +1042,13 @@ public partial class UserControls_SetHomeWork : System.Web.UI.UserControl
     private void SetMarkBindData(int ID,int Type)
     {
         DataSet ds = HomeWorkSetBFL.Instance.GetExamQuestionMarkDateSet(ID);
-        txtRadio.Text = ds.Tables[0].Rows[0]["Radio"].ToString();
-        txtCheck.Text = ds.Tables[0].Rows[0]["Check"].ToString();
-        txtOptions.Text = ds.Tables[0].Rows[0]["Options"].ToString();
-        txtAnswers.Text = ds.Tables[0].Rows[0]["Answer"].ToString();
+        if (ds.Tables[0].Rows.Count > 0)
+        {
+            txtRadio.Text = ds.Tables[0].Rows[0]["Radio"].ToString();
+            txtCheck.Text = ds.Tables[0].Rows[0]["Check"].ToString();
+            txtOptions.Text = ds.Tables[0].Rows[0]["Options"].ToString();
+            txtAnswers.Text = ds.Tables[0].Rows[0]["Answer"].ToString();
+        }
 
     }
     /// <summary>

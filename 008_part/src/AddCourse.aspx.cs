@@ -56,7 +56,7 @@ public partial class Plan_AddCourse : System.Web.UI.Page
     private void BindCourseData()
     {
         //（1）活动信息
-        if (Request.QueryString["ID"] != null)
+        if (!IsPostBack && Request.QueryString["ID"] != null)
         {
             Activity actModel = ActivityBFL.Instance.GetActivity(int.Parse(Request.QueryString["ID"].ToString()));
             this.ViewState["Activity"] = actModel;

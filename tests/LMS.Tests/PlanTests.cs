@@ -179,6 +179,15 @@ namespace LMS.Tests
             site.GetText("Plan/PlanStepIntro.aspx?planid=" + id);
             Assert.Equal(step, SqlHelper.Scalar("SELECT ID FROM Plan_Step WHERE PlanId=@id", SqlHelper.P("@id", id)));
             SqlHelper.Execute("UPDATE Activity SET Deleted=1 WHERE ID=@a", SqlHelper.P("@a", homework));
+            // Editing the activity: the course chosen and the name typed stay through a search, and are saved.
+            string edit = "Plan/AddCourse.aspx?planid=" + id + "&ID=" + SqlHelper.Scalar("SELECT ID FROM Activity WHERE PlanID=@id AND Type=1", SqlHelper.P("@id", id));
+            page = Text(site.PostBack(edit, site.GetText(edit), new Dictionary<string, string> { { "txtCourseName", course }, { "ddlCourseType", "" }, { "btnSearch", "查询" } }));
+            page = Text(site.PostBack(edit, page, new Dictionary<string, string> { { "txtCourseName", course }, { "ddlCourseType", "" } }, "gvCourse$ctl02$lbtnSelect"));
+            page = Text(site.PostBack(edit, page, new Dictionary<string, string> { { "txtActivityName", "学" + course }, { "txtCourseName", course }, { "ddlCourseType", "" }, { "btnSearch", "查询" } }));
+            Assert.Contains("【" + course + "】", page);
+            Assert.Contains("value=\"学" + course + "\"", page);
+            Assert.Contains("修改成功", Text(site.PostBack(edit, page, new Dictionary<string, string> { { "txtActivityName", "学" + course }, { "txtCourseName", course }, { "ddlCourseType", "" }, { "btnSave", "保存" } })));
+            Assert.Equal(1, SqlHelper.Count("SELECT COUNT(*) FROM Activity WHERE PlanID=@id AND Type=1 AND Name=@n", SqlHelper.P("@id", id), SqlHelper.P("@n", "学" + course)));
 
             string[] made = Site.NewUnit(unit, "");
             string unitId = made[0];
@@ -291,6 +300,8 @@ namespace LMS.Tests
 
             page = Text(site.PostBack(url, page, new Dictionary<string, string>(), "Wizard1$lbtnReturn"));
             Assert.Contains("<td>做" + work + "</td><td>作业</td><td>" + work, page);
+            // Opened again before its points per type are saved, the homework shows its step one.
+            Assert.Contains("value=\"" + work + "\"", Text(site.PostBack(url, page, new Dictionary<string, string>(), "Wizard1$gvSelectedActivity$ctl02$lbtnSetActivity")));
             Assert.Equal(1, SqlHelper.Count("SELECT COUNT(*) FROM Activity a JOIN Plan p ON p.PlanID=a.PlanID JOIN HomeWorkSet h ON h.HomeWorkID=a.ActivityID"
                 + " WHERE p.PlanName=@p AND a.Type=3 AND h.HomeWorkName=@n", SqlHelper.P("@p", name), SqlHelper.P("@n", work)));
         }
